@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class AmbienceSoundHelper : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MarketShow : MonoBehaviour
+{
+
+    public void OnClick()
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ModalDialogMarket : MonoBehaviour
+{
+
+    public bool yes;
+    public ConfirmDialogMarket confirm;
+
+    public void OnClick()
+    {
+        if (yes)
+        {
+        }
+    }
+}
