@@ -381,7 +381,7 @@ public class AnimationController : MonoBehaviour, IAnimConnector
             // The egg in hand is reskinned with the current index both before and after the throw,
             // so the thrown egg and the held egg share one material.
             if (connector.GunSelected.NameStatic == "Egg")
-                ((go1.transform.FindChild(connector.GunSelected.NameStatic).GetComponent<MeshRenderer>() as MeshRenderer).material = gManager.RandomEggMaterial(EggRandomSkinIndex));
+                (go1.transform.FindChild(connector.GunSelected.NameStatic).GetComponent<MeshRenderer>() as MeshRenderer).material = gManager.RandomEggMaterial(EggRandomSkinIndex);
         }
         // The bomb comes from the shared BombPool, found once in Start. The pool may return null,
         // which skips setup below.
@@ -396,7 +396,7 @@ public class AnimationController : MonoBehaviour, IAnimConnector
         }
         if (go1 != null){
             if (connector.GunSelected.NameStatic == "Egg")
-                ((go1.transform.FindChild(connector.GunSelected.NameStatic).GetComponent<MeshRenderer>() as MeshRenderer).material = gManager.RandomEggMaterial(EggRandomSkinIndex));
+                (go1.transform.FindChild(connector.GunSelected.NameStatic).GetComponent<MeshRenderer>() as MeshRenderer).material = gManager.RandomEggMaterial(EggRandomSkinIndex);
         }
         if (bomb != null) {
             WeaponBehaviour bombScript = bomb.GetComponent<WeaponBehaviour>();
@@ -414,7 +414,7 @@ public class AnimationController : MonoBehaviour, IAnimConnector
             // colour. The range's upper bound is exclusive, so the index stays within
             // allMaterialForEggs.
             EggRandomSkinIndex = UnityEngine.Random.Range(0, gManager.allMaterialForEggs.Count);
-            ((go1.transform.FindChild(connector.GunSelected.NameStatic).GetComponent<MeshRenderer>() as MeshRenderer).material = gManager.RandomEggMaterial(EggRandomSkinIndex));
+            (go1.transform.FindChild(connector.GunSelected.NameStatic).GetComponent<MeshRenderer>() as MeshRenderer).material = gManager.RandomEggMaterial(EggRandomSkinIndex);
         }
     }
 

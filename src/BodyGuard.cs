@@ -2195,7 +2195,7 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 	public void SomeoneDied(string netviewId, string destroyedPlayer, string attacker)
 	{
 		// Retargets if the dead player was the current target, before posting the kill message.
-		GameObject playerFromKillingChannel = gManager.GetPlayerFromNetViewID (netviewId);
+		Transform playerFromKillingChannel = gManager.GetPlayerFromNetViewID (netviewId);
 		if (playerFromKillingChannel == Player) {
 			Player = gManager.GetEnemyForMeExclude (Player, connector.MyGuardCharConnector, hDamage.myTeam);
 			isEnemyInWay = false;

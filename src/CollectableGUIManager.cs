@@ -14,7 +14,8 @@ public class CollectableGUIManager
 		Label,
 		Image,
 		RawImage,
-		Pool
+		Pool,
+		Static
 	};
 
 	public string prefabGUI;

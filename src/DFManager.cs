@@ -324,7 +324,6 @@ public partial class DfManager : MonoBehaviour
     private Button btnNoOpenBeforeTime;
     private TextMeshProUGUI txtOpenBeforeTime;
 
-    public delegate void GetTimeReceived();
     public event GetTimeReceived onTimeReceived;
     #endregion
 

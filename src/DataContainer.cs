@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using TMPro;
 using MiniJSON;
 
-public class DataContainer : ScriptableObject
+public partial class DataContainer : ScriptableObject
 {
 
 	public bool useCollectables;

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 public partial class DfManager : MonoBehaviour
 {
-    private Transform mainpage;//the parent game object containing all the otehr objects
 
     private void Initialize()
     {

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 
 public partial class DfManager : MonoBehaviour
 {
-    public GameObject pnlShop;
 
     private void Update()
     {

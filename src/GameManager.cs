@@ -393,7 +393,7 @@ public partial class GameManager : MonoBehaviour
 	/// <summary>
 	/// Raised for deaths during campaign rounds.
 	/// </summary>
-	public delegate void SomethingDiedCampaign();
+	public delegate void SomethingDiedCampaign(int id);
 	public event SomethingDiedCampaign OnSomethingDied;
 
 	public delegate void TimerEvent(float time);
@@ -404,22 +404,22 @@ public partial class GameManager : MonoBehaviour
 	public event GetTimeReceived onTimeReceived;
 	public delegate void DataReceivedFromServer();
 	public event DataReceivedFromServer onServerDataReceived;
-	public delegate void ShootEnabled();
+	public delegate void ShootEnabled(bool enabled);
 	public event ShootEnabled shootEnabled;
 
-	public delegate void GameIsFinished();
+	public delegate void GameIsFinished(bool finished);
 	public event GameIsFinished onGameIsFinished;
 
 	public delegate void ShooterCreated();
 	public event ShooterCreated shooterCreated;
 
-	public delegate void HitEventHandler(Transform shooter, bool someoneAlreadyKill);
+	public delegate void HitEventHandler(int effectOnScreen);
 	public event HitEventHandler HitEvent;
 
-	public delegate void NewEnemyArived(GameObject newPlayer);
+	public delegate void NewEnemyArived(Transform newPlayer);
 	public event NewEnemyArived enemyArrived;
 
-	public delegate void EnemyDisconnected(string playerId);
+	public delegate void EnemyDisconnected(Transform player);
 	public event EnemyDisconnected enemyDisconnected;
 
 	public event InventoryDataLoaded onInventoryDataLoaded;

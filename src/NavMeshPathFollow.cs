@@ -1464,7 +1464,7 @@ public class NavMeshPathFollow : MonoBehaviour
 		
 		if (currentPatrolState != PatrolState.NonInterruptible && currentEnemyInterruption == EnemyInterruptionType.Attack)
 		{
-			PhoenixNetworkPlayer hitPlayer = gMan.GetPlayerFromNetViewID(viewID);
+			Transform hitPlayer = gMan.GetPlayerFromNetViewID(viewID);
 			
 			currentEnemy = hitPlayer.GetComponent<HealthAndDamage>();
 			interruptionIsEnemy = true;

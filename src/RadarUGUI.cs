@@ -117,11 +117,11 @@ public class RadarUGUI : MonoBehaviour {
 		        // Hide-and-seek colours by red or blue team. Deathmatch uses one colour for
 		        // everyone. Other modes colour enemies red and teammates green.
 		        if (Constants.GAMEMODE == ModType.HnS) {
-		        	if (allTrackers[i].GetComponent<HealthAndDamage>().myTeam == (int)Teams.TeamRed)
+		        	if (allTrackers[i].GetComponent<HealthAndDamage>().myTeam == (int)Team.Red)
 					{
 						uiImage.color = Color.red;
 					}
-					else if (allTrackers[i].GetComponent<HealthAndDamage>().myTeam == (int)Teams.TeamBlue)
+					else if (allTrackers[i].GetComponent<HealthAndDamage>().myTeam == (int)Team.Blue)
 					{
 						uiImage.color = Color.blue;
 					}

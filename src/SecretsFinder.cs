@@ -1,5 +1,4 @@
 using UnityEngine;
-using Helpers;
 public class SecretsFinder : MonoBehaviour {
 
 	public int ID;

@@ -95,7 +95,7 @@ public class Supplement : MonoBehaviour {
                     shop.Crystals++;
                     // In CoinsAttack mode a persistent counter also grows. It starts at 1 when the
                     // key does not exist yet.
-                    if (Helpers.DataCont.videoRewardType == VideoRewardType.CoinsAttack)
+                    if (Helpers.DataCont.videoRewardType == videoReward.Coins)
                     {
                         if (PlayerPrefs.HasKey("CollectedCoins"))
                         {

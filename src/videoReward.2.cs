@@ -3,4 +3,4 @@ using UnityEngine;
 /// <summary>
 /// None comes last, so Coins is 0 and the default value.
 /// </summary>
-public enum videoReward { Coins, Exp, None }
+public enum videoReward { Coins, Exp, None, Point }

@@ -1,0 +1,132 @@
+// The start: plays Unity's part. Loads scene 0 (the menu), runs the engine step, and reads commands on standard
+// input that stand in for touch and the scenes' button bindings:
+//   wait SECONDS            run engine steps for that much game time
+//   call TYPE.METHOD [ARGS] invoke a public method of the live component (as a button's OnClick binding would)
+//   click PATH              invoke the Button's runtime listeners
+//   type PATH TEXT          set an input field's text
+//   quit
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int port = int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out var p) ? p : 8765;
+            var server = new GameServer.Server(port);
+            server.Start();
+            WWW.ServerBase = "http://127.0.0.1:" + server.Port;
+            try
+            {
+                SceneTable.Install();
+                Engine.LoadSceneNow(0);
+                Engine.Step();
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                {
+                    line = line.Trim();
+                    if (line.Length == 0 || line.StartsWith("#")) continue;
+                    Console.Out.WriteLine("> " + line);
+                    if (line == "quit") break;
+                    try { Commands.Run(line); }
+                    catch (Exception e) { Console.Out.WriteLine("command failed: " + (e.InnerException ?? e).Message); }
+                }
+                Engine.Quit();
+            }
+            finally { server.Stop(); }
+            return 0;
+        }
+    }
+
+    public static class Commands
+    {
+        /// <summary>Runs one command line (see Program).</summary>
+        public static void Run(string line)
+        {
+            var words = Split(line);
+            string cmd = words[0];
+            if (cmd == "wait") { Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return; }
+            if (cmd == "call") { Call(words[1], words.Skip(2).ToArray()); Engine.Step(); return; }
+            if (cmd == "click") { Click(words[1]); Engine.Step(); return; }
+            if (cmd == "type") { Type(words[1], string.Join(" ", words.Skip(2))); Engine.Step(); return; }
+            throw new ArgumentException("unknown command " + cmd);
+        }
+
+        static List<string> Split(string line)
+        {
+            var list = new List<string>();
+            var cur = new System.Text.StringBuilder();
+            bool quoted = false;
+            foreach (char c in line)
+            {
+                if (c == '"') { quoted = !quoted; continue; }
+                if (c == ' ' && !quoted) { if (cur.Length > 0) { list.Add(cur.ToString()); cur.Clear(); } continue; }
+                cur.Append(c);
+            }
+            if (cur.Length > 0) list.Add(cur.ToString());
+            return list;
+        }
+
+        public static Type GameType(string name)
+        {
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var t = a.GetType(name, false);
+                if (t != null) return t;
+            }
+            throw new ArgumentException("no type " + name);
+        }
+
+        /// <summary>Invokes TYPE.METHOD on the live component of that type (or a static method).</summary>
+        public static object Call(string target, params string[] args)
+        {
+            int dot = target.LastIndexOf('.');
+            Type type = GameType(target.Substring(0, dot));
+            string name = target.Substring(dot + 1);
+            var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+                .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length)
+                ?? throw new ArgumentException("no public method " + target + " with " + args.Length + " arguments");
+            object instance = null;
+            if (!method.IsStatic)
+            {
+                instance = Engine.Components(type, false).FirstOrDefault() ?? Engine.Components(type, true).FirstOrDefault()
+                    ?? throw new ArgumentException("no live " + type.Name);
+            }
+            var ps = method.GetParameters();
+            var values = new object[args.Length];
+            for (int i = 0; i < args.Length; i++) values[i] = Convert(args[i], ps[i].ParameterType);
+            return method.Invoke(instance, values);
+        }
+
+        static object Convert(string s, Type t)
+        {
+            if (t == typeof(string)) return s;
+            if (t.IsEnum) return Enum.Parse(t, s);
+            if (t == typeof(GameObject)) return GameObject.Find(s);
+            if (t == typeof(Transform)) return GameObject.Find(s).transform;
+            if (typeof(Component).IsAssignableFrom(t)) return GameObject.Find(s).GetComponent(t);
+            return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        }
+
+        public static void Click(string path)
+        {
+            var button = GameObject.Find(path).GetComponent<UnityEngine.UI.Button>();
+            button.onClick.Invoke();
+        }
+
+        public static void Type(string path, string text)
+        {
+            var go = GameObject.Find(path);
+            var tmp = go.GetComponents<TMPro.TMP_InputField>().FirstOrDefault();
+            if (tmp != null) { tmp.text = text; return; }
+            go.GetComponent<UnityEngine.UI.InputField>().text = text;
+        }
+    }
+}

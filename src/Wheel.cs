@@ -1,0 +1,62 @@
+using UnityEngine;
+
+/// <summary>
+/// A rear wheel of a kart (tag "Wheel"). It shows the fire trail while the car's speed boost runs
+/// and passes an oil-slick hit on to its car.
+/// </summary>
+public class Wheel : MonoBehaviour
+{
+    /// <summary>
+    /// The flame effect behind this wheel.
+    /// </summary>
+    public GameObject fireTrail;
+
+    private VehicleController vehicle;
+
+    private VehicleController Vehicle
+    {
+        get
+        {
+            if (vehicle == null)
+            {
+                vehicle = transform.root.GetComponentInChildren<VehicleController>();
+            }
+            return vehicle;
+        }
+    }
+
+    /// <summary>
+    /// Called when the boost starts and when it ends: the trail follows the car's boost state.
+    /// </summary>
+    public void FireTrail()
+    {
+        if (fireTrail == null || Vehicle == null)
+        {
+            return;
+        }
+        bool on = Vehicle.SpeedBoostOn;
+        fireTrail.SetActive(on);
+        foreach (ParticleSystem particles in fireTrail.GetComponentsInChildren<ParticleSystem>(true))
+        {
+            if (on)
+            {
+                particles.Play();
+            }
+            else
+            {
+                particles.Stop();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The car loses its grip for a while (VehicleController.HitedOilSlip).
+    /// </summary>
+    public void HitedOilSlip()
+    {
+        if (Vehicle != null)
+        {
+            Vehicle.HitedOilSlip();
+        }
+    }
+}

@@ -1,0 +1,156 @@
+// Part of the stand-in for UnityEngine.Object.Instantiate (Unity engine replacement): clones an object tree as Unity
+// does: new components whose serialized fields (public, or [SerializeField]) are copied, references inside the tree
+// pointing at the copies; then Awake and OnEnable run on the new objects.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine.StandIn
+{
+    internal static class Cloner
+    {
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldStays)
+        {
+            if (!Object.IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
+            if (srcGo == null) return CloneAsset(original);
+
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            GameObject copy = CloneTree(srcGo, map);
+            copy.name = srcGo.name + "(Clone)";
+            copy.isAsset = false;
+            foreach (var go in Engine.Tree(copy, true)) go.isAsset = false;
+            if (parent != null)
+            {
+                copy.transformRef.SetParentRaw(parent);
+                if (worldStays && !position.HasValue)
+                {
+                    copy.transformRef.position = srcGo.transformRef.position;
+                    copy.transformRef.rotation = srcGo.transformRef.rotation;
+                }
+            }
+            else Engine.Register(copy);
+            if (position.HasValue) copy.transformRef.position = position.Value;
+            if (rotation.HasValue) copy.transformRef.rotation = rotation.Value;
+
+            foreach (var pair in map)
+                if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
+            foreach (var go in Engine.Tree(copy, true).ToList())
+                foreach (var c in go.components.ToList())
+                    if (!(c is Transform)) Engine.ComponentAdded(c);
+            return original is GameObject ? copy : map[original];
+        }
+
+        static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(src.name, src.isPlaceholder, true, null);
+            go.tag = src.tag;
+            go.layer = src.layer;
+            go.activeSelfFlag = src.activeSelfFlag;
+            if (src.transformRef is RectTransform) go.AddComponent(typeof(RectTransform));
+            go.transformRef.CopyLocal(src.transformRef);
+            map[src] = go;
+            map[src.transformRef] = go.transformRef;
+            foreach (var c in src.components)
+            {
+                if (c is Transform || c.destroyed) continue;
+                var nc = (Component)Activator.CreateInstance(c.GetType(), true);
+                nc.gameObjectRef = go;
+                if (c is Behaviour b) ((Behaviour)nc).enabledFlag = b.enabledFlag;
+                go.components.Add(nc);
+                map[c] = nc;
+            }
+            foreach (var child in src.transformRef.children.ToList())
+            {
+                if (child.destroyed) continue;
+                var cgo = CloneTree(child.gameObjectRef, map);
+                cgo.transformRef.SetParentRaw(go.transformRef);
+            }
+            return go;
+        }
+
+        static Object CloneAsset(Object original)
+        {
+            Object copy;
+            if (original is ScriptableObject)
+            {
+                copy = (Object)Activator.CreateInstance(original.GetType(), true);
+                CopyFields(original, copy, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance));
+            }
+            else
+            {
+                copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+                copy.instanceId = Object.NextId();
+            }
+            copy.name = original.name + "(Clone)";
+            return copy;
+        }
+
+        internal static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || f.Name.Contains("<")) return false;
+            return f.IsPublic || f.GetCustomAttribute<SerializeField>() != null;
+        }
+
+        static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (IsSerialized(f)) yield return f;
+        }
+
+        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth = 0)
+        {
+            foreach (var f in SerializedFields(src.GetType()))
+            {
+                if (!Copyable(f.FieldType)) continue;
+                f.SetValue(dst, CopyValue(f.GetValue(src), map, depth));
+            }
+        }
+
+        static bool Copyable(Type t)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal)) return true;
+            if (typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsArray) return t.GetArrayRank() == 1 && Copyable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
+            if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract) return false;
+            if (t.IsValueType) return true;
+            return t.IsSerializable || t.GetCustomAttribute<SerializableAttribute>() != null;
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        {
+            if (v == null) return null;
+            if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
+            Type t = v.GetType();
+            if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
+            if (v is Array a)
+            {
+                var na = Array.CreateInstance(t.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, depth), i);
+                return na;
+            }
+            if (v is IList list && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var nl = (IList)Activator.CreateInstance(t);
+                foreach (var e in list) nl.Add(CopyValue(e, map, depth));
+                return nl;
+            }
+            if (depth >= 7) return v;
+            object copy = RuntimeHelpers.GetUninitializedObject(t);
+            foreach (var f in AllFields(t)) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
+            return copy;
+        }
+
+        static IEnumerable<FieldInfo> AllFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    yield return f;
+        }
+    }
+}

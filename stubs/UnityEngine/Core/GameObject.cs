@@ -1,0 +1,231 @@
+// Stand-in for UnityEngine.GameObject (Unity engine replacement): components, hierarchy, active state, tags, layers,
+// messages by name. A placeholder (missing scene content or art) gets a blank component when one is asked for.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal Transform transformRef;
+        internal bool activeSelfFlag = true;
+        internal bool isAsset;          // a prefab or loaded asset: not part of the scene
+        internal bool isPlaceholder;    // missing scene content or art: GetComponent adds a blank component
+        internal bool dontDestroyOnLoad;
+
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, false, false, null) { }
+        public GameObject(string name, params Type[] components) : this(name, false, false, null)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        internal GameObject(string name, bool placeholder, bool asset, Transform parent)
+        {
+            this.name = name;
+            isPlaceholder = placeholder;
+            isAsset = asset || (parent != null && parent.gameObject.isAsset);
+            transformRef = placeholder ? new RectTransform() : new Transform();
+            transformRef.gameObjectRef = this;
+            components.Add(transformRef);
+            if (parent != null) transformRef.SetParentRaw(parent);
+            if (!isAsset && parent == null) Engine.Register(this);
+        }
+
+        /// <summary>Makes a blank placeholder object (missing scene content), optionally under a parent.</summary>
+        public static GameObject CreatePlaceholder(string name, Transform parent = null, bool asset = false)
+        {
+            return new GameObject(name, true, asset, parent);
+        }
+
+        public Transform transform { get { return transformRef; } }
+        public GameObject gameObject { get { return this; } }
+        public bool activeSelf { get { return activeSelfFlag; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (destroyed) return false;
+                for (Transform t = transformRef; t != null; t = t.parentRef)
+                    if (!t.gameObjectRef.activeSelfFlag) return false;
+                return !isAsset;
+            }
+        }
+        public bool isStatic { get; set; }
+        public Scene scene { get { return SceneManager.GetActiveScene(); } }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfFlag == value) return;
+            bool before = activeInHierarchy;
+            activeSelfFlag = value;
+            bool after = activeInHierarchy;
+            if (before != after) Engine.ActiveChanged(this, after);
+        }
+        [Obsolete] public bool active { get { return activeSelf; } set { SetActive(value); } }
+
+        public bool CompareTag(string t) { return tag == t; }
+
+        // ---- components ----
+        public Component AddComponent(Type type)
+        {
+            if (type == typeof(Transform)) return transformRef;
+            if (type == typeof(RectTransform))
+            {
+                if (transformRef is RectTransform) return transformRef;
+                var rt = new RectTransform();
+                rt.gameObjectRef = this;
+                rt.CopyFrom(transformRef);
+                components[0] = rt;
+                transformRef = rt;
+                return rt;
+            }
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.gameObjectRef = this;
+            components.Add(c);
+            Engine.ComponentAdded(c);
+            return c;
+        }
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component GetComponent(Type type)
+        {
+            if (destroyed) return null;
+            foreach (var c in components)
+                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            if (isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
+                return AddComponent(type);
+            return null;
+        }
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(string type)
+        {
+            foreach (var c in components)
+                if (!c.destroyed && c.GetType().Name == type) return c;
+            return null;
+        }
+        public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
+        public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
+        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
+
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            foreach (var go in Engine.Tree(this, includeInactive))
+            {
+                foreach (var c in go.components)
+                    if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            }
+            if (isPlaceholder && (includeInactive || activeInHierarchy)) return GetComponent(type);
+            return null;
+        }
+        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            return Engine.Tree(this, includeInactive).SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
+        }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
+        public Component GetComponentInParent(Type type)
+        {
+            for (Transform t = transformRef; t != null; t = t.parentRef)
+            {
+                if (!t.gameObjectRef.activeInHierarchy) continue;
+                foreach (var c in t.gameObjectRef.components)
+                    if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            }
+            return null;
+        }
+        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+        public T[] GetComponentsInParent<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            for (Transform t = transformRef; t != null; t = t.parentRef)
+                if (includeInactive || t.gameObjectRef.activeInHierarchy) list.AddRange(t.gameObjectRef.GetComponents<T>());
+            return list.ToArray();
+        }
+
+        // ---- messages ----
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = Engine.SendMessageTo(this, methodName, value, value != null);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            for (Transform t = transformRef; t != null; t = t.parentRef) Engine.SendMessageTo(t.gameObjectRef, methodName, value, value != null);
+        }
+        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            foreach (var go in Engine.Tree(this, false).ToList()) Engine.SendMessageTo(go, methodName, parameter, parameter != null);
+        }
+
+        // ---- static finds ----
+        /// <summary>Finds an active object by name or path; a miss makes a blank placeholder there (missing scene content).</summary>
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            string path = name.TrimStart('/');
+            string[] parts = path.Split('/');
+            foreach (var root in Engine.Roots())
+            {
+                if (!root.activeSelf || root.name != parts[0]) continue;
+                if (parts.Length == 1) return root;
+                Transform t = root.transform.FindRaw(string.Join("/", parts.Skip(1)));
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            if (parts.Length == 1)
+            {
+                foreach (var go in Engine.AllObjects())
+                    if (go.name == name && go.activeInHierarchy) return go;
+            }
+            GameObject rootGo = Engine.Roots().FirstOrDefault(r => r.activeSelf && r.name == parts[0]) ?? CreatePlaceholder(parts[0]);
+            return parts.Length == 1 ? rootGo : rootGo.transform.Find(string.Join("/", parts.Skip(1))).gameObject;
+        }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (var go in Engine.AllObjects())
+                if (go.tag == tag && go.activeInHierarchy) return go;
+            var ph = CreatePlaceholder(tag);
+            ph.tag = tag;
+            return ph;
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.AllObjects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString());
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshRenderer>();
+            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
+            return go;
+        }
+
+        internal override void OnDestroyInternal()
+        {
+            foreach (var c in components.ToList()) if (!c.destroyed) Engine.DestroyComponent(c);
+        }
+    }
+}

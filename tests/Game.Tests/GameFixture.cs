@@ -1,0 +1,38 @@
+// Test helpers: each test gets fresh PlayerPrefs, a fresh engine and the host's scene table.
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public abstract class GameTest : IDisposable
+    {
+        readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+
+        protected GameTest()
+        {
+            Engine.Reset();
+            PlayerPrefs.UseFile(prefsFile);
+            Host.SceneTable.Install();
+        }
+
+        /// <summary>Loads a scene through the host's scene table and runs its first step.</summary>
+        protected static void LoadScene(int index)
+        {
+            Engine.LoadSceneNow(index);
+            Engine.Step();
+        }
+
+        protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            if (File.Exists(prefsFile)) File.Delete(prefsFile);
+        }
+    }
+}
