@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -15,6 +16,8 @@ namespace Host
             public string Name;
             public string Tag;
             public Type[] Scripts;
+            /// <summary>Inspector settings of the scripts, "field=value;field=value".</summary>
+            public string Set = "";
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
@@ -24,7 +27,21 @@ namespace Host
         /// <summary>The root objects and scripts of each scene, by build index.</summary>
         public static readonly Dictionary<int, Root[]> Scenes = new Dictionary<int, Root[]>
         {
-            { 0, new Root[0] },
+            {
+                0, new[]
+                {
+                    new Root("SplashCanvas/SplashScreen", null, typeof(SplashScreen)),
+                    new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(ServerControl)),
+                    new Root("Main Camera", "MainCamera", typeof(Camera), typeof(AudioListener), typeof(CameraAudioMainMenu)),
+                    new Root("DF2Canvas/pnlShop/ScrollerGunsContainer/ScrollerGuns", null, typeof(SetGunsModule)),
+                    new Root("DF2Canvas/pnlRateUs/pnlRateContainer", null, typeof(BGTween), typeof(BGTween)),
+                    new Root("DF2Canvas/pnlMasterNotifications/pnlSideBarNotifications", null, typeof(BGTween), typeof(BGTween)),
+                    new Root("DF2Canvas/pnlMasterNotifications/pnlContent", null, typeof(BGTween), typeof(BGTween)),
+                    new Root("DF2Canvas/pnlMasterNotificationsPopup/pnlContent", null, typeof(BGTween), typeof(BGTween)),
+                    new Root("DF2Canvas/pnlCoins/ScrollContainerCoins/Child0/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
+                    new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
+                }
+            },
         };
 
         /// <summary>Makes Engine load scenes through this table.</summary>
@@ -34,21 +51,28 @@ namespace Host
             Engine.SceneLoaded = Create;
         }
 
-        /// <summary>Creates a scene's root objects (placeholders holding the scene's scripts), inactive first so that
-        /// every script exists before any Awake runs, as in a loaded scene.</summary>
+        /// <summary>Creates a scene's root objects (placeholders holding the scene's scripts); every script exists before
+        /// any Awake runs, as in a loaded scene.</summary>
         public static void Create(int index)
         {
             if (!Scenes.TryGetValue(index, out var roots)) return;
-            var made = new List<GameObject>();
-            foreach (var r in roots)
+            Engine.BuildScene(() =>
             {
-                var go = GameObject.CreatePlaceholder(r.Name);
-                if (r.Tag != null) go.tag = r.Tag;
-                go.SetActive(false);
-                foreach (var t in r.Scripts) go.AddComponent(t);
-                made.Add(go);
-            }
-            foreach (var go in made) go.SetActive(true);
+                foreach (var r in roots)
+                {
+                    var go = GameObject.Find(r.Name);
+                    if (r.Tag != null) go.tag = r.Tag;
+                    foreach (var t in r.Scripts)
+                    {
+                        var c = go.AddComponent(t);
+                        foreach (var setting in r.Set.Split(';', StringSplitOptions.RemoveEmptyEntries))
+                        {
+                            var f = t.GetField(setting.Split('=')[0]);
+                            if (f != null) f.SetValue(c, Convert.ChangeType(setting.Split('=')[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        }
+                    }
+                }
+            });
         }
     }
 }

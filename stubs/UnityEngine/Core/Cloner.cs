@@ -37,7 +37,11 @@ namespace UnityEngine.StandIn
             if (rotation.HasValue) copy.transformRef.rotation = rotation.Value;
 
             foreach (var pair in map)
-                if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
+                if (pair.Key is Component sc && !(sc is Transform))
+                {
+                    CopyFields(sc, pair.Value, map);
+                    ApplySerializedDefaults(pair.Value);
+                }
             foreach (var go in Engine.Tree(copy, true).ToList())
                 foreach (var c in go.components.ToList())
                     if (!(c is Transform)) Engine.ComponentAdded(c);
@@ -144,6 +148,64 @@ namespace UnityEngine.StandIn
             object copy = RuntimeHelpers.GetUninitializedObject(t);
             foreach (var f in AllFields(t)) f.SetValue(copy, CopyValue(f.GetValue(v), map, depth + 1));
             return copy;
+        }
+
+        /// <summary>What Unity's deserialization leaves in a scene or prefab object: serialized strings are "", arrays and
+        /// lists empty, and serializable classes instances, never null (to a depth of 7).</summary>
+        internal static void ApplySerializedDefaults(object obj, int depth = 0)
+        {
+            if (depth >= 7) return;
+            foreach (var f in SerializedFields(obj.GetType()))
+            {
+                Type t = f.FieldType;
+                if (!Copyable(t) || typeof(Object).IsAssignableFrom(t)) continue;
+                object v = f.GetValue(obj);
+                if (v != null)
+                {
+                    if (!t.IsValueType && !t.IsArray && !(v is string) && !(v is IList)) ApplySerializedDefaults(v, depth + 1);
+                    continue;
+                }
+                if (t == typeof(string)) v = "";
+                else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
+                else if (t.IsClass && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                {
+                    v = Activator.CreateInstance(t, true);
+                    ApplySerializedDefaults(v, depth + 1);
+                }
+                else continue;
+                f.SetValue(obj, v);
+            }
+        }
+
+        /// <summary>The inspector references of a scene or prefab component that has no scene data: each null reference
+        /// becomes blank content, as missing scene content and art are. Art becomes a blank asset; an object, transform
+        /// or engine component a blank child object named after the field; one of the game's components is looked up
+        /// on the object itself as GetComponent on a placeholder does, unless the scene already holds one (a scene's
+        /// own script) or it is the component's own type.</summary>
+        internal static void FillReferences(Component c)
+        {
+            foreach (var f in SerializedFields(c.GetType()))
+            {
+                Type t = f.FieldType;
+                if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object existing && existing != null) continue;
+                object v = null;
+                bool engineType = t.Assembly == typeof(Object).Assembly;
+                if (t == typeof(GameObject)) v = GameObject.CreatePlaceholder(f.Name, c.transform);
+                else if (t == typeof(Transform) || t == typeof(RectTransform)) v = GameObject.CreatePlaceholder(f.Name, c.transform).transform;
+                else if (typeof(Component).IsAssignableFrom(t))
+                {
+                    if (engineType) v = GameObject.CreatePlaceholder(f.Name, c.transform).GetComponent(t);
+                    else if (!t.IsAssignableFrom(c.GetType()) && Engine.FindObjects(t).FirstOrDefault() == null) v = c.gameObject.GetComponent(t);
+                }
+                else if (engineType && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(TextAsset))
+                {
+                    var asset = (Object)Activator.CreateInstance(t, true);
+                    asset.name = f.Name;
+                    v = asset;
+                }
+                if (v != null) f.SetValue(c, v);
+            }
         }
 
         static IEnumerable<FieldInfo> AllFields(Type type)

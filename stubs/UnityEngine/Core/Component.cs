@@ -74,10 +74,13 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
+            if (Engine.FindMethod(GetType(), methodName, value != null) == null)
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
             object result = Engine.CallByName(this, methodName, value, value != null, true);
-            if (result is IEnumerator e) return Engine.StartCoroutine(this, e, methodName);
-            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-            return null;
+            return result is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
         }
         public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.Routine == routine); }

@@ -26,7 +26,12 @@ namespace UnityEngine
         public static void LogError(object message) { Write(LogType.Error, message?.ToString() ?? "Null", null); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); Console.Out.WriteLine(exception.StackTrace); }
+        public static void LogException(Exception exception)
+        {
+            var frames = (exception.StackTrace ?? "").Split('\n');
+            string stack = string.Join("\n", Array.FindAll(frames, l => !l.Contains(" System.") && !l.Contains("InvokeStub_")));
+            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message + "\n" + stack.TrimEnd(), exception.StackTrace);
+        }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
         public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message?.ToString(), null); }

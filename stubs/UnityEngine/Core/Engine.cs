@@ -58,13 +58,29 @@ namespace UnityEngine.StandIn
         }
 
         // ---------------- lifecycle ----------------
+        static List<MonoBehaviour> loading;
+
         internal static void ComponentAdded(Component c)
         {
             if (c is MonoBehaviour mb)
             {
                 behaviours.Add(mb);
-                if (c.gameObjectRef.activeInHierarchy) Activate(mb);
+                if (loading != null) loading.Add(mb);
+                else if (c.gameObjectRef.activeInHierarchy) Activate(mb);
             }
+        }
+
+        /// <summary>Builds a scene's objects: components added inside the action wake (Awake, OnEnable) only once all
+        /// of them exist, in the order they were added, as in a loaded scene.</summary>
+        public static void BuildScene(Action build)
+        {
+            var outer = loading;
+            loading = new List<MonoBehaviour>();
+            var added = loading;
+            try { build(); }
+            finally { loading = outer; }
+            foreach (var mb in added)
+                if (!mb.destroyed && mb.gameObjectRef.activeInHierarchy) Activate(mb);
         }
 
         static void Activate(MonoBehaviour mb)

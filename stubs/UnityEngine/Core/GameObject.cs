@@ -93,6 +93,11 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             components.Add(c);
+            if (isPlaceholder)
+            {
+                Cloner.ApplySerializedDefaults(c);
+                Cloner.FillReferences(c);
+            }
             Engine.ComponentAdded(c);
             return c;
         }

@@ -133,6 +133,7 @@ namespace UnityEngine
                     var so = ScriptableObject.CreateInstance(type);
                     jo.Remove("m_Script");
                     JsonConvert.PopulateObject(jo.ToString(), so, JsonSettings);
+                    StandIn.Cloner.ApplySerializedDefaults(so);
                     so.name = Path.GetFileNameWithoutExtension(file);
                     return so;
                 }
