@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    public static class SceneTable
+    public static partial class SceneTable
     {
         public class Root
         {
@@ -21,27 +21,20 @@ namespace Host
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
-        /// <summary>Scene names by build index.</summary>
-        public static readonly string[] Names = { "Menu" };
+        /// <summary>Scene names by build index: the menu, the maps of DataContainer.allMapsForGame (scene = map position
+        /// + 1), the level editor (Constants.EDITOR_LEVEL), the kart race and the lightsaber-mode menu.</summary>
+        public static readonly string[] Names = { "Menu", "China", "Western", "Subway", "LevelEditor", "CarsScene1", "LightsaberMenu" };
 
-        /// <summary>The root objects and scripts of each scene, by build index.</summary>
-        public static readonly Dictionary<int, Root[]> Scenes = new Dictionary<int, Root[]>
+        /// <summary>The root objects and scripts of each scene, by build index (each row in host/Scenes/).</summary>
+        public static Dictionary<int, Root[]> Scenes => new Dictionary<int, Root[]>
         {
-            {
-                0, new[]
-                {
-                    new Root("SplashCanvas/SplashScreen", null, typeof(SplashScreen)),
-                    new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(ServerControl)),
-                    new Root("Main Camera", "MainCamera", typeof(Camera), typeof(AudioListener), typeof(CameraAudioMainMenu)),
-                    new Root("DF2Canvas/pnlShop/ScrollerGunsContainer/ScrollerGuns", null, typeof(SetGunsModule)),
-                    new Root("DF2Canvas/pnlRateUs/pnlRateContainer", null, typeof(BGTween), typeof(BGTween)),
-                    new Root("DF2Canvas/pnlMasterNotifications/pnlSideBarNotifications", null, typeof(BGTween), typeof(BGTween)),
-                    new Root("DF2Canvas/pnlMasterNotifications/pnlContent", null, typeof(BGTween), typeof(BGTween)),
-                    new Root("DF2Canvas/pnlMasterNotificationsPopup/pnlContent", null, typeof(BGTween), typeof(BGTween)),
-                    new Root("DF2Canvas/pnlCoins/ScrollContainerCoins/Child0/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
-                    new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
-                }
-            },
+            { 0, Menu },
+            { 1, Map },
+            { 2, Map },
+            { 3, Map },
+            { 4, LevelEditor },
+            { 5, Cars },
+            { 6, LightsaberMenu },
         };
 
         /// <summary>Makes Engine load scenes through this table.</summary>
