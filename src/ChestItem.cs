@@ -149,8 +149,8 @@ public class ChestItem : MonoBehaviour
             case ChestState.locked:
                 if (PlayerPrefs.HasKey(keyName))
                 {
-                    // The saved string must match this exact pattern or ParseExact throws.
-                    DateTime lastTimeSaved = DateTime.ParseExact(PlayerPrefs.GetString(keyName), "MM/dd/yyyy h:mm:ss", null);
+                    // Read back as written: time.ToString() in the current culture.
+                    DateTime lastTimeSaved = DateTime.Parse(PlayerPrefs.GetString(keyName));
                     chestTime = (float)lastTimeSaved.Subtract(currentTime).TotalSeconds;
 
                     if (chestTime > 0)
