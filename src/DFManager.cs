@@ -748,6 +748,8 @@ public partial class DfManager : MonoBehaviour
         {
             DailyQuestsManager.singleton = new DailyQuestsManager();
             DailyQuestsManager.singleton.Initialize((Characters)Resources.Load("charactersData"));
+            // A completed quest pays its reward through the shop of whichever scene is running.
+            DailyQuestsManager.singleton.onQuestCompleted += quest => FindObjectOfType<Shop>().AddCrystals(quest.GetRewardValue());
         }
         // Reading AchivementPoints recomputes the total from the achievements singleton, so it
         // must be created first.

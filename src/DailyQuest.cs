@@ -53,7 +53,7 @@ public class DailyQuest
     public DailyQuestsManager.DailyQuestType GetMyType() { return myType; }
 
     /// <summary>
-    /// Sets the flag and raises completion; this class never compares the tracked count with
+    /// Sets the flag and raises completion; UpdateTrackingValue calls it once the count reaches
     /// completitionValue.
     /// </summary>
     public void SetToCompleted()
@@ -70,6 +70,8 @@ public class DailyQuest
     {
         trackingValue += val;
         OnTrackingValueChanged(ID, trackingValue);
+        if (!completed && trackingValue >= completitionValue)
+            SetToCompleted();
     }
 
     private void OnTrackingValueChanged(int id, int value)

@@ -11,8 +11,8 @@ public class DailyQuestsManager
     private Characters cData;
 
     /// <summary>
-    /// Keyed by quest type, then by quest ID; a type's inner dictionary throws on a duplicate ID,
-    /// so two guns or maps sharing an ID would stop the build.
+    /// Keyed by quest type, then by quest ID (the per-map weapon quests by their position, as
+    /// their ID is the gun's); a type's inner dictionary throws on a duplicate key.
     /// </summary>
     public Dictionary<DailyQuestType, Dictionary<int, DailyQuest>> allDailyQuests;
     /// <summary>
@@ -57,6 +57,9 @@ public class DailyQuestsManager
 
     public void Initialize(Characters charData)
     {
+        cData = charData;
+        CreateAllQuests();
+        SetupQuests();
     }
 
     /// <summary>
@@ -102,10 +105,10 @@ public class DailyQuestsManager
                         for (int j = 0; j < Helpers.DataCont.allMapsForGame.MapsForGame.Count; j++)
                         {
 
-                            // The quest ID is the gun ID, so a second map for the same gun gives a
-                            // duplicate key, and Add throws whenever there is more than one map.
+                            // The quest ID is the gun ID, so the catalogue keys these quests by their
+                            // position in it: one quest per gun and map.
                             var d = new DailyQuest(Helpers.DataCont.allGunsAvailable[i].ID, "Get " + weaponOnMapKillNumber + " kills with " + Helpers.DataCont.allGunsAvailable[i].Name + " on " + Helpers.DataCont.allMapsForGame.MapsForGame[j].Name + " map.", weaponOnMapKillNumber, weaponOnMapKillReward, DailyQuestType.xKillsWithWeaponOnXMap, true, Helpers.DataCont.allMapsForGame.MapsForGame[j].ID);
-                            this.allDailyQuests[DailyQuestType.xKillsWithWeaponOnXMap].Add(d.ID, d);
+                            this.allDailyQuests[DailyQuestType.xKillsWithWeaponOnXMap].Add(this.allDailyQuests[DailyQuestType.xKillsWithWeaponOnXMap].Count, d);
                         }
                     }
                     break;
@@ -139,10 +142,9 @@ public class DailyQuestsManager
                         for (int j = 0; j < Helpers.DataCont.allMapsForGame.MapsForGame.Count; j++)
                         {
 
-                            // As above, the gun ID is the key, so several maps per gun give
-                            // duplicate keys; the map ID goes into uniqueID.
+                            // As above, keyed by position; the map ID goes into uniqueID.
                             var d = new DailyQuest(Helpers.DataCont.allGunsAvailable[i].ID, "Get " + weaponOnMapKillNumberInOneGame + " kills with " + Helpers.DataCont.allGunsAvailable[i].Name + " on " + Helpers.DataCont.allMapsForGame.MapsForGame[j].Name + " map in a single game.", weaponOnMapKillNumberInOneGame, weaponOnMapKillRewardInOneGame, DailyQuestType.xKillsWithWeaponOnXMapInOneGame, true, Helpers.DataCont.allMapsForGame.MapsForGame[j].ID);
-                            this.allDailyQuests[DailyQuestType.xKillsWithWeaponOnXMapInOneGame].Add(d.ID, d);
+                            this.allDailyQuests[DailyQuestType.xKillsWithWeaponOnXMapInOneGame].Add(this.allDailyQuests[DailyQuestType.xKillsWithWeaponOnXMapInOneGame].Count, d);
                         }
                     }
                     break;
@@ -156,8 +158,8 @@ public class DailyQuestsManager
 
                         int monstKillValue = 10;
                         int monstKillReward = 20;
-                        // Monster and player quests use cData, which is set nowhere in this file,
-                        // so it must be assigned before this runs.
+                        // Monster and player quests use cData, the characters asset Initialize
+                        // was given.
                         for (int i = 0; i < cData.allMonstersAvailable.Count; i++)
                         {
 
@@ -342,9 +344,9 @@ public class DailyQuestsManager
 
     private void QuestIsCompleted(DailyQuestType type, int questID)
     {
-        // The quest is read from the full catalogue by type and ID, so the completed quest must
-        // still be in allDailyQuests or the lookup throws.
-        DailyQuest quest = allDailyQuests[type][questID];
+        // The completed quest is the active one of its type (the catalogue keys per-map quests
+        // by position, not by ID).
+        DailyQuest quest = activeDailyQuests[type][questID];
 
         if (this.activeDailyQuests != null)
         {
