@@ -170,11 +170,12 @@ public partial class DfManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Completes immediately without doing anything. Callers can still start it as a coroutine.
+	/// Asks for the server time, then runs the streak check, which offers the day's reward.
 	/// </summary>
 	public IEnumerator CheckDailyPrice()
 	{
-		yield break;
+		yield return StartCoroutine(GetTimeDate(true));
+		CheckDaysPlayed();
 	}
 
 	public void CheckDaysPlayed()
@@ -222,6 +223,9 @@ public partial class DfManager : MonoBehaviour
 
 					}
 					PlayerPrefs.SetInt("daysPlayed", daysPlayed);
+					// A new day offers the reward of the streak's slot; ClaimYourPrize pays it.
+					RewardsSelectedIndex = daysPlayed;
+					pnlRewards.SetActive(true);
 				}
 			}			
 			// Always overwrites the stored first-play time with the current server time, even on
@@ -425,6 +429,10 @@ public partial class DfManager : MonoBehaviour
 	public void LocalRoomsFromMultiplayer()
 	{
 		Constants.IS_LOCAL_GAME = true;
+		// The local room is made on the map and in the match style chosen in the multiplayer
+		// panel, as StartMultiplayer does for a global one.
+		tableNumber = coverflowMaps.parent.GetComponent<ScrollRectSnap>().currentSelectedIndex + 1;
+		Constants.DEATHMACH = TeamDeath == 1;
 
 		cm.Play();
 		pnlMultiplayer.SetActive(false);
