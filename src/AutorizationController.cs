@@ -4,9 +4,9 @@
 // MenuManagerLightSaber.cs). The service is reached over WWW at a *.example host, which the
 // WWW stand-in sends to the game server stand-in (stubs/GameServer).
 //
-// PlayerPrefs written here, all read elsewhere: "PlayerEmail", "PlayerPassword" (the hash),
-// "PlayerID" (set once the server accepted the sign-in; guests have none), "userEmail" (score
-// upload and top-list highlight) and "LoggedIn" (1/0).
+// PlayerPrefs written here, all read elsewhere: "PlayerEmail" (also the score upload's and the
+// top-list highlight's email), "PlayerPassword" (the hash), "PlayerID" (set once the server
+// accepted the sign-in; guests have none) and "LoggedIn" (1/0).
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -190,7 +190,6 @@ public class AutorizationController : MonoBehaviour
 
         int userId = user.UserId;
         PlayerPrefs.SetInt("PlayerID", userId);
-        PlayerPrefs.SetString("userEmail", email);
         PlayerPrefs.SetInt("LoggedIn", 1);
         Debug.Log("Signed in as " + email + " (user " + userId + ").");
 

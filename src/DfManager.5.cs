@@ -577,7 +577,7 @@ public partial class DfManager : MonoBehaviour {
 
         // A row is highlighted only when both the stored email and the stored player name match
         // that entry.
-        if (_email == PlayerPrefs.GetString("userEmail") && _nick == PlayerPrefs.GetString("playerName")) {
+        if (_email == PlayerPrefs.GetString("PlayerEmail") && _nick == PlayerPrefs.GetString("playerName")) {
             Color tempColor = Color.white;
             tempColor.a = 0.5f;
             control.color = Color.yellow;

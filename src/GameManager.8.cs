@@ -494,7 +494,7 @@ public partial class GameManager : MonoBehaviour
 		Dictionary<string, object> ht = new Dictionary<string, object>();
 
 		ht.Add("nickname", PlayerPrefs.GetString("playerName"));
-		ht.Add("email", PlayerPrefs.GetString("userEmail"));
+		ht.Add("email", PlayerPrefs.GetString("PlayerEmail"));
 		ht.Add("score", Achivements.singleton.AchivementPoints);
 		ht.Add("appid", 0);
 		ht.Add("UDID", SystemInfo.deviceUniqueIdentifier);
