@@ -18,6 +18,14 @@ namespace Host
             new Root("DF2Canvas/pnlMasterNotificationsPopup/pnlContent", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas/pnlCoins/ScrollContainerCoins/Child0/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
             new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
+            new Root("DF2Canvas/pnlMainMenu/pnlChest/btnLeftChest", null, typeof(ChestItem)),
+            new Root("DF2Canvas/pnlMainMenu/pnlChest/btnRightChest", null, typeof(ChestItem)),
+            new Root("DF2Canvas/pnlGameModes/TablesContainer/TablesSmallContainer/TablesG", null, typeof(GridLayoutGroup), typeof(SimpleSlideshow)),
+            new Root("DF2Canvas/pnlMultiplayer/TablesContainer/TablesSmallContainer/TablesG", null, typeof(GridLayoutGroup), typeof(SimpleSlideshow)),
+            new Root("DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer/Tables", null, typeof(GridLayoutGroup), typeof(SimpleSlideshow), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlTeam/spnlNeutralTeamContainer/spnlNeutralTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlTeam/spnlRedTeamContainer/spnlRedTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlTeam/spnlBlueTeamContainer/spnlBlueTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
         };
     }
 }
