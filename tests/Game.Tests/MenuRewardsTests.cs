@@ -1,0 +1,203 @@
+// The menu's rewards: silver and gold chests, achievements and the rank, daily quests, the daily login reward and
+// the leaderboard.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MenuRewardsTests : MenuTest
+    {
+        const string Chest = "DF2Canvas/pnlMainMenu/pnlChest/";
+        static ChestItem Silver { get { return At<ChestItem>(Chest + "btnLeftChest"); } }
+
+        [Fact]
+        public void SilverChestLocksOnServerTimeOpensEarlyForCoinsAndGivesItsPrizes()
+        {
+            LoadScene(0);
+            Engine.Run(1);
+            int coins = Crystals;
+
+            Silver.btnClicked();
+            Engine.Run(1);
+            double hours = (DateTime.Parse(PlayerPrefs.GetString("SilverChestTime")) - DateTime.Now).TotalHours;
+            Assert.InRange(hours, Constants.CHEST_SILVER_DELAY - 0.1, Constants.CHEST_SILVER_DELAY);
+
+            Silver.btnClicked();
+            At<Button>("DF2Canvas/pnlMainMenu/pnlOpenChestBeforeTimer/btnYesOpenBeforeTime").onClick.Invoke();
+            Assert.Equal(coins - Constants.SILVER_CHEST_COST_BEFORE_TIME, Crystals);
+            Assert.False(PlayerPrefs.HasKey("SilverChestTime"));
+
+            Silver.btnClicked();
+            Assert.True(Obj(Chest + "pnlChestPrize").activeSelf);
+            Assert.NotEqual("", Text(Chest + "pnlChestPrize/GunCard/lblTitle"));
+            Menu.NextPrize();
+            Menu.NextPrize();
+            Assert.False(Obj(Chest + "pnlChestPrize").activeSelf);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void ChestTappedTwiceBeforeTheServerTimeReadsItsSavedUnlockBack()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                LoadScene(0);
+                Engine.Run(1);
+                Silver.btnClicked();
+                Silver.btnClicked();
+                Engine.Run(1);
+                Assert.Empty(Exceptions);
+                Assert.Matches(@"^0[34]h:\d\dm:\d\ds$", Text(Chest + "btnLeftChest/Text"));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+        }
+    
+        [Fact]
+        public void UpgradeAchievementShowsItsBannerAndItsRowAndRaisesTheRank()
+        {
+            // The bundled catalogue (AchievementsSettings) holds no achievements: this test gives it one.
+            var knifeUpgrades = new Achievement(1, "Knife master", "Upgrade the knife", Achivements.AchievementType.WeaponUpgrade,
+                10, false, "Achivements/Knife", "Achivements/KnifeLocked", true, new List<int> { 0, 1, 3 }, false, "");
+            using (WithAchievements(knifeUpgrades))
+            {
+                LoadScene(0);
+                Assert.Equal(Constants.TO_PRIVATE_STRING, Text("DF2Canvas/pnlProfile/pnlRank/lblCurrentRank"));
+
+                Find<Shop>().ActivatedGun(1);
+                Assert.Equal("Knife master", Text("DF2Canvas/pnlDisplayAchievements/sldAchievement/Fill Area/Fill/pnlAchievementSldDisplay/txtName"));
+                Menu.AchivementsFromMain();
+                Assert.Contains(Obj("DF2Canvas/pnlAchievements/pnlAchievementsChild/scrlPnlAchievementsContainer/scrlPnlAchievements")
+                    .GetComponentsInChildren<TMPro.TextMeshProUGUI>(), t => t.text == "Knife master");
+
+                LoadScene(0);
+                Assert.Equal(Constants.TO_PRIVATE2_STRING, Text("DF2Canvas/pnlProfile/pnlRank/lblCurrentRank"));
+                Assert.Empty(Exceptions);
+            }
+        }
+
+        [Fact]
+        public void DailyQuestsAreMadeTrackedAndPaid()
+        {
+            LoadScene(0);
+            var quests = DailyQuestsManager.singleton.activeDailyQuests;
+            Assert.Equal(3, quests.Count);
+            DailyQuest quest = quests.Values.First().Values.Single();
+            int coins = Crystals;
+
+            quest.UpdateTrackingValue(1);
+            Assert.True(PlayerPrefs.HasKey("DailyQuests"));
+            Assert.False(quest.IsCompleted());
+
+            quest.UpdateTrackingValue(100);
+            Assert.True(quest.IsCompleted());
+            Assert.Equal(coins + quest.GetRewardValue(), Crystals);
+            Assert.DoesNotContain(quest.GetMyType(), quests.Keys);
+        }
+
+        [Fact]
+        public void QuestProgressIsReadBackOnTheNextStart()
+        {
+            LoadScene(0);
+            DailyQuest quest = DailyQuestsManager.singleton.activeDailyQuests.Values.First().Values.Single();
+            quest.UpdateTrackingValue(1);
+
+            var next = new DailyQuestsManager();
+            next.Initialize((Characters)Resources.Load("charactersData"));
+            Assert.Equal(
+                DailyQuestsManager.singleton.activeDailyQuests.Select(q => q.Key + ":" + q.Value.Keys.Single()).OrderBy(k => k),
+                next.activeDailyQuests.Select(q => q.Key + ":" + q.Value.Keys.Single()).OrderBy(k => k));
+        }
+
+        [Fact]
+        public void DailyRewardIsOfferedOnTheNextDayAndClaimed()
+        {
+            PlayerPrefs.SetString("firstTimePlaying", DateTime.Now.AddDays(-1).ToString());
+            PlayerPrefs.SetInt("daysPlayed", 1);
+            LoadScene(0);
+            Engine.Run(1);
+            Assert.True(Obj("DF2Canvas/pnlMainMenu/pnlReward").activeSelf);
+            // The streak counts only days of one year: on 1 January yesterday starts it again.
+            bool sameYear = DateTime.Now.DayOfYear > 1;
+            Assert.Equal(sameYear ? 2 : 0, Menu.RewardsSelectedIndex);
+            int coins = Crystals;
+
+            Menu.ClaimYourPrize();
+            Assert.Equal(coins + (sameYear ? 20 : 12), Crystals);
+            Assert.False(Obj("DF2Canvas/pnlMainMenu/pnlReward").activeSelf);
+        }
+
+        [Fact]
+        public void DailyRewardIsNotOfferedTwiceOnOneDay()
+        {
+            PlayerPrefs.SetString("firstTimePlaying", DateTime.Now.ToString());
+            LoadScene(0);
+            Engine.Run(1);
+            Assert.False(Obj("DF2Canvas/pnlMainMenu/pnlReward").activeSelf);
+        }
+
+        [Fact]
+        public void LeaderboardListsTheTopScoresAndMarksThePlayersOwn()
+        {
+            PostScore("Ann", "ann@mail.com", 90);
+            PostScore("Me", "me@mail.com", 40);
+            PlayerPrefs.SetString("playerName", "Me");
+            PlayerPrefs.SetString("PlayerEmail", "me@mail.com");
+            // The row prefab is missing art: a blank prefab; its label is what the menu fills.
+            var row = (GameObject)Resources.Load("UGUIPrefabs/lblPlayerLeaderboardUGUI");
+            if (row.GetComponents<TMPro.TextMeshProUGUI>().Length == 0) row.AddComponent<TMPro.TextMeshProUGUI>();
+            LoadScene(0);
+
+            Menu.LeaderboardFormMain();
+            Engine.Run(1);
+            var rows = Obj("DF2Canvas/pnlLeaderboard/scrlPnlLeaderboardContainer/scrlPnlLeaderboardContainer/scrlPnlLeaderboard")
+                .GetComponentsInChildren<TMPro.TextMeshProUGUI>().Where(t => t.text.Contains(" - ")).ToList();
+            Assert.Equal(new[] { "1 - Ann", "2 - Me" }, rows.Select(r => r.text));
+            Assert.Equal(Color.yellow, rows[1].color);
+            Assert.NotEqual(Color.yellow, rows[0].color);
+        }
+
+        /// <summary>A score as a finished match sends it (GameManager.SendScore).</summary>
+        void PostScore(string nick, string email, int score)
+        {
+            string json = "{\"nickname\":\"" + nick + "\",\"email\":\"" + email + "\",\"score\":" + score + ",\"appid\":0,\"UDID\":\"" + nick + "\"}";
+            using (var http = new System.Net.Http.HttpClient())
+                http.GetStringAsync(Server.BaseUrl + "/Service/UserService/SetScore?ht=" + Uri.EscapeDataString(json)).Wait();
+        }
+
+        /// <summary>Loads the achievements catalogue from a copy of the resources holding these achievements.</summary>
+        static IDisposable WithAchievements(params Achievement[] list)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "res-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string file in Directory.GetFiles(Resources.Root)) File.CreateSymbolicLink(Path.Combine(dir, Path.GetFileName(file)), file);
+            var catalogue = Enum.GetValues(typeof(Achivements.AchievementType)).Cast<Achivements.AchievementType>()
+                .ToDictionary(t => t, t => list.Where(a => a.Type == t).ToDictionary(a => a.ID));
+            File.Delete(Path.Combine(dir, "AchievementsSettings.txt"));
+            File.WriteAllText(Path.Combine(dir, "AchievementsSettings.txt"), Helpers.SerializeBinaryDataToString(catalogue));
+            Environment.SetEnvironmentVariable("GAME_RESOURCES", dir);
+            UnityEngine.Object.DestroyImmediate(Resources.Load<TextAsset>("AchievementsSettings"), true);
+            return new Undo(() =>
+            {
+                Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
+                UnityEngine.Object.DestroyImmediate(Resources.Load<TextAsset>("AchievementsSettings"), true);
+                Directory.Delete(dir, true);
+            });
+        }
+
+        sealed class Undo : IDisposable
+        {
+            readonly Action undo;
+            public Undo(Action undo) { this.undo = undo; }
+            public void Dispose() { undo(); }
+        }
+    }
+}
