@@ -27,6 +27,7 @@ namespace Host
             new Root("DF2Canvas/pnlTeam/spnlNeutralTeamContainer/spnlNeutralTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
             new Root("DF2Canvas/pnlTeam/spnlRedTeamContainer/spnlRedTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
             new Root("DF2Canvas/pnlTeam/spnlBlueTeamContainer/spnlBlueTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlOurGames/GamesScroller", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
         };
     }
 }
