@@ -12,6 +12,7 @@ namespace Game.Tests
     {
         protected readonly GameServer.Server Server = GameServer.Server.StartOnFreePort();
         protected readonly List<string> Exceptions = new List<string>();
+        protected readonly List<string> Logs = new List<string>();
 
         protected MenuTest()
         {
@@ -32,6 +33,7 @@ namespace Game.Tests
 
         void Logged(string condition, string stackTrace, LogType type)
         {
+            Logs.Add(condition);
             if (type == LogType.Exception) Exceptions.Add(condition);
         }
 
