@@ -29,6 +29,7 @@ namespace Game.Tests
             Constants.DEATHMACH = false;
             Constants.TEAM_PLAYER = 0;
             Constants.GAMEMODE = ModType.shooter;
+            Constants.NUMBER_OF_ENEMIES = 6;
         }
 
         void Logged(string condition, string stackTrace, LogType type)

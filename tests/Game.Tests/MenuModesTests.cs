@@ -1,0 +1,147 @@
+// Starting each mode from the menu: the scene that loads and the state it reads (Constants, the table number).
+// The scenes' own content is another job's; these tests stop at the load.
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MenuModesTests : MenuTest
+    {
+        const string GameModes = "DF2Canvas/pnlGameModes/TablesContainer/TablesSmallContainer";
+        const string Maps = "DF2Canvas/pnlMultiplayer/TablesContainer/TablesSmallContainer";
+        const string SurvivalMaps = "DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer";
+
+        public MenuModesTests()
+        {
+            PlayerPrefs.SetString("playerName", "Bob");
+        }
+
+        [Fact]
+        public void GlobalDeathmatchStartsOnTheChosenMap()
+        {
+            LoadScene(0);
+            Menu.GameModesFromMain();
+            Menu.StartMapChoice();
+            Choose(Maps, 1);
+            Menu.StartMultiplayer();
+            Engine.Step();
+            Assert.False(Constants.IS_SINGLE_PLAYER);
+            Assert.False(Constants.IS_LOCAL_GAME);
+            Assert.True(Constants.DEATHMACH);
+            Assert.Equal(ModType.shooter, Constants.GAMEMODE);
+            Assert.True(Network.isServer);
+
+            Engine.Run(2);
+            Assert.Equal(2, Engine.LoadedScene);
+        }
+
+        [Fact]
+        public void LocalTeamRoomStartsOnTheChosenMap()
+        {
+            LoadScene(0);
+            Menu.GameModesFromMain();
+            Menu.CheckedTeamfight();
+            Menu.StartMapChoice();
+            Choose(Maps, 1);
+            Menu.LocalRoomsFromMultiplayer();
+            At<TMP_InputField>("DF2Canvas/pnlLocalRooms/tbPassword").text = "secret";
+            Menu.SearchForLocalRooms();
+            Menu.TeamFromLocalRooms();
+            Menu.AddPlayerToRedTeam();
+            Menu.CreateRoomLocal();
+            Assert.True(Constants.IS_LOCAL_GAME);
+            Assert.False(Constants.DEATHMACH);
+            Assert.Equal(1, Constants.TEAM_PLAYER);
+
+            Engine.Run(2);
+            Assert.Equal(2, Engine.LoadedScene);
+        }
+
+        [Fact]
+        public void LocalRoomFollowsTheDeathmatchChoice()
+        {
+            LoadScene(0);
+            Menu.GameModesFromMain();
+            Menu.CheckedDeathmatch();
+            Menu.StartMapChoice();
+            Menu.LocalRoomsFromMultiplayer();
+            At<TMP_InputField>("DF2Canvas/pnlLocalRooms/tbPassword").text = "secret";
+            Menu.TeamFromLocalRooms();
+            Assert.True(Constants.DEATHMACH);
+
+            Engine.Run(2);
+            Assert.Equal(1, Engine.LoadedScene);
+        }
+
+        [Fact]
+        public void LockedMapDoesNotStart()
+        {
+            LoadScene(0);
+            Menu.GameModesFromMain();
+            Menu.StartMapChoice();
+            Choose(Maps, 2);
+            Menu.StartMultiplayer();
+            Engine.Run(2);
+            Assert.Equal(0, Engine.LoadedScene);
+            Assert.Equal("You need to unlock this map", Text("DF2Canvas/pnlGNotification/lblGNotificationText"));
+        }
+
+        [Fact]
+        public void SurvivalStartsSinglePlayerOnTheChosenMap()
+        {
+            LoadScene(0);
+            Menu.SurvivalFromMainMenu();
+            Choose(SurvivalMaps, 1);
+            At<TMP_InputField>("DF2Canvas/pnlSurvival/pnlMaxEnemies/tbMaxEnemies").text = "4";
+            Menu.StartSurvival();
+            Assert.True(Constants.IS_SINGLE_PLAYER);
+            Assert.Equal(4, Constants.NUMBER_OF_ENEMIES);
+
+            Engine.Run(2);
+            Assert.Equal(2, Engine.LoadedScene);
+            Assert.True(ServerControl.instance == null);
+        }
+
+        [Fact]
+        public void CampaignLevelStartsSinglePlayerOnItsMap()
+        {
+            Helpers.DataCont.allCampaigne.Add(new Node { ID = 0, MapID = Helpers.DataCont.allMapsForGame.mapsForGame[1].ID });
+            LoadScene(0);
+            Menu.StartCambaignLevel(0);
+            Assert.True(Constants.IS_SINGLE_PLAYER);
+            Assert.Equal(ModType.campaign, Constants.GAMEMODE);
+
+            Engine.Step();
+            Assert.Equal(2, Engine.LoadedScene);
+        }
+
+        [Fact]
+        public void LevelEditorStartsFromTheMenu()
+        {
+            LoadScene(0);
+            Menu.LevelEditorFromMainMenu();
+            Assert.Equal(ModType.levelEditor, Constants.GAMEMODE);
+
+            Engine.Step();
+            Assert.Equal(Constants.EDITOR_LEVEL, Engine.LoadedScene);
+        }
+
+        [Fact]
+        public void HunterStartsAMatchInHunterMode()
+        {
+            Helpers.DataCont.hasMonsters = true;
+            LoadScene(0);
+            Menu.HunterFromMain();
+            Choose(GameModes, Helpers.DataCont.allGameModesForGame.FindIndex(m => m.id == ModType.hunter));
+            Menu.StartMapChoice();
+            Menu.StartMultiplayer();
+            Assert.Equal(ModType.hunter, Constants.GAMEMODE);
+
+            Engine.Run(2);
+            Assert.Equal(1, Engine.LoadedScene);
+        }
+    }
+}
