@@ -151,9 +151,6 @@ namespace Game.Tests
             PostScore("Me", "me@mail.com", 40);
             PlayerPrefs.SetString("playerName", "Me");
             PlayerPrefs.SetString("PlayerEmail", "me@mail.com");
-            // The row prefab is missing art: a blank prefab; its label is what the menu fills.
-            var row = (GameObject)Resources.Load("UGUIPrefabs/lblPlayerLeaderboardUGUI");
-            if (row.GetComponents<TMPro.TextMeshProUGUI>().Length == 0) row.AddComponent<TMPro.TextMeshProUGUI>();
             LoadScene(0);
 
             Menu.LeaderboardFormMain();
