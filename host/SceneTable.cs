@@ -16,7 +16,8 @@ namespace Host
             public string Name;
             public string Tag;
             public Type[] Scripts;
-            /// <summary>Inspector settings of the scripts, "field=value;field=value".</summary>
+            /// <summary>Inspector settings of the scripts, "field=value;field=value" (a field or property; a reference to
+            /// scene content is the path of a child of the row's object).</summary>
             public string Set = "";
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
@@ -60,8 +61,15 @@ namespace Host
                         var c = go.AddComponent(t);
                         foreach (var setting in r.Set.Split(';', StringSplitOptions.RemoveEmptyEntries))
                         {
-                            var f = t.GetField(setting.Split('=')[0]);
-                            if (f != null) f.SetValue(c, Convert.ChangeType(setting.Split('=')[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                            var kv = setting.Split('=');
+                            var f = t.GetField(kv[0]);
+                            var p = f == null ? t.GetProperty(kv[0]) : null;
+                            var type = f != null ? f.FieldType : p?.PropertyType;
+                            if (type == null) continue;
+                            // A reference to scene content names a child of the row's object, e.g. a ScrollRect's content.
+                            object v = typeof(Component).IsAssignableFrom(type) ? go.transform.Find(kv[1]).GetComponent(type)
+                                : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
+                            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
                         }
                     }
                 }

@@ -17,6 +17,10 @@ namespace Host
             new Root("DF2Canvas/pnlMasterNotifications/pnlContent", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas/pnlMasterNotificationsPopup/pnlContent", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas/pnlCoins/ScrollContainerCoins/Child0/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
+            new Root("DF2Canvas/pnlMultiplayer/TablesContainer/TablesSmallContainer", null, typeof(ScrollRect), typeof(ScrollRectSnap)) { Set = "content=TablesG" },
+            new Root("DF2Canvas/pnlMultiplayer/TablesContainer/TablesSmallContainer/TablesG", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler), typeof(SimpleSlideshow)) { Set = "isGrid=true" },
+            new Root("DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer", null, typeof(ScrollRect), typeof(ScrollRectSnap)) { Set = "content=Tables" },
+            new Root("DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer/Tables", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler), typeof(SimpleSlideshow)) { Set = "isGrid=true" },
             new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
         };
     }
