@@ -1,4 +1,4 @@
-// Test helpers: each test gets fresh PlayerPrefs, a fresh engine and the host's scene table.
+// Test helpers: each test gets fresh PlayerPrefs, a fresh engine, the host's scene table and its own game server stand-in.
 using System;
 using System.IO;
 using UnityEngine;
@@ -12,11 +12,14 @@ namespace Game.Tests
     public abstract class GameTest : IDisposable
     {
         readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+        readonly GameServer.Server server = GameServer.Server.StartOnFreePort();
 
         protected GameTest()
         {
             Engine.Reset();
             PlayerPrefs.UseFile(prefsFile);
+            WWW.ServerBase = server.BaseUrl;
+            Helpers.DataCont = null;
             Host.SceneTable.Install();
         }
 
@@ -32,6 +35,7 @@ namespace Game.Tests
         public void Dispose()
         {
             Engine.Reset();
+            server.Stop();
             if (File.Exists(prefsFile)) File.Delete(prefsFile);
         }
     }
