@@ -109,7 +109,9 @@ namespace UnityEngine.StandIn
 
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
-            foreach (var g in Tree(go, false).ToList())
+            // The object itself has just changed its own flag (so Tree would skip it when it turns inactive); below it,
+            // the objects that are active themselves change with it.
+            foreach (var g in go.transformRef.children.SelectMany(c => Tree(c.gameObjectRef, false)).Prepend(go).ToList())
                 foreach (var c in g.components.ToList())
                     if (c is MonoBehaviour mb && !mb.destroyed)
                     {
