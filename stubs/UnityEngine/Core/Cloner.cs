@@ -22,6 +22,7 @@ namespace UnityEngine.StandIn
             GameObject copy = CloneTree(srcGo, map);
             copy.name = srcGo.name + "(Clone)";
             copy.isAsset = false;
+            copy.prefabCopy = srcGo.isAsset || InPrefabCopy(srcGo);
             foreach (var go in Engine.Tree(copy, true)) go.isAsset = false;
             if (parent != null)
             {
@@ -182,7 +183,8 @@ namespace UnityEngine.StandIn
         /// becomes blank content, as missing scene content and art are. Art becomes a blank asset; an object, transform
         /// or engine component a blank child object named after the field; one of the game's components is looked up
         /// on the object itself as GetComponent on a placeholder does, unless the scene already holds one (a scene's
-        /// own script) or it is the component's own type.</summary>
+        /// own script; for an instantiated prefab, which cannot reference the scene, one on a root object: a manager)
+        /// or it is the component's own type.</summary>
         internal static void FillReferences(Component c)
         {
             foreach (var f in SerializedFields(c.GetType()))
@@ -196,7 +198,9 @@ namespace UnityEngine.StandIn
                 else if (typeof(Component).IsAssignableFrom(t))
                 {
                     if (engineType) v = GameObject.CreatePlaceholder(f.Name, c.transform).GetComponent(t);
-                    else if (!t.IsAssignableFrom(c.GetType()) && Engine.FindObjects(t).FirstOrDefault() == null) v = c.gameObject.GetComponent(t);
+                    else if (!t.IsAssignableFrom(c.GetType()) && (!Engine.FindObjects(t).Any() ||
+                        InPrefabCopy(c.gameObject) && !Engine.FindObjects(t).Any(o => ((Component)o).transform.parent == null)))
+                        v = c.gameObject.GetComponent(t);
                 }
                 else if (engineType && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(TextAsset))
                 {
@@ -206,6 +210,14 @@ namespace UnityEngine.StandIn
                 }
                 if (v != null) f.SetValue(c, v);
             }
+        }
+
+        /// <summary>True for an object of an instantiated prefab (a prefab can reference only its own parts).</summary>
+        static bool InPrefabCopy(GameObject go)
+        {
+            for (Transform t = go.transformRef; t != null; t = t.parent)
+                if (t.gameObjectRef.prefabCopy) return true;
+            return false;
         }
 
         static IEnumerable<FieldInfo> AllFields(Type type)

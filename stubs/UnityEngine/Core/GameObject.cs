@@ -19,6 +19,7 @@ namespace UnityEngine
         internal bool isAsset;          // a prefab or loaded asset: not part of the scene
         internal bool isPlaceholder;    // missing scene content or art: GetComponent adds a blank component
         internal bool dontDestroyOnLoad;
+        internal bool prefabCopy;       // the root of an instance of a prefab
 
         public string tag = "Untagged";
         public int layer;
