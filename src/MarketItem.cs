@@ -80,18 +80,6 @@ public class MarketItem : MonoBehaviour
                             Debug.LogError("Succsess");
                         }
                     }
-                    else
-                    {
-                        string[] arr = Helpers.DataCont.GetListNonConsumableForName(productId);
-
-                        if (arr != null)
-                        {
-                            for (int i = 0; i < arr.Length; i++)
-                            {
-                                PlayerPrefs.SetInt(arr[i], 1);
-                            }
-                        }
-                    }
                 }
                 else
                 {
@@ -108,6 +96,18 @@ public class MarketItem : MonoBehaviour
                 Debug.LogError(string.Format("purchasing product {0} result: {1}", productId, didSucceed));
                 if (didSucceed)
                 {
+                    if (buyGame)
+                    {
+                        string[] arr = Helpers.DataCont.GetListNonConsumableForName(productId);
+
+                        if (arr != null)
+                        {
+                            for (int i = 0; i < arr.Length; i++)
+                            {
+                                PlayerPrefs.SetInt(arr[i], 1);
+                            }
+                        }
+                    }
                     if (s != null)
                     {
                         if (ads)

@@ -21,6 +21,8 @@ namespace Host
             new Root("DF2Canvas/pnlMultiplayer/TablesContainer/TablesSmallContainer/TablesG", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler), typeof(SimpleSlideshow)) { Set = "isGrid=true" },
             new Root("DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer", null, typeof(ScrollRect), typeof(ScrollRectSnap)) { Set = "content=Tables" },
             new Root("DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer/Tables", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler), typeof(SimpleSlideshow)) { Set = "isGrid=true" },
+            new Root("DF2Canvas/pnlCarsGame/battlecall_cars", null, typeof(MarketItem)),
+            new Root("DF2Canvas/pnlHunterGame/battlecall_hunter", null, typeof(MarketItem)),
             new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
         };
     }
