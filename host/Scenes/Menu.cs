@@ -23,7 +23,8 @@ namespace Host
             new Root("DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer/Tables", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler), typeof(SimpleSlideshow)) { Set = "isGrid=true" },
             new Root("DF2Canvas/pnlCarsGame/battlecall_cars", null, typeof(MarketItem)),
             new Root("DF2Canvas/pnlHunterGame/battlecall_hunter", null, typeof(MarketItem)),
-            new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
+            new Root("InAPP", null, typeof(InAPP)),
+            new Root("DfManager", null, typeof(AutorizationController), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
         };
     }
 }
