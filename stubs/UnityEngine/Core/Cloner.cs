@@ -213,7 +213,7 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>True for an object of an instantiated prefab (a prefab can reference only its own parts).</summary>
-        static bool InPrefabCopy(GameObject go)
+        internal static bool InPrefabCopy(GameObject go)
         {
             for (Transform t = go.transformRef; t != null; t = t.parent)
                 if (t.gameObjectRef.prefabCopy) return true;

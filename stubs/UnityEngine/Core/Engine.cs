@@ -85,16 +85,20 @@ namespace UnityEngine.StandIn
 
         static void Activate(MonoBehaviour mb)
         {
-            if (!mb.awoken)
-            {
-                mb.awoken = true;
-                Call(mb, "Awake");
-            }
+            Awaken(mb);
             if (mb.enabledFlag && !mb.enabledCalled && !mb.destroyed && mb.gameObjectRef.activeInHierarchy)
             {
                 mb.enabledCalled = true;
                 Call(mb, "OnEnable");
             }
+        }
+
+        /// <summary>Runs Awake once.</summary>
+        internal static void Awaken(MonoBehaviour mb)
+        {
+            if (mb.awoken || mb.destroyed) return;
+            mb.awoken = true;
+            Call(mb, "Awake");
         }
 
         static void Deactivate(MonoBehaviour mb, bool stopCoroutines)

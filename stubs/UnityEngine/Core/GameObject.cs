@@ -110,7 +110,12 @@ namespace UnityEngine
             foreach (var c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             if (isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
-                return AddComponent(type);
+            {
+                var added = AddComponent(type);
+                // A part of an instantiated prefab was there, and awake, when the prefab was instantiated.
+                if (added is MonoBehaviour mb && Cloner.InPrefabCopy(this)) Engine.Awaken(mb);
+                return added;
+            }
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
