@@ -2,7 +2,7 @@
 // input that stand in for touch and the scenes' button bindings:
 //   wait SECONDS            run engine steps for that much game time
 //   call TYPE.METHOD [ARGS] invoke a public method of the live component (as a button's OnClick binding would)
-//   click PATH              invoke the Button's runtime listeners
+//   click PATH              invoke the Button's runtime listeners (a Toggle flips)
 //   type PATH TEXT          set an input field's text
 //   quit
 using System;
@@ -117,8 +117,11 @@ namespace Host
 
         public static void Click(string path)
         {
-            var button = GameObject.Find(path).GetComponent<UnityEngine.UI.Button>();
-            button.onClick.Invoke();
+            var go = GameObject.Find(path);
+            // A touch on a toggle (a checkbox) flips it, which raises its change event.
+            var toggle = go.GetComponents<UnityEngine.UI.Toggle>().FirstOrDefault();
+            if (toggle != null) { toggle.isOn = !toggle.isOn; return; }
+            go.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         }
 
         public static void Type(string path, string text)
