@@ -19,9 +19,9 @@ using UnityEngine;
 public class AutorizationController : MonoBehaviour
 {
     private const string ServiceUrl = "http://users.example:11148/Service/UserService/";
-    // The game's id at the service (the level editor and MenuManagerLightSaber send the same number).
+    // The game's id at the service (the level editor and MenuManagerLightSaber send the same number; the top list
+    // is asked for by it).
     private const int GameId = 4073;
-    private const int TopListSize = 10;
 
     private static readonly Regex EmailPattern = new Regex(@"^[^@\s]+@[^@\s]+\.[^@\s]+$");
     private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings { DateParseHandling = DateParseHandling.None };
@@ -235,7 +235,7 @@ public class AutorizationController : MonoBehaviour
 
     private IEnumerator TopTenCoroutine(int request)
     {
-        WWW www = new WWW(ServiceUrl + "GetTop/" + TopListSize);
+        WWW www = new WWW(ServiceUrl + "GetTop/" + GameId);
         yield return www;
 
         // Only the latest request fills the list.

@@ -9,7 +9,7 @@
 // Routes (all under /Service/UserService/, names case-insensitive, a trailing '/' allowed):
 //   GET  GetTimeAndDate                          -> the clock now, "yyyy-MM-ddTHH:mm:ss" (local time)
 //   GET  SetScore?ht={json}                      -> "true"; json: nickname, email, score, appid, UDID
-//   GET  GetTop/{n}                              -> JSON list of {Nick, Email, Score}, best n first
+//   GET  GetTop/{gameId}                         -> JSON list of {Nick, Email, Score}, the best ten first
 //   POST AddWorld (form Name, Owner, NumberOfVotes, UserID, Thumbnail, FileOfChanges) -> the new id
 //   GET  GetWorld/{id}                           -> JSON {Id, ID, Name, Owner, NumberOfVotes, UserID, FileOfChanges}
 //   GET  GetThumbnail/{id}                       -> the thumbnail as posted (base64 JPG)
@@ -230,7 +230,8 @@ namespace GameServer
 
                 case "gettop":
                     Get(post);
-                    return JsonConvert.SerializeObject(store.GetTop(parts.Length > 1 ? PathInt(parts[1], "n") : 10));
+                    // The segment is the game's id (4073, as the level editor sends): one game here.
+                    return JsonConvert.SerializeObject(store.GetTop(10));
 
                 case "addworld":
                 {
