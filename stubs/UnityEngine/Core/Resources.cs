@@ -2,7 +2,7 @@
 // src/Resources (copied beside the program; the setting GAME_RESOURCES may point elsewhere): a ScriptableObject is a
 // JSON file (its "m_Script" names the class) populated into CreateInstance; a TextAsset is any other file. Missing
 // art or prefabs load as blank placeholders of the asked type; placeholders.txt there says which type an untyped
-// load of a missing path gives (default GameObject).
+// load of a missing path gives (default GameObject; a component type: a prefab holding that component).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -192,6 +192,8 @@ namespace UnityEngine
             if (file != null) result = LoadData(file, systemTypeInstance);
             else if (systemTypeInstance == typeof(TextAsset) || (systemTypeInstance != null && typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance))) result = null;
             else result = Placeholder(path, systemTypeInstance ?? PlaceholderType(path));
+            // An untyped load of a prefab gives its GameObject, also when placeholders.txt names a component it holds.
+            if (systemTypeInstance == null && result is Component held) result = held.gameObject;
             if (result != null) cache[key] = result;
             return result;
         }
