@@ -19,6 +19,7 @@ namespace Game.Tests
             Engine.Reset();
             PlayerPrefs.UseFile(prefsFile);
             WWW.ServerBase = server.BaseUrl;
+            UnityEngine.Object.DestroyImmediate(Helpers.DataCont); // the loaded data asset: each test reads it afresh
             Helpers.DataCont = null;
             Host.SceneTable.Install();
         }
@@ -31,6 +32,9 @@ namespace Game.Tests
         }
 
         protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+        /// <summary>Runs a host command (wait, call, click, type), as the player does at the host.</summary>
+        protected static void Run(string command) { Host.Commands.Run(command); }
 
         public void Dispose()
         {
