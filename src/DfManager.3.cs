@@ -189,7 +189,7 @@ public partial class DfManager : MonoBehaviour
             }
             else
             {
-                goToPanel = "GameModes";
+                goToPanel = "GameModesFromMain";
             }
         }
         else

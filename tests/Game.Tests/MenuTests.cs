@@ -72,6 +72,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ModeChosenWithoutANameAsksForItThenGoesOn()
+        {
+            LoadScene(0);
+            Run("call DfManager.GameModesFromMain");
+            Assert.True(Active("DF2Canvas/pnlProfile"));
+            Run("type " + Profile + "txtbPlayerName Ana");
+            Run("call DfManager.LoginNow");
+            Assert.Equal("Ana", PlayerPrefs.GetString("playerName"));
+            Assert.True(Active("DF2Canvas/pnlGameModes"));
+        }
+
+        [Fact]
         public void SignInIsRefusedForABadEmailOrAnotherPassword()
         {
             LoadScene(0);
