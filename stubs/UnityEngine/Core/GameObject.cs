@@ -19,6 +19,7 @@ namespace UnityEngine
         internal bool isAsset;          // a prefab or loaded asset: not part of the scene
         internal bool isPlaceholder;    // missing scene content or art: GetComponent adds a blank component
         internal bool dontDestroyOnLoad;
+        internal bool prefabCopy;       // the root of an instance of a prefab
 
         public string tag = "Untagged";
         public int layer;
@@ -67,6 +68,11 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (activeSelfFlag == value) return;
+            if (Engine.ChangingActive(this))
+            {
+                Debug.LogError("GameObject is already being activated or deactivated.");
+                return;
+            }
             bool before = activeInHierarchy;
             activeSelfFlag = value;
             bool after = activeInHierarchy;
@@ -109,7 +115,12 @@ namespace UnityEngine
             foreach (var c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             if (isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
-                return AddComponent(type);
+            {
+                var added = AddComponent(type);
+                // A part of an instantiated prefab was there, and awake, when the prefab was instantiated.
+                if (added is MonoBehaviour mb && Cloner.InPrefabCopy(this)) Engine.Awaken(mb);
+                return added;
+            }
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
