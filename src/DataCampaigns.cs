@@ -96,7 +96,7 @@ public class DataCampaigns
             // character that the collectables refer to.
             tempChar1 = Helpers.CharactersData.allCharacters[Helpers.CharactersData.allCharacters.Count - 1];
 
-            int[] ids = new int[] { Helpers.DataCont.GetGunFromName("FirearmGlockColorA").ID };
+            int[] ids = new int[] { Helpers.DataCont.GetGunFromName("65 Firearm_Glock_ColorA").ID };
             tempChar1.weapons = Helpers.DataCont.GetGunsForArray(ids);
             CharSaveGunsUnlocked(tempChar1.weapons);
 
@@ -145,7 +145,7 @@ public class DataCampaigns
                 ID = allGreatItems.Count,
 
                 Name = "Glock",
-                IdOrOtherValueData = Helpers.DataCont.GetGunFromName("FirearmGlockColorA").ID.ToString(),
+                IdOrOtherValueData = Helpers.DataCont.GetGunFromName("65 Firearm_Glock_ColorA").ID.ToString(),
                 State = StateOFCampain.Await,
                 TypeOfItem = CollectableItemType.weapon,
                 MyCondition = CollectableCondition.GiveAway,
@@ -458,7 +458,7 @@ public class DataCampaigns
             // The Knife and the Glock are looked up by name. Renaming either gun breaks these
             // lookups.
             int[] ids2 = new int[] { Helpers.DataCont.GetGunFromName("Knife").ID,
-                                        Helpers.DataCont.GetGunFromName("FirearmGlockColorA").ID};
+                                        Helpers.DataCont.GetGunFromName("65 Firearm_Glock_ColorA").ID};
             node.AllMyGuns = Helpers.DataCont.GetGunsForArray(ids2);
             node.AllAvailableGuns = Helpers.DataCont.GetGunsForArray(ids2);
 
@@ -467,7 +467,7 @@ public class DataCampaigns
             // gcl refers to the same list as node.AllMyGuns, so adding Mark_To_Kill here also adds
             // it to the node's own guns.
             List<GunClass> gcl = node.AllMyGuns;
-            gcl.Add(Helpers.DataCont.GetGunFromName("Mark_To_Kill"));
+            gcl.Add(Helpers.DataCont.GetGunFromName("81 Mark_To_Kill"));
             CharSaveGunsUnlocked(gcl);
 
 
@@ -514,7 +514,7 @@ public class DataCampaigns
                 State = StateOFCampain.Await,
                 TypeOfItem = CollectableItemType.weapon,
                 MyCondition = CollectableCondition.GiveAway,
-                IdOrOtherValueData = Helpers.DataCont.GetGunFromName("Mark_To_Kill").ID.ToString(),
+                IdOrOtherValueData = Helpers.DataCont.GetGunFromName("81 Mark_To_Kill").ID.ToString(),
                 WhenDialogTalk = WhenDialog.none,
                 QuestType = QuestLogType.none,
                 PositionSpawn= new Vector3(0, 0.76f, 0),
@@ -623,7 +623,7 @@ public class DataCampaigns
                 
                 KillsOverTime = 10,
                 TriggerModelType = CollectableCampaigneType.weapon,
-                PrefabTriggerPath = Helpers.DataCont.GetGunFromName("AK47Firearm_Okurok_ColorA").ID.ToString(),
+                PrefabTriggerPath = Helpers.DataCont.GetGunFromName("105 AK47Firearm_Okurok_ColorA").ID.ToString(),
                 QuestDuration = 3f,
 
             };
@@ -640,7 +640,7 @@ public class DataCampaigns
 
                 KillsOverTime = 10,
                 TriggerModelType = CollectableCampaigneType.weapon,
-                PrefabTriggerPath = Helpers.DataCont.GetGunFromName("Mark_To_Kill").ID.ToString(),
+                PrefabTriggerPath = Helpers.DataCont.GetGunFromName("81 Mark_To_Kill").ID.ToString(),
                 QuestDuration = 3f,
             };            
             allQuests.Add(obj);
@@ -688,7 +688,7 @@ public class DataCampaigns
                 CampaignType = CampaigneType.killMoreWithSpecificWeapon,
                 KillsOverTime = 10,
                 TriggerModelType = CollectableCampaigneType.weapon,
-                PrefabTriggerPath = Helpers.DataCont.GetGunFromName("AK47Firearm_Okurok_ColorA").ID.ToString(),
+                PrefabTriggerPath = Helpers.DataCont.GetGunFromName("105 AK47Firearm_Okurok_ColorA").ID.ToString(),
                 QuestDuration = 3f,
 
             };
@@ -705,7 +705,7 @@ public class DataCampaigns
                 CampaignType = CampaigneType.killMoreWithSpecificWeapon,
                 KillsOverTime = 10,
                 TriggerModelType = CollectableCampaigneType.weapon,
-                PrefabTriggerPath = Helpers.DataCont.GetGunFromName("Mark_To_Kill").ID.ToString(),
+                PrefabTriggerPath = Helpers.DataCont.GetGunFromName("81 Mark_To_Kill").ID.ToString(),
                 QuestDuration = 3f
             };            
             allQuests.Add(obj);
@@ -820,7 +820,7 @@ public class DataCampaigns
             CharacterData tempChar5 = new CharacterData(Helpers.CharactersData.allCharacters[6]);
             int idCharAdded5 = Helpers.CharactersData.AddCharacterAndGetID(tempChar5);
 
-            int[] ids4 = new int[] { Helpers.DataCont.GetGunFromName("FirearmGlockColorA").ID };
+            int[] ids4 = new int[] { Helpers.DataCont.GetGunFromName("65 Firearm_Glock_ColorA").ID };
             tempChar5.weapons = Helpers.DataCont.GetGunsForArray(ids4);
 
             tempChar5.Name = "Boss";

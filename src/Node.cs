@@ -44,10 +44,7 @@ public class Node {
     float delayForNextVawe;
 
 
-    /// <summary>
-    /// Not marked SerializeField, so objectives are never saved by Unity's serializer and stay null
-    /// until AllQuests is set.
-    /// </summary>
+    [SerializeField]
     List<CampaignObjectives> allObjectives;
 
     public Node() {
