@@ -163,6 +163,9 @@ namespace UnityEngine.StandIn
                 if (v != null)
                 {
                     if (!t.IsValueType && !t.IsArray && !(v is string) && !(v is IList)) ApplySerializedDefaults(v, depth + 1);
+                    else if (v is IList items)
+                        foreach (var e in items)
+                            if (e != null && !(e is Object) && !(e is string) && !e.GetType().IsValueType) ApplySerializedDefaults(e, depth + 1);
                     continue;
                 }
                 if (t == typeof(string)) v = "";
