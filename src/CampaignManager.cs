@@ -40,7 +40,7 @@ public class CampaignManager : MonoBehaviour {
 		gManager = FindObjectOfType<GameManager>();
 		// nodeIDCurrent selects the campaign entry for this level before anything else is set up.
 		currentCampaign = Helpers.DataCont.allCampaigne[Helpers.DataCont.nodeIDCurrent];
-		currentID = currentCampaign.ID;
+		currentID = Helpers.DataCont.nodeIDCurrent;
 
 		waveSpawnPosition = new List<Transform>();
 		monstersPool = new List<GameObject>();
@@ -483,8 +483,8 @@ public class CampaignManager : MonoBehaviour {
 			}
 
 			// Dialog timing: for most conditions a "before" dialog is shown as soon as the item
-			// appears, and "after" dialogs are shown in FoundHiddenObject. Talk does the reverse
-			// and shows the dialog here unless it is marked before.
+			// appears, and "after" dialogs are shown in FoundHiddenObject. A Talk item's dialog is
+			// shown here whatever its timing, as most Talk items have nothing to be found.
 			switch (collData.MyCondition) 
 			{
 				case CollectableCondition.none:
@@ -502,10 +502,7 @@ public class CampaignManager : MonoBehaviour {
 				}
 				case CollectableCondition.Talk:
 				{
-					if(collData.WhenDialogTalk != WhenDialog.before)
-					{
-						TalkOrMiniGame(collData);
-					}
+					TalkOrMiniGame(collData);
 					
 					break;
 				}
@@ -1095,7 +1092,10 @@ public class CampaignManager : MonoBehaviour {
 					break;
 				}
 				case QuestLogType.handGame:
+				case QuestLogType.multiSafe:
 				{
+					guiQuest.SetCollectableValues(foundCollectable);
+					guiQuest.EnableQuestLogPanel();
 					
 					break;
 				}
@@ -1161,10 +1161,10 @@ public class CampaignManager : MonoBehaviour {
 
 	private void UnlockNextLevel()
 	{
-		// Pending timed coroutines are stopped by name so that they cannot fail the level after
-		// success.
+		// Pending timed coroutines and the level's end timer are stopped by name so that they
+		// cannot fail the level after success.
 		StopCoroutine("OnTimedEvent");
-		StopCoroutine("OnTimedEventEnd");
+		CancelInvoke("OnTimedEventEnd");
 
 		gManager.ChickNotification("you accomplished quest!!", false, false, false);
 		
@@ -1173,7 +1173,7 @@ public class CampaignManager : MonoBehaviour {
 		if(currentID < Helpers.DataCont.allCampaigne.Count - 1)
 		{
 			Helpers.DataCont.allCampaigne[currentID + 1].Unlocked = true;
-			Helpers.DataCont.nodeIDCurrent = Helpers.DataCont.allCampaigne[currentID + 1].ID;
+			Helpers.DataCont.nodeIDCurrent = currentID + 1;
 			
 			currentCampaign = Helpers.DataCont.allCampaigne[currentID + 1];
 		}

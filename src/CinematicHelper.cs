@@ -11,6 +11,7 @@ public class CinematicHelper : MonoBehaviour {
 
 	public void SetupCinematic() {
 		gManager = FindObjectOfType<GameManager> ();
+		video.OnStop += ResumeGame;
 		StartCoroutine ("ScreenEffect");
 	}
 

@@ -766,6 +766,7 @@ public partial class DfManager : MonoBehaviour
 
         if (mapPosition > -1)
         {
+            Helpers.DataCont.nodeIDCurrent = clevel;
             Constants.IS_SINGLE_PLAYER = true;
             Constants.GAMEMODE         = ModType.campaign;
             SceneManager.LoadScene(mapPosition + 1);

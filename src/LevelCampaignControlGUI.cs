@@ -87,6 +87,6 @@ public class LevelCampaignControlGUI : MonoBehaviour {
 	}
 
 	public void StartLevel() {
-		dManager.StartCambaignLevel (oneQuestSelected.ID);
+		dManager.StartCambaignLevel (Helpers.DataCont.allCampaigne.IndexOf(oneQuestSelected));
 	}
 }
