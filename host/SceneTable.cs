@@ -61,7 +61,8 @@ namespace Host
                         foreach (var setting in r.Set.Split(';', StringSplitOptions.RemoveEmptyEntries))
                         {
                             var f = t.GetField(setting.Split('=')[0]);
-                            if (f != null) f.SetValue(c, Convert.ChangeType(setting.Split('=')[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                            if (f != null) f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, setting.Split('=')[1])
+                                : Convert.ChangeType(setting.Split('=')[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                         }
                     }
                 }

@@ -18,6 +18,11 @@ namespace Host
             new Root("DF2Canvas/pnlMasterNotificationsPopup/pnlContent", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas/pnlCoins/ScrollContainerCoins/Child0/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
             new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
+            // The campaign's level screen: a button per campaign node, named btnLVL1, btnLVL2 ...
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL1", null, typeof(BtnLevelCampaign)),
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL2", null, typeof(BtnLevelCampaign)),
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL3", null, typeof(BtnLevelCampaign)),
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels", null, typeof(LevelCampaignControlGUI)),
         };
     }
 }
