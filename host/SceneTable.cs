@@ -18,6 +18,8 @@ namespace Host
             public Type[] Scripts;
             /// <summary>Inspector settings of the scripts, "field=value;field=value".</summary>
             public string Set = "";
+            /// <summary>False for an object the scene holds inactive until the code shows it (a panel).</summary>
+            public bool Active = true;
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
@@ -65,6 +67,7 @@ namespace Host
                                 : Convert.ChangeType(setting.Split('=')[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                         }
                     }
+                    if (!r.Active) go.SetActive(false);
                 }
             });
         }

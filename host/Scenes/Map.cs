@@ -1,5 +1,6 @@
 // A map scene (1-3): the scripts src/ finds there.
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -15,6 +16,32 @@ namespace Host
             // Single-player bots take their names from the scene's EnemyGenerator (HealthAndDamage.Initialize).
             new Root("EnemyGenerator", null, typeof(EnemyGenerator)),
             new Root("GameManager", null, typeof(NetworkView), typeof(GameManager)),
+            // The HUD's quest log (it hides itself in Awake) and the campaign mini-games it shows, each panel inactive until
+            // shown: the safe's dials "0", "1" ...; the multi-safe's rings beside the pizza, circle, slider and door; the dots
+            // game's dots (the last six children of pnlDots are not dots) and the knife spots named after them.
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog", null, typeof(GuiQuestLogManager)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlSafe", null) { Active = false },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlSafe/Safe", null, typeof(SafeController)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlSafe/Safe/0", null, typeof(Image), typeof(CanvasGroup)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlSafe/Safe/1", null, typeof(Image), typeof(CanvasGroup)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlMultiSafe", null) { Active = false },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlMultiSafe/pnlRings", null, typeof(MultiSafeController)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlMultiSafe/pnlRings/ring0", null, typeof(SafePartHelper)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlMultiSafe/pnlRings/ring1", null, typeof(SafePartHelper)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlMultiSafe/Door", null, typeof(BGTween)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame", null) { Active = false },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots", null, typeof(DotsController)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/dot1", null, typeof(Button), typeof(DotsHelper)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/dot2", null, typeof(Button), typeof(DotsHelper)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/imgError", null, typeof(Button), typeof(DotsHelper)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img1", null),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img2", null),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img3", null),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img4", null),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img5", null),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img6", null),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/dotsPosForKnife/dot1", null),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/dotsPosForKnife/dot2", null),
         };
     }
 }
