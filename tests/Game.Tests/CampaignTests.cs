@@ -119,5 +119,97 @@ namespace Game.Tests
             Assert.Equal(StateOFCampain.Finished, path.State);             // the scout camera reached the path's end
             Assert.True(Nodes[1].Unlocked);
         }
+
+        /// <summary>The first level holds only one objective with this quest item, shown as soon as the level starts.</summary>
+        static void PlayLevelWithQuestItem(Collectable item)
+        {
+            Nodes[0].AllQuests = new List<CampaignObjectives>
+            {
+                new CampaignObjectives { ID = 0, Mandatory = true, AllGiftItems = new List<Collectable> { item } },
+            };
+            PlayLevelFromLevelScreen(1);
+            Engine.Run(1);
+        }
+
+        [Fact]
+        public void SafeOpenedByAQuestItemIsSolvedDialByDial()
+        {
+            var safe = new Collectable { Name = "safe", MyCondition = CollectableCondition.Talk, QuestType = QuestLogType.safe, Info = "Open the safe;Campaign/Safe/base;Campaign/Safe/dial1|Campaign/Safe/dial2" };
+            PlayLevelWithQuestItem(safe);
+            SafeController controller = Find<SafeController>();
+            GameObject close = GameObject.Find(QuestLog + "/btnClose");
+            Transform dial0 = controller.transform.Find("0"), dial1 = controller.transform.Find("1");
+            Assert.True(Constants.PAUSED);
+            Assert.False(close.activeSelf);
+
+            dial0.rotation = Quaternion.Euler(0, 0, 90);                      // not yet at the base's angle
+            controller.OnEndDrag(null);
+            Assert.False(dial1.GetComponent<CanvasGroup>().interactable);
+            dial0.rotation = Quaternion.identity;
+            controller.OnEndDrag(null);
+            Assert.True(dial1.GetComponent<CanvasGroup>().interactable);    // the next dial unlocks
+            dial1.rotation = Quaternion.identity;
+            controller.OnEndDrag(null);
+
+            Assert.True(close.activeSelf);
+            Assert.Equal(StateOFCampain.Finished, safe.State);
+            Assert.False(Constants.PAUSED);
+            Assert.True(Nodes[1].Unlocked);
+        }
+
+        [Fact]
+        public void MultiSafeOpensWhenEveryRingIsTurnedHome()
+        {
+            var multiSafe = new Collectable { Name = "pizza safe", MyCondition = CollectableCondition.Talk, QuestType = QuestLogType.multiSafe, Info = "Turn the rings" };
+            PlayLevelWithQuestItem(multiSafe);
+            var rings = Object.FindObjectsOfType<SafePartHelper>();
+            GameObject close = GameObject.Find(QuestLog + "/btnClose");
+            Assert.False(close.activeSelf);
+
+            rings[0].transform.rotation = Quaternion.identity;
+            rings[1].transform.rotation = Quaternion.Euler(0, 0, 30);
+            rings[0].OnEndDrag(null);
+            Assert.False(close.activeSelf);
+            rings[1].transform.rotation = Quaternion.Euler(0, 0, 2);          // within the two-step window
+            rings[1].OnEndDrag(null);
+
+            Assert.True(close.activeSelf);
+            Assert.Equal(StateOFCampain.Finished, multiSafe.State);
+            Assert.False(rings[0].gameObject.activeSelf);
+            Engine.Run(2.5f);
+            Assert.True(GameObject.Find(QuestLog + "/pnlMultiSafe/ringCircleSlider").GetComponent<UnityEngine.UI.Slider>().value > 0.9f);
+        }
+
+        /// <summary>Waits until the dots game shows a dot (the error dot or another) and it can be tapped.</summary>
+        static DotsHelper ShownDot(bool error)
+        {
+            for (int step = 0; step < 600; step++)
+            {
+                Engine.Step();
+                DotsHelper dot = Object.FindObjectsOfType<DotsHelper>().FirstOrDefault(d => (d.name == "imgError") == error);
+                if (dot != null) { Engine.Step(); return dot; }
+            }
+            throw new Xunit.Sdk.XunitException("no dot shown");
+        }
+
+        [Fact]
+        public void DotsGameCountsHitsAndEndsAfterThreeMisses()
+        {
+            var dots = new Collectable { Name = "dots", MyCondition = CollectableCondition.Talk, QuestType = QuestLogType.handGame, Info = "Hit the dots" };
+            PlayLevelWithQuestItem(dots);
+            const string game = QuestLog + "/pnlHandGame/";
+            var counter = GameObject.Find(game + "lblCounter").GetComponent<TMPro.TextMeshProUGUI>();
+            var hp = GameObject.Find(game + "HPSlider").GetComponent<UnityEngine.UI.Slider>();
+            var time = GameObject.Find(game + "TimeSlider").GetComponent<UnityEngine.UI.Slider>();
+            Host.Commands.Click(game + "pnlDots/" + ShownDot(false).name);
+            Assert.Equal("9", counter.text);
+            Assert.True(Find<DotsController>().knifeGO.gameObject.activeSelf);
+            ShownDot(true);
+            for (int miss = 0; miss < 3; miss++) Host.Commands.Click(game + "pnlDots/imgError");
+            Assert.Equal(0, hp.value);
+            float left = time.value;
+            Engine.Run(1);
+            Assert.Equal(left, time.value);                                   // the game is over: the clock stopped
+        }
     }
 }
