@@ -43,8 +43,11 @@ namespace UnityEngine.StandIn
                     ApplySerializedDefaults(pair.Value);
                 }
             foreach (var go in Engine.Tree(copy, true).ToList())
+            {
+                go.instantiatedActive = go.isPlaceholder && go.activeInHierarchy;
                 foreach (var c in go.components.ToList())
                     if (!(c is Transform)) Engine.ComponentAdded(c);
+            }
             return original is GameObject ? copy : map[original];
         }
 
@@ -182,7 +185,8 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>The inspector references of a scene or prefab component that has no scene data: each null reference
-        /// becomes blank content, as missing scene content and art are. Art becomes a blank asset; an object, transform
+        /// becomes blank content, as missing scene content and art are. Art becomes a blank asset (not a render target: a
+        /// camera without one draws to the screen); an object, transform
         /// or engine component a blank child object named after the field; one of the game's components is looked up
         /// on the object itself as GetComponent on a placeholder does, unless the scene already holds one (a scene's
         /// own script) or it is the component's own type.</summary>
@@ -201,7 +205,7 @@ namespace UnityEngine.StandIn
                     if (engineType) v = GameObject.CreatePlaceholder(f.Name, c.transform).GetComponent(t);
                     else if (!t.IsAssignableFrom(c.GetType()) && Engine.FindObjects(t).FirstOrDefault() == null) v = c.gameObject.GetComponent(t);
                 }
-                else if (engineType && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(TextAsset))
+                else if (engineType && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(TextAsset) && !typeof(RenderTexture).IsAssignableFrom(t))
                 {
                     var asset = (Object)Activator.CreateInstance(t, true);
                     asset.name = f.Name;

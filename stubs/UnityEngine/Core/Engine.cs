@@ -97,6 +97,14 @@ namespace UnityEngine.StandIn
             }
         }
 
+        /// <summary>Runs Awake alone (a component that woke with its prefab's copy before the copy was hidden).</summary>
+        internal static void Wake(MonoBehaviour mb)
+        {
+            if (mb.awoken || mb.destroyed) return;
+            mb.awoken = true;
+            Call(mb, "Awake");
+        }
+
         static void Deactivate(MonoBehaviour mb, bool stopCoroutines)
         {
             if (mb.enabledCalled)

@@ -18,6 +18,7 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool isAsset;          // a prefab or loaded asset: not part of the scene
         internal bool isPlaceholder;    // missing scene content or art: GetComponent adds a blank component
+        internal bool instantiatedActive; // a copy of a placeholder prefab made active: its components woke then
         internal bool dontDestroyOnLoad;
 
         public string tag = "Untagged";
@@ -109,7 +110,12 @@ namespace UnityEngine
             foreach (var c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             if (isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
-                return AddComponent(type);
+            {
+                var added = AddComponent(type);
+                // The prefab held it: it woke when the copy was made, though the copy has since gone under a hidden parent.
+                if (instantiatedActive && added is MonoBehaviour mb) Engine.Wake(mb);
+                return added;
+            }
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
