@@ -117,8 +117,22 @@ namespace Host
 
         public static void Click(string path)
         {
-            var button = GameObject.Find(path).GetComponent<UnityEngine.UI.Button>();
+            var button = Touchable(path).GetComponent<UnityEngine.UI.Button>();
             button.onClick.Invoke();
+        }
+
+        /// <summary>The object at the path; where siblings share the last name (pooled copies), the one shown, as only a
+        /// shown button can be touched.</summary>
+        static GameObject Touchable(string path)
+        {
+            int slash = path.LastIndexOf('/');
+            if (slash > 0)
+            {
+                string name = path.Substring(slash + 1);
+                foreach (Transform child in GameObject.Find(path.Substring(0, slash)).transform)
+                    if (child.name == name && child.gameObject.activeInHierarchy) return child.gameObject;
+            }
+            return GameObject.Find(path);
         }
 
         public static void Type(string path, string text)

@@ -7,6 +7,16 @@ namespace Host
     {
         static readonly Root[] LevelEditor =
         {
+            new Root("Main Camera", "MainCamera", typeof(Camera), typeof(AudioListener), typeof(CameraAudioMainMenuLE)),
+            // The editor camera the player flies (found by name) and the drag-look surface that turns it.
+            new Root("Navigator", null, typeof(Camera)),
+            new Root("LevelEditorCanvas_game/pnlHud/TouchPanel", null, typeof(ControlY), typeof(CameraControlLEvelEditor)),
+            // The ground the map is built on (scaled to the map size; placing rays stop on its "Teren" tag).
+            new Root("pivotplane", "Teren", typeof(BoxCollider)),
+            // Panels the editor opens by toggling them, hidden until then.
+            new Root("LevelEditorCanvas_game/pnlHud/pnlLevelGrid", null) { Active = false },
+            new Root("LevelEditorCanvas_game/pnlLevels/pnlSearch", null) { Active = false },
+            new Root("GameLevelEditor", null, typeof(GameLevelEditor)),
         };
     }
 }
