@@ -1,7 +1,8 @@
 // The start: plays Unity's part. Loads scene 0 (the menu), runs the engine step, and reads commands on standard
 // input that stand in for touch and the scenes' button bindings:
 //   wait SECONDS            run engine steps for that much game time
-//   call TYPE.METHOD [ARGS] invoke a public method of the live component (as a button's OnClick binding would)
+//   call TYPE.METHOD [ARGS] invoke a public method of the live component (as a button's OnClick binding would); a
+//                           pointer argument (drag handlers) is a touch at screen point x,y
 //   click PATH              invoke the Button's runtime listeners
 //   type PATH TEXT          set an input field's text
 //   quit
@@ -112,6 +113,15 @@ namespace Host
             if (t == typeof(GameObject)) return GameObject.Find(s);
             if (t == typeof(Transform)) return GameObject.Find(s).transform;
             if (typeof(Component).IsAssignableFrom(t)) return GameObject.Find(s).GetComponent(t);
+            if (t == typeof(UnityEngine.EventSystems.PointerEventData))
+            {
+                // A touch at screen point "x,y" (pixels), for the drag and pointer handlers.
+                string[] xy = s.Split(',');
+                return new UnityEngine.EventSystems.PointerEventData(null)
+                {
+                    position = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))
+                };
+            }
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
 

@@ -23,6 +23,9 @@ namespace Host
             new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL2", null, typeof(BtnLevelCampaign)),
             new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL3", null, typeof(BtnLevelCampaign)),
             new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels", null, typeof(LevelCampaignControlGUI)),
+            // The campaign map's marker paths, one from each level to the next (DfManager animates the marker along them).
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/NavigationPath/path1", null, typeof(Slate.BezierPath)),
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/NavigationPath/path2", null, typeof(Slate.BezierPath)),
         };
     }
 }
