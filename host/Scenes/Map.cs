@@ -30,7 +30,6 @@ namespace Host
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlMultiSafe/pnlRings/ring1", null, typeof(SafePartHelper)),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlMultiSafe/Door", null, typeof(BGTween)),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame", null) { Active = false },
-            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots", null, typeof(DotsController)),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/dot1", null, typeof(Button), typeof(DotsHelper)),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/dot2", null, typeof(Button), typeof(DotsHelper)),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/imgError", null, typeof(Button), typeof(DotsHelper)),
@@ -39,7 +38,8 @@ namespace Host
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img3", null),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img4", null),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img5", null),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots/img6", null),
+            // Added after its children: the blank the stand-in makes for its knifeGO reference becomes the sixth non-dot.
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/pnlDots", null, typeof(DotsController)),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/dotsPosForKnife/dot1", null),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/dotsPosForKnife/dot2", null),
         };
