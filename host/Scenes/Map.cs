@@ -15,7 +15,9 @@ namespace Host
             new Root("SpawnPos/blue/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Blue" },
             // Single-player bots take their names from the scene's EnemyGenerator (HealthAndDamage.Initialize).
             new Root("EnemyGenerator", null, typeof(EnemyGenerator)),
-            new Root("GameManager", null, typeof(NetworkView), typeof(GameManager)),
+            // GameManager finds its Shop on its own object (a picked-up gun goes through Shop.ActivatedGun), and the Shop finds the
+            // AutorizationController that sends the new balance.
+            new Root("GameManager", null, typeof(NetworkView), typeof(AutorizationController), typeof(Shop), typeof(GameManager)),
             // The HUD's quest log (it hides itself in Awake) and the campaign mini-games it shows, each panel inactive until
             // shown: the safe's dials "0", "1" ...; the multi-safe's rings beside the pizza, circle, slider and door; the dots
             // game's dots (the last six children of pnlDots are not dots) and the knife spots named after them.
