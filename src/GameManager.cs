@@ -826,6 +826,7 @@ public partial class GameManager : MonoBehaviour
 
 		if (Constants.GAMEMODE == ModType.campaign)
 		{
+			SetCampaigneData();
 			if (Constants.TPS_CAMERA) TpsCamera();
 		}
 	}

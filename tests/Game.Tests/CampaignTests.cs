@@ -69,6 +69,28 @@ namespace Game.Tests
             Assert.Equal(1, Helpers.DataCont.nodeIDCurrent);
         }
 
+        static string Shape(List<Node> nodes) => string.Join(" | ", nodes.Select(n => n.ID + ":" + string.Join(",", n.AllQuests.Select(q =>
+            q.CampaignType + "/" + q.PrefabTriggerPath + "/" + string.Join(".", (q.AllGiftItems ?? new List<Collectable>()).Select(g =>
+                g.TypeOfItem == CollectableItemType.character ? "character" : g.IdOrOtherValueData)))) + " guns " + string.Join(",", (n.AllMyGuns ?? new List<GunClass>()).Select(g => g.ID))));
+
+        [Fact]
+        public void CampaignBuilderFindsItsGunsAndGivesWhatTheAssetHolds()
+        {
+            string asset = Shape(Nodes);
+            Helpers.CharactersData = (Characters)Resources.Load("charactersData");
+            try
+            {
+                Helpers.DataCont.GenerateCampaignData();                     // as the editor's "update campaigns" does
+                Assert.Equal(asset, Shape(Nodes));
+                Assert.Contains("killMoreWithSpecificWeapon/105/", asset);    // the AK47 the node-2 objective counts kills with
+            }
+            finally
+            {
+                Object.DestroyImmediate(Helpers.CharactersData);              // the builder added its characters to the asset
+                Helpers.CharactersData = null;
+            }
+        }
+
         [Fact]
         public void LevelFailsWhenTheBodyguardsAreNotKilledInTime()
         {
