@@ -1,7 +1,8 @@
 // The start: plays Unity's part. Loads scene 0 (the menu), runs the engine step, and reads commands on standard
 // input that stand in for touch and the scenes' button bindings:
 //   wait SECONDS            run engine steps for that much game time
-//   call TYPE.METHOD [ARGS] invoke a public method of the live component (as a button's OnClick binding would)
+//   call TYPE.METHOD [ARGS] invoke a public method of the live component (as a button's OnClick binding would); a
+//                           pointer argument (drag handlers) is a touch at screen point x,y
 //   click PATH              invoke the Button's runtime listeners (a Toggle flips)
 //   type PATH TEXT          set an input field's text
 //   quit
@@ -112,16 +113,39 @@ namespace Host
             if (t == typeof(GameObject)) return GameObject.Find(s);
             if (t == typeof(Transform)) return GameObject.Find(s).transform;
             if (typeof(Component).IsAssignableFrom(t)) return GameObject.Find(s).GetComponent(t);
+            if (t == typeof(UnityEngine.EventSystems.PointerEventData))
+            {
+                // A touch at screen point "x,y" (pixels), for the drag and pointer handlers.
+                string[] xy = s.Split(',');
+                return new UnityEngine.EventSystems.PointerEventData(null)
+                {
+                    position = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))
+                };
+            }
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
 
         public static void Click(string path)
         {
-            var go = GameObject.Find(path);
+            var go = Touchable(path);
             // A touch on a toggle (a checkbox) flips it, which raises its change event.
             var toggle = go.GetComponents<UnityEngine.UI.Toggle>().FirstOrDefault();
             if (toggle != null) { toggle.isOn = !toggle.isOn; return; }
             go.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        }
+
+        /// <summary>The object at the path; where siblings share the last name (pooled copies), the one shown, as only a
+        /// shown button can be touched.</summary>
+        static GameObject Touchable(string path)
+        {
+            int slash = path.LastIndexOf('/');
+            if (slash > 0)
+            {
+                string name = path.Substring(slash + 1);
+                foreach (Transform child in GameObject.Find(path.Substring(0, slash)).transform)
+                    if (child.name == name && child.gameObject.activeInHierarchy) return child.gameObject;
+            }
+            return GameObject.Find(path);
         }
 
         public static void Type(string path, string text)

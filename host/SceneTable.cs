@@ -19,6 +19,8 @@ namespace Host
             /// <summary>Inspector settings of the scripts, "field=value;field=value" (a field or property; a reference to
             /// scene content is the path of a child of the row's object).</summary>
             public string Set = "";
+            /// <summary>False for an object the scene holds inactive until the code shows it (a panel).</summary>
+            public bool Active = true;
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
@@ -68,10 +70,11 @@ namespace Host
                             if (type == null) continue;
                             // A reference to scene content names a child of the row's object, e.g. a ScrollRect's content.
                             object v = typeof(Component).IsAssignableFrom(type) ? go.transform.Find(kv[1]).GetComponent(type)
-                                : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
+                                : type.IsEnum ? Enum.Parse(type, kv[1]) : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
                             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
                         }
                     }
+                    if (!r.Active) go.SetActive(false);
                 }
             });
         }

@@ -32,6 +32,14 @@ namespace Host
             new Root("DF2Canvas/pnlTeam/spnlRedTeamContainer/spnlRedTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
             new Root("DF2Canvas/pnlTeam/spnlBlueTeamContainer/spnlBlueTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
             new Root("DF2Canvas/pnlOurGames/GamesScroller", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            // The campaign's level screen: a button per campaign node, named btnLVL1, btnLVL2 ...
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL1", null, typeof(BtnLevelCampaign)),
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL2", null, typeof(BtnLevelCampaign)),
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL3", null, typeof(BtnLevelCampaign)),
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels", null, typeof(LevelCampaignControlGUI)),
+            // The campaign map's marker paths, one from each level to the next (DfManager animates the marker along them).
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/NavigationPath/path1", null, typeof(Slate.BezierPath)),
+            new Root("DF2Canvas/pnlCampaign/ImageCampaign/NavigationPath/path2", null, typeof(Slate.BezierPath)),
         };
     }
 }
