@@ -1,6 +1,10 @@
 // Test helpers: each test gets fresh PlayerPrefs, a fresh engine, the host's scene table and its own game server stand-in.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -17,11 +21,31 @@ namespace Game.Tests
         protected GameTest()
         {
             Engine.Reset();
+            ResetGameStatics();
             PlayerPrefs.UseFile(prefsFile);
             WWW.ServerBase = server.BaseUrl;
-            UnityEngine.Object.DestroyImmediate(Helpers.DataCont); // the loaded data asset: each test reads it afresh
-            Helpers.DataCont = null;
+            UnityEngine.Object.DestroyImmediate(Resources.Load("dataContainer")); // the loaded data asset: each test reads it afresh
             Host.SceneTable.Install();
+        }
+
+        /// <summary>The game's own static fields (Constants, singletons, events, lists) as a fresh process has them.</summary>
+        static readonly Dictionary<FieldInfo, object> initialStatics = typeof(GameManager).Assembly.GetTypes()
+            .Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly)
+            .ToDictionary(f => f, f => Copy(f.GetValue(null)));
+
+        static object Copy(object value)
+        {
+            if (value is Array a) return a.Clone();
+            if (value is IList || value is IDictionary) return Activator.CreateInstance(value.GetType(), value);
+            return value;
+        }
+
+        /// <summary>A fresh process for the game's own code: its static fields back to their initial values.</summary>
+        static void ResetGameStatics()
+        {
+            foreach (var pair in initialStatics) pair.Key.SetValue(null, Copy(pair.Value));
         }
 
         /// <summary>Loads a scene through the host's scene table and runs its first step.</summary>

@@ -64,24 +64,18 @@ namespace Game.Tests
         [Fact]
         public void UpgradeAchievementShowsItsBannerAndItsRowAndRaisesTheRank()
         {
-            // The bundled catalogue (AchievementsSettings) holds no achievements: this test gives it one.
-            var knifeUpgrades = new Achievement(1, "Knife master", "Upgrade the knife", Achivements.AchievementType.WeaponUpgrade,
-                10, false, "Achivements/Knife", "Achivements/KnifeLocked", true, new List<int> { 0, 1, 3 }, false, "");
-            using (WithAchievements(knifeUpgrades))
-            {
-                LoadScene(0);
-                Assert.Equal(Constants.TO_PRIVATE_STRING, Text("DF2Canvas/pnlProfile/pnlRank/lblCurrentRank"));
+            LoadScene(0);
+            Assert.Equal(Constants.TO_PRIVATE_STRING, Text("DF2Canvas/pnlProfile/pnlRank/lblCurrentRank"));
 
-                Find<Shop>().ActivatedGun(1);
-                Assert.Equal("Knife master", Text("DF2Canvas/pnlDisplayAchievements/sldAchievement/Fill Area/Fill/pnlAchievementSldDisplay/txtName"));
-                Menu.AchivementsFromMain();
-                Assert.Contains(Obj("DF2Canvas/pnlAchievements/pnlAchievementsChild/scrlPnlAchievementsContainer/scrlPnlAchievements")
-                    .GetComponentsInChildren<TMPro.TextMeshProUGUI>(), t => t.text == "Knife master");
+            Find<Shop>().ActivatedGun(1);
+            Assert.Equal("Knife master", Text("DF2Canvas/pnlDisplayAchievements/sldAchievement/Fill Area/Fill/pnlAchievementSldDisplay/txtName"));
+            Menu.AchivementsFromMain();
+            Assert.Contains(Obj("DF2Canvas/pnlAchievements/pnlAchievementsChild/scrlPnlAchievementsContainer/scrlPnlAchievements")
+                .GetComponentsInChildren<TMPro.TextMeshProUGUI>(), t => t.text == "Knife master");
 
-                LoadScene(0);
-                Assert.Equal(Constants.TO_PRIVATE2_STRING, Text("DF2Canvas/pnlProfile/pnlRank/lblCurrentRank"));
-                Assert.Empty(Exceptions);
-            }
+            LoadScene(0);
+            Assert.Equal(Constants.TO_PRIVATE2_STRING, Text("DF2Canvas/pnlProfile/pnlRank/lblCurrentRank"));
+            Assert.Empty(Exceptions);
         }
 
         [Fact]
@@ -168,33 +162,6 @@ namespace Game.Tests
             string json = "{\"nickname\":\"" + nick + "\",\"email\":\"" + email + "\",\"score\":" + score + ",\"appid\":0,\"UDID\":\"" + nick + "\"}";
             using (var http = new System.Net.Http.HttpClient())
                 http.GetStringAsync(Server.BaseUrl + "/Service/UserService/SetScore?ht=" + Uri.EscapeDataString(json)).Wait();
-        }
-
-        /// <summary>Loads the achievements catalogue from a copy of the resources holding these achievements.</summary>
-        static IDisposable WithAchievements(params Achievement[] list)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "res-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            foreach (string file in Directory.GetFiles(Resources.Root)) File.CreateSymbolicLink(Path.Combine(dir, Path.GetFileName(file)), file);
-            var catalogue = Enum.GetValues(typeof(Achivements.AchievementType)).Cast<Achivements.AchievementType>()
-                .ToDictionary(t => t, t => list.Where(a => a.Type == t).ToDictionary(a => a.ID));
-            File.Delete(Path.Combine(dir, "AchievementsSettings.txt"));
-            File.WriteAllText(Path.Combine(dir, "AchievementsSettings.txt"), Helpers.SerializeBinaryDataToString(catalogue));
-            Environment.SetEnvironmentVariable("GAME_RESOURCES", dir);
-            UnityEngine.Object.DestroyImmediate(Resources.Load<TextAsset>("AchievementsSettings"), true);
-            return new Undo(() =>
-            {
-                Environment.SetEnvironmentVariable("GAME_RESOURCES", null);
-                UnityEngine.Object.DestroyImmediate(Resources.Load<TextAsset>("AchievementsSettings"), true);
-                Directory.Delete(dir, true);
-            });
-        }
-
-        sealed class Undo : IDisposable
-        {
-            readonly Action undo;
-            public Undo(Action undo) { this.undo = undo; }
-            public void Dispose() { undo(); }
         }
     }
 }
