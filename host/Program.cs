@@ -90,18 +90,26 @@ namespace Host
             int dot = target.LastIndexOf('.');
             Type type = GameType(target.Substring(0, dot));
             string name = target.Substring(dot + 1);
-            var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-                .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length)
-                ?? throw new ArgumentException("no public method " + target + " with " + args.Length + " arguments");
+            // Among overloads with that many parameters, the first whose parameters all take the arguments (string
+            // parameters, which take anything, tried last).
+            MethodInfo method = null;
+            object[] values = null;
+            foreach (var m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+                .Where(m => m.Name == name && m.GetParameters().Length == args.Length)
+                .OrderBy(m => m.GetParameters().Count(p => p.ParameterType == typeof(string))))
+            {
+                try { values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray(); }
+                catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException) { continue; }
+                method = m;
+                break;
+            }
+            if (method == null) throw new ArgumentException("no public method " + target + " with " + args.Length + " arguments");
             object instance = null;
             if (!method.IsStatic)
             {
                 instance = Engine.Components(type, false).FirstOrDefault() ?? Engine.Components(type, true).FirstOrDefault()
                     ?? throw new ArgumentException("no live " + type.Name);
             }
-            var ps = method.GetParameters();
-            var values = new object[args.Length];
-            for (int i = 0; i < args.Length; i++) values[i] = Convert(args[i], ps[i].ParameterType);
             return method.Invoke(instance, values);
         }
 

@@ -530,6 +530,8 @@ public class MenuManagerLightSaber : MonoBehaviour
 
     private void LoadAllResources()
     {
+        if (Helpers.CharactersData == null)
+            Helpers.CharactersData = (Characters)Resources.Load("charactersData");
     }
 
     private void SetClassReferences()
@@ -2171,7 +2173,7 @@ public class MenuManagerLightSaber : MonoBehaviour
         StartCoroutine(GetTimeDate(true));
         string timeNow = PlayerPrefs.GetString("timeAndDateNow");
         DateTime currentTime = Helpers.GetTimeFromString(timeNow);
-        currentTime = currentTime.AddMinutes(Constants.GUN_BOOST_DURATION);
+        currentTime = currentTime.AddHours(Constants.GUN_BOOST_DURATION);
         return currentTime.ToString();
     }
 
@@ -2686,7 +2688,7 @@ public class MenuManagerLightSaber : MonoBehaviour
             randomGun.myGunClass.BoostActive = true;
             StartCoroutine(GetTimeDate(true));
             DateTime currentTime = Helpers.GetTimeFromString(PlayerPrefs.GetString("timeAndDateNow"));
-            DateTime endTime = currentTime.AddMinutes(Constants.GUN_BOOST_DURATION);
+            DateTime endTime = currentTime.AddHours(Constants.GUN_BOOST_DURATION);
             randomGun.myGunClass.boostEndTime = endTime.ToString();
             Helpers.DataCont.SaveGunDataToPlayerPrefs();
             imgPrize.sprite = Resources.Load<Sprite>(randomGun.myGunClass.PathToIcon);

@@ -7,6 +7,8 @@ namespace Host
     {
         static readonly Root[] LightsaberMenu =
         {
+            new Root("WorldGUI/pnlWeaponSelection/pnlArmory/pnlWeapons/pnlweaponContainer", null, typeof(SetGunsModuleLightsaber)),
+            new Root("MenuManager", null, typeof(AudioSource), typeof(CameraAudioMainMenu), typeof(AutorizationController), typeof(Shop), typeof(MenuManagerLightSaber)),
         };
     }
 }

@@ -17,7 +17,8 @@ namespace Host
             new Root("DF2Canvas/pnlMasterNotifications/pnlContent", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas/pnlMasterNotificationsPopup/pnlContent", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas/pnlCoins/ScrollContainerCoins/Child0/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
-            new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
+            new Root("InAPP", null, typeof(InAPP)),
+            new Root("DfManager", null, typeof(AutorizationController), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
         };
     }
 }

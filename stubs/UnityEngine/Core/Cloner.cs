@@ -51,6 +51,7 @@ namespace UnityEngine.StandIn
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
             var go = new GameObject(src.name, src.isPlaceholder, true, null);
+            go.isClone = true;
             go.tag = src.tag;
             go.layer = src.layer;
             go.activeSelfFlag = src.activeSelfFlag;
@@ -182,7 +183,8 @@ namespace UnityEngine.StandIn
         /// becomes blank content, as missing scene content and art are. Art becomes a blank asset; an object, transform
         /// or engine component a blank child object named after the field; one of the game's components is looked up
         /// on the object itself as GetComponent on a placeholder does, unless the scene already holds one (a scene's
-        /// own script) or it is the component's own type.</summary>
+        /// own script; one on an instantiated object is another copy of a prefab's part, not a scene script) or it is the
+        /// component's own type.</summary>
         internal static void FillReferences(Component c)
         {
             foreach (var f in SerializedFields(c.GetType()))
@@ -196,7 +198,7 @@ namespace UnityEngine.StandIn
                 else if (typeof(Component).IsAssignableFrom(t))
                 {
                     if (engineType) v = GameObject.CreatePlaceholder(f.Name, c.transform).GetComponent(t);
-                    else if (!t.IsAssignableFrom(c.GetType()) && Engine.FindObjects(t).FirstOrDefault() == null) v = c.gameObject.GetComponent(t);
+                    else if (!t.IsAssignableFrom(c.GetType()) && Engine.FindObjects(t).FirstOrDefault(o => !((Component)o).gameObject.isClone) == null) v = c.gameObject.GetComponent(t);
                 }
                 else if (engineType && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(TextAsset))
                 {

@@ -18,6 +18,7 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool isAsset;          // a prefab or loaded asset: not part of the scene
         internal bool isPlaceholder;    // missing scene content or art: GetComponent adds a blank component
+        internal bool isClone;          // made by Instantiate
         internal bool dontDestroyOnLoad;
 
         public string tag = "Untagged";

@@ -1,0 +1,167 @@
+// The lightsaber-mode menu (scene 6), reached from the host's start: guns bought, boosted, upgraded and skinned with
+// crystals, maps unlocked, the battle started, the supply chest opened, and the player signed in.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LightsaberMenuTests : GameTest
+    {
+        const string Guns = "WorldGUI/pnlWeaponSelection/pnlArmory/pnlWeapons/pnlweaponContainer/";
+        const string Options = "WorldGUI/pnlSelectedWeapon/pnlWeaponStats/pnlAllProperties/pnlBottomBarOptions/";
+        const string Account = "OverlayGUI/pnlAccountSettings/pnlMainBar/";
+
+        static void StartLightsaberMenu()
+        {
+            LoadScene(0);
+            SceneManager.LoadScene(6);
+            Engine.Run(1);
+        }
+
+        static void Click(string path) { Host.Commands.Click(path); Engine.Step(); }
+
+        static GunClass SavedGun(string name)
+        {
+            Helpers.DataCont.LoadGunData();
+            return GunDefinition.allMyGuns.First(g => g.Name == name);
+        }
+
+        [Fact]
+        public void BuyingAndBoostingAGunSpendsCrystalsAndSavesIt()
+        {
+            StartLightsaberMenu();
+            Click(Guns + "Luger Pistol");
+            Click(Options + "btnLevelUp");
+            Assert.Equal(50 - 18, PlayerPrefs.GetInt("crystals"));
+
+            Click(Options + "btnBoost48");
+            Assert.Equal(50 - 18 - 20, PlayerPrefs.GetInt("crystals"));
+            GunClass saved = SavedGun("Luger Pistol");
+            Assert.True(saved.Unlocked);
+            Assert.True(saved.BoostActive);
+            double hours = (DateTime.Parse(saved.boostEndTime) - DateTime.Now).TotalHours;
+            Assert.InRange(hours, Constants.GUN_BOOST_DURATION - 0.1, Constants.GUN_BOOST_DURATION + 0.1);
+        }
+
+        [Fact]
+        public void WithoutEnoughCrystalsNothingIsBoughtOrBoosted()
+        {
+            PlayerPrefs.SetInt("crystals", 10);
+            StartLightsaberMenu();
+            Click(Guns + "Luger Pistol");
+            Click(Options + "btnLevelUp");
+            Click(Guns + "Glock");
+            Click(Options + "btnBoost48");
+            Assert.Equal(10, PlayerPrefs.GetInt("crystals"));
+            Assert.False(SavedGun("Luger Pistol").Unlocked);
+            Assert.False(SavedGun("Glock").BoostActive);
+        }
+
+        [Fact]
+        public void UpgradeNeedsExperienceAndUnlocksTheSkin()
+        {
+            PlayerPrefs.SetInt("crystals", 300);
+            StartLightsaberMenu();
+            GunClass saber = GameObject.Find(Guns + "Sith lightsaber").GetComponent<GunLightsaber>().myGunClass;
+            Click(Guns + "Sith lightsaber");
+            Click(Options + "btnLevelUp");
+            Assert.Equal(0, saber.GunLevel);
+            Assert.Equal(300, PlayerPrefs.GetInt("crystals"));
+
+            for (int level = 1; level <= 2; level++)
+            {
+                saber.Experience = Helpers.DataCont.txpSteps[level];
+                Click(Guns + "Sith lightsaber");
+                Click(Options + "btnLevelUp");
+            }
+            int afterUpgrades = 300 - saber.gunLevels[1].cost - saber.gunLevels[2].cost;
+            Assert.Equal(2, saber.GunLevel);
+            Assert.Equal(afterUpgrades, PlayerPrefs.GetInt("crystals"));
+
+            Transform skins = GameObject.Find("WorldGUI/pnlSelectedWeapon/pnlWeaponStats/pnlAllProperties/pnlWeaponSkins/pnlSkins/weaponSkinsContainer").transform;
+            skins.Cast<Transform>().First(t => t.gameObject.activeSelf && t.name.EndsWith("(Clone)")).GetComponent<Button>().onClick.Invoke();
+            Click("WorldGUI/pnlSelectedWeapon/pnlWeaponStats/pnlAllProperties/pnlConfirmSkinUnlock/pnlConfirm/pnlContent/btnYes");
+            Assert.Equal(afterUpgrades - saber.skins[0].price, PlayerPrefs.GetInt("crystals"));
+            Assert.True(saber.skins[0].unlocked);
+            Assert.Equal(saber.skins[0].id, saber.idSkin);
+            Assert.Equal(2, SavedGun("Sith lightsaber").GunLevel);
+        }
+
+        [Fact]
+        public void UnlockedMapStartsTheBattleOnItsScene()
+        {
+            StartLightsaberMenu();
+            Transform maps = GameObject.Find("WorldGUI/pnlMapSelection/pnlNewMapSelection/Panel/pnlMapScroller/Container").transform;
+            Map subway = Helpers.DataCont.allMapsForGame.MapsForGame[2];
+            maps.GetChild(3).Find("mapImage").parent.Find("pnlLocked/btnUnlock").GetComponent<Button>().onClick.Invoke();
+            Click("WorldGUI/pnlMapSelection/pnlConfirmMapUnlock/pnlConfirm/pnlContent/btnYes");
+            Assert.True(subway.Unlocked);
+            Assert.Equal(50 - subway.Price, PlayerPrefs.GetInt("crystals"));
+
+            maps.GetChild(3).GetComponent<Button>().onClick.Invoke();
+            Click("OverlayGUI/pnlNavigationBar/pnlBackAndBattle/btnBattle");
+            Engine.Run(3);
+            Assert.Equal(3, Application.loadedLevel);
+            Assert.True(Network.isServer);
+        }
+
+        [Fact]
+        public void ReadySupplyChestGivesThreePrizesAndStartsTheNextDelivery()
+        {
+            DateTime start = DateTime.Now.AddHours(-5);
+            Helpers.SerializeBinaryDataToPrefs(new SupplyDelivery(start.ToString(), start.AddMinutes(Constants.SUPPLY_PRIZE_WAIT_DURATION).ToString()), "SupplyDelivery");
+            StartLightsaberMenu();
+            GameObject chest = GameObject.Find("OverlayGUI/pnlAlwaysVisible/btnOpenSupply");
+            Assert.True(chest.activeSelf);
+
+            Click("OverlayGUI/pnlAlwaysVisible/btnOpenSupply");
+            Assert.InRange(PlayerPrefs.GetInt("crystals"), 50 + 5, 50 + 14);
+            for (int i = 0; i < 3; i++) Click("OverlayGUI/pnlAlwaysVisible/pnlSupplyPrize/btnNextPrize");
+            Engine.Run(1);
+            SupplyDelivery next = Helpers.DeserializeBinaryDataFromString<SupplyDelivery>(PlayerPrefs.GetString("SupplyDelivery"));
+            Assert.InRange((Helpers.GetTimeFromString(next.startTime) - DateTime.Now).TotalMinutes, -2, 2);
+            Assert.False(chest.activeSelf);
+        }
+
+        [Fact]
+        public void SignInAndPasswordChangeHoldAtTheServer()
+        {
+            var server = GameServer.Server.StartOnFreePort();
+            WWW.ServerBase = "http://127.0.0.1:" + server.Port;
+            try
+            {
+                StartLightsaberMenu();
+                Host.Commands.Type(Account + "pnlLogin/tbxEmail", "jedi@temple.example");
+                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "force1");
+                Click(Account + "pnlLogin/btnSubmit");
+                Engine.Run(1);
+                Assert.True(PlayerPrefs.HasKey("PlayerID"));
+
+                Click(Account + "pnlLoginDetails/btnChangePassword");
+                Host.Commands.Type(Account + "pnlChangePassword/tbxOldPassword", "force1");
+                Host.Commands.Type(Account + "pnlChangePassword/tbxNewPassword", "force2");
+                Host.Commands.Type(Account + "pnlChangePassword/tbxRepeatPassword", "force2");
+                Click(Account + "pnlChangePassword/btnSubmit");
+                Engine.Run(1);
+
+                Click(Account + "pnlLoginDetails/btnSubmit");
+                Assert.False(PlayerPrefs.HasKey("PlayerID"));
+                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "force1");
+                Click(Account + "pnlLogin/btnSubmit");
+                Engine.Run(1);
+                Assert.False(PlayerPrefs.HasKey("PlayerEmail"));
+
+                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "force2");
+                Click(Account + "pnlLogin/btnSubmit");
+                Engine.Run(1);
+                Assert.True(PlayerPrefs.HasKey("PlayerID"));
+            }
+            finally { server.Stop(); }
+        }
+    }
+}
