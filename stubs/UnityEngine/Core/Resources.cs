@@ -2,7 +2,8 @@
 // src/Resources (copied beside the program; the setting GAME_RESOURCES may point elsewhere): a ScriptableObject is a
 // JSON file (its "m_Script" names the class) populated into CreateInstance; a TextAsset is any other file. Missing
 // art or prefabs load as blank placeholders of the asked type; placeholders.txt there says which type an untyped
-// load of a missing path gives (default GameObject).
+// load of a missing path gives (default GameObject); an empty NAME.prefab file lists a prefab for LoadAll (a blank
+// placeholder named NAME).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -119,6 +120,8 @@ namespace UnityEngine
 
         static Object LoadData(string file, Type asked)
         {
+            // A prefab listed by an empty .prefab file (so that LoadAll finds it by name): a blank placeholder.
+            if (file.EndsWith(".prefab")) return Placeholder(file.Substring(0, file.Length - 7), asked == null || asked == typeof(Object) ? typeof(GameObject) : asked);
             if (file.EndsWith(".json"))
             {
                 string json = File.ReadAllText(file);
