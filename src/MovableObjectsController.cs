@@ -201,7 +201,8 @@ public class MovableObjectsController : MonoBehaviour
     public void SetParentOfMovableObjectSinglePlayer(int objectId, string networkViewId)
     {
         var ob = MovableObjects.FirstOrDefault(i => i.ID == objectId);
-        var parent = gManager.GetPlayerFromNetViewID(networkViewId).GetComponent<GARTETO.Abilities.AbilityTelekinesis>().GetMOParent();
+        // In single player the holder is named by its object name (AbilityTelekinesis passes transform.name).
+        var parent = GameObject.Find(networkViewId).GetComponent<GARTETO.Abilities.AbilityTelekinesis>().GetMOParent();
         ob.SetParent(parent, networkViewId);
     }
 }

@@ -1,5 +1,6 @@
 // Scene 5, the kart race: the scripts src/ finds there.
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -17,6 +18,7 @@ namespace Host
             new Root("StartPositions/Grid2", null),
             new Root("StartPositions/Grid3", null),
             new Root("StartPositions/Grid4", null),
+            new Root("CarsCanvas/pnlMain/CarsContainer/CarsContainerChild/Cars", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
             new Root("CarsCanvas", null, typeof(CarsAudioManager), typeof(MapCars), typeof(Generator), typeof(CarsGameManager)),
         };
     }

@@ -1,5 +1,6 @@
 // The lightsaber-mode menu (scene 6), reached from the host's start: guns bought, boosted, upgraded and skinned with
-// crystals, maps unlocked, the battle started, the supply chest opened, and the player signed in.
+// crystals, maps unlocked, the battle started, the supply chest opened, and the player signed in; and the sword's hit
+// in a match (on parts the test makes: the match scene is someone else's row).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -162,6 +163,39 @@ namespace Game.Tests
                 Assert.True(PlayerPrefs.HasKey("PlayerID"));
             }
             finally { server.Stop(); }
+        }
+
+        [Fact]
+        public void SwordHurtsAnotherPlayerOnlyWhileSwinging()
+        {
+            GameManager game = MatchParts.StartMap();
+            game.cAudio = GameObject.Find("Main Camera").AddComponent<CameraAudio>();
+            GameObject owner = new GameObject("Vader", typeof(NetworkView)) { tag = "Player" };
+            GameObject victim = new GameObject("Luke", typeof(NetworkView), typeof(BoxCollider)) { tag = "Player" };
+            victim.transform.position = new Vector3(0, 0, 50);
+            HealthAndDamage health = victim.AddComponent<HealthAndDamage>();
+            health.dataScript = new GameObject("Players").AddComponent<PlayerDatabase>();
+            health.dataScript.PlayerList.Add(new PlayerDataClass { networkViewID = victim.GetComponent<NetworkView>().viewID.ToString() });
+            health.maxHealth = health.myHealth = 100;
+
+            GameObject blade = new GameObject("Blade", typeof(BoxCollider), typeof(Rigidbody));
+            blade.GetComponent<BoxCollider>().isTrigger = true;
+            SwordCollider sword = blade.AddComponent<SwordCollider>();
+            GunClass saber = GunDefinition.allMyGuns.First(g => g.Name == "Sith lightsaber");
+            sword.SetMe(owner, game, saber);
+            Engine.Step();
+
+            blade.transform.position = victim.transform.position;
+            Engine.Step();
+            Assert.Equal(100, health.Health);
+
+            blade.transform.position = Vector3.zero;
+            Engine.Step();
+            sword.canTrigger = true;
+            blade.transform.position = victim.transform.position;
+            Engine.Step();
+            Assert.Equal(100 - saber.Damage, health.Health);
+            Assert.Equal("Vader", health.myAttacker);
         }
     }
 }
