@@ -56,7 +56,7 @@ public class SetGunsModuleLightsaber : MonoBehaviour
 
                 }
 
-                GenerateInternaly(GunDefinition.allMyGuns);
+                RegenerateData(GunDefinition.allMyGuns);
             }
             else
             {

@@ -36,6 +36,11 @@ namespace Game.Tests
         public void BuyingAndBoostingAGunSpendsCrystalsAndSavesIt()
         {
             StartLightsaberMenu();
+            Transform list = GameObject.Find(Guns.TrimEnd('/')).transform;
+            int entries = list.childCount;
+            Click("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnArmory");
+            Engine.Run(1);
+            Assert.Equal(entries, list.childCount);
             Click(Guns + "Luger Pistol");
             Click(Options + "btnLevelUp");
             Assert.Equal(50 - 18, PlayerPrefs.GetInt("crystals"));
