@@ -312,8 +312,10 @@ public class Achievement
 
     public delegate void TrackingValueUpdateDelegate();
 
+    [field: NonSerialized]
     public event AchievementDelegate onAchievementUpdate;
 
+    [field: NonSerialized]
     public event TrackingValueUpdateDelegate onTrackingChanged;
 
     public void OnAchievementUpdate(string name, string description, string imagePath, int points)
