@@ -19,6 +19,8 @@ public class ServerControl : MonoBehaviour
 	public int numberOfTries;
 	/// <summary>Set by the level editor while it only lists the rooms of its multiplayer panel.</summary>
 	public bool isForLevelEditorServerPreview;
+	/// <summary>The match level's GameManager, found at run time; the menu scene holds none.</summary>
+	[System.NonSerialized]
 	public GameManager gameManager;
 
 	private const int port = 25002;
