@@ -53,6 +53,7 @@ namespace UnityEngine.StandIn
             var go = new GameObject(src.name, src.isPlaceholder, true, null);
             go.tag = src.tag;
             go.layer = src.layer;
+            go.absent = src.absent;
             go.activeSelfFlag = src.activeSelfFlag;
             if (src.transformRef is RectTransform) go.AddComponent(typeof(RectTransform));
             go.transformRef.CopyLocal(src.transformRef);
@@ -182,13 +183,15 @@ namespace UnityEngine.StandIn
         /// becomes blank content, as missing scene content and art are. Art becomes a blank asset; an object, transform
         /// or engine component a blank child object named after the field; one of the game's components is looked up
         /// on the object itself as GetComponent on a placeholder does, unless the scene already holds one (a scene's
-        /// own script) or it is the component's own type.</summary>
+        /// own script) or it is the component's own type. A [HideInInspector] field is no inspector reference: the
+        /// designer cannot set it, so it stays null until the code sets it.</summary>
         internal static void FillReferences(Component c)
         {
             foreach (var f in SerializedFields(c.GetType()))
             {
                 Type t = f.FieldType;
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object existing && existing != null) continue;
+                if (f.GetCustomAttribute<HideInInspector>() != null) continue;
                 object v = null;
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 if (t == typeof(GameObject)) v = GameObject.CreatePlaceholder(f.Name, c.transform);

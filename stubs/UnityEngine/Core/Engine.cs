@@ -59,6 +59,8 @@ namespace UnityEngine.StandIn
 
         // ---------------- lifecycle ----------------
         static List<MonoBehaviour> loading;
+        /// <summary>True while BuildScene makes a scene's objects.</summary>
+        internal static bool BuildingScene { get { return loading != null; } }
 
         internal static void ComponentAdded(Component c)
         {

@@ -19,6 +19,7 @@ namespace UnityEngine
         internal bool isAsset;          // a prefab or loaded asset: not part of the scene
         internal bool isPlaceholder;    // missing scene content or art: GetComponent adds a blank component
         internal bool dontDestroyOnLoad;
+        internal HashSet<string> absent; // a missing prefab's component types that it does not hold (placeholders.txt)
 
         public string tag = "Untagged";
         public int layer;
@@ -77,7 +78,13 @@ namespace UnityEngine
         public bool CompareTag(string t) { return tag == t; }
 
         // ---- components ----
-        public Component AddComponent(Type type)
+        /// <summary>The code's own AddComponent: a new component holds no inspector data, so its references stay
+        /// empty (scene scripts that the host adds while building a scene are scene content).</summary>
+        public Component AddComponent(Type type) { return AddComponent(type, Engine.BuildingScene); }
+
+        /// <summary>Adds a component; `content`: it stands for scene or prefab content (a placeholder's blank
+        /// component, a scene script), whose inspector references are filled with blank content.</summary>
+        internal Component AddComponent(Type type, bool content)
         {
             if (type == typeof(Transform)) return transformRef;
             if (type == typeof(RectTransform))
@@ -96,7 +103,7 @@ namespace UnityEngine
             if (isPlaceholder)
             {
                 Cloner.ApplySerializedDefaults(c);
-                Cloner.FillReferences(c);
+                if (content) Cloner.FillReferences(c);
             }
             Engine.ComponentAdded(c);
             return c;
@@ -108,8 +115,8 @@ namespace UnityEngine
             if (destroyed) return null;
             foreach (var c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            if (isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
-                return AddComponent(type);
+            if (isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type) && (absent == null || !absent.Contains(type.Name)))
+                return AddComponent(type, true);
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
