@@ -262,7 +262,8 @@ namespace UnityEngine
                 Vector3 m = o - c.WorldCenter;
                 float r = c.WorldRadius;
                 float b = Vector3.Dot(m, d), cc = Vector3.Dot(m, m) - r * r;
-                if (cc > 0f && b > 0f) return false;
+                if (cc <= 0f) return false; // a ray does not detect a collider that it starts inside
+                if (b > 0f) return false;
                 float disc = b * b - cc;
                 if (disc < 0f) return false;
                 float t = Math.Max(0f, -b - (float)Math.Sqrt(disc));
@@ -289,9 +290,9 @@ namespace UnityEngine
                 if (t2 < tmax) tmax = t2;
                 if (tmin > tmax) return false;
             }
+            if (axis < 0) return false; // the ray starts inside the box: not detected, as in Unity
             distance = tmin;
-            normal = Vector3.zero;
-            if (axis >= 0) { Vector3 n = Vector3.zero; n[axis] = sign; normal = n; }
+            Vector3 n = Vector3.zero; n[axis] = sign; normal = n;
             return true;
         }
 
