@@ -2,7 +2,8 @@
 // src/Resources (copied beside the program; the setting GAME_RESOURCES may point elsewhere): a ScriptableObject is a
 // JSON file (its "m_Script" names the class) populated into CreateInstance; a TextAsset is any other file. Missing
 // art or prefabs load as blank placeholders of the asked type; placeholders.txt there says which type an untyped
-// load of a missing path gives (default GameObject).
+// load of a missing path gives (default GameObject) and, in further columns, a missing prefab's tag and the component
+// types that it does not hold (GetComponent on it gives no blank one of those).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -145,6 +146,15 @@ namespace UnityEngine
 
         static Type PlaceholderType(string path)
         {
+            string kind = PlaceholderEntry(path, 1);
+            if (kind == null) return typeof(GameObject);
+            return TypeByName("UnityEngine." + kind) ?? TypeByName(kind) ?? typeof(GameObject);
+        }
+
+        /// <summary>Column `column` of the longest placeholders.txt entry that the path starts with (1: the asset kind,
+        /// 2: a prefab's tag, 3: the component types that the prefab does not hold, which the code adds itself), or null.</summary>
+        static string PlaceholderEntry(string path, int column)
+        {
             if (placeholderTypes == null)
             {
                 placeholderTypes = new List<KeyValuePair<string, string>>();
@@ -153,14 +163,17 @@ namespace UnityEngine
                     foreach (var line in File.ReadAllLines(f))
                     {
                         var parts = line.Split('\t');
-                        if (parts.Length == 2 && !line.StartsWith("#")) placeholderTypes.Add(new KeyValuePair<string, string>(parts[0], parts[1]));
+                        if (parts.Length >= 2 && !line.StartsWith("#")) placeholderTypes.Add(new KeyValuePair<string, string>(parts[0], line.Substring(parts[0].Length + 1)));
                     }
                 placeholderTypes = placeholderTypes.OrderByDescending(p => p.Key.Length).ToList();
             }
             foreach (var p in placeholderTypes)
                 if (path.StartsWith(p.Key, StringComparison.OrdinalIgnoreCase))
-                    return TypeByName("UnityEngine." + p.Value) ?? TypeByName(p.Value) ?? typeof(GameObject);
-            return typeof(GameObject);
+                {
+                    var columns = p.Value.Split('\t');
+                    return column <= columns.Length ? columns[column - 1] : null;
+                }
+            return null;
         }
 
         /// <summary>A blank placeholder of the asked type for missing art or a missing prefab.</summary>
@@ -170,6 +183,9 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
                 var go = GameObject.CreatePlaceholder(name, null, true);
+                string tag = PlaceholderEntry(path, 2), absent = PlaceholderEntry(path, 3);
+                if (!string.IsNullOrEmpty(tag)) go.tag = tag;
+                if (absent != null) go.absent = new HashSet<string>(absent.Split(','));
                 if (type == typeof(GameObject) || type == typeof(Object)) return go;
                 return go.GetComponent(type);
             }
