@@ -3,6 +3,7 @@
 // is a blank placeholder made when the code looks it up.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -16,7 +17,7 @@ namespace Host
             public string Name;
             public string Tag;
             public Type[] Scripts;
-            /// <summary>Inspector settings of the scripts, "field=value;field=value".</summary>
+            /// <summary>Inspector settings of the scripts, "field=value;field=value" ("null": a reference left empty).</summary>
             public string Set = "";
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
@@ -49,11 +50,21 @@ namespace Host
         public static void Create(int index)
         {
             if (!Scenes.TryGetValue(index, out var roots)) return;
+            // Objects kept from the scene before (DontDestroyOnLoad) are not this scene's: its own get new objects.
+            var kept = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject).ToList();
             Engine.BuildScene(() =>
             {
+                var own = new Dictionary<string, GameObject>();
                 foreach (var r in roots)
                 {
-                    var go = GameObject.Find(r.Name);
+                    string top = r.Name.Split('/')[0];
+                    GameObject go;
+                    if (kept.Any(k => k.name == top))
+                    {
+                        if (!own.TryGetValue(top, out var root)) own[top] = root = GameObject.CreatePlaceholder(top);
+                        go = r.Name == top ? root : root.transform.Find(r.Name.Substring(top.Length + 1)).gameObject;
+                    }
+                    else go = GameObject.Find(r.Name);
                     if (r.Tag != null) go.tag = r.Tag;
                     foreach (var t in r.Scripts)
                     {
@@ -61,7 +72,8 @@ namespace Host
                         foreach (var setting in r.Set.Split(';', StringSplitOptions.RemoveEmptyEntries))
                         {
                             var f = t.GetField(setting.Split('=')[0]);
-                            if (f != null) f.SetValue(c, Convert.ChangeType(setting.Split('=')[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                            string value = setting.Split('=')[1];
+                            if (f != null) f.SetValue(c, value == "null" ? null : f.FieldType.IsEnum ? Enum.Parse(f.FieldType, value) : Convert.ChangeType(value, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                         }
                     }
                 }
