@@ -1,5 +1,6 @@
 // A map scene (1-3): the scripts src/ finds there.
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -7,6 +8,17 @@ namespace Host
     {
         static readonly Root[] Map =
         {
+            new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(PlayerDatabase), typeof(ServerControl)),
+            new Root("Main Camera", "MainCamera", typeof(Camera), typeof(AudioListener), typeof(CameraAudio)),
+            new Root("DF2Canvas_Game/pnlHud/Radar", null, typeof(RadarUGUI)),
+            new Root("DF2Canvas_Game/pnlGNotification/lblGNotificationText1", null, typeof(BGTween), typeof(BGTween)),
+            new Root("DF2Canvas_Game/pnlCoins/ScrollPanelContainerPadding/ScrollPanelContainer/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
+            new Root("SpawnRed", null, typeof(SpawnPosition)) { Set = "TeamColor=Red" },
+            new Root("SpawnBlue", null, typeof(SpawnPosition)) { Set = "TeamColor=Blue" },
+            new Root("Shop", null, typeof(Shop), typeof(MenuOptions), typeof(ActiveGuns)),
+            new Root("BombPool", null, typeof(BombPool)),
+            new Root("EnemyGenerator", null, typeof(EnemyGenerator)),
+            new Root("GameManager", "manager", typeof(GameManager)) { Set = "TPS_Camera=null;tmpTrackedPlayer=null" },
         };
     }
 }
