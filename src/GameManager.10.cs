@@ -105,7 +105,8 @@ public partial class GameManager : MonoBehaviour
 			Constants.TPS_CAMERA = false;
 		}
 		SetAnimatorFromActiveCamera ();
-		ChangeWeapon ();
+		// SetupMultiplayerGame toggles the view before the starting weapon is chosen.
+		if (gunSelected != null) ChangeWeapon ();
 		// In these modes the animations are reset after every view switch.
 		if (Constants.GAMEMODE == ModType.HnS || Constants.GAMEMODE == ModType.eggHunt) {
 			character.ResetHnSAnimations ();

@@ -478,7 +478,8 @@ public class HealthAndDamage : MonoBehaviour {
 	/// <param name="attackerViewID">Attacker view I.</param>
         public void JustHited(int hitDamage, int effectOnScreen, string attackerViewID)
 	{
-
+		// Single player has no player database: there the hit is a single-player hit.
+		if (Constants.IS_SINGLE_PLAYER) { JustHitedSinglePlayer(hitDamage, effectOnScreen); return; }
 	
 		if(Health > 0 && forceField == false)
 		{
