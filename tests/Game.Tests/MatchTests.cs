@@ -1,0 +1,97 @@
+// The match (map scenes 1-3): a match started from the menu, the player and bots in it, and what the match computes.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MatchTests : GameTest
+    {
+        public MatchTests()
+        {
+            // The menu hands a match its state through these statics; each test starts from the game's own defaults.
+            Constants.IS_SINGLE_PLAYER = false; Constants.DEATHMACH = false; Constants.TEAM_PLAYER = 0;
+            Constants.GAMEMODE = ModType.shooter; Constants.TPS_CAMERA = false; Constants.PAUSED = false; Constants.CAN_SHOOT = true;
+            Random.InitState(7);
+        }
+
+        /// <summary>The menu with a player name, as after the profile screen.</summary>
+        static DfManager Menu()
+        {
+            LoadScene(0);
+            PlayerPrefs.SetString("playerName", "Tester");
+            Engine.Run(1);
+            return Find<DfManager>();
+        }
+
+        static GameManager HostDeathmatch()
+        {
+            DfManager menu = Menu();
+            menu.CheckedDeathmatch();
+            menu.StartMultiplayer();
+            Engine.Run(3);
+            return Find<GameManager>();
+        }
+
+        static GameManager StartSurvival()
+        {
+            DfManager menu = Menu();
+            menu.SurvivalFromMainMenu();
+            menu.StartSurvival();
+            Engine.Run(3);
+            return Find<GameManager>();
+        }
+
+        [Fact]
+        public void HostedTeamMatchPutsThePlayerInTheChosenTeamWithBots()
+        {
+            DfManager menu = Menu();
+            menu.CheckedTeamfight();
+            menu.StartMultiplayer();
+            Engine.Run(1);
+            menu.AddPlayerToBlueTeam();
+            menu.CreateRoomGlobal();
+            Engine.Run(45);
+
+            GameManager gm = Find<GameManager>();
+            Assert.Equal(1, Engine.LoadedScene);
+            Assert.True(Network.isServer);
+            Assert.Equal(Constants.TEAM_BLUE, gm.shooter.GetComponent<HealthAndDamage>().myTeam);
+            Assert.True(gm.pnlHud.gameObject.activeSelf);
+            var bots = Find<PlayerDatabase>().PlayerList.Where(p => p.isAI).ToList();
+            Assert.True(bots.Count >= 2, string.Join(",", bots.Select(b => b.playerTeam)));
+            Assert.All(bots, b => Assert.Contains(b.playerTeam, new[] { Constants.TEAM_RED, Constants.TEAM_BLUE }));
+        }
+
+        [Fact]
+        public void DeathmatchSpawnsTheFirstCharacterWithItsMecanimControllerAndAnActiveGun()
+        {
+            GameManager gm = HostDeathmatch();
+
+            CharConnector player = gm.character;
+            Assert.Same(Helpers.GetShooter(), gm.shooter);
+            Assert.Equal(Helpers.CharactersData.GetFirstCharacter().ID, player.Character.ID);
+            Assert.IsType<MecanimControllerAnimBased>(player.AnimCtrl);
+            Assert.Equal(player.Character.vitalityPoints, player.hDamage.Health);
+            Assert.Contains(gm.GunSelected, GunDefinition.AllActivateGuns());
+            Assert.Same(gm.GunSelected, player.GunSelected);
+        }
+
+        [Fact]
+        public void SurvivalBotHitsThePlayerThroughTheSinglePlayerHit()
+        {
+            GameManager gm = StartSurvival();
+            Engine.Run(1);
+            var bot = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI);
+            var controller = (MecanimControllerAnimBased)bot.AnimCtrl;
+            controller.Player = gm.shooter.transform;
+            int before = gm.character.hDamage.Health;
+
+            controller.HitEnemy();
+
+            Assert.True(Constants.DEATHMACH);
+            Assert.Equal(before - bot.GunSelected.Damage, gm.character.hDamage.Health);
+        }
+    }
+}
