@@ -79,6 +79,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HunterMonstersRunTheirSpeciesControllerAndADinoBitesBack()
+        {
+            Constants.GAMEMODE = ModType.hunter; // as HunterFromMain sets it
+            GameManager gm = HostDeathmatch();
+            Engine.Run(40);
+
+            var monsters = Object.FindObjectsOfType<CharConnector>().Where(c => c.isMonster).ToList();
+            Assert.NotEmpty(monsters);
+            Assert.All(monsters, m => Assert.Contains(m.AnimCtrl.GetType().Name, new[] { "Rex", "Raptor", "Triceratops", "Deer", "Guard", "Bear" }));
+            var hunter = monsters.Select(m => m.AnimCtrl).OfType<Raptor>().First();
+            hunter.Deffend(Helpers.NetViewID); // the player hit it
+            hunter.transform.position = gm.shooter.transform.position;
+            Engine.Step();
+            int before = gm.character.hDamage.Health;
+
+            hunter.Attack(); // the event of its attack animation
+
+            Assert.True(gm.character.hDamage.Health < before);
+        }
+
+        [Fact]
         public void SurvivalBotHitsThePlayerThroughTheSinglePlayerHit()
         {
             GameManager gm = StartSurvival();
