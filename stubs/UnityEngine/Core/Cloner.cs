@@ -192,6 +192,8 @@ namespace UnityEngine.StandIn
                 Type t = f.FieldType;
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object existing && existing != null) continue;
                 if (f.GetCustomAttribute<HideInInspector>() != null) continue;
+                // No blank render texture: a camera draws to the screen unless it is given a texture.
+                if (typeof(RenderTexture).IsAssignableFrom(t)) continue;
                 object v = null;
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 if (t == typeof(GameObject)) v = GameObject.CreatePlaceholder(f.Name, c.transform);
