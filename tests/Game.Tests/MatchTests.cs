@@ -99,6 +99,56 @@ namespace Game.Tests
             Assert.True(gm.character.hDamage.Health < before);
         }
 
+        /// <summary>Stops every bot where it stands and puts one 5 m in front of the player's camera.</summary>
+        static CharConnector BotInFront(GameManager gm)
+        {
+            var bots = Object.FindObjectsOfType<CharConnector>().Where(c => c.isAI).ToList();
+            foreach (var b in bots)
+            {
+                ((MonoBehaviour)b.AnimCtrl).enabled = false;
+                b.GetComponent<NavMeshAgent>().enabled = false;
+            }
+            bots[0].transform.position = gm.shooter.transform.position + new Vector3(0, 0, 5);
+            return bots[0];
+        }
+
+        [Fact]
+        public void PlayerShootsTheBotInFrontReloadsSwitchesToTheSniperZoomAndStrikesWithTheKnife()
+        {
+            GameManager gm = HostDeathmatch();
+            Engine.Run(25);
+            CharConnector bot = BotInFront(gm);
+            gm.SelectUnlockWeapon(38); // Uzi
+            Engine.Run(1);
+            GunClass uzi = gm.GunSelected;
+            int health = bot.hDamage.Health;
+
+            gm.Shoot();
+            Engine.Run(0.5f);
+            gm.StopShoot();
+            Assert.True(bot.hDamage.Health < health);
+            Assert.Equal(gm.shooter.name, bot.hDamage.myAttacker);
+            Assert.True(uzi.BulletsNow < uzi.BulletsInClip);
+
+            gm.ReloadWeapon();
+            Engine.Run(1.5f);
+            Assert.Equal(uzi.BulletsInClip, uzi.BulletsNow);
+
+            gm.SelectUnlockWeapon(32); // SniperX
+            Engine.Run(1);
+            gm.Sniper();
+            Engine.Run(1);
+            Assert.Equal("SniperX", gm.character.weaponInHand.name);
+            Assert.True(Helpers.GetMainCamera().fieldOfView < 30f);
+
+            gm.SelectUnlockWeapon(1); // Knife
+            Engine.Run(1);
+            health = bot.hDamage.Health;
+            gm.Shoot();
+            gm.character.HitByMelee(); // the swing animation's event
+            Assert.Equal(health - gm.GunSelected.Damage, bot.hDamage.Health);
+        }
+
         [Fact]
         public void SurvivalBotHitsThePlayerThroughTheSinglePlayerHit()
         {
