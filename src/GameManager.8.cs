@@ -671,13 +671,6 @@ public partial class GameManager : MonoBehaviour
 
 			xpGunPanelTween.Play();
 
-			//proveri dal je player sadrzi karticu koja ima ovu funkcionalnost pojacavanja exp
-			if (gun.BoostActive) {
-				rand = (int)(rand * 1.5);
-			}
-
-			gun.Experience += rand;
-
 			if (Helpers.DataCont.useAds && Helpers.DataCont.videoRewardType == videoReward.Exp) {
 				// cuvaj orozje sa najvise ubistava da bi ponudio player-u da udvostruci experience.
 				//osiguranje ako vec postoji key ovakav
