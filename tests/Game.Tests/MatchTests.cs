@@ -205,6 +205,45 @@ namespace Game.Tests
             return port;
         }
 
+        /// <summary>The player walks onto a pickup of the pool: the pickup prefab's kind and the touch its trigger
+        /// reports.</summary>
+        static void Pick(GameManager gm, string pool, SuplementType kind)
+        {
+            var pickup = gm.GetAvailableSupplement(pool).GetComponent<Supplement>();
+            pickup.gameObject.SetActive(true);
+            pickup.SuplementType = kind;
+            Engine.Step();
+            pickup.SendMessage("OnTriggerEnter", gm.shooter.GetComponent<Collider>());
+            Assert.False(pickup.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AKillDropsASupplementPickupsPayCoinsAndHealthAndTheShopSellsFullHealth()
+        {
+            GameManager gm = HostDeathmatch();
+            Engine.Run(25);
+            Shop shop = Find<Shop>();
+            CharConnector bot = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI);
+            bot.hDamage.myAttacker = gm.shooter.name;
+            bot.hDamage.JustHited(1000, 0, Helpers.NetViewID);
+            Engine.Step();
+            Assert.Contains(Object.FindObjectsOfType<Supplement>(), s => Vector3.Distance(s.transform.position, bot.transform.position) < 2f);
+            Assert.NotEmpty(gm.allSupplementsDroppedEver);
+
+            int coins = shop.Crystals;
+            Pick(gm, "Coin", SuplementType.Coin);
+            Assert.Equal(coins + 1, shop.Crystals);
+
+            gm.character.hDamage.Health = 50;
+            Pick(gm, "Medkit", SuplementType.MedicKit);
+            Assert.Equal(gm.MaxHealth, gm.character.hDamage.Health);
+
+            gm.character.hDamage.Health = 50;
+            shop.BuyMaxHealth();
+            Assert.Equal(gm.MaxHealth, gm.character.hDamage.Health);
+            Assert.Equal(coins, shop.Crystals);
+        }
+
         [Fact]
         public void SurvivalBotHitsThePlayerThroughTheSinglePlayerHit()
         {
