@@ -423,7 +423,7 @@ public partial class GameManager : MonoBehaviour
     {
         if (start)
         {
-            StopCoroutine("SpawnCoinsCoroutine");
+            StopCoroutine(spawnActiveCoroutine);
             Debug.LogError("Ugasio sam coroutine preko eventa");
         }
 
