@@ -4,9 +4,9 @@
 // MenuManagerLightSaber.cs). The service is reached over WWW at a *.example host, which the
 // WWW stand-in sends to the game server stand-in (stubs/GameServer).
 //
-// PlayerPrefs written here, all read elsewhere: "PlayerEmail", "PlayerPassword" (the hash),
-// "PlayerID" (set once the server accepted the sign-in; guests have none), "userEmail" (score
-// upload and top-list highlight) and "LoggedIn" (1/0).
+// PlayerPrefs written here, all read elsewhere: "PlayerEmail" (also the score upload's and the
+// top-list highlight's email), "PlayerPassword" (the hash), "PlayerID" (set once the server
+// accepted the sign-in; guests have none) and "LoggedIn" (1/0).
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -19,9 +19,9 @@ using UnityEngine;
 public class AutorizationController : MonoBehaviour
 {
     private const string ServiceUrl = "http://users.example:11148/Service/UserService/";
-    // The game's id at the service (the level editor and MenuManagerLightSaber send the same number).
+    // The game's id at the service (the level editor and MenuManagerLightSaber send the same number; the top list
+    // is asked for by it).
     private const int GameId = 4073;
-    private const int TopListSize = 10;
 
     private static readonly Regex EmailPattern = new Regex(@"^[^@\s]+@[^@\s]+\.[^@\s]+$");
     private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings { DateParseHandling = DateParseHandling.None };
@@ -190,7 +190,6 @@ public class AutorizationController : MonoBehaviour
 
         int userId = user.UserId;
         PlayerPrefs.SetInt("PlayerID", userId);
-        PlayerPrefs.SetString("userEmail", email);
         PlayerPrefs.SetInt("LoggedIn", 1);
         Debug.Log("Signed in as " + email + " (user " + userId + ").");
 
@@ -235,7 +234,7 @@ public class AutorizationController : MonoBehaviour
 
     private IEnumerator TopTenCoroutine(int request)
     {
-        WWW www = new WWW(ServiceUrl + "GetTop/" + TopListSize);
+        WWW www = new WWW(ServiceUrl + "GetTop/" + GameId);
         yield return www;
 
         // Only the latest request fills the list.

@@ -17,7 +17,21 @@ namespace Host
             new Root("DF2Canvas/pnlMasterNotifications/pnlContent", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas/pnlMasterNotificationsPopup/pnlContent", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas/pnlCoins/ScrollContainerCoins/Child0/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
-            new Root("DfManager", null, typeof(AutorizationController), typeof(InAPP), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
+            new Root("DF2Canvas/pnlMultiplayer/TablesContainer/TablesSmallContainer", null, typeof(ScrollRect), typeof(ScrollRectSnap)) { Set = "content=TablesG" },
+            new Root("DF2Canvas/pnlMultiplayer/TablesContainer/TablesSmallContainer/TablesG", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler), typeof(SimpleSlideshow)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer", null, typeof(ScrollRect), typeof(ScrollRectSnap)) { Set = "content=Tables" },
+            new Root("DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer/Tables", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler), typeof(SimpleSlideshow)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlCarsGame/battlecall_cars", null, typeof(MarketItem)),
+            new Root("DF2Canvas/pnlHunterGame/battlecall_hunter", null, typeof(MarketItem)),
+            new Root("InAPP", null, typeof(InAPP)),
+            new Root("DfManager", null, typeof(AutorizationController), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
+            new Root("DF2Canvas/pnlMainMenu/pnlChest/btnLeftChest", null, typeof(ChestItem)),
+            new Root("DF2Canvas/pnlMainMenu/pnlChest/btnRightChest", null, typeof(ChestItem)),
+            new Root("DF2Canvas/pnlGameModes/TablesContainer/TablesSmallContainer/TablesG", null, typeof(GridLayoutGroup), typeof(SimpleSlideshow)),
+            new Root("DF2Canvas/pnlTeam/spnlNeutralTeamContainer/spnlNeutralTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlTeam/spnlRedTeamContainer/spnlRedTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlTeam/spnlBlueTeamContainer/spnlBlueTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            new Root("DF2Canvas/pnlOurGames/GamesScroller", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
         };
     }
 }

@@ -87,16 +87,20 @@ namespace UnityEngine.StandIn
 
         static void Activate(MonoBehaviour mb)
         {
-            if (!mb.awoken)
-            {
-                mb.awoken = true;
-                Call(mb, "Awake");
-            }
+            Awaken(mb);
             if (mb.enabledFlag && !mb.enabledCalled && !mb.destroyed && mb.gameObjectRef.activeInHierarchy)
             {
                 mb.enabledCalled = true;
                 Call(mb, "OnEnable");
             }
+        }
+
+        /// <summary>Runs Awake once.</summary>
+        internal static void Awaken(MonoBehaviour mb)
+        {
+            if (mb.awoken || mb.destroyed) return;
+            mb.awoken = true;
+            Call(mb, "Awake");
         }
 
         static void Deactivate(MonoBehaviour mb, bool stopCoroutines)
@@ -109,14 +113,27 @@ namespace UnityEngine.StandIn
             if (stopCoroutines) StopCoroutines(mb, c => true);
         }
 
+        static readonly HashSet<GameObject> changingActive = new HashSet<GameObject>();
+
+        /// <summary>True while the object is being activated or deactivated (Unity refuses SetActive on it then).</summary>
+        internal static bool ChangingActive(GameObject go) { return changingActive.Contains(go); }
+
         internal static void ActiveChanged(GameObject go, bool nowActive)
         {
-            foreach (var g in Tree(go, false).ToList())
-                foreach (var c in g.components.ToList())
-                    if (c is MonoBehaviour mb && !mb.destroyed)
-                    {
-                        if (nowActive) Activate(mb); else Deactivate(mb, true);
-                    }
+            // The object itself has just changed its own flag (so Tree would skip it when it turns inactive); below it,
+            // the objects that are active themselves change with it.
+            var changing = go.transformRef.children.SelectMany(c => Tree(c.gameObjectRef, false)).Prepend(go).ToList();
+            foreach (var g in changing) changingActive.Add(g);
+            try
+            {
+                foreach (var g in changing)
+                    foreach (var c in g.components.ToList())
+                        if (c is MonoBehaviour mb && !mb.destroyed)
+                        {
+                            if (nowActive) Activate(mb); else Deactivate(mb, true);
+                        }
+            }
+            finally { foreach (var g in changing) changingActive.Remove(g); }
         }
 
         internal static void EnabledChanged(Behaviour b)
