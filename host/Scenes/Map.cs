@@ -8,7 +8,6 @@ namespace Host
     {
         static readonly Root[] Map =
         {
-            new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(PlayerDatabase), typeof(ServerControl)),
             new Root("Main Camera", "MainCamera", typeof(Camera), typeof(AudioListener), typeof(CameraAudio)),
             new Root("DF2Canvas_Game/pnlHud/Radar", null, typeof(RadarUGUI)),
             new Root("GameManager", "manager", typeof(GameManager)) { Set = "TPS_Camera=null;tmpTrackedPlayer=null" },
@@ -29,7 +28,7 @@ namespace Host
             new Root("SniperPos/Spot1", null),
             new Root("SniperPos/Spot2", null),
             new Root("SniperPos/Spot3", null),
-            new Root("Shop", null, typeof(Shop)),
+            new Root("Shop", null, typeof(AutorizationController), typeof(Shop)),
             new Root("MenuOptions", null, typeof(MenuOptions)),
             new Root("BombPool", null, typeof(BombPool)),
             new Root("EnemyGenerator", null, typeof(EnemyGenerator)),

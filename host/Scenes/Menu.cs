@@ -9,7 +9,7 @@ namespace Host
         static readonly Root[] Menu =
         {
             new Root("SplashCanvas/SplashScreen", null, typeof(SplashScreen)),
-            new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(ServerControl)),
+            new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(PlayerDatabase), typeof(ServerControl)),
             new Root("Main Camera", "MainCamera", typeof(Camera), typeof(AudioListener), typeof(CameraAudioMainMenu)),
             new Root("DF2Canvas/pnlShop/ScrollerGunsContainer/ScrollerGuns", null, typeof(SetGunsModule)),
             new Root("DF2Canvas/pnlRateUs/pnlRateContainer", null, typeof(BGTween), typeof(BGTween)),

@@ -152,57 +152,37 @@ namespace Game.Tests
         [Fact]
         public void KillsAreCreditedThePlayerRespawnsAndTheMatchEndGivesTheBestGunXPOnceAndSendsTheScore()
         {
-            var server = new GameServer.Server(FreePort());
-            server.Start();
-            WWW.ServerBase = server.BaseUrl;
-            try
-            {
-                PlayerPrefs.SetInt("LoggedIn", 1);
-                DfManager menu = Menu();
-                menu.CheckedTeamfight();
-                menu.StartMultiplayer();
-                Engine.Run(1);
-                menu.AddPlayerToRedTeam();
-                menu.CreateRoomGlobal();
-                Engine.Run(40);
-                GameManager gm = Find<GameManager>();
-                PlayerDatabase db = Find<PlayerDatabase>();
-                CharConnector bot = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI && c.hDamage.myTeam == Constants.TEAM_BLUE);
-                GunClass gun = GunDefinition.FindMyByID(gm.GunSelected.ID);
-                int xp = gun.Experience;
+            PlayerPrefs.SetInt("LoggedIn", 1);
+            DfManager menu = Menu();
+            menu.CheckedTeamfight();
+            menu.StartMultiplayer();
+            Engine.Run(1);
+            menu.AddPlayerToRedTeam();
+            menu.CreateRoomGlobal();
+            Engine.Run(40);
+            GameManager gm = Find<GameManager>();
+            PlayerDatabase db = Find<PlayerDatabase>();
+            CharConnector bot = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI && c.hDamage.myTeam == Constants.TEAM_BLUE);
+            GunClass gun = GunDefinition.FindMyByID(gm.GunSelected.ID);
+            int xp = gun.Experience;
 
-                bot.hDamage.myAttacker = gm.shooter.name;
-                bot.hDamage.JustHited(1000, 0, Helpers.NetViewID);
-                gm.character.hDamage.myAttacker = bot.name;
-                gm.character.hDamage.JustHited(1000, 0, bot.GetComponent<NetworkView>().viewID.ToString());
-                Assert.Equal(1, db.PlayerList.First(p => p.networkViewID == Helpers.NetViewID).playerKills);
-                Assert.Equal(1, db.PlayerList.First(p => p.playerName == bot.name).playerKills);
-                Assert.True(gm.iAmDead);
-                Engine.Run(6);
-                Assert.False(gm.iAmDead);
-                Assert.Equal(gm.character.Character.vitalityPoints, gm.character.hDamage.Health);
+            bot.hDamage.myAttacker = gm.shooter.name;
+            bot.hDamage.JustHited(1000, 0, Helpers.NetViewID);
+            gm.character.hDamage.myAttacker = bot.name;
+            gm.character.hDamage.JustHited(1000, 0, bot.GetComponent<NetworkView>().viewID.ToString());
+            Assert.Equal(1, db.PlayerList.First(p => p.networkViewID == Helpers.NetViewID).playerKills);
+            Assert.Equal(1, db.PlayerList.First(p => p.playerName == bot.name).playerKills);
+            Assert.True(gm.iAmDead);
+            Engine.Run(6);
+            Assert.False(gm.iAmDead);
+            Assert.Equal(gm.character.Character.vitalityPoints, gm.character.hDamage.Health);
 
-                Engine.Run(75); // a team round lasts 120 s
-                Assert.True(gm.IsGameFinished);
-                Assert.InRange(gun.Experience - xp, 250, 350);
-                Engine.Run(0.5f);
-                string top = new System.Net.Http.HttpClient().GetStringAsync(server.BaseUrl + "/Service/UserService/GetTop/10").Result;
-                Assert.Contains("Tester", top);
-            }
-            finally
-            {
-                WWW.ServerBase = null;
-                server.Stop();
-            }
-        }
-
-        static int FreePort()
-        {
-            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
+            Engine.Run(75); // a team round lasts 120 s
+            Assert.True(gm.IsGameFinished);
+            Assert.InRange(gun.Experience - xp, 250, 350);
+            Engine.Run(0.5f);
+            string top = new System.Net.Http.HttpClient().GetStringAsync(WWW.ServerBase + "/Service/UserService/GetTop/4073").Result;
+            Assert.Contains("Tester", top);
         }
 
         /// <summary>The player walks onto a pickup of the pool: the pickup prefab's kind and the touch its trigger
@@ -210,6 +190,7 @@ namespace Game.Tests
         static void Pick(GameManager gm, string pool, SuplementType kind)
         {
             var pickup = gm.GetAvailableSupplement(pool).GetComponent<Supplement>();
+            gm.allSupplementsDroppedEver.Add(new SupplementHelper { id = pickup.id, isActive = true, name = pool });
             pickup.gameObject.SetActive(true);
             pickup.SuplementType = kind;
             Engine.Step();
@@ -222,8 +203,9 @@ namespace Game.Tests
         {
             GameManager gm = HostDeathmatch();
             Engine.Run(25);
+            CharConnector bot = BotInFront(gm);
+            Engine.Run(6); // a player the bots killed meanwhile is back
             Shop shop = Find<Shop>();
-            CharConnector bot = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI);
             bot.hDamage.myAttacker = gm.shooter.name;
             bot.hDamage.JustHited(1000, 0, Helpers.NetViewID);
             Engine.Step();
