@@ -1904,6 +1904,14 @@ public class MecanimControllerAnimBasedHnS : MonoBehaviour
 	{
 	}
 	
+	/// <summary>
+	/// The end of an AI seeker's 10 s freeze at the seeker spawn (SetSeekerFromServer).
+	/// </summary>
+	private void CanStartMoving()
+	{
+		canMoveNow = true;
+	}
+
 	public void EnemyJoined(Transform enemy)
 	{
 		if(Player == null)
