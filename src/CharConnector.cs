@@ -361,10 +361,10 @@ public class CharConnector : MonoBehaviour
 			Type type = null;
 			// The controller type comes from the character data as a type name that is resolved by
 			// reflection: the survival behaviour in single player, otherwise the multiplayer
-			// behaviour. In HnS mode, playable characters always use
+			// behaviour. In HnS and egg hunt, playable characters always use
 			// MecanimControllerAnimBasedHnS.
 			type = ((!Constants.IS_SINGLE_PLAYER) ? Type.GetType(Character.myBehaviour.ToString()) : Type.GetType(Character.mySurvivalBehaviour.ToString()));
-			if (Constants.GAMEMODE == ModType.HnS && Character.isCharacter)
+			if ((Constants.GAMEMODE == ModType.HnS || Constants.GAMEMODE == ModType.eggHunt) && Character.isCharacter)
 			{
 				type = Type.GetType("MecanimControllerAnimBasedHnS");
 			}

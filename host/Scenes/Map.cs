@@ -31,6 +31,7 @@ namespace Host
             new Root("Shop", null, typeof(AutorizationController), typeof(Shop)),
             new Root("MenuOptions", null, typeof(MenuOptions)),
             new Root("BombPool", null, typeof(BombPool)),
+            new Root("CollectableManager", null, typeof(CollectableManager)),
             new Root("EnemyGenerator", null, typeof(EnemyGenerator)),
         };
     }
