@@ -123,6 +123,7 @@ namespace UnityEngine.StandIn
             if (typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && Copyable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
+            if (t.IsGenericType && !t.IsValueType) return false; // Unity serializes no other generic class (Dictionary ...)
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract) return false;
             if (t.IsValueType) return true;
             return t.IsSerializable || t.GetCustomAttribute<SerializableAttribute>() != null;
