@@ -227,6 +227,65 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HunterGrabsTheLootOfTheDinoHeKilledAndKeepsItsTrophy()
+        {
+            Constants.GAMEMODE = ModType.hunter;
+            GameManager gm = HostDeathmatch();
+            Engine.Run(30);
+            CharConnector dino = Object.FindObjectsOfType<CharConnector>().First(c => c.isMonster);
+            RaidLoot loot = dino.transform.Find("Loot").GetComponent<RaidLoot>(); // the prefab's loot, as SetLootsFromServer finds it
+            Engine.Step();
+            Assert.Same(loot, dino.myLoot);
+
+            dino.hDamage.myAttacker = gm.shooter.name;
+            dino.hDamage.JustHited(5000, 0, Helpers.NetViewID);
+            Assert.True(loot.gameObject.activeSelf);
+            Assert.Same(loot, gm.lootList.Values.Single());
+
+            loot.SendMessage("OnTriggerEnter", gm.shooter.GetComponent<Collider>()); // the player walks into it
+            Assert.Same(gm.shooter.transform, loot.transform.parent);
+            Engine.Run(11);
+
+            Assert.Empty(gm.lootList);
+            var trophies = (System.Collections.Generic.Dictionary<int, int>)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter()
+                .Deserialize(new System.IO.MemoryStream(System.Convert.FromBase64String(PlayerPrefs.GetString("HunterTrophy"))));
+            Assert.Equal(1, trophies[dino.Character.id]);
+        }
+
+        [Fact]
+        public void HideAndSeekSeekerTagsAHiderAndTheRoundEndsWithTheRadarOn()
+        {
+            Constants.GAMEMODE = ModType.HnS;
+            GameManager gm = HostDeathmatch();
+            Engine.Run(25);
+            Find<ServerControl>().CallRPCSetSeeker(Helpers.NetViewID, 120f, "Tester"); // the server makes the player seeker
+            Engine.Run(11); // the seeker's countdown
+            CharConnector hider = BotInFront(gm);
+            Assert.Equal(2, hider.hDamage.myTeam);
+
+            gm.ShootHnS(new Vector2(Screen.width / 2, Screen.height / 2));
+            Engine.Step();
+            Assert.Equal(1, hider.hDamage.myTeam);
+
+            Engine.Run(125);
+            Assert.True(gm.IsGameFinished);
+            Assert.True(gm.myRadar.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void EggHuntRoundRunsWithTheBotsOnTheHideAndSeekController()
+        {
+            Constants.GAMEMODE = ModType.eggHunt;
+            GameManager gm = HostDeathmatch();
+            Engine.Run(30);
+
+            Assert.True(gm.timerRunning);
+            Assert.InRange(gm.tdmTimer, 60f, 119f);
+            Assert.All(Object.FindObjectsOfType<CharConnector>(), c => Assert.IsType<MecanimControllerAnimBasedHnS>(c.AnimCtrl));
+            Assert.False(gm.iAmDead);
+        }
+
+        [Fact]
         public void SurvivalBotHitsThePlayerThroughTheSinglePlayerHit()
         {
             GameManager gm = StartSurvival();
