@@ -1107,6 +1107,18 @@ public class HealthAndDamage : MonoBehaviour {
 
 	}
 
+	/// <summary>
+	/// Lava damage in single player: 5 at once, then 5 every second until StopDmgByLava.
+	/// </summary>
+	private IEnumerator LavaDmg()
+	{
+		while (true)
+		{
+			GetDamagedEnvirement(5);
+			yield return new WaitForSeconds(1f);
+		}
+	}
+
 
 	#endregion
 

@@ -285,6 +285,58 @@ namespace Game.Tests
             Assert.False(gm.iAmDead);
         }
 
+        /// <summary>A hazard of the map (scene content with its trigger) touched by the player.</summary>
+        static T Hazard<T>(string name, GameManager gm, string message) where T : MonoBehaviour
+        {
+            T hazard = GameObject.Find(name).AddComponent<T>();
+            Engine.Step();
+            hazard.SendMessage(message, gm.shooter.GetComponent<Collider>());
+            return hazard;
+        }
+
+        [Fact]
+        public void LavaBurnsEverySecondADeathZoneHurtsAndARespawnZoneSendsThePlayerToTheStart()
+        {
+            GameManager gm = StartSurvival();
+            foreach (var b in Object.FindObjectsOfType<CharConnector>().Where(c => c.isAI)) b.gameObject.SetActive(false);
+            HealthAndDamage me = gm.character.hDamage;
+            int health = me.Health;
+
+            LavaDeath lava = Hazard<LavaDeath>("LavaRiver", gm, "OnTriggerStay");
+            lava.lava = true;
+            lava.SendMessage("OnTriggerStay", gm.shooter.GetComponent<Collider>());
+            Engine.Run(2.5f);
+            lava.SendMessage("OnTriggerExit", gm.shooter.GetComponent<Collider>());
+            Engine.Run(2);
+            Assert.Equal(health - 15, me.Health);
+
+            Hazard<DeathCollider>("Abyss", gm, "OnTriggerEnter");
+            Assert.Equal(health - 115, me.Health);
+
+            gm.shooter.transform.position = new Vector3(40, 0, 40);
+            Hazard<RespawnCollider>("OutOfMap", gm, "OnTriggerEnter");
+            Assert.Equal(Vector3.zero, gm.shooter.transform.position); // the map's spawn points
+        }
+
+        [Fact]
+        public void AHitOnThePlayerShowsTheHitIndicatorTheRadarTracksThePlayersAndChatReachesTheChatBox()
+        {
+            GameManager gm = HostDeathmatch();
+            Engine.Run(25);
+            CharConnector bot = BotInFront(gm);
+
+            gm.character.hDamage.myAttacker = bot.name;
+            gm.character.hDamage.JustHited(10, 0, bot.GetComponent<NetworkView>().viewID.ToString());
+            Engine.Step();
+            Assert.Same(bot.transform, gm.tmpTrackedPlayer);
+            Assert.True(gm.pnlHud.Find("hitDirectionRotator").gameObject.activeSelf);
+            Transform dots = gm.myRadar.transform.Find("imgRotator/dotContainer");
+            Assert.Contains(Enumerable.Range(0, dots.childCount).Select(dots.GetChild), d => d.gameObject.activeSelf && d.name == bot.name);
+
+            gm.SendMessageToEveryone("gg");
+            Assert.Contains(gm.shooter.name + ":</color></b> gg", gm.MessageBox);
+        }
+
         [Fact]
         public void SurvivalBotHitsThePlayerThroughTheSinglePlayerHit()
         {
