@@ -20,6 +20,8 @@ namespace Host
             /// <summary>Inspector settings of the scripts, "field=value;field=value" (a field or property; a reference to
             /// scene content is the path of a child of the row's object; "null": a reference left empty).</summary>
             public string Set = "";
+            /// <summary>False for an object the scene holds inactive until the code shows it (a panel).</summary>
+            public bool Active = true;
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
@@ -84,6 +86,7 @@ namespace Host
                             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
                         }
                     }
+                    if (!r.Active) go.SetActive(false);
                 }
             });
         }

@@ -108,9 +108,8 @@ namespace Game.Tests
         [Fact]
         public void CampaignLevelStartsSinglePlayerOnItsMap()
         {
-            Helpers.DataCont.allCampaigne.Add(new Node { ID = 0, MapID = Helpers.DataCont.allMapsForGame.mapsForGame[1].ID });
             LoadScene(0);
-            Menu.StartCambaignLevel(0);
+            Menu.StartCambaignLevel(1);                 // the campaign's second level is on the second map
             Assert.True(Constants.IS_SINGLE_PLAYER);
             Assert.Equal(ModType.campaign, Constants.GAMEMODE);
 

@@ -166,6 +166,9 @@ namespace UnityEngine.StandIn
                 if (v != null)
                 {
                     if (!t.IsValueType && !t.IsArray && !(v is string) && !(v is IList)) ApplySerializedDefaults(v, depth + 1);
+                    else if (v is IList items)
+                        foreach (var e in items)
+                            if (e != null && !(e is Object) && !(e is string) && !e.GetType().IsValueType) ApplySerializedDefaults(e, depth + 1);
                     continue;
                 }
                 if (t == typeof(string)) v = "";
@@ -182,7 +185,8 @@ namespace UnityEngine.StandIn
         }
 
         /// <summary>The inspector references of a scene or prefab component that has no scene data: each null reference
-        /// becomes blank content, as missing scene content and art are. Art becomes a blank asset; an object, transform
+        /// becomes blank content, as missing scene content and art are. Art becomes a blank asset (not a render target: a
+        /// camera without one draws to the screen); an object, transform
         /// or engine component a blank child object named after the field; one of the game's components is looked up
         /// on the object itself as GetComponent on a placeholder does, unless the scene already holds one (a scene's
         /// own script; for an instantiated prefab, which cannot reference the scene, one on a root object: a manager)
@@ -208,7 +212,7 @@ namespace UnityEngine.StandIn
                         InPrefabCopy(c.gameObject) && !Engine.FindObjects(t).Any(o => ((Component)o).transform.parent == null)))
                         v = c.gameObject.GetComponent(t);
                 }
-                else if (engineType && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(TextAsset))
+                else if (engineType && !typeof(ScriptableObject).IsAssignableFrom(t) && t != typeof(TextAsset) && !typeof(RenderTexture).IsAssignableFrom(t))
                 {
                     var asset = (Object)Activator.CreateInstance(t, true);
                     asset.name = f.Name;

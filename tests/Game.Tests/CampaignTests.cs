@@ -1,0 +1,237 @@
+// The campaign: a level picked on the level screen is played on its map, its objectives run, and it ends
+// unlocking the next level or failing; cinematics and camera paths; the mini-games opened from a quest item.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class CampaignTests : GameTest
+    {
+        const string QuestLog = "DF2Canvas_Game/pnlHud/pnlQuestLog";
+
+        public CampaignTests()
+        {
+            // The data asset is shared for the whole run, as in the game: each test starts from the asset again.
+            if (Helpers.DataCont != null) Object.DestroyImmediate(Helpers.DataCont);
+            Helpers.DataCont = (DataContainer)Resources.Load("dataContainer");
+            Constants.PAUSED = false;
+            PlayerPrefs.SetString("playerName", "Tester");
+        }
+
+        static List<Node> Nodes => Helpers.DataCont.allCampaigne;
+
+        /// <summary>The player opens the campaign, shows level button N and starts it; the map scene is loaded.</summary>
+        static void PlayLevelFromLevelScreen(int button)
+        {
+            LoadScene(0);
+            Find<DfManager>().OpenCampaignPanel();
+            Engine.Step();
+            GameObject.Find("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL" + button).GetComponent<BtnLevelCampaign>().ShowLevel();
+            Find<LevelCampaignControlGUI>().StartLevel();
+            Engine.Step();
+            Engine.Step();
+        }
+
+        static void WalkTo(Vector3 position)
+        {
+            Helpers.GetShooter().transform.position = position;
+            Engine.Run(0.5f);
+        }
+
+        static CampaignCollectable Item(string name) => Object.FindObjectsOfType<CampaignCollectable>().First(c => c.name == name);
+
+        [Fact]
+        public void FirstLevelIsPlayedToItsEndAndUnlocksTheSecond()
+        {
+            PlayLevelFromLevelScreen(1);
+            Assert.Equal(1, Engine.LoadedScene);
+            Engine.Run(1);
+            GameObject jump = GameObject.Find("DF2Canvas_Game/pnlHud/btnJump");
+            Assert.False(jump.activeSelf);                                   // a guiChange item turned the jump button off
+
+            Item("telohranitelj").GetComponent<HealthAndDamage>().Health = 0;  // both bodyguards die
+            Item("telohranitelj 2").GetComponent<HealthAndDamage>().Health = 0;
+            WalkTo(new Vector3(12.28f, -39.01f, -24.44f));                 // the knife
+            Assert.Equal(StateOFCampain.Finished, Nodes[0].AllQuests[2].State);
+            Engine.Run(12);
+            WalkTo(new Vector3(-33, 0.78f, -40.5f));                        // the sandwich
+            for (int page = 0; page < 3; page++) Host.Commands.Click(QuestLog + "/pnlReport/btnNextPage");
+            Engine.Run(30);
+            Assert.True(jump.activeSelf);
+            Assert.True(Nodes[0].AllQuests.Where(q => q.ID != 0).All(q => q.State == StateOFCampain.Finished));
+
+            Engine.Run(210);                                                  // the survive-time objective ends the level
+            Assert.Equal(0, Engine.LoadedScene);
+            Assert.True(Nodes[1].Unlocked);
+            Assert.Equal(1, Helpers.DataCont.nodeIDCurrent);
+        }
+
+        static string Shape(List<Node> nodes) => string.Join(" | ", nodes.Select(n => n.ID + ":" + string.Join(",", n.AllQuests.Select(q =>
+            q.CampaignType + "/" + q.PrefabTriggerPath + "/" + string.Join(".", (q.AllGiftItems ?? new List<Collectable>()).Select(g =>
+                g.TypeOfItem == CollectableItemType.character ? "character" : g.IdOrOtherValueData)))) + " guns " + string.Join(",", (n.AllMyGuns ?? new List<GunClass>()).Select(g => g.ID))));
+
+        [Fact]
+        public void CampaignBuilderFindsItsGunsAndGivesWhatTheAssetHolds()
+        {
+            string asset = Shape(Nodes);
+            Helpers.CharactersData = (Characters)Resources.Load("charactersData");
+            try
+            {
+                Helpers.DataCont.GenerateCampaignData();                     // as the editor's "update campaigns" does
+                Assert.Equal(asset, Shape(Nodes));
+                Assert.Contains("killMoreWithSpecificWeapon/105/", asset);    // the AK47 the node-2 objective counts kills with
+            }
+            finally
+            {
+                Object.DestroyImmediate(Helpers.CharactersData);              // the builder added its characters to the asset
+                Helpers.CharactersData = null;
+            }
+        }
+
+        [Fact]
+        public void LevelFailsWhenTheBodyguardsAreNotKilledInTime()
+        {
+            PlayLevelFromLevelScreen(1);
+            Engine.Run(59);
+            Assert.Equal(1, Engine.LoadedScene);
+            Engine.Run(5);
+            Assert.Equal(0, Engine.LoadedScene);
+            Assert.False(Nodes[1].Unlocked);
+        }
+
+        [Fact]
+        public void SecondButtonPlaysTheSecondNodeOnItsMapAndUnlocksTheThird()
+        {
+            Nodes[1].Unlocked = true;
+            PlayLevelFromLevelScreen(2);
+            Assert.Equal(2, Engine.LoadedScene);
+            Assert.Equal(1, Helpers.DataCont.nodeIDCurrent);
+            Engine.Run(1);
+            Assert.Equal(StateOFCampain.InProgress, Nodes[1].AllQuests[1].State);   // kill 10 in time
+            for (int kill = 0; kill < 10; kill++) Find<GameManager>().SomethingDied(kill);
+            Engine.Run(35);                                                         // then a half-minute wait
+            Assert.Equal(0, Engine.LoadedScene);
+            Assert.True(Nodes[2].Unlocked);
+            Assert.Equal(2, Helpers.DataCont.nodeIDCurrent);
+        }
+
+        [Fact]
+        public void CinematicResumesTheGameAndCameraPathEndsItsItem()
+        {
+            var cinematic = new Collectable { ID = 0, ObjectiveID = 1, Name = "intro", TypeOfItem = CollectableItemType.cinematic, MyCondition = CollectableCondition.Finish, IdOrOtherValueData = "Campaign/Cinematics/intro" };
+            var path = new Collectable { ID = 0, Name = "scout", TypeOfItem = CollectableItemType.path, MyCondition = CollectableCondition.Finish, IdOrOtherValueData = "Campaign/Paths/village|Campaign/Cameras/scout" };
+            Nodes[0].AllQuests = new List<CampaignObjectives>
+            {
+                new CampaignObjectives { ID = 0, Mandatory = true, AllGiftItems = new List<Collectable> { path } },
+                new CampaignObjectives { ID = 1, AllGiftItems = new List<Collectable> { cinematic } },
+            };
+            PlayLevelFromLevelScreen(1);
+            Engine.Run(3);
+            CinematicHelper helper = Object.FindObjectsOfType<CinematicHelper>().First(h => h.name.Contains("intro"));
+            Assert.True(Constants.PAUSED);                                   // the screen went black and play stopped
+            Assert.False(Helpers.GetShooter().activeSelf);
+            Engine.Run(2);
+            Assert.False(Constants.PAUSED);                                  // the cutscene ended and the game went on
+            Assert.True(Helpers.GetShooter().activeSelf);
+            Assert.True(helper == null);                                     // ResumeGame removed the cinematic
+            Engine.Run(11);
+            Assert.Equal(StateOFCampain.Finished, path.State);             // the scout camera reached the path's end
+            Assert.True(Nodes[1].Unlocked);
+        }
+
+        /// <summary>The first level holds only one objective with this quest item, shown as soon as the level starts.</summary>
+        static void PlayLevelWithQuestItem(Collectable item)
+        {
+            Nodes[0].AllQuests = new List<CampaignObjectives>
+            {
+                new CampaignObjectives { ID = 0, Mandatory = true, AllGiftItems = new List<Collectable> { item } },
+            };
+            PlayLevelFromLevelScreen(1);
+            Engine.Run(1);
+        }
+
+        [Fact]
+        public void SafeOpenedByAQuestItemIsSolvedDialByDial()
+        {
+            var safe = new Collectable { Name = "safe", MyCondition = CollectableCondition.Talk, QuestType = QuestLogType.safe, Info = "Open the safe;Campaign/Safe/base;Campaign/Safe/dial1|Campaign/Safe/dial2" };
+            PlayLevelWithQuestItem(safe);
+            SafeController controller = Find<SafeController>();
+            GameObject close = GameObject.Find(QuestLog + "/btnClose");
+            Transform dial0 = controller.transform.Find("0"), dial1 = controller.transform.Find("1");
+            Assert.True(Constants.PAUSED);
+            Assert.False(close.activeSelf);
+
+            dial0.rotation = Quaternion.Euler(0, 0, 90);                      // not yet at the base's angle
+            controller.OnEndDrag(null);
+            Assert.False(dial1.GetComponent<CanvasGroup>().interactable);
+            dial0.rotation = Quaternion.identity;
+            controller.OnEndDrag(null);
+            Assert.True(dial1.GetComponent<CanvasGroup>().interactable);    // the next dial unlocks
+            dial1.rotation = Quaternion.identity;
+            controller.OnEndDrag(null);
+
+            Assert.True(close.activeSelf);
+            Assert.Equal(StateOFCampain.Finished, safe.State);
+            Assert.False(Constants.PAUSED);
+            Assert.True(Nodes[1].Unlocked);
+        }
+
+        [Fact]
+        public void MultiSafeOpensWhenEveryRingIsTurnedHome()
+        {
+            var multiSafe = new Collectable { Name = "pizza safe", MyCondition = CollectableCondition.Talk, QuestType = QuestLogType.multiSafe, Info = "Turn the rings" };
+            PlayLevelWithQuestItem(multiSafe);
+            var rings = Object.FindObjectsOfType<SafePartHelper>();
+            GameObject close = GameObject.Find(QuestLog + "/btnClose");
+            Assert.False(close.activeSelf);
+
+            rings[0].transform.rotation = Quaternion.identity;
+            rings[1].transform.rotation = Quaternion.Euler(0, 0, 30);
+            rings[0].OnEndDrag(null);
+            Assert.False(close.activeSelf);
+            rings[1].transform.rotation = Quaternion.Euler(0, 0, 2);          // within the two-step window
+            rings[1].OnEndDrag(null);
+
+            Assert.True(close.activeSelf);
+            Assert.Equal(StateOFCampain.Finished, multiSafe.State);
+            Assert.False(rings[0].gameObject.activeSelf);
+            Engine.Run(2.5f);
+            Assert.True(GameObject.Find(QuestLog + "/pnlMultiSafe/ringCircleSlider").GetComponent<UnityEngine.UI.Slider>().value > 0.9f);
+        }
+
+        /// <summary>Waits until the dots game shows a dot (the error dot or another) and it can be tapped.</summary>
+        static DotsHelper ShownDot(bool error)
+        {
+            for (int step = 0; step < 600; step++)
+            {
+                Engine.Step();
+                DotsHelper dot = Object.FindObjectsOfType<DotsHelper>().FirstOrDefault(d => (d.name == "imgError") == error);
+                if (dot != null) { Engine.Step(); return dot; }
+            }
+            throw new Xunit.Sdk.XunitException("no dot shown");
+        }
+
+        [Fact]
+        public void DotsGameCountsHitsAndEndsAfterThreeMisses()
+        {
+            var dots = new Collectable { Name = "dots", MyCondition = CollectableCondition.Talk, QuestType = QuestLogType.handGame, Info = "Hit the dots" };
+            PlayLevelWithQuestItem(dots);
+            const string game = QuestLog + "/pnlHandGame/";
+            var counter = GameObject.Find(game + "lblCounter").GetComponent<TMPro.TextMeshProUGUI>();
+            var hp = GameObject.Find(game + "HPSlider").GetComponent<UnityEngine.UI.Slider>();
+            var time = GameObject.Find(game + "TimeSlider").GetComponent<UnityEngine.UI.Slider>();
+            Host.Commands.Click(game + "pnlDots/" + ShownDot(false).name);
+            Assert.Equal("9", counter.text);
+            Assert.True(Find<DotsController>().knifeGO.gameObject.activeSelf);
+            ShownDot(true);
+            for (int miss = 0; miss < 3; miss++) Host.Commands.Click(game + "pnlDots/imgError");
+            Assert.Equal(0, hp.value);
+            float left = time.value;
+            Engine.Run(1);
+            Assert.Equal(left, time.value);                                   // the game is over: the clock stopped
+        }
+    }
+}
