@@ -454,6 +454,9 @@ public partial class DfManager : MonoBehaviour
             // int.Parse throws a FormatException if the enemy count text is not a plain integer,
             // so the text box must only ever hold digits.
             Constants.NUMBER_OF_ENEMIES = int.Parse(maxEnemiesTexBox.text);
+            // Survival is every one for himself: its single-player hits and the bots' targets are
+            // handled in the deathmatch branches.
+            Constants.DEATHMACH = true;
             splash.transform.parent.gameObject.SetActive(true);
             // The splash screen receives the one-based table number, not the list index.
             splashScreen.StartSplash(tableNumber);

@@ -355,9 +355,6 @@ public partial class GameManager : MonoBehaviour
         Constants.PAUSED = false;
         // IS_SINGLE_PLAYER is set to true just above, so the check at 337 is always true here.
         Constants.IS_SINGLE_PLAYER = true;
-        // Survival is every one for himself: the single-player hits and the bots' targets are
-        // handled in the deathmatch branches.
-        Constants.DEATHMACH = true;
         int avImageId = PlayerPrefs.GetInt("AvatarSkin");
         
 
