@@ -2,7 +2,7 @@
 // input that stand in for touch and the scenes' button bindings:
 //   wait SECONDS            run engine steps for that much game time
 //   call TYPE.METHOD [ARGS] invoke a public method of the live component (as a button's OnClick binding would); a
-//                           pointer argument (drag handlers) is a touch at screen point x,y
+//                           pointer argument (drag handlers) is a touch at screen point x,y; a returned value is shown
 //   click PATH              invoke the Button's runtime listeners (a Toggle flips)
 //   type PATH TEXT          set an input field's text
 //   quit
@@ -54,7 +54,14 @@ namespace Host
             var words = Split(line);
             string cmd = words[0];
             if (cmd == "wait") { Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return; }
-            if (cmd == "call") { Call(words[1], words.Skip(2).ToArray()); Engine.Step(); return; }
+            if (cmd == "call")
+            {
+                object result = Call(words[1], words.Skip(2).ToArray());
+                // A value the method gives back (a getter such as get_Crystals) is shown.
+                if (result != null) Console.Out.WriteLine("= " + result);
+                Engine.Step();
+                return;
+            }
             if (cmd == "click") { Click(words[1]); Engine.Step(); return; }
             if (cmd == "type") { Type(words[1], string.Join(" ", words.Skip(2))); Engine.Step(); return; }
             throw new ArgumentException("unknown command " + cmd);
