@@ -3,6 +3,7 @@
 // is a blank placeholder made when the code looks it up.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -17,7 +18,7 @@ namespace Host
             public string Tag;
             public Type[] Scripts;
             /// <summary>Inspector settings of the scripts, "field=value;field=value" (a field or property; a reference to
-            /// scene content is the path of a child of the row's object).</summary>
+            /// scene content is the path of a child of the row's object; "null": a reference left empty).</summary>
             public string Set = "";
             /// <summary>False for an object the scene holds inactive until the code shows it (a panel).</summary>
             public bool Active = true;
@@ -52,11 +53,21 @@ namespace Host
         public static void Create(int index)
         {
             if (!Scenes.TryGetValue(index, out var roots)) return;
+            // Objects kept from the scene before (DontDestroyOnLoad) are not this scene's: its own get new objects.
+            var kept = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject).ToList();
             Engine.BuildScene(() =>
             {
+                var own = new Dictionary<string, GameObject>();
                 foreach (var r in roots)
                 {
-                    var go = GameObject.Find(r.Name);
+                    string top = r.Name.Split('/')[0];
+                    GameObject go;
+                    if (kept.Any(k => k.name == top))
+                    {
+                        if (!own.TryGetValue(top, out var root)) own[top] = root = GameObject.CreatePlaceholder(top);
+                        go = r.Name == top ? root : root.transform.Find(r.Name.Substring(top.Length + 1)).gameObject;
+                    }
+                    else go = GameObject.Find(r.Name);
                     if (r.Tag != null) go.tag = r.Tag;
                     foreach (var t in r.Scripts)
                     {
@@ -69,8 +80,9 @@ namespace Host
                             var type = f != null ? f.FieldType : p?.PropertyType;
                             if (type == null) continue;
                             // A reference to scene content names a child of the row's object, e.g. a ScrollRect's content.
-                            object v = typeof(Component).IsAssignableFrom(type) ? go.transform.Find(kv[1]).GetComponent(type)
-                                : type.IsEnum ? Enum.Parse(type, kv[1]) : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
+                            object v = kv[1] == "null" ? null : type.IsEnum ? Enum.Parse(type, kv[1])
+                                : typeof(Component).IsAssignableFrom(type) ? go.transform.Find(kv[1]).GetComponent(type)
+                                : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
                             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
                         }
                     }

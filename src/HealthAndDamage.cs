@@ -478,7 +478,8 @@ public class HealthAndDamage : MonoBehaviour {
 	/// <param name="attackerViewID">Attacker view I.</param>
         public void JustHited(int hitDamage, int effectOnScreen, string attackerViewID)
 	{
-
+		// Single player has no player database: there the hit is a single-player hit.
+		if (Constants.IS_SINGLE_PLAYER) { JustHitedSinglePlayer(hitDamage, effectOnScreen); return; }
 	
 		if(Health > 0 && forceField == false)
 		{
@@ -1104,6 +1105,18 @@ public class HealthAndDamage : MonoBehaviour {
 			startedLavaCorutine = false;
 		}
 
+	}
+
+	/// <summary>
+	/// Lava damage in single player: 5 at once, then 5 every second until StopDmgByLava.
+	/// </summary>
+	private IEnumerator LavaDmg()
+	{
+		while (true)
+		{
+			GetDamagedEnvirement(5);
+			yield return new WaitForSeconds(1f);
+		}
 	}
 
 

@@ -22,6 +22,7 @@ namespace Game.Tests
         {
             Engine.Reset();
             ResetGameStatics();
+            UnityEngine.Random.InitState(int.Parse(Environment.GetEnvironmentVariable("SEED") ?? "1"));
             PlayerPrefs.UseFile(prefsFile);
             WWW.ServerBase = server.BaseUrl;
             UnityEngine.Object.DestroyImmediate(Resources.Load("dataContainer")); // the loaded data asset: each test reads it afresh

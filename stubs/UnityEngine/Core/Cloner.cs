@@ -54,6 +54,7 @@ namespace UnityEngine.StandIn
             var go = new GameObject(src.name, src.isPlaceholder, true, null);
             go.tag = src.tag;
             go.layer = src.layer;
+            go.absent = src.absent;
             go.activeSelfFlag = src.activeSelfFlag;
             if (src.transformRef is RectTransform) go.AddComponent(typeof(RectTransform));
             go.transformRef.CopyLocal(src.transformRef);
@@ -122,6 +123,7 @@ namespace UnityEngine.StandIn
             if (typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return t.GetArrayRank() == 1 && Copyable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Copyable(t.GetGenericArguments()[0]);
+            if (t.IsGenericType && !t.IsValueType) return false; // Unity serializes no other generic class (Dictionary ...)
             if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract) return false;
             if (t.IsValueType) return true;
             return t.IsSerializable || t.GetCustomAttribute<SerializableAttribute>() != null;
@@ -188,13 +190,17 @@ namespace UnityEngine.StandIn
         /// or engine component a blank child object named after the field; one of the game's components is looked up
         /// on the object itself as GetComponent on a placeholder does, unless the scene already holds one (a scene's
         /// own script; for an instantiated prefab, which cannot reference the scene, one on a root object: a manager)
-        /// or it is the component's own type.</summary>
+        /// or it is the component's own type. A [HideInInspector] field is no inspector reference: the designer cannot
+        /// set it, so it stays null until the code sets it.</summary>
         internal static void FillReferences(Component c)
         {
             foreach (var f in SerializedFields(c.GetType()))
             {
                 Type t = f.FieldType;
                 if (!typeof(Object).IsAssignableFrom(t) || t.IsAbstract || f.GetValue(c) is Object existing && existing != null) continue;
+                if (f.GetCustomAttribute<HideInInspector>() != null) continue;
+                // No blank render texture: a camera draws to the screen unless it is given a texture.
+                if (typeof(RenderTexture).IsAssignableFrom(t)) continue;
                 object v = null;
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 if (t == typeof(GameObject)) v = GameObject.CreatePlaceholder(f.Name, c.transform);

@@ -20,6 +20,7 @@ namespace UnityEngine
         internal bool isPlaceholder;    // missing scene content or art: GetComponent adds a blank component
         internal bool dontDestroyOnLoad;
         internal bool prefabCopy;       // the root of an instance of a prefab
+        internal HashSet<string> absent; // a missing prefab's component types that it does not hold (placeholders.txt)
 
         public string tag = "Untagged";
         public int layer;
@@ -83,7 +84,13 @@ namespace UnityEngine
         public bool CompareTag(string t) { return tag == t; }
 
         // ---- components ----
-        public Component AddComponent(Type type)
+        /// <summary>The code's own AddComponent: a new component holds no inspector data, so its references stay
+        /// empty (scene scripts that the host adds while building a scene are scene content).</summary>
+        public Component AddComponent(Type type) { return AddComponent(type, Engine.BuildingScene); }
+
+        /// <summary>Adds a component; `content`: it stands for scene or prefab content (a placeholder's blank
+        /// component, a scene script), whose inspector references are filled with blank content.</summary>
+        internal Component AddComponent(Type type, bool content)
         {
             if (type == typeof(Transform)) return transformRef;
             if (type == typeof(RectTransform))
@@ -102,7 +109,7 @@ namespace UnityEngine
             if (isPlaceholder)
             {
                 Cloner.ApplySerializedDefaults(c);
-                Cloner.FillReferences(c);
+                if (content) Cloner.FillReferences(c);
             }
             Engine.ComponentAdded(c);
             return c;
@@ -114,9 +121,9 @@ namespace UnityEngine
             if (destroyed) return null;
             foreach (var c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            if (isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
+            if (isPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type) && (absent == null || !absent.Contains(type.Name)))
             {
-                var added = AddComponent(type);
+                var added = AddComponent(type, true);
                 // A part of an instantiated prefab was there, and awake, when the prefab was instantiated.
                 if (added is MonoBehaviour mb && Cloner.InPrefabCopy(this)) Engine.Awaken(mb);
                 return added;
