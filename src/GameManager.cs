@@ -826,7 +826,6 @@ public partial class GameManager : MonoBehaviour
 
 		if (Constants.GAMEMODE == ModType.campaign)
 		{
-			SetCampaigneData();
 			if (Constants.TPS_CAMERA) TpsCamera();
 		}
 	}

@@ -48,6 +48,7 @@ namespace Game.Tests
         {
             PlayLevelFromLevelScreen(1);
             Assert.Equal(1, Engine.LoadedScene);
+            Assert.Single(Engine.Components(typeof(CampaignManager), true));
             Engine.Run(1);
             GameObject jump = GameObject.Find("DF2Canvas_Game/pnlHud/btnJump");
             Assert.False(jump.activeSelf);                                   // a guiChange item turned the jump button off
