@@ -2192,7 +2192,7 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 	/// <param name="netviewId">id player who died.</param>
 	/// <param name="destroyedPlayer">nmae who died.</param>
 	/// <param name="attacker">name attacker.</param>
-	public void SomeoneDied(string netviewId, string destroyedPlayer, string attacker)
+	public void SomeoneDied(string netviewId, string destroyedPlayer, string attacker, string attackersViewId)
 	{
 		// Retargets if the dead player was the current target, before posting the kill message.
 		Transform playerFromKillingChannel = gManager.GetPlayerFromNetViewID (netviewId);

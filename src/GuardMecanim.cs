@@ -2336,7 +2336,7 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
         }
     }
 
-    public void SomeoneDied(string netviewId, string destroyedPlayer, string attacker)
+    public void SomeoneDied(string netviewId, string destroyedPlayer, string attacker, string attackersViewId)
     {
         // When the current target dies, the guard chooses a new enemy, and the enemy scan is
         // allowed to restart.

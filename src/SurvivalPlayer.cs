@@ -2305,7 +2305,7 @@ public class SurvivalPlayer : MonoBehaviour,IAnimConnector
 			Player=gManager.GetEnemyForMeExclude (transform, connector.MyGuardCharConnector, hDamage.myTeam);
 		}
 	}
-    public void SomeoneDied(string netviewId,string destroyedPlayer,string attacker)
+    public void SomeoneDied(string netviewId,string destroyedPlayer,string attacker,string attackersViewId)
     {
 		// When the current target dies, a new one is picked, excluding the dead player and this
 		// bot's guard.
