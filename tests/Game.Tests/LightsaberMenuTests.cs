@@ -1,6 +1,6 @@
 // The lightsaber-mode menu (scene 6), reached from the host's start: guns bought, boosted, upgraded and skinned with
 // crystals, maps unlocked, the battle started, the supply chest opened, and the player signed in; and the sword's hit
-// in a match (on parts the test makes: the match scene is someone else's row).
+// on another player in the battle.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -173,33 +173,35 @@ namespace Game.Tests
         [Fact]
         public void SwordHurtsAnotherPlayerOnlyWhileSwinging()
         {
-            GameManager game = MatchParts.StartMap();
-            game.cAudio = GameObject.Find("Main Camera").AddComponent<CameraAudio>();
-            GameObject owner = new GameObject("Vader", typeof(NetworkView)) { tag = "Player" };
-            GameObject victim = new GameObject("Luke", typeof(NetworkView), typeof(BoxCollider)) { tag = "Player" };
-            victim.transform.position = new Vector3(0, 0, 50);
-            HealthAndDamage health = victim.AddComponent<HealthAndDamage>();
-            health.dataScript = new GameObject("Players").AddComponent<PlayerDatabase>();
-            health.dataScript.PlayerList.Add(new PlayerDataClass { networkViewID = victim.GetComponent<NetworkView>().viewID.ToString() });
-            health.maxHealth = health.myHealth = 100;
+            // The battle on the first map: a hosted match, where another player is a bot that joins 10-20 s in.
+            StartLightsaberMenu();
+            PlayerPrefs.SetString("playerName", "Vader");
+            GameObject.Find("WorldGUI/pnlMapSelection/pnlNewMapSelection/Panel/pnlMapScroller/Container").transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+            Click("OverlayGUI/pnlNavigationBar/pnlBackAndBattle/btnBattle");
+            for (float end = Time.time + 25; Time.time < end && !UnityEngine.Object.FindObjectsOfType<CharConnector>().Any(c => c.isAI);) Engine.Step();
+            GameManager game = Find<GameManager>();
+            CharConnector victim = UnityEngine.Object.FindObjectsOfType<CharConnector>().First(c => c.isAI);
+            ((MonoBehaviour)victim.AnimCtrl).enabled = false; // it stands still
+            HealthAndDamage health = victim.hDamage;
+            int before = health.Health;
 
             GameObject blade = new GameObject("Blade", typeof(BoxCollider), typeof(Rigidbody));
             blade.GetComponent<BoxCollider>().isTrigger = true;
             SwordCollider sword = blade.AddComponent<SwordCollider>();
             GunClass saber = GunDefinition.allMyGuns.First(g => g.Name == "Sith lightsaber");
-            sword.SetMe(owner, game, saber);
+            sword.SetMe(game.shooter, game, saber);
             Engine.Step();
 
             blade.transform.position = victim.transform.position;
             Engine.Step();
-            Assert.Equal(100, health.Health);
+            Assert.Equal(before, health.Health);
 
-            blade.transform.position = Vector3.zero;
+            blade.transform.position = victim.transform.position + new Vector3(0, 0, 50);
             Engine.Step();
             sword.canTrigger = true;
             blade.transform.position = victim.transform.position;
             Engine.Step();
-            Assert.Equal(100 - saber.Damage, health.Health);
+            Assert.Equal(before - saber.Damage, health.Health);
             Assert.Equal("Vader", health.myAttacker);
         }
     }

@@ -1,4 +1,4 @@
-// For the tests of the parts that run inside a match (telekinesis, sword, quick bar, survival, level props): the map
+// For the tests of the parts that run inside a match (telekinesis, quick bar, survival, level props): the map
 // scene as the host's scene table builds it, single player.
 using UnityEngine;
 using UnityEngine.SceneManagement;

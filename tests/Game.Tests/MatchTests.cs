@@ -88,7 +88,10 @@ namespace Game.Tests
             var monsters = Object.FindObjectsOfType<CharConnector>().Where(c => c.isMonster).ToList();
             Assert.NotEmpty(monsters);
             Assert.All(monsters, m => Assert.Contains(m.AnimCtrl.GetType().Name, new[] { "Rex", "Raptor", "Triceratops", "Deer", "Guard", "Bear" }));
-            Component hunter = monsters[0].AnimCtrl; // the species controllers are called by name, as CharConnector does
+            // A dino with a bite (the species are drawn at random; a peaceful deer runs from its attacker, and the first
+            // seven species of the data have no base attack).
+            Component hunter = monsters.Where(m => m.Character.BaseAttack > 0).Select(m => (Component)m.AnimCtrl).First(c => c is Rex || c is Raptor || c is Triceratops);
+            // The species controllers are called by name, as CharConnector does.
             hunter.GetType().GetMethod("Deffend").Invoke(hunter, new object[] { Helpers.NetViewID }); // the player hit it
             hunter.transform.position = gm.shooter.transform.position;
             Engine.Step();
@@ -322,7 +325,8 @@ namespace Game.Tests
         public void AHitOnThePlayerShowsTheHitIndicatorTheRadarTracksThePlayersAndChatReachesTheChatBox()
         {
             GameManager gm = HostDeathmatch();
-            Engine.Run(25);
+            // Until the first bot joins (10-20 s): within seconds after that the bots have shot the player dead.
+            for (float end = Time.time + 25; Time.time < end && !Object.FindObjectsOfType<CharConnector>().Any(c => c.isAI);) Engine.Step();
             CharConnector bot = BotInFront(gm);
 
             gm.character.hDamage.myAttacker = bot.name;

@@ -23,7 +23,7 @@ namespace Game.Tests
         public void WeaponDroppedOnASlotIsSavedAndLoadedBackInTheNextMatch()
         {
             GameManager game = StartMatch();
-            InventoryItem slot = GameObject.Find("Two").GetComponent<InventoryItem>();
+            InventoryItem slot = game.allQuickBarSlots.First(s => s.name == "Two"); // the HUD is hidden: Find would miss it
             GunClass gun = GunDefinition.AllActivateGuns().Last();
             Assert.NotEqual(gun.ID, slot.itemID);
             ActiveGuns weaponList = game.GetActiveGuns();
@@ -40,7 +40,7 @@ namespace Game.Tests
             Assert.True(PlayerPrefs.HasKey("InventorySave"));
 
             game = StartMatch();
-            Assert.Equal(gun.ID, GameObject.Find("Two").GetComponent<InventoryItem>().itemID);
+            Assert.Equal(gun.ID, game.allQuickBarSlots.First(s => s.name == "Two").itemID);
             Assert.Equal(gun.NameStatic, game.invetoryGuns["Two"].ItemName);
         }
     }
