@@ -22,7 +22,9 @@ namespace UnityEngine.StandIn
             GameObject copy = CloneTree(srcGo, map);
             copy.name = srcGo.name + "(Clone)";
             copy.isAsset = false;
-            copy.prefabCopy = srcGo.isAsset || InPrefabCopy(srcGo);
+            // A copy of a prefab, or of blank scene content used as a template (the code copies a list's first item),
+            // holds its own parts.
+            copy.prefabCopy = srcGo.isAsset || srcGo.isPlaceholder || InPrefabCopy(srcGo);
             foreach (var go in Engine.Tree(copy, true)) go.isAsset = false;
             if (parent != null)
             {
