@@ -63,19 +63,6 @@ namespace GameServer
         /// <summary>"http://127.0.0.1:PORT", the value for UnityEngine.WWW.ServerBase.</summary>
         public string BaseUrl { get { return "http://127.0.0.1:" + Port.ToString(CultureInfo.InvariantCulture); } }
 
-        public bool IsRunning { get { lock (gate) return listener != null && listener.IsListening; } }
-
-        /// <summary>The port the setting names: env GAME_SERVER_PORT, else 8765 (the same default as WWW.ServerBase).</summary>
-        public static int DefaultPort
-        {
-            get
-            {
-                int port;
-                string s = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-                return !string.IsNullOrEmpty(s) && int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out port) ? port : 8765;
-            }
-        }
-
         public void Start()
         {
             lock (gate)

@@ -9,15 +9,9 @@ namespace Heyzap
     public static class HeyzapAds
     {
         public const int FLAG_NO_OPTIONS = 0;
-        public const int FLAG_DISABLE_AUTOMATIC_FETCHING = 1 << 0;
-
-        private static bool started;
-
-        public static bool IsStarted { get { return started; } }
 
         public static void Start(string publisherId, int options)
         {
-            started = true;
             Debug.Log("Heyzap: Start (options " + options + ")");
         }
     }

@@ -40,16 +40,6 @@ public class Perlin
             perm[i] = order[i & (Size - 1)];
     }
 
-    public float Noise(float x)
-    {
-        return Noise(x, 0f, 0f);
-    }
-
-    public float Noise(float x, float y)
-    {
-        return Noise(x, y, 0f);
-    }
-
     public float Noise(float x, float y, float z)
     {
         double fx = Math.Floor(x), fy = Math.Floor(y), fz = Math.Floor(z);

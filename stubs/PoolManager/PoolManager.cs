@@ -28,13 +28,6 @@ public class SpawnPoolsDict
             return pool;
         }
     }
-
-    public bool ContainsKey(string poolName)
-    {
-        return pools.ContainsKey(poolName);
-    }
-
-    public int Count { get { return pools.Count; } }
 }
 
 /// <summary>One pool of GameObjects.</summary>
@@ -90,12 +83,6 @@ public class SpawnPool
         instance.SetActive(false);
         if (!despawned.Exists(go => ReferenceEquals(go, instance)))
             despawned.Add(instance);
-    }
-
-    /// <summary>True when the object was made by this pool and is now spawned (not despawned).</summary>
-    public bool IsSpawned(GameObject instance)
-    {
-        return instance != null && prefabOf.ContainsKey(instance) && !despawned.Exists(go => ReferenceEquals(go, instance));
     }
 
     // Forgets instances that have been destroyed (for example by a scene load).

@@ -30,22 +30,6 @@ namespace Slate
         public Vector3 position;
         public Vector3 handle1;
         public Vector3 handle2;
-
-        public BezierPoint()
-        {
-        }
-
-        public BezierPoint(Vector3 position)
-        {
-            this.position = position;
-        }
-
-        public BezierPoint(Vector3 position, Vector3 handle1, Vector3 handle2)
-        {
-            this.position = position;
-            this.handle1 = handle1;
-            this.handle2 = handle2;
-        }
     }
 
     /// <summary>A path of cubic Bezier segments through its points, in world space.</summary>
@@ -111,10 +95,6 @@ namespace Slate
 
         private float currentTime;
         private bool playing;
-
-        public bool isActive { get { return playing; } }
-
-        public float currentTimeSeconds { get { return currentTime; } }
 
         public void Play()
         {

@@ -6,12 +6,6 @@ namespace UnityEngine
 {
     public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
 
-    public enum ObstacleAvoidanceType
-    {
-        NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2,
-        GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4
-    }
-
     public struct NavMeshHit
     {
         public Vector3 position { get; set; }
@@ -27,19 +21,6 @@ namespace UnityEngine
 
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
         public Vector3[] corners { get { return (Vector3[])cornerList.Clone(); } }
-
-        public int GetCornersNonAlloc(Vector3[] results)
-        {
-            int n = Math.Min(results.Length, cornerList.Length);
-            Array.Copy(cornerList, results, n);
-            return n;
-        }
-
-        public void ClearCorners()
-        {
-            cornerList = new Vector3[0];
-            status = NavMeshPathStatus.PathInvalid;
-        }
 
         internal void SetStraight(Vector3 from, Vector3 to)
         {

@@ -16,15 +16,6 @@ namespace UnityEngine
         [SerializeField] float m_AngularSpeed = 120f;
         [SerializeField] float m_Acceleration = 8f;
         [SerializeField] float m_StoppingDistance = 0f;
-        [SerializeField] bool m_AutoBraking = true;
-        [SerializeField] bool m_AutoRepath = true;
-        [SerializeField] bool m_AutoTraverseOffMeshLink = true;
-        [SerializeField] float m_Radius = 0.5f;
-        [SerializeField] float m_Height = 2f;
-        [SerializeField] float m_BaseOffset = 0f;
-        [SerializeField] int m_AreaMask = NavMesh.AllAreas;
-        [SerializeField] int m_AvoidancePriority = 50;
-        [SerializeField] ObstacleAvoidanceType m_ObstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
 
         // Run-time state.
         [NonSerialized] bool hasPathFlag;
@@ -44,31 +35,11 @@ namespace UnityEngine
         public float angularSpeed { get { return m_AngularSpeed; } set { m_AngularSpeed = value; } }
         public float acceleration { get { return m_Acceleration; } set { m_Acceleration = value; } }
         public float stoppingDistance { get { return m_StoppingDistance; } set { m_StoppingDistance = value; } }
-        public bool autoBraking { get { return m_AutoBraking; } set { m_AutoBraking = value; } }
-        public bool autoRepath { get { return m_AutoRepath; } set { m_AutoRepath = value; } }
-        public bool autoTraverseOffMeshLink { get { return m_AutoTraverseOffMeshLink; } set { m_AutoTraverseOffMeshLink = value; } }
-        public float radius { get { return m_Radius; } set { m_Radius = value; } }
-        public float height { get { return m_Height; } set { m_Height = value; } }
-        public float baseOffset { get { return m_BaseOffset; } set { m_BaseOffset = value; } }
-        public int areaMask { get { return m_AreaMask; } set { m_AreaMask = value; } }
-        public int avoidancePriority { get { return m_AvoidancePriority; } set { m_AvoidancePriority = value; } }
-        public ObstacleAvoidanceType obstacleAvoidanceType { get { return m_ObstacleAvoidanceType; } set { m_ObstacleAvoidanceType = value; } }
         public bool updatePosition { get; set; }
         public bool updateRotation { get; set; }
 
-        /// <summary>An agent is on the (imagined) nav mesh whenever it is active and enabled.</summary>
-        public bool isOnNavMesh { get { return isActiveAndEnabled; } }
-        public bool isOnOffMeshLink { get { return false; } }
-        public bool pathPending { get { return false; } }
-        public bool isPathStale { get { return false; } }
         public bool hasPath { get { return isActiveAndEnabled && hasPathFlag; } }
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
-
-        public bool isStopped
-        {
-            get { return Check("isStopped") && stopped; }
-            set { if (Check("isStopped")) { stopped = value; if (value) currentVelocity = Vector3.zero; } }
-        }
 
         public Vector3 destination
         {
@@ -80,25 +51,6 @@ namespace UnityEngine
         {
             get { return isActiveAndEnabled ? currentVelocity : Vector3.zero; }
             set { currentVelocity = value; }
-        }
-
-        public Vector3 desiredVelocity
-        {
-            get
-            {
-                if (!hasPath || stopped) return Vector3.zero;
-                Vector3 to = target - Position();
-                float dist = to.magnitude;
-                return dist <= Mathf.Max(stoppingDistance, 1e-4f) ? Vector3.zero : to / dist * speed;
-            }
-        }
-
-        public Vector3 steeringTarget { get { return hasPath ? target : Position(); } }
-
-        public Vector3 nextPosition
-        {
-            get { return Position(); }
-            set { if (transform != null) transform.position = value; }
         }
 
         public float remainingDistance
@@ -170,32 +122,6 @@ namespace UnityEngine
         {
             if (!Check("Resume")) return;
             stopped = false;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            if (transform == null) return false;
-            transform.position = newPosition;
-            hasPathFlag = false;
-            currentVelocity = Vector3.zero;
-            return true;
-        }
-
-        public void Move(Vector3 offset)
-        {
-            if (!Check("Move")) return;
-            transform.position = transform.position + offset;
-        }
-
-        public bool SamplePathPosition(int areaMask, float maxDistance, out NavMeshHit hit)
-        {
-            Vector3 pos = Position();
-            Vector3 end = hasPath ? target : pos;
-            float dist = Vector3.Distance(pos, end);
-            float along = Mathf.Min(maxDistance, dist);
-            Vector3 at = dist > 0f ? pos + (end - pos) / dist * along : pos;
-            hit = new NavMeshHit { position = at, normal = Vector3.up, distance = along, mask = 1, hit = false };
-            return false;
         }
 
         Vector3 Position() { return transform != null ? transform.position : Vector3.zero; }

@@ -10,7 +10,7 @@ using System.Text;
 namespace UnityEngine
 {
     public enum AvatarIKGoal { LeftFoot = 0, RightFoot = 1, LeftHand = 2, RightHand = 3 }
-    public enum AvatarTarget { Root = 0, Body = 1, LeftFoot = 2, RightFoot = 3, LeftHand = 4, RightHand = 5 }
+    public enum AvatarTarget { Root = 0, LeftHand = 4 }
 
     public class RuntimeAnimatorController : Object
     {

@@ -12,7 +12,7 @@ namespace UnityEngine.StandIn
 {
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent, bool worldStays)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (!Object.IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -26,16 +26,7 @@ namespace UnityEngine.StandIn
             // holds its own parts.
             copy.prefabCopy = srcGo.isAsset || srcGo.isPlaceholder || InPrefabCopy(srcGo);
             foreach (var go in Engine.Tree(copy, true)) go.isAsset = false;
-            if (parent != null)
-            {
-                copy.transformRef.SetParentRaw(parent);
-                if (worldStays && !position.HasValue)
-                {
-                    copy.transformRef.position = srcGo.transformRef.position;
-                    copy.transformRef.rotation = srcGo.transformRef.rotation;
-                }
-            }
-            else Engine.Register(copy);
+            Engine.Register(copy);
             if (position.HasValue) copy.transformRef.position = position.Value;
             if (rotation.HasValue) copy.transformRef.rotation = rotation.Value;
 

@@ -322,7 +322,6 @@ namespace UnityEngine.StandIn
             co.Child = null;
             co.StartedFrame = Time.frameCount;
             if (y is WaitForSeconds ws) co.ResumeAt = Time.time + ws.seconds;
-            else if (y is WaitForSecondsRealtime wr) co.ResumeAt = Time.realtimeSinceStartup + wr.waitTime;
             else if (y is Coroutine c) co.Child = c;
             else if (y is IEnumerator e && !(y is Coroutine))
                 co.Child = StartCoroutine(co.Owner, e, null);
@@ -335,7 +334,6 @@ namespace UnityEngine.StandIn
             if (endOfFrame) return false;
             if (co.StartedFrame == Time.frameCount) return false;
             if (y is WaitForSeconds) return Time.time >= co.ResumeAt - 1e-6f;
-            if (y is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= co.ResumeAt - 1e-6f;
             if (co.Child != null) return co.Child.Done;
             if (y is AsyncOperation op) return op.isDone;
             return true;
@@ -512,7 +510,5 @@ namespace UnityEngine.StandIn
             return AllObjects().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components)
                 .Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToList();
         }
-
-        internal static IEnumerable<MonoBehaviour> LiveBehaviours() { return behaviours.Where(b => !b.destroyed); }
     }
 }

@@ -8,8 +8,6 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-    public class PlayerPrefsException : Exception { public PlayerPrefsException(string m) : base(m) { } }
-
     public static class PlayerPrefs
     {
         class Entry { public string Type; public string Value; }

@@ -8,8 +8,8 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
-    public enum FullScreenMovieScalingMode { None = 0, AspectFit = 1, AspectFill = 2, Fill = 3 }
+    public enum FullScreenMovieControlMode { Hidden = 3 }
+    public enum FullScreenMovieScalingMode { Fill = 3 }
 
     public static class Screen
     {

@@ -1,6 +1,6 @@
 // Stand-in for Unity's legacy MasterServer and HostData (Unity engine replacement; one machine): the master server
-// lists the hosts registered on this machine. A registration stays listed until UnregisterHost (or a fresh start),
-// so after the server has stopped it stands for a room that another player keeps open.
+// lists the hosts registered on this machine. A registration stays listed until a fresh start, so after the server
+// has stopped it stands for a room that another player keeps open.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,10 +41,8 @@ namespace UnityEngine
 
         public static string ipAddress { get; set; } = "127.0.0.1";
         public static int port { get; set; } = 23466;
-        public static int updateRate { get; set; } = 60;
         public static bool dedicatedServer { get; set; }
 
-        public static void RegisterHost(string gameTypeName, string gameName) { RegisterHost(gameTypeName, gameName, ""); }
         public static void RegisterHost(string gameTypeName, string gameName, string comment)
         {
             if (!Network.isServer)
@@ -78,13 +76,6 @@ namespace UnityEngine
             ownHost.password = Network.incomingPassword ?? "";
             ownHost.passwordProtected = ownHost.password.Length > 0;
             Network.Queue("OnMasterServerEvent", MasterServerEvent.RegistrationSucceeded);
-        }
-
-        public static void UnregisterHost()
-        {
-            if (ownHost == null) return;
-            registered.Remove(ownHost);
-            ownHost = null;
         }
 
         /// <summary>Asks for the hosts of a game type; PollHostList has them from now on.</summary>

@@ -39,8 +39,6 @@ namespace UnityEngine
         public static string incomingPassword { get; set; } = "";
         public static float sendRate { get; set; } = 15f;
         public static bool isMessageQueueRunning { get; set; } = true;
-        public static int minimumAllocatableViewIDs { get; set; } = 100;
-        public static double time { get { return Time.realtimeSinceStartup; } }
 
         public static bool HavePublicAddress() { return false; }
 
@@ -61,35 +59,13 @@ namespace UnityEngine
             return NetworkConnectionError.NoError;
         }
 
-        [Obsolete("Use the IntializeServer(connections, listenPort, useNat) function instead")]
-        public static NetworkConnectionError InitializeServer(int connections, int listenPort)
-        {
-            return InitializeServer(connections, listenPort, false);
-        }
-
         // ---------------- client ----------------
-        public static NetworkConnectionError Connect(string IP, int remotePort) { return Connect(new[] { IP }, remotePort, ""); }
-        public static NetworkConnectionError Connect(string IP, int remotePort, string password) { return Connect(new[] { IP }, remotePort, password); }
-        public static NetworkConnectionError Connect(string[] IPs, int remotePort) { return Connect(IPs, remotePort, ""); }
-        public static NetworkConnectionError Connect(string[] IPs, int remotePort, string password)
-        {
-            if (IPs == null || IPs.Length == 0 || IPs.All(string.IsNullOrEmpty)) return NetworkConnectionError.EmptyConnectTarget;
-            return ConnectTo(MasterServer.FindHost(h => h.port == remotePort && IPs.Any(ip => IsThisMachine(ip) || (h.ip ?? new string[0]).Contains(ip))), password);
-        }
-        public static NetworkConnectionError Connect(string GUID) { return Connect(GUID, ""); }
-        public static NetworkConnectionError Connect(string GUID, string password)
-        {
-            if (string.IsNullOrEmpty(GUID)) return NetworkConnectionError.EmptyConnectTarget;
-            return ConnectTo(MasterServer.FindHost(h => h.guid == GUID), password);
-        }
         public static NetworkConnectionError Connect(HostData hostData) { return Connect(hostData, ""); }
         public static NetworkConnectionError Connect(HostData hostData, string password)
         {
             if (hostData == null) throw new NullReferenceException();
             return ConnectTo(MasterServer.FindHost(h => h == hostData || (h.guid == hostData.guid && h.port == hostData.port)), password);
         }
-
-        static bool IsThisMachine(string ip) { return ip == "127.0.0.1" || ip == "localhost" || ip == "::1"; }
 
         static NetworkConnectionError ConnectTo(HostData host, string password)
         {
@@ -132,14 +108,6 @@ namespace UnityEngine
             if (wasConnected) SendToAll("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
         }
 
-        public static void CloseConnection(NetworkPlayer target, bool sendDisconnectionNotification)
-        {
-            if (target == player) Disconnect();
-        }
-
-        public static int GetAveragePing(NetworkPlayer player) { return 0; }
-        public static int GetLastPing(NetworkPlayer player) { return 0; }
-
         // ---------------- objects ----------------
         public static NetworkViewID AllocateViewID() { return new NetworkViewID(nextViewId++, player.index); }
 
@@ -168,17 +136,6 @@ namespace UnityEngine
             if (gameObject != null) Object.Destroy(gameObject);
         }
 
-        public static void Destroy(NetworkViewID viewID)
-        {
-            NetworkView view = NetworkView.Find(viewID);
-            if (view == null)
-            {
-                Debug.LogError("Couldn't destroy object because the associate network view was not found (" + viewID + ")");
-                return;
-            }
-            Object.Destroy(view.gameObject);
-        }
-
         /// <summary>Destroys the objects whose views that player allocated.</summary>
         public static void DestroyPlayerObjects(NetworkPlayer playerID)
         {
@@ -188,14 +145,6 @@ namespace UnityEngine
 
         // No buffered RPC waits for anyone here (nobody else ever joins), so there is nothing to remove.
         public static void RemoveRPCs(NetworkPlayer playerID) { }
-        public static void RemoveRPCs(NetworkPlayer playerID, int group) { }
-        public static void RemoveRPCs(NetworkViewID viewID) { }
-        public static void RemoveRPCsInGroup(int group) { }
-
-        public static void SetLevelPrefix(int prefix) { }
-        public static void SetSendingEnabled(int group, bool enabled) { }
-        public static void SetSendingEnabled(NetworkPlayer player, int group, bool enabled) { }
-        public static void SetReceivingEnabled(NetworkPlayer player, int group, bool enabled) { }
 
         // ---------------- messages ----------------
         internal static void SendToAll(string message, object arg)

@@ -8,26 +8,16 @@ namespace UnityEngine
 
     public enum NetworkPeerType { Disconnected = 0, Server = 1, Client = 2, Connecting = 3 }
 
-    public enum NetworkDisconnection { LostConnection = 20, Disconnected = 19 }
-
-    public enum NetworkStateSynchronization { Off = 0, ReliableDeltaCompressed = 1, Unreliable = 2 }
+    public enum NetworkDisconnection { Disconnected = 19 }
 
     public enum NetworkConnectionError
     {
-        InternalDirectConnectFailed = -5,
-        EmptyConnectTarget = -4,
-        IncorrectParameters = -3,
         CreateSocketOrThreadFailure = -2,
         AlreadyConnectedToAnotherServer = -1,
         NoError = 0,
         ConnectionFailed = 15,
         TooManyConnectedPlayers = 18,
-        RSAPublicKeyMismatch = 21,
-        ConnectionBanned = 22,
-        InvalidPassword = 23,
-        NATTargetNotConnected = 69,
-        NATTargetConnectionLost = 71,
-        NATPunchthroughFailed = 73
+        InvalidPassword = 23
     }
 
     /// <summary>A peer: "0" is the server, clients count up from 1, "-1" is this machine before it is connected.</summary>
@@ -36,12 +26,6 @@ namespace UnityEngine
         internal int index;
 
         internal NetworkPlayer(int index) { this.index = index; }
-
-        public string ipAddress { get { return "127.0.0.1"; } }
-        public int port { get { return index == 0 ? Network.serverPort : 0; } }
-        public string guid { get { return index.ToString(); } }
-        public string externalIP { get { return "127.0.0.1"; } }
-        public int externalPort { get { return port; } }
 
         public override string ToString() { return index.ToString(); }
         public bool Equals(NetworkPlayer other) { return index == other.index; }
@@ -59,12 +43,7 @@ namespace UnityEngine
 
         internal NetworkViewID(int id, int ownerIndex) { this.id = id; this.ownerIndex = ownerIndex; }
 
-        public static NetworkViewID unassigned { get { return default(NetworkViewID); } }
-        public bool isMine { get { return true; } }
-        public NetworkPlayer owner { get { return new NetworkPlayer(ownerIndex); } }
-
         public override string ToString() { return id == 0 ? "SceneID: 0 Level Prefix: 0" : "AllocatedID: " + id; }
-        public string ToString(string format) { return ToString(); }
         public bool Equals(NetworkViewID other) { return id == other.id; }
         public override bool Equals(object other) { return other is NetworkViewID v && Equals(v); }
         public override int GetHashCode() { return id; }
@@ -74,19 +53,5 @@ namespace UnityEngine
 
     public struct NetworkMessageInfo
     {
-        readonly double m_TimeStamp;
-        readonly NetworkPlayer m_Sender;
-        readonly NetworkView m_View;
-
-        internal NetworkMessageInfo(NetworkPlayer sender, double timestamp, NetworkView view)
-        {
-            m_Sender = sender;
-            m_TimeStamp = timestamp;
-            m_View = view;
-        }
-
-        public double timestamp { get { return m_TimeStamp; } }
-        public NetworkPlayer sender { get { return m_Sender; } }
-        public NetworkView networkView { get { return m_View; } }
     }
 }

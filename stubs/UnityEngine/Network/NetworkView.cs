@@ -13,8 +13,6 @@ namespace UnityEngine
     public sealed class NetworkView : Behaviour
     {
         [NonSerialized] NetworkViewID id;
-        [SerializeField] Component m_Observed;
-        [SerializeField] NetworkStateSynchronization m_StateSynchronization = NetworkStateSynchronization.ReliableDeltaCompressed;
         [SerializeField] int m_Group;
 
         /// <summary>The view's id; a view that has none yet gets a new one, unique on this machine.</summary>
@@ -27,18 +25,7 @@ namespace UnityEngine
         internal bool viewIDAssigned { get { return id.id != 0; } }
 
         public bool isMine { get { return true; } }
-        public NetworkPlayer owner { get { return viewID.owner; } }
-        public Component observed { get { return m_Observed; } set { m_Observed = value; } }
-        public NetworkStateSynchronization stateSynchronization { get { return m_StateSynchronization; } set { m_StateSynchronization = value; } }
         public int group { get { return m_Group; } set { m_Group = value; } }
-
-        public bool SetScope(NetworkPlayer player, bool relevancy) { return true; }
-
-        public static NetworkView Find(NetworkViewID viewID)
-        {
-            if (viewID.id == 0) return null;
-            return AllViews().FirstOrDefault(v => v.id.id == viewID.id);
-        }
 
         internal static IEnumerable<NetworkView> AllViews()
         {
@@ -125,7 +112,7 @@ namespace UnityEngine
                     return null;
                 }
             }
-            if (withInfo) result[ps.Length - 1] = new NetworkMessageInfo(Network.player, Network.time, this);
+            if (withInfo) result[ps.Length - 1] = new NetworkMessageInfo();
             return result;
         }
 

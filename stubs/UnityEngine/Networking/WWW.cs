@@ -1,7 +1,7 @@
 // Stand-in for Unity's legacy WWW and WWWForm (UnityEngine, Unity 5.x): real HTTP through
 // HttpClient. The request starts at construction and runs on the thread pool (tracked by the
 // engine stand-in, whose next step waits for it); a coroutine that yields the WWW resumes once
-// isDone is true. Only the members src/ uses.
+// the request is done. Only the members src/ uses.
 //
 // Setting: WWW.ServerBase (env GAME_SERVER_URL, else "http://127.0.0.1:" + (env GAME_SERVER_PORT
 // or 8765)). Every URL whose host ends with ".example" (the game server's hosts in src/) is sent
@@ -34,7 +34,6 @@ namespace UnityEngine
 
         private volatile bool done;
         private string bodyText = string.Empty;
-        private byte[] body = new byte[0];
         private string failure;
 
         /// <summary>GET.</summary>
@@ -42,9 +41,6 @@ namespace UnityEngine
 
         /// <summary>POST of the form's fields, with the form's headers.</summary>
         public WWW(string url, WWWForm form) : this(url, form != null ? form.data : null, form != null ? form.headers : null) { }
-
-        /// <summary>POST of postData (GET when it is null).</summary>
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
         /// <summary>POST of postData with the given request headers (GET when postData is null).</summary>
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
@@ -54,16 +50,10 @@ namespace UnityEngine
             UnityEngine.StandIn.Engine.TrackTask(Task.Run(() => Send(target, postData, headers)));
         }
 
-        /// <summary>True once the request has finished, successfully or not.</summary>
-        public bool isDone { get { return done; } }
-
         public override bool keepWaiting { get { return !done; } }
 
         /// <summary>The body as UTF-8 text; "" until done and when nothing came back.</summary>
         public string text { get { return done ? bodyText : string.Empty; } }
-
-        /// <summary>The body; empty until done and when nothing came back.</summary>
-        public byte[] bytes { get { return done ? body : new byte[0]; } }
 
         /// <summary>Null on success; a message on failure or a status other than 2xx (e.g. "404 Not Found").</summary>
         public string error { get { return done ? failure : null; } }
@@ -105,8 +95,7 @@ namespace UnityEngine
                     using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
                     {
                         byte[] received = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                        body = received ?? new byte[0];
-                        bodyText = Encoding.UTF8.GetString(body);
+                        bodyText = Encoding.UTF8.GetString(received ?? new byte[0]);
                         if (bodyText.Length > 0 && bodyText[0] == '\uFEFF') bodyText = bodyText.Substring(1);
                         if (!response.IsSuccessStatusCode)
                         {
@@ -118,7 +107,6 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                body = new byte[0];
                 bodyText = string.Empty;
                 failure = e.InnerException != null && !e.Message.Contains(e.InnerException.Message)
                     ? e.Message + " (" + e.InnerException.Message + ")" : e.Message;

@@ -1,5 +1,5 @@
 // Stand-in for Unity's physics (Unity engine replacement): colliders are boxes (axis-aligned at their transforms) or
-// spheres; Raycast, SphereCast, OverlapSphere and trigger/collision enter, stay and exit are computed from them in
+// spheres; Raycast, OverlapSphere and trigger/collision enter, stay and exit are computed from them in
 // the engine step. Rigidbodies hold their values; nothing is integrated.
 using System;
 using System.Collections.Generic;
@@ -8,20 +8,17 @@ using UnityEngine.StandIn;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
+    public enum ForceMode { Force = 0, Impulse = 1, Acceleration = 5 }
+    public enum QueryTriggerInteraction { UseGlobal = 0, Collide = 2 }
+    public enum CollisionFlags { None = 0, Above = 2, Below = 4 }
 
-    public class PhysicMaterial : Object { public float bounciness; public float dynamicFriction; public float staticFriction; }
+    public class PhysicMaterial : Object { }
 
     public class Collider : Component
     {
         bool enabledFlag = true;
         public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
         public bool isTrigger;
-        public PhysicMaterial material;
-        public PhysicMaterial sharedMaterial;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
         internal virtual Vector3 WorldCenter { get { return transform.position; } }
@@ -47,15 +44,6 @@ namespace UnityEngine
             }
             Bounds b = bounds;
             return Vector3.Max(b.min, Vector3.Min(b.max, position));
-        }
-        public Vector3 ClosestPointOnBounds(Vector3 position) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, position)); }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = default(RaycastHit);
-            if (!Physics.Intersect(this, ray, maxDistance, out float d, out Vector3 n)) return false;
-            hitInfo = new RaycastHit(this, ray.GetPoint(d), n, d);
-            return true;
         }
 
         internal bool Live { get { return !destroyed && enabledFlag && gameObject != null && gameObject.activeInHierarchy; } }
@@ -83,15 +71,12 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
         public float height = 2f;
-        public int direction = 1;
         internal override Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
         internal override Vector3 WorldExtents { get { return Vector3.Scale(Abs(transform.lossyScale), new Vector3(radius, height * 0.5f, radius)); } }
     }
 
     public class MeshCollider : Collider
     {
-        public bool convex;
-        public Mesh sharedMesh;
     }
 
     public class CharacterController : Collider
@@ -99,9 +84,6 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
         public float height = 2f;
-        public float slopeLimit = 45f;
-        public float stepOffset = 0.3f;
-        public bool detectCollisions = true;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
@@ -122,11 +104,6 @@ namespace UnityEngine
             collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
             return collisionFlags;
         }
-        public bool SimpleMove(Vector3 speed)
-        {
-            Move(new Vector3(speed.x, -9.81f * Time.deltaTime, speed.z) * Time.deltaTime);
-            return isGrounded;
-        }
     }
 
     public class Rigidbody : Component
@@ -136,14 +113,6 @@ namespace UnityEngine
         public bool useGravity = true;
         public bool isKinematic;
         public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
-        public bool freezeRotation;
-        public bool detectCollisions = true;
-        public RigidbodyConstraints constraints;
-        public Vector3 centerOfMass;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)
@@ -157,30 +126,10 @@ namespace UnityEngine
                 default: velocity += force; break;
             }
         }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-        public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddTorque(Vector3 torque) { }
-        public void AddTorque(Vector3 torque, ForceMode mode) { }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force); }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
-        {
-            Vector3 d = position - explosionPosition;
-            float dist = d.magnitude;
-            if (dist > explosionRadius) return;
-            AddForce((d.normalized + Vector3.up * upwardsModifier).normalized * explosionForce * (1f - dist / Math.Max(explosionRadius, 1e-3f)), mode);
-        }
-        public void MovePosition(Vector3 p) { position = p; }
-        public void MoveRotation(Quaternion r) { rotation = r; }
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
-        public bool IsSleeping() { return velocity == Vector3.zero; }
     }
 
-    public class Joint : Component { public Rigidbody connectedBody; public float breakForce = float.PositiveInfinity; }
+    public class Joint : Component { public Rigidbody connectedBody; }
     public class FixedJoint : Joint { }
-    public class HingeJoint : Joint { }
 
     public struct RaycastHit
     {
@@ -191,29 +140,21 @@ namespace UnityEngine
         internal RaycastHit(Collider c, Vector3 p, Vector3 n, float d) { hitCollider = c; point = p; normal = n; distance = d; }
         public Collider collider { get { return hitCollider; } }
         public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
-        public Rigidbody rigidbody { get { return hitCollider != null ? hitCollider.attachedRigidbody : null; } }
-        public Vector2 textureCoord { get { return Vector2.zero; } }
     }
-
-    public class ContactPoint { public Vector3 point; public Vector3 normal; public Collider thisCollider; public Collider otherCollider; }
 
     public class Collision
     {
         internal Collider other;
-        internal ContactPoint[] contactPoints;
         public Collider collider { get { return other; } }
         public Transform transform { get { return other.transform; } }
-        public GameObject gameObject { get { return other.gameObject; } }
         public Rigidbody rigidbody { get { return other.attachedRigidbody; } }
         public Vector3 relativeVelocity { get; internal set; }
-        public ContactPoint[] contacts { get { return contactPoints; } }
     }
 
     public struct LayerMask
     {
         static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
         int mask;
-        public int value { get { return mask; } set { mask = value; } }
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
 
@@ -226,7 +167,6 @@ namespace UnityEngine
             names.Add(layerName);
             return names.Count - 1;
         }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Count ? names[layer] : ""; }
         public static int GetMask(params string[] layerNames)
         {
             int m = 0;
@@ -239,14 +179,11 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = -1;
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
         public static float defaultContactOffset = 0.01f;
         public static bool queriesHitTriggers = true;
 
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
-        static readonly HashSet<(Collider, Collider)> ignoredPairs = new HashSet<(Collider, Collider)>();
 
         static IEnumerable<Collider> Colliders()
         {
@@ -311,15 +248,8 @@ namespace UnityEngine
             return hits;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return Raycast(new Ray(origin, direction), out _, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), out _, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out _, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
-        public static bool Raycast(Ray ray) { return Raycast(ray, out _, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance) { return Raycast(ray, out _, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return Raycast(ray, out _, maxDistance, layerMask); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(ray, out hitInfo, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal); }
@@ -331,57 +261,11 @@ namespace UnityEngine
         }
         public static RaycastHit[] RaycastAll(Ray ray) { return Hits(ray, float.PositiveInfinity, DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal).ToArray(); }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return Hits(ray, maxDistance, DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal).ToArray(); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) { return Hits(ray, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal).ToArray(); }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return RaycastAll(new Ray(origin, direction), maxDistance); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return RaycastAll(new Ray(origin, direction), maxDistance, layerMask); }
-        public static bool Linecast(Vector3 start, Vector3 end) { return Linecast(start, end, out _, DefaultRaycastLayers); }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return Linecast(start, end, out _, layerMask); }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { return Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude, layerMask); }
 
-        /// <summary>A sphere swept along the ray: the nearest collider within radius of the ray.</summary>
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return SphereCast(new Ray(origin, direction), radius, out hitInfo, maxDistance, layerMask);
-        }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo) { return SphereCast(ray, radius, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance) { return SphereCast(ray, radius, out hitInfo, maxDistance, DefaultRaycastLayers); }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)
-        {
-            hitInfo = default(RaycastHit);
-            float best = float.PositiveInfinity;
-            foreach (var c in Colliders())
-            {
-                if (!InMask(c, layerMask)) continue;
-                Vector3 to = c.WorldCenter - ray.origin;
-                float along = Vector3.Dot(to, ray.direction);
-                if (along < 0f || along > maxDistance) continue;
-                float reach = radius + (c.IsSphere ? c.WorldRadius : c.WorldExtents.magnitude);
-                if ((to - ray.direction * along).magnitude > reach) continue;
-                float d = Math.Max(0f, along - reach);
-                if (d < best) { best = d; hitInfo = new RaycastHit(c, c.ClosestPoint(ray.GetPoint(d)), -ray.direction, d); }
-            }
-            return best < float.PositiveInfinity;
-        }
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
             return Colliders().Where(c => InMask(c, layerMask) && (c.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
-        }
-        public static bool CheckSphere(Vector3 position, float radius) { return OverlapSphere(position, radius).Length > 0; }
-
-        public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-        {
-            if (ignore) { ignoredLayers.Add((layer1, layer2)); ignoredLayers.Add((layer2, layer1)); }
-            else { ignoredLayers.Remove((layer1, layer2)); ignoredLayers.Remove((layer2, layer1)); }
-        }
-        public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore)
-        {
-            if (ignore) { ignoredPairs.Add((a, b)); ignoredPairs.Add((b, a)); }
-            else { ignoredPairs.Remove((a, b)); ignoredPairs.Remove((b, a)); }
         }
 
         internal static float GroundBelow(Collider self, Vector3 from, float maxDrop)
@@ -421,7 +305,6 @@ namespace UnityEngine
                 {
                     Collider a = all[i], b = all[j];
                     if (a.gameObject == b.gameObject || !(Moves(a) || Moves(b))) continue;
-                    if (ignoredPairs.Contains((a, b)) || ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
                     if (!Overlaps(a, b)) continue;
                     var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
                     now.Add(key);
@@ -445,8 +328,8 @@ namespace UnityEngine
             }
             else
             {
-                Send(a, "OnCollision" + phase, new Collision { other = b, contactPoints = new[] { new ContactPoint { point = b.ClosestPoint(a.WorldCenter), thisCollider = a, otherCollider = b } }, relativeVelocity = (a.attachedRigidbody?.velocity ?? Vector3.zero) - (b.attachedRigidbody?.velocity ?? Vector3.zero) });
-                Send(b, "OnCollision" + phase, new Collision { other = a, contactPoints = new[] { new ContactPoint { point = a.ClosestPoint(b.WorldCenter), thisCollider = b, otherCollider = a } }, relativeVelocity = (b.attachedRigidbody?.velocity ?? Vector3.zero) - (a.attachedRigidbody?.velocity ?? Vector3.zero) });
+                Send(a, "OnCollision" + phase, new Collision { other = b, relativeVelocity = (a.attachedRigidbody?.velocity ?? Vector3.zero) - (b.attachedRigidbody?.velocity ?? Vector3.zero) });
+                Send(b, "OnCollision" + phase, new Collision { other = a, relativeVelocity = (b.attachedRigidbody?.velocity ?? Vector3.zero) - (a.attachedRigidbody?.velocity ?? Vector3.zero) });
             }
         }
 
@@ -458,6 +341,6 @@ namespace UnityEngine
             if (rb != null && rb.gameObject != self.gameObject) Engine.Message(rb.gameObject, message, arg);
         }
 
-        internal static void ResetWorld() { touching.Clear(); ignoredPairs.Clear(); }
+        internal static void ResetWorld() { touching.Clear(); }
     }
 }

@@ -3,8 +3,8 @@
 // no button is ever pressed, and a text field gives back the text it was given.
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+    public enum TextAnchor { MiddleCenter = 4 }
+    public enum FontStyle { Bold = 1 }
 
     public class GUIStyleState
     {

@@ -50,7 +50,6 @@ namespace UnityEngine
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-        internal float GetFloat(string propertyName) { return floats.TryGetValue(propertyName, out var v) ? v : 0f; }
         public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
         internal Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out var v) ? v : Color.white; }
         public void SetTexture(string propertyName, Texture value) { textures[propertyName] = value; }

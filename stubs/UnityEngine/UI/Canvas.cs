@@ -1,23 +1,8 @@
-// Stand-in for Unity's UI module types in namespace UnityEngine (Unity engine replacement): Canvas, CanvasGroup, RectOffset and RectTransformUtility's screen-to-rectangle math.
+// Stand-in for Unity's UI module types in namespace UnityEngine (Unity engine replacement): CanvasGroup, RectOffset and RectTransformUtility's screen-to-rectangle math.
 using System;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-
-    public sealed class Canvas : Behaviour
-    {
-        [SerializeField] RenderMode m_RenderMode;
-        [SerializeField] Camera m_Camera;
-        [SerializeField] int m_SortingOrder;
-        [SerializeField] float m_ScaleFactor = 1f;
-
-        public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; } }
-        public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; } }
-        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = value; } }
-    }
-
     public sealed class CanvasGroup : Behaviour
     {
         [SerializeField] float m_Alpha = 1f;
@@ -33,7 +18,6 @@ namespace UnityEngine
     public class RectOffset
     {
         public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
 
         public int left;
         public int right;

@@ -12,9 +12,6 @@ namespace UnityEngine.UI
         protected DrivenRectTransformTracker m_Tracker;
 
         readonly List<RectTransform> m_RectChildren = new List<RectTransform>();
-        Vector2 m_TotalMinSize = Vector2.zero;
-        Vector2 m_TotalPreferredSize = Vector2.zero;
-        Vector2 m_TotalFlexibleSize = Vector2.zero;
 
         protected LayoutGroup() { }
 
@@ -24,13 +21,6 @@ namespace UnityEngine.UI
 
         /// <summary>The active RectTransform children, collected by CalculateLayoutInputHorizontal.</summary>
         protected List<RectTransform> rectChildren { get { return m_RectChildren; } }
-
-        public virtual float minWidth { get { return m_TotalMinSize.x; } }
-        public virtual float preferredWidth { get { return m_TotalPreferredSize.x; } }
-        public virtual float flexibleWidth { get { return m_TotalFlexibleSize.x; } }
-        public virtual float minHeight { get { return m_TotalMinSize.y; } }
-        public virtual float preferredHeight { get { return m_TotalPreferredSize.y; } }
-        public virtual float flexibleHeight { get { return m_TotalFlexibleSize.y; } }
 
         public virtual void CalculateLayoutInputHorizontal()
         {
@@ -72,12 +62,8 @@ namespace UnityEngine.UI
             rect.anchoredPosition = position;
         }
 
-        protected void SetLayoutInputForAxis(float totalMin, float totalPreferred, float totalFlexible, int axis)
-        {
-            m_TotalMinSize[axis] = totalMin;
-            m_TotalPreferredSize[axis] = totalPreferred;
-            m_TotalFlexibleSize[axis] = totalFlexible;
-        }
+        /// <summary>Unity keeps the totals for the parent's layout; nothing here reads them.</summary>
+        protected void SetLayoutInputForAxis(float totalMin, float totalPreferred, float totalFlexible, int axis) { }
 
         /// <summary>Sets a layout property (Unity would then mark the layout for a rebuild).</summary>
         protected void SetProperty<T>(ref T currentValue, T newValue)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI controls (Unity engine replacement): Selectable, Button, Toggle, Slider and Scrollbar hold their values and raise their events when a value changes, also when set from code.
+// Stand-in for Unity's UI controls (Unity engine replacement): Selectable, Button, Toggle, Slider and Scrollbar hold their values; Toggle and Slider raise their events when a value changes, also when set from code.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -107,25 +107,9 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        [Serializable]
-        public class ScrollEvent : UnityEvent<float> { }
-
         [SerializeField] float m_Value;
-        [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
-        /// <summary>The position, clamped to [0, 1]; a change raises onValueChanged.</summary>
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                float newValue = Mathf.Clamp01(value);
-                if (m_Value == newValue) return;
-                m_Value = newValue;
-                m_OnValueChanged.Invoke(newValue);
-            }
-        }
-
-        public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        /// <summary>The position, clamped to [0, 1].</summary>
+        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
     }
 }
