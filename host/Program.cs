@@ -3,9 +3,11 @@
 //   wait SECONDS            run engine steps for that much game time
 //   call TYPE.METHOD [ARGS] invoke a public method of the live component (as a button's OnClick binding would); a
 //                           pointer argument (drag handlers) is a touch at screen point x,y; a returned value is shown
+//   call TYPE.METHOD@PATH [ARGS]  the same on the component of the object at PATH
 //   click PATH              invoke the Button's runtime listeners (a Toggle flips)
-//   type PATH TEXT          set an input field's text
+//   type PATH TEXT          set an input field's text and end the edit
 //   quit
+// A PATH names a shown object; a part NAME#N picks the N-th of the siblings so named.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -56,10 +58,11 @@ namespace Host
             if (cmd == "wait") { Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); return; }
             if (cmd == "call")
             {
-                object result = Call(words[1], words.Skip(2).ToArray());
+                object result;
+                try { result = Call(words[1], words.Skip(2).ToArray()); }
+                finally { Engine.Step(); Touchscreen.Down = false; }
                 // A value the method gives back (a getter such as get_Crystals) is shown.
                 if (result != null) Console.Out.WriteLine("= " + result);
-                Engine.Step();
                 return;
             }
             if (cmd == "click") { Click(words[1]); Engine.Step(); return; }
@@ -95,6 +98,9 @@ namespace Host
         /// <summary>Invokes TYPE.METHOD on the live component of that type (or a static method).</summary>
         public static object Call(string target, params string[] args)
         {
+            string path = null;
+            int at = target.IndexOf('@');
+            if (at > 0) { path = target.Substring(at + 1); target = target.Substring(0, at); }
             int dot = target.LastIndexOf('.');
             Type type = GameType(target.Substring(0, dot));
             string name = target.Substring(dot + 1);
@@ -113,7 +119,9 @@ namespace Host
             }
             if (method == null) throw new ArgumentException("no public method " + target + " with " + args.Length + " arguments");
             object instance = null;
-            if (!method.IsStatic)
+            if (path != null)
+                instance = Touchable(path).GetComponents(type).FirstOrDefault() ?? throw new ArgumentException("no " + type.Name + " on " + path);
+            else if (!method.IsStatic)
             {
                 instance = Engine.Components(type, false).FirstOrDefault() ?? Engine.Components(type, true).FirstOrDefault()
                     ?? throw new ArgumentException("no live " + type.Name);
@@ -128,14 +136,16 @@ namespace Host
             if (t == typeof(GameObject)) return GameObject.Find(s);
             if (t == typeof(Transform)) return GameObject.Find(s).transform;
             if (typeof(Component).IsAssignableFrom(t)) return GameObject.Find(s).GetComponent(t);
-            if (t == typeof(UnityEngine.EventSystems.PointerEventData))
+            if (t == typeof(Vector2) || t == typeof(UnityEngine.EventSystems.PointerEventData))
             {
-                // A touch at screen point "x,y" (pixels), for the drag and pointer handlers.
+                // A screen point "x,y" (pixels); for the drag and pointer handlers, a touch there: the mouse moves to it
+                // and the touch is down during the call and its step.
                 string[] xy = s.Split(',');
-                return new UnityEngine.EventSystems.PointerEventData(null)
-                {
-                    position = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture))
-                };
+                var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                if (t == typeof(Vector2)) return point;
+                Touchscreen.Position = point;
+                Touchscreen.Down = true;
+                return new UnityEngine.EventSystems.PointerEventData(null) { position = point };
             }
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
@@ -146,29 +156,40 @@ namespace Host
             // A touch on a toggle (a checkbox) flips it, which raises its change event.
             var toggle = go.GetComponents<UnityEngine.UI.Toggle>().FirstOrDefault();
             if (toggle != null) { toggle.isOn = !toggle.isOn; return; }
-            go.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            var button = go.GetComponents<UnityEngine.UI.Button>().FirstOrDefault() ?? throw new ArgumentException("no button at " + path);
+            button.onClick.Invoke();
         }
 
-        /// <summary>The object at the path; where siblings share the last name (pooled copies), the one shown, as only a
-        /// shown button can be touched.</summary>
+        /// <summary>The shown object at the path, as only a shown control can be touched. Of siblings that share a name
+        /// (pooled copies), a part NAME#N takes the N-th (from 1), a plain NAME the first shown. A path that names
+        /// nothing, or an object that is not shown, is refused.</summary>
         static GameObject Touchable(string path)
         {
-            int slash = path.LastIndexOf('/');
-            if (slash > 0)
+            List<Transform> level = Engine.Components(typeof(Transform), true).Cast<Transform>().Where(t => t.parent == null).ToList();
+            Transform found = null;
+            foreach (string part in path.Trim('/').Split('/'))
             {
-                string name = path.Substring(slash + 1);
-                foreach (Transform child in GameObject.Find(path.Substring(0, slash)).transform)
-                    if (child.name == name && child.gameObject.activeInHierarchy) return child.gameObject;
+                int hash = part.LastIndexOf('#');
+                int n = hash > 0 && int.TryParse(part.Substring(hash + 1), out int i) ? i : 0;
+                string name = n > 0 ? part.Substring(0, hash) : part;
+                var named = level.Where(t => t.name == name).ToList();
+                found = n > 0 ? named.ElementAtOrDefault(n - 1) : named.FirstOrDefault(t => t.gameObject.activeInHierarchy) ?? named.FirstOrDefault();
+                if (found == null) throw new ArgumentException("nothing at " + path);
+                level = found.Cast<Transform>().ToList();
             }
-            return GameObject.Find(path);
+            if (!found.gameObject.activeInHierarchy) throw new ArgumentException(path + " is not shown");
+            return found.gameObject;
         }
 
+        /// <summary>Sets an input field's text and ends the edit, as the keyboard's done key does.</summary>
         public static void Type(string path, string text)
         {
-            var go = GameObject.Find(path);
+            var go = Touchable(path);
             var tmp = go.GetComponents<TMPro.TMP_InputField>().FirstOrDefault();
             if (tmp != null) { tmp.text = text; return; }
-            go.GetComponent<UnityEngine.UI.InputField>().text = text;
+            var field = go.GetComponents<UnityEngine.UI.InputField>().FirstOrDefault() ?? throw new ArgumentException("no input field at " + path);
+            field.text = text;
+            field.onEndEdit.Invoke(text);
         }
     }
 }

@@ -495,6 +495,8 @@ namespace UnityEngine.StandIn
             Physics.ResetWorld();
             NetworkLoop.Reset();
             NavMeshLoop.Reset();
+            Touchscreen.Position = Vector2.zero;
+            Touchscreen.Down = false;
         }
 
         /// <summary>Sends OnApplicationQuit and saves PlayerPrefs, as Unity does on quitting.</summary>

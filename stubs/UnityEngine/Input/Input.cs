@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Input (Unity engine replacement): there is no input device here, so every axis is 0, no
-// key is held or pressed, there are no touches, the mouse stays at (0, 0), the accelerometer reads zero and the
-// gyroscope's attitude is the identity.
+// key is held or pressed, the accelerometer reads zero and the gyroscope's attitude is the identity. The host's touch
+// (StandIn.Touchscreen) is the only pointer: the mouse stands where it last touched, and one touch is down while it presses.
 using System;
 
 namespace UnityEngine
@@ -34,14 +34,25 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return false; }
         public static bool GetKeyDown(KeyCode key) { return false; }
 
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 mousePosition { get { return StandIn.Touchscreen.Position; } }
         public static Vector3 acceleration { get { return Vector3.zero; } }
         public static Gyroscope gyro { get { return gyroscope; } }
 
-        public static int touchCount { get { return 0; } }
+        public static int touchCount { get { return StandIn.Touchscreen.Down ? 1 : 0; } }
         public static Touch GetTouch(int index)
         {
-            throw new ArgumentOutOfRangeException(nameof(index), "Index out of bounds: there are no touches.");
+            if (index != 0 || !StandIn.Touchscreen.Down) throw new ArgumentOutOfRangeException(nameof(index), "Index out of bounds.");
+            return new Touch { fingerId = 0, position = StandIn.Touchscreen.Position };
         }
+    }
+}
+
+namespace UnityEngine.StandIn
+{
+    /// <summary>The host's touch at a screen point (pixels).</summary>
+    public static class Touchscreen
+    {
+        public static Vector2 Position;
+        public static bool Down;
     }
 }
