@@ -22,6 +22,8 @@ namespace Host
             public string Set = "";
             /// <summary>False for an object the scene holds inactive until the code shows it (a panel).</summary>
             public bool Active = true;
+            /// <summary>Where the object stands in the world (a root, or a child of a placeholder).</summary>
+            public Vector3 Position;
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
@@ -69,6 +71,7 @@ namespace Host
                     }
                     else go = GameObject.Find(r.Name);
                     if (r.Tag != null) go.tag = r.Tag;
+                    if (r.Position != Vector3.zero) go.transform.position = r.Position;
                     foreach (var t in r.Scripts)
                     {
                         var c = go.AddComponent(t);
