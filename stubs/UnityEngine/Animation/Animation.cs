@@ -2,7 +2,7 @@
 // WrapMode. Nothing moves; the states keep real time: Play/CrossFade make a state current (stopping the others),
 // its time runs with game time times its speed, and it stops by itself when a Once clip's length has passed.
 // On a placeholder object (missing scene content or art) a state asked for by name that is not there is made blank,
-// with a clip of length 0.
+// with a clip of length 0. A clip named in placeholders.txt fires its events when it is played (AnimationEvents).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -190,6 +190,7 @@ namespace UnityEngine
         {
             foreach (var s in States) if (s != state) s.Stop();
             state.Start();
+            StandIn.AnimationEvents.Started(this, state.name);
             return true;
         }
 

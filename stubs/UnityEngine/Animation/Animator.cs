@@ -3,8 +3,10 @@
 // keep real values (by name hash, so the string and hash forms meet); layer weights, speed and IK/look-at targets are
 // held. With no state machine to run, the current state of a layer is a blank default (IsName false, length 0) and
 // there is never a transition. On a placeholder object (missing art) the controller is a blank one with no clips.
+// A parameter set to a value that starts a state named in placeholders.txt fires that state's events (AnimationEvents).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace UnityEngine
@@ -69,11 +71,11 @@ namespace UnityEngine
         public float speed { get { return speedValue; } set { speedValue = value; } }
 
         // ---- parameters ----
-        public void SetBool(string name, bool value) { bools[StringToHash(name)] = value; }
+        public void SetBool(string name, bool value) { bools[StringToHash(name)] = value; StandIn.AnimationEvents.Started(this, name + "=" + (value ? "true" : "false")); }
         public bool GetBool(string name) { return bools.TryGetValue(StringToHash(name), out var v) && v; }
-        public void SetInteger(string name, int value) { ints[StringToHash(name)] = value; }
+        public void SetInteger(string name, int value) { ints[StringToHash(name)] = value; StandIn.AnimationEvents.Started(this, name + "=" + value.ToString(CultureInfo.InvariantCulture)); }
         public int GetInteger(string name) { return ints.TryGetValue(StringToHash(name), out var v) ? v : 0; }
-        public void SetFloat(string name, float value) { floats[StringToHash(name)] = value; }
+        public void SetFloat(string name, float value) { floats[StringToHash(name)] = value; StandIn.AnimationEvents.Started(this, name + "=" + value.ToString(CultureInfo.InvariantCulture)); }
 
         /// <summary>Moves the parameter toward the value, damped over dampTime seconds (a smooth damp, as Unity's damper).</summary>
         public void SetFloat(string name, float value, float dampTime, float deltaTime)

@@ -215,6 +215,7 @@ namespace UnityEngine.StandIn
             RunInvokes();
             RunCoroutines(false);
             NavMeshLoop.Step();
+            AnimationEvents.Step();
             RunPhase("LateUpdate");
             RunCoroutines(true);
             RunDestroyQueue();
@@ -495,6 +496,7 @@ namespace UnityEngine.StandIn
             Physics.ResetWorld();
             NetworkLoop.Reset();
             NavMeshLoop.Reset();
+            AnimationEvents.Reset();
             Touchscreen.Position = Vector2.zero;
             Touchscreen.Down = false;
         }

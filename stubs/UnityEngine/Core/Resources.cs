@@ -5,6 +5,7 @@
 // load of a missing path gives (default GameObject; a component type: a prefab whose root holds that component) and,
 // in further columns, a missing prefab's tag and the component types that it does not hold (GetComponent on it gives
 // no blank one of those); an empty NAME.prefab file lists a prefab for LoadAll (a blank placeholder named NAME).
+// Its rows that begin with "@" give the events of missing clips and animator states (StandIn.AnimationEvents).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,6 +43,10 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         static List<KeyValuePair<string, string>> placeholderTypes;
+        static List<string[]> eventRows;
+
+        /// <summary>The placeholders.txt rows of missing clips' and animator states' events ("@STATE", script, events).</summary>
+        internal static List<string[]> EventRows { get { PlaceholderEntry("", 1); return eventRows; } }
 
         public static string Root
         {
@@ -107,7 +112,7 @@ namespace UnityEngine
             return Directory.Exists(dir) ? dir : null;
         }
 
-        static Type TypeByName(string name)
+        internal static Type TypeByName(string name)
         {
             foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
             {
@@ -159,12 +164,14 @@ namespace UnityEngine
             if (placeholderTypes == null)
             {
                 placeholderTypes = new List<KeyValuePair<string, string>>();
+                eventRows = new List<string[]>();
                 string f = Path.Combine(Root, "placeholders.txt");
                 if (File.Exists(f))
                     foreach (var line in File.ReadAllLines(f))
                     {
                         var parts = line.Split('\t');
-                        if (parts.Length >= 2 && !line.StartsWith("#")) placeholderTypes.Add(new KeyValuePair<string, string>(parts[0], line.Substring(parts[0].Length + 1)));
+                        if (line.StartsWith("@") && parts.Length >= 3) eventRows.Add(parts);
+                        else if (parts.Length >= 2 && !line.StartsWith("#")) placeholderTypes.Add(new KeyValuePair<string, string>(parts[0], line.Substring(parts[0].Length + 1)));
                     }
                 placeholderTypes = placeholderTypes.OrderByDescending(p => p.Key.Length).ToList();
             }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics (Unity engine replacement): colliders are boxes (axis-aligned at their transforms) or
 // spheres; Raycast, OverlapSphere and trigger/collision enter, stay and exit are computed from them in
-// the engine step. Rigidbodies hold their values; nothing is integrated.
+// the engine step. Each step moves a non-kinematic rigidbody by its velocity (forces change the velocity; gravity
+// where it uses gravity), stopped by the ground (y = 0) and the solid colliders in its way, with friction on contact.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -295,9 +296,82 @@ namespace UnityEngine
 
         static bool Moves(Collider c) { return c.attachedRigidbody != null || c is CharacterController; }
 
-        /// <summary>One physics step: raises OnTriggerEnter/Stay/Exit and OnCollisionEnter/Stay/Exit.</summary>
+        const float Friction = 0.6f;
+
+        /// <summary>Moves the rigidbodies for one step: a body's bounds (its own solid colliders, or a point) sweep along
+        /// its motion to the first solid in the way, give up the velocity into it (and, by friction, part of the sliding
+        /// velocity) and slide along it with the rest of the motion.</summary>
+        static void MoveBodies(float dt)
+        {
+            var solids = Colliders().Where(c => !c.isTrigger).ToList();
+            var bodies = Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().Where(r => !r.destroyed && !r.isKinematic).ToList();
+            foreach (var rb in bodies)
+            {
+                if (rb.useGravity) rb.velocity += gravity * dt;
+                Vector3 motion = rb.velocity * dt;
+                var own = solids.Where(c => c.attachedRigidbody == rb).ToList();
+                for (int pass = 0; pass < 3 && motion.sqrMagnitude > 1e-12f; pass++)
+                {
+                    Vector3 min = rb.transform.position, max = min;
+                    if (own.Count > 0) { min = own[0].bounds.min; max = own[0].bounds.max; }
+                    foreach (var c in own) { min = Vector3.Min(min, c.bounds.min); max = Vector3.Max(max, c.bounds.max); }
+                    Vector3 center = (min + max) * 0.5f, half = (max - min) * 0.5f;
+                    float first = 1f;
+                    Vector3 normal = Vector3.zero;
+                    if (motion.y < 0f && min.y >= -1e-3f && min.y + motion.y < 0f) { first = Math.Max(0f, min.y / -motion.y); normal = Vector3.up; }
+                    foreach (var c in solids)
+                    {
+                        if (own.Contains(c)) continue;
+                        Bounds b = c.bounds;
+                        if (Sweep(b.min - half, b.max + half, center, motion, out float t, out Vector3 n) && t < first) { first = t; normal = n; }
+                    }
+                    rb.transform.position += motion * first;
+                    if (normal == Vector3.zero) break;
+                    float into = Vector3.Dot(rb.velocity, normal);
+                    if (into < 0f)
+                    {
+                        rb.velocity -= normal * into;
+                        float slide = rb.velocity.magnitude, loss = Friction * -into;
+                        rb.velocity = slide <= loss ? Vector3.zero : rb.velocity * ((slide - loss) / slide);
+                    }
+                    motion *= 1f - first;
+                    motion -= normal * Vector3.Dot(motion, normal);
+                }
+            }
+        }
+
+        /// <summary>Where a point moving by the motion enters the box [min, max] (t from 0 to 1 of the motion), and the face
+        /// it enters by; a point that starts inside is not stopped.</summary>
+        static bool Sweep(Vector3 min, Vector3 max, Vector3 from, Vector3 motion, out float t, out Vector3 normal)
+        {
+            t = 0f; normal = Vector3.zero;
+            float tmin = 0f, tmax = 1f;
+            int axis = -1; float sign = 0f;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(motion[i]) < 1e-8f)
+                {
+                    if (from[i] <= min[i] || from[i] >= max[i]) return false;
+                    continue;
+                }
+                float t1 = (min[i] - from[i]) / motion[i], t2 = (max[i] - from[i]) / motion[i];
+                float s = -1f;
+                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; s = 1f; }
+                if (t1 >= tmin) { tmin = t1; axis = i; sign = s; }
+                if (t2 < tmax) tmax = t2;
+                if (tmin > tmax) return false;
+            }
+            if (axis < 0) return false;
+            t = tmin;
+            normal[axis] = sign;
+            return true;
+        }
+
+        /// <summary>One physics step: moves the rigidbodies, then raises OnTriggerEnter/Stay/Exit and
+        /// OnCollisionEnter/Stay/Exit.</summary>
         internal static void Simulate()
         {
+            MoveBodies(Time.deltaTime);
             var all = Colliders().ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)

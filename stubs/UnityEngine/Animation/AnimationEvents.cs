@@ -1,0 +1,45 @@
+// Stand-in for the animation events of Unity's clips (Unity engine replacement). The clips and animator states are
+// missing art: src/Resources/placeholders.txt names, for a clip or a state, the events it fires and when (a row
+// "@STATE<TAB>Script<TAB>SECONDS:Method,..."; STATE is a legacy clip's name, or NAME=VALUE: an Animator parameter set
+// to that value starts the state). When the state starts, its events are sent by name, at their time, to the scripts
+// of the animating object (a placeholder object gets a blank Script to take them), as Unity does.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace UnityEngine.StandIn
+{
+    public static class AnimationEvents
+    {
+        class Pending { public Behaviour Source; public string Method; public float Due; }
+        static readonly List<Pending> pending = new List<Pending>();
+
+        /// <summary>A clip or state of the behaviour starts: the events of its row (if any) replace the ones it had pending.</summary>
+        internal static void Started(Behaviour source, string state)
+        {
+            var row = Resources.EventRows.FirstOrDefault(r => r[0] == "@" + state);
+            if (row == null || source.gameObject == null) return;
+            pending.RemoveAll(p => p.Source == source);
+            Type receiver = Resources.TypeByName(row[1]);
+            if (receiver != null && source.gameObject.isPlaceholder && source.gameObject.GetComponents(receiver).Length == 0) source.gameObject.GetComponent(receiver);
+            foreach (var e in row[2].Split(','))
+            {
+                var timeAndMethod = e.Split(':');
+                pending.Add(new Pending { Source = source, Method = timeAndMethod[1], Due = Time.time + float.Parse(timeAndMethod[0], CultureInfo.InvariantCulture) });
+            }
+        }
+
+        /// <summary>Sends the events that are due, while their clip's or state's behaviour is enabled on an active object.</summary>
+        internal static void Step()
+        {
+            foreach (var p in pending.Where(p => p.Due <= Time.time + 1e-6f).ToList())
+            {
+                pending.Remove(p);
+                if (p.Source && p.Source.isActiveAndEnabled) Engine.SendMessageTo(p.Source.gameObject, p.Method, null, false);
+            }
+        }
+
+        internal static void Reset() { pending.Clear(); }
+    }
+}
