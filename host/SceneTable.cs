@@ -72,23 +72,7 @@ namespace Host
                     else go = GameObject.Find(r.Name);
                     if (r.Tag != null) go.tag = r.Tag;
                     if (r.Position != Vector3.zero) go.transform.position = r.Position;
-                    foreach (var t in r.Scripts)
-                    {
-                        var c = go.AddComponent(t);
-                        foreach (var setting in r.Set.Split(';', StringSplitOptions.RemoveEmptyEntries))
-                        {
-                            var kv = setting.Split('=');
-                            var f = t.GetField(kv[0]);
-                            var p = f == null ? t.GetProperty(kv[0]) : null;
-                            var type = f != null ? f.FieldType : p?.PropertyType;
-                            if (type == null) continue;
-                            // A reference to scene content names a child of the row's object, e.g. a ScrollRect's content.
-                            object v = kv[1] == "null" ? null : type.IsEnum ? Enum.Parse(type, kv[1])
-                                : typeof(Component).IsAssignableFrom(type) ? go.transform.Find(kv[1]).GetComponent(type)
-                                : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
-                            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
-                        }
-                    }
+                    foreach (var t in r.Scripts) Settings.Apply(go.AddComponent(t), r.Set);
                     if (!r.Active) go.SetActive(false);
                 }
             });

@@ -4,7 +4,8 @@
 // art or prefabs load as blank placeholders of the asked type; placeholders.txt there says which type an untyped
 // load of a missing path gives (default GameObject; a component type: a prefab whose root holds that component) and,
 // in further columns, a missing prefab's tag and the component types that it does not hold (GetComponent on it gives
-// no blank one of those); an empty NAME.prefab file lists a prefab for LoadAll (a blank placeholder named NAME).
+// no blank one of those) and the parts that it holds (Type(field=value;...),Type...: components on its root with their
+// inspector settings); an empty NAME.prefab file lists a prefab for LoadAll (a blank placeholder named NAME).
 // Its rows that begin with "@" give the events of missing clips and animator states (StandIn.AnimationEvents).
 using System;
 using System.Collections.Generic;
@@ -158,7 +159,8 @@ namespace UnityEngine
         }
 
         /// <summary>Column `column` of the longest placeholders.txt entry that the path starts with (1: the asset kind,
-        /// 2: a prefab's tag, 3: the component types that the prefab does not hold, which the code adds itself), or null.</summary>
+        /// 2: a prefab's tag, 3: the component types that the prefab does not hold, which the code adds itself, 4: the
+        /// parts that it holds), or null.</summary>
         static string PlaceholderEntry(string path, int column)
         {
             if (placeholderTypes == null)
@@ -193,7 +195,12 @@ namespace UnityEngine
                 var go = GameObject.CreatePlaceholder(name, null, true);
                 string tag = PlaceholderEntry(path, 2), absent = PlaceholderEntry(path, 3);
                 if (!string.IsNullOrEmpty(tag)) go.tag = tag;
-                if (absent != null) go.absent = new HashSet<string>(absent.Split(','));
+                if (!string.IsNullOrEmpty(absent)) go.absent = new HashSet<string>(absent.Split(','));
+                foreach (var part in (PlaceholderEntry(path, 4) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    var typeAndSettings = part.TrimEnd(')').Split('(');
+                    StandIn.Settings.Apply(go.AddComponent(TypeByName(typeAndSettings[0]) ?? TypeByName("UnityEngine." + typeAndSettings[0]), true), typeAndSettings.Length > 1 ? typeAndSettings[1] : "");
+                }
                 if (type == typeof(GameObject) || type == typeof(Object)) return go;
                 return go.GetComponent(type);
             }
