@@ -72,7 +72,7 @@ namespace Host
                     else go = GameObject.Find(r.Name);
                     if (r.Tag != null) go.tag = r.Tag;
                     if (r.Position != Vector3.zero) go.transform.position = r.Position;
-                    foreach (var t in r.Scripts) Settings.Apply(go.AddComponent(t), r.Set);
+                    foreach (var t in r.Scripts) Settings.Apply(go.AddComponent(t), go.transform, r.Set);
                     if (!r.Active) go.SetActive(false);
                 }
             });

@@ -1,11 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// A rear wheel of a kart (tag "Wheel"). It shows the fire trail while the car's speed boost runs
-/// and passes an oil-slick hit on to its car.
+/// A wheel of a kart (tag "Wheel"). It tells its car whether it touches the ground; a rear wheel
+/// shows the fire trail while the car's speed boost runs; it passes an oil-slick hit on to its car.
 /// </summary>
 public class Wheel : MonoBehaviour
 {
+    /// <summary>
+    /// Which of the car's four wheels this is.
+    /// </summary>
+    public WheelType wheelType;
+
     /// <summary>
     /// The flame effect behind this wheel.
     /// </summary>
@@ -57,6 +62,39 @@ public class Wheel : MonoBehaviour
         if (Vehicle != null)
         {
             Vehicle.HitedOilSlip();
+        }
+    }
+
+    void OnCollisionStay(Collision collision)
+    {
+        SetOnGround(true);
+    }
+
+    void OnCollisionExit(Collision collision)
+    {
+        SetOnGround(false);
+    }
+
+    private void SetOnGround(bool onGround)
+    {
+        if (Vehicle == null)
+        {
+            return;
+        }
+        switch (wheelType)
+        {
+            case WheelType.LeftBack:
+                Vehicle.LeftBackWheelOnGround = onGround;
+                break;
+            case WheelType.LeftFront:
+                Vehicle.LeftFrontWheelOnGround = onGround;
+                break;
+            case WheelType.RigntBack:
+                Vehicle.RightBackWheelOnGround = onGround;
+                break;
+            case WheelType.RightFront:
+                Vehicle.RightFrontWheelOnGround = onGround;
+                break;
         }
     }
 }

@@ -1,6 +1,5 @@
-// The kart race (scene 5): countdown, checkpoints and laps, a power-up, the finish and the coins. The stand-in has no
-// wheel physics, so the test lays the track out (its points and the start grid are scene content) and drives the
-// player's car by moving it from checkpoint to checkpoint.
+// The kart race (scene 5): countdown, route points and laps, power-ups, the finish and the coins, on the scene row's
+// track (a loop of route points on flat ground), with the cars' rigidbodies moved by the stand-in's physics.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,25 +10,43 @@ namespace Game.Tests
 {
     public class KartRaceTests : GameTest
     {
-        static readonly Vector3[] Corners = { new Vector3(0, 0, 0), new Vector3(100, 0, 0), new Vector3(100, 0, 100), new Vector3(0, 0, 100) };
-
         static Generator StartRace()
         {
             LoadScene(0);
             SceneManager.LoadScene(5);
             Engine.Run(1);
-            for (int i = 0; i < 4; i++)
-            {
-                GameObject.Find("Track/Point" + (i + 1)).transform.position = Corners[i];
-                GameObject.Find("StartPositions/Grid" + (i + 1)).transform.position = new Vector3(-4 * i, 0, -40);
-            }
-            Host.Commands.Click("CarsCanvas/pnlMain/btnStart");
+            Run("click CarsCanvas/pnlMain/btnToggleControls"); // the arrows: the car accelerates by itself
+            Run("click CarsCanvas/pnlMain/btnStart");
             Engine.Run(2);
             return Find<Generator>();
         }
 
+        /// <summary>Steers with the HUD's arrows toward the next route point, as a player following the track does, brakes
+        /// before a point when going fast and uses each power-up picked up on a straight, until the player's race is over; gives the number of power-ups used.</summary>
+        static int Drive(Generator generator)
+        {
+            int used = 0;
+            bool braking = false;
+            GameObject boost = GameObject.Find("CarsCanvas/pnlHud/btnBoost");
+            var points = Find<PointsController>().corners.Select(p => p.transform.position).ToList();
+            Transform car = generator.Player.transform.Find("Physics");
+            int next = 0;
+            for (float end = Time.time + 120; Time.time < end && !generator.Player.Finished;)
+            {
+                Vector3 to = points[next] - car.position;
+                if (new Vector3(to.x, 0, to.z).magnitude < 15) next = (next + 1) % points.Count;
+                if (boost.activeInHierarchy && generator.Player.PickUpType != PickUpType.None && to.magnitude > 40) { Run("click CarsCanvas/pnlHud/btnBoost"); used++; }
+                bool brake = car.GetComponent<Rigidbody>().velocity.magnitude > 45 && to.magnitude < 60;
+                if (brake != braking) Run(brake ? "call CarsGameManager.StartBraking" : "call CarsGameManager.StopBraking");
+                braking = brake;
+                float turn = Vector3.Dot(car.forward, to) < 0 ? 1 : Vector3.Cross(car.forward, to.normalized).y;
+                Run(turn > 0.1f ? "call CarsGameManager.GoRight" : turn < -0.1f ? "call CarsGameManager.GoLeft" : "call CarsGameManager.ResetSteering");
+            }
+            return used;
+        }
+
         [Fact]
-        public void PlayerWhoDrivesFourLapsFirstWinsFiveCoins()
+        public void PlayerDrivesFourLapsAgainstTheBotsAndIsPaidForThePlace()
         {
             Generator generator = StartRace();
             CarsGameManager game = Find<CarsGameManager>();
@@ -38,17 +55,15 @@ namespace Game.Tests
             Engine.Run(3);
             Assert.True(generator.Player.RaceStarted);
 
-            Transform car = generator.Player.transform.Find("Physics");
-            for (int lap = 0; lap < Constants.LAPSCOUNT; lap++)
-                foreach (Vector3 corner in Corners)
-                {
-                    car.position = corner;
-                    Engine.Run(1.5f);
-                }
+            Assert.True(Drive(generator) > 0); // the power-ups on the track
+            Engine.Run(1);
+
             Assert.True(generator.Player.Finished);
-            Assert.Equal(1, generator.Player.PositionOnLB);
-            Assert.Equal(20 + 5, PlayerPrefs.GetInt("Coins"));
+            Assert.Equal(Constants.LAPSCOUNT * 8, generator.Player.Position);
+            int place = generator.Player.PositionOnLB;
+            Assert.Equal(20 + new[] { 5, 3, 1, 0 }[place - 1], PlayerPrefs.GetInt("Coins"));
             Assert.All(generator.PlayersList, p => Assert.False(p.RaceStarted));
+            Assert.True(generator.PlayersList.Count(p => p.Ai && p.Position >= 3 * 8) >= 2); // the bots went round too
         }
 
         [Fact]

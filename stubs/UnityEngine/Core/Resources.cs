@@ -4,8 +4,8 @@
 // art or prefabs load as blank placeholders of the asked type; placeholders.txt there says which type an untyped
 // load of a missing path gives (default GameObject; a component type: a prefab whose root holds that component) and,
 // in further columns, a missing prefab's tag and the component types that it does not hold (GetComponent on it gives
-// no blank one of those) and the parts that it holds (Type(field=value;...),Type...: components on its root with their
-// inspector settings); an empty NAME.prefab file lists a prefab for LoadAll (a blank placeholder named NAME).
+// no blank one of those) and the parts that it holds ([PATH:]Type(field=value;...),...: components with their inspector
+// settings on its root or the child at PATH, or the settings of that object itself: GameObject(tag=...)); an empty NAME.prefab file lists a prefab for LoadAll (a blank placeholder named NAME).
 // Its rows that begin with "@" give the events of missing clips and animator states (StandIn.AnimationEvents).
 using System;
 using System.Collections.Generic;
@@ -123,10 +123,10 @@ namespace UnityEngine
             return null;
         }
 
-        static Object LoadData(string file, Type asked)
+        static Object LoadData(string file, string path, Type asked)
         {
             // A prefab listed by an empty .prefab file (so that LoadAll finds it by name): a blank placeholder.
-            if (file.EndsWith(".prefab")) return Placeholder(file.Substring(0, file.Length - 7), asked == null || asked == typeof(Object) ? typeof(GameObject) : asked);
+            if (file.EndsWith(".prefab")) return Placeholder(path, asked == null || asked == typeof(Object) ? typeof(GameObject) : asked);
             if (file.EndsWith(".json"))
             {
                 string json = File.ReadAllText(file);
@@ -198,8 +198,13 @@ namespace UnityEngine
                 if (!string.IsNullOrEmpty(absent)) go.absent = new HashSet<string>(absent.Split(','));
                 foreach (var part in (PlaceholderEntry(path, 4) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
                 {
-                    var typeAndSettings = part.TrimEnd(')').Split('(');
-                    StandIn.Settings.Apply(go.AddComponent(TypeByName(typeAndSettings[0]) ?? TypeByName("UnityEngine." + typeAndSettings[0]), true), typeAndSettings.Length > 1 ? typeAndSettings[1] : "");
+                    // [PATH:]Type(settings): a part of the object at that path under the root (GameObject: the object itself).
+                    int colon = part.IndexOf(':');
+                    GameObject holder = colon < 0 ? go : go.transform.Find(part.Substring(0, colon)).gameObject;
+                    var typeAndSettings = part.Substring(colon + 1).TrimEnd(')').Split('(');
+                    object target = typeAndSettings[0] == "GameObject" ? holder
+                        : holder.AddComponent(TypeByName(typeAndSettings[0]) ?? TypeByName("UnityEngine." + typeAndSettings[0]), true);
+                    StandIn.Settings.Apply(target, holder.transform, typeAndSettings.Length > 1 ? typeAndSettings[1] : "");
                 }
                 if (type == typeof(GameObject) || type == typeof(Object)) return go;
                 return go.GetComponent(type);
@@ -220,7 +225,7 @@ namespace UnityEngine
             if (cache.TryGetValue(key, out var hit) && hit) return hit;
             Object result;
             string file = DataFile(path);
-            if (file != null) result = LoadData(file, systemTypeInstance);
+            if (file != null) result = LoadData(file, path, systemTypeInstance);
             else if (systemTypeInstance == typeof(TextAsset) || (systemTypeInstance != null && typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance))) result = null;
             else result = Placeholder(path, systemTypeInstance ?? PlaceholderType(path));
             // An untyped load of a prefab gives the prefab (whose root holds the component placeholders.txt names), as in Unity.
