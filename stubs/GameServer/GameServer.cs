@@ -17,7 +17,7 @@
 //                                                -> JSON list of {ID, Name, Owner, NumberOfVotes}, most
 //                                                   votes first, then {PagingCount} when asked
 //   POST IncreaseNumberOfVoters (form WorldID, UserID) -> the world's new number of votes
-//   POST SignIn (form Email, Password[, GameId]) -> JSON {UserId, Email, Created}; UserId 0 = wrong
+//   POST SignIn (form Email, Password[, GameId]) -> JSON {UserId, Email}; UserId 0 = wrong
 //                                                   password; a new email creates the account
 //   POST ChangePassword (form Email, OldPassword, NewPassword) -> "true" or "false"
 //   POST SetUserWeapon (form UserId, GameId, WeaponId[, GunLevel, Experience, BoostActive, Unlocked,
@@ -25,8 +25,7 @@
 //   GET  GetUserWeapons/{userId}/{gameId}        -> JSON list of JsonUserWeapon
 //   POST SetUserMap (form UserId, GameId, MapId, Name, Unlocked) -> "true"
 //   GET  GetUserMaps/{userId}/{gameId}           -> JSON list of JsonUserMap
-//   POST SetUserGame (form UserId, GameId[, Coins, Diamonds, Premium, Achivements]) -> "true"
-//   GET  GetUserGame/{userId}/{gameId}           -> JSON JsonUserGame
+//   POST SetUserGame (form UserId, GameId[, Coins, Diamonds, Achivements]) -> "true"
 // Errors: 400 (bad or missing field), 404 (unknown route, world or user), 405 (wrong method),
 // with an empty body and the reason in the status line.
 using System;
@@ -273,10 +272,10 @@ namespace GameServer
                     string password = Required(form, "Password");
                     int userId;
                     string storedEmail;
-                    Store.SignInResult result = store.SignIn(email, password, out userId, out storedEmail);
+                    store.SignIn(email, password, out userId, out storedEmail);
                     return JsonConvert.SerializeObject(new Dictionary<string, object>
                     {
-                        { "UserId", userId }, { "Email", storedEmail }, { "Created", result == Store.SignInResult.Created },
+                        { "UserId", userId }, { "Email", storedEmail },
                     });
                 }
 
@@ -319,13 +318,9 @@ namespace GameServer
                     var form = Form(request, post);
                     int userId = KnownUser(RequiredInt(form, "UserId"));
                     store.SetGame(userId, RequiredInt(form, "GameId"), OptionalInt(form, "Coins"), OptionalInt(form, "Diamonds"),
-                        OptionalBool(form, "Premium"), Optional(form, "Achivements"));
+                        Optional(form, "Achivements"));
                     return "true";
                 }
-
-                case "getusergame":
-                    Get(post);
-                    return JsonConvert.SerializeObject(store.GetGame(KnownUser(PathInt(parts, 1, "userId")), PathInt(parts, 2, "gameId")));
 
                 default:
                     throw new HttpError(404, "No such operation: " + parts[0]);

@@ -184,13 +184,11 @@ namespace GameServer
         private readonly Dictionary<int, User> usersById = new Dictionary<int, User>();
         private int nextUserId = 1;
 
-        public enum SignInResult { SignedIn, Created, WrongPassword }
-
         /// <summary>
         /// Signs in, or creates the account when the email is new (the game has no separate
         /// registration). userId is 0 for a wrong password.
         /// </summary>
-        public SignInResult SignIn(string email, string password, out int userId, out string storedEmail)
+        public void SignIn(string email, string password, out int userId, out string storedEmail)
         {
             email = email.Trim();
             lock (gate)
@@ -200,14 +198,13 @@ namespace GameServer
                 {
                     storedEmail = u.Email;
                     userId = u.Password == password ? u.UserId : 0;
-                    return userId != 0 ? SignInResult.SignedIn : SignInResult.WrongPassword;
+                    return;
                 }
                 u = new User { UserId = nextUserId++, Email = email, Password = password };
                 usersByEmail.Add(email, u);
                 usersById.Add(u.UserId, u);
                 userId = u.UserId;
                 storedEmail = u.Email;
-                return SignInResult.Created;
             }
         }
 
@@ -282,29 +279,14 @@ namespace GameServer
             }
         }
 
-        public void SetGame(int userId, int gameId, int? coins, int? diamonds, bool? premium, string achivements)
+        public void SetGame(int userId, int gameId, int? coins, int? diamonds, string achivements)
         {
             lock (gate)
             {
                 games[Tuple.Create(userId, gameId)] = new Dictionary<string, object>
                 {
                     { "GameId", gameId }, { "UserId", userId }, { "Achivements", achivements }, { "Coins", coins },
-                    { "Diamonds", diamonds }, { "Premium", premium }, { "HasGame", true },
-                };
-            }
-        }
-
-        /// <summary>The user's game data; HasGame is false (and the rest empty) when none was sent.</summary>
-        public Dictionary<string, object> GetGame(int userId, int gameId)
-        {
-            lock (gate)
-            {
-                Dictionary<string, object> g;
-                if (games.TryGetValue(Tuple.Create(userId, gameId), out g)) return new Dictionary<string, object>(g);
-                return new Dictionary<string, object>
-                {
-                    { "GameId", gameId }, { "UserId", userId }, { "Achivements", null }, { "Coins", null },
-                    { "Diamonds", null }, { "Premium", null }, { "HasGame", false },
+                    { "Diamonds", diamonds },
                 };
             }
         }

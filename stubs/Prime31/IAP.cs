@@ -3,9 +3,7 @@
 // Billing answers UNPAID: every purchase reports failure unless a test's own call has set
 // IAP.TestPurchasesSucceed. Product listings are not payments and are always answered.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 
 namespace Prime31
@@ -115,55 +113,10 @@ namespace Prime31
     /// <summary>Prime31's debug helper.</summary>
     public static class Utils
     {
-        /// <summary>Writes a readable dump of the object (lists, dictionaries, fields) to the log.</summary>
+        /// <summary>Writes the object to the log.</summary>
         public static void logObject(object obj)
         {
-            var sb = new StringBuilder();
-            Append(sb, obj, 0);
-            Debug.Log(sb.ToString());
-        }
-
-        private static void Append(StringBuilder sb, object obj, int depth)
-        {
-            string indent = new string(' ', depth * 2);
-            if (obj == null)
-            {
-                sb.Append("null");
-            }
-            else if (obj is string || obj.GetType().IsPrimitive || obj is Enum || obj is decimal)
-            {
-                sb.Append(obj);
-            }
-            else if (depth > 8)
-            {
-                sb.Append(obj);
-            }
-            else if (obj is IDictionary)
-            {
-                sb.Append("{\n");
-                foreach (DictionaryEntry e in (IDictionary)obj)
-                {
-                    sb.Append(indent).Append("  ").Append(e.Key).Append(": ");
-                    Append(sb, e.Value, depth + 1);
-                    sb.Append('\n');
-                }
-                sb.Append(indent).Append('}');
-            }
-            else if (obj is IEnumerable)
-            {
-                sb.Append("[\n");
-                foreach (object item in (IEnumerable)obj)
-                {
-                    sb.Append(indent).Append("  ");
-                    Append(sb, item, depth + 1);
-                    sb.Append('\n');
-                }
-                sb.Append(indent).Append(']');
-            }
-            else
-            {
-                sb.Append(obj);
-            }
+            Debug.Log(obj);
         }
     }
 }

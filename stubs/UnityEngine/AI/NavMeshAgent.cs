@@ -26,17 +26,12 @@ namespace UnityEngine
 
         public NavMeshAgent()
         {
-            updatePosition = true;
-            updateRotation = true;
             agents.Add(this);
         }
 
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
-        public float angularSpeed { get { return m_AngularSpeed; } set { m_AngularSpeed = value; } }
         public float acceleration { get { return m_Acceleration; } set { m_Acceleration = value; } }
         public float stoppingDistance { get { return m_StoppingDistance; } set { m_StoppingDistance = value; } }
-        public bool updatePosition { get; set; }
-        public bool updateRotation { get; set; }
 
         public bool hasPath { get { return isActiveAndEnabled && hasPathFlag; } }
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
@@ -171,13 +166,10 @@ namespace UnityEngine
             Vector3 dir = to / dist;
             float travel = Mathf.Min(speed * dt, left);
             currentVelocity = dir * (travel / dt);
-            if (updatePosition) transform.position = pos + dir * travel;
-            if (updateRotation)
-            {
-                Vector3 flat = new Vector3(dir.x, 0f, dir.z);
-                if (flat.sqrMagnitude > 1e-8f)
-                    transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
-            }
+            transform.position = pos + dir * travel;
+            Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+            if (flat.sqrMagnitude > 1e-8f)
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), m_AngularSpeed * dt);
         }
 
         internal static void ResetAll()

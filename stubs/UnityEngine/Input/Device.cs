@@ -1,10 +1,7 @@
 // Stand-in for UnityEngine's Screen, SystemInfo and Handheld (Unity engine replacement): a 1280x720 screen (the
-// setting GAME_SCREEN, e.g. "1920x1080", may give another size), a device id derived from this machine, and movies
+// setting GAME_SCREEN, e.g. "1920x1080", may give another size), a fixed device id, and movies
 // that are recorded in the log instead of played.
 using System;
-using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -34,24 +31,8 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        static string id;
-
-        /// <summary>A stable id for this machine: the SHA-1 (hex) of its machine id, or of its host name.</summary>
-        public static string deviceUniqueIdentifier
-        {
-            get
-            {
-                if (id != null) return id;
-                string seed = null;
-                try { if (File.Exists("/etc/machine-id")) seed = File.ReadAllText("/etc/machine-id").Trim(); } catch (IOException) { } catch (UnauthorizedAccessException) { }
-                if (string.IsNullOrEmpty(seed)) seed = Environment.MachineName;
-                byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(seed));
-                var sb = new StringBuilder();
-                foreach (byte b in hash) sb.Append(b.ToString("x2"));
-                id = sb.ToString();
-                return id;
-            }
-        }
+        /// <summary>One fixed id: this stand-in is one device.</summary>
+        public static string deviceUniqueIdentifier { get { return "0123456789abcdef0123456789abcdef01234567"; } }
     }
 
     public static class Handheld

@@ -18,17 +18,13 @@ namespace UnityEngine
 
     public sealed class HostData
     {
-        public bool useNat { get; set; }
-        public string gameType { get; set; }
         public string gameName { get; set; }
         public int connectedPlayers { get; set; }
         public int playerLimit { get; set; }
         public string[] ip { get; set; }
         public int port { get; set; }
-        public bool passwordProtected { get; set; }
         public string comment { get; set; }
-        public string guid { get; set; }
-
+        internal string gameType;
         internal string password = "";
     }
 
@@ -37,11 +33,6 @@ namespace UnityEngine
         static readonly List<HostData> registered = new List<HostData>();
         static HostData ownHost;
         static HostData[] received = new HostData[0];
-        static int nextGuid = 1;
-
-        public static string ipAddress { get; set; } = "127.0.0.1";
-        public static int port { get; set; } = 23466;
-        public static bool dedicatedServer { get; set; }
 
         public static void RegisterHost(string gameTypeName, string gameName, string comment)
         {
@@ -63,7 +54,7 @@ namespace UnityEngine
             }
             if (ownHost == null)
             {
-                ownHost = new HostData { guid = (nextGuid++).ToString(), connectedPlayers = dedicatedServer ? 0 : 1 };
+                ownHost = new HostData { connectedPlayers = 1 };
                 registered.Add(ownHost);
             }
             ownHost.gameType = gameTypeName;
@@ -71,10 +62,8 @@ namespace UnityEngine
             ownHost.comment = comment ?? "";
             ownHost.ip = new[] { "127.0.0.1" };
             ownHost.port = Network.serverPort;
-            ownHost.useNat = Network.serverUseNat;
             ownHost.playerLimit = Network.maxConnections;
             ownHost.password = Network.incomingPassword ?? "";
-            ownHost.passwordProtected = ownHost.password.Length > 0;
             Network.Queue("OnMasterServerEvent", MasterServerEvent.RegistrationSucceeded);
         }
 
@@ -99,10 +88,6 @@ namespace UnityEngine
             registered.Clear();
             ownHost = null;
             received = new HostData[0];
-            nextGuid = 1;
-            ipAddress = "127.0.0.1";
-            port = 23466;
-            dedicatedServer = false;
         }
     }
 }

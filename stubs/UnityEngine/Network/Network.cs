@@ -17,7 +17,6 @@ namespace UnityEngine
         static readonly List<KeyValuePair<string, object>> pending = new List<KeyValuePair<string, object>>();
 
         internal static int serverPort;
-        internal static bool serverUseNat;
 
         public static bool isServer { get { return peer == NetworkPeerType.Server; } }
         public static bool isClient { get { return peer == NetworkPeerType.Client; } }
@@ -37,8 +36,6 @@ namespace UnityEngine
 
         public static int maxConnections { get; set; } = -1;
         public static string incomingPassword { get; set; } = "";
-        public static float sendRate { get; set; } = 15f;
-        public static bool isMessageQueueRunning { get; set; } = true;
 
         public static bool HavePublicAddress() { return false; }
 
@@ -53,7 +50,6 @@ namespace UnityEngine
             if (peer != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
             peer = NetworkPeerType.Server;
             serverPort = listenPort;
-            serverUseNat = useNat;
             maxConnections = connections;
             SendToAll("OnServerInitialized", null);
             return NetworkConnectionError.NoError;
@@ -64,7 +60,7 @@ namespace UnityEngine
         public static NetworkConnectionError Connect(HostData hostData, string password)
         {
             if (hostData == null) throw new NullReferenceException();
-            return ConnectTo(MasterServer.FindHost(h => h == hostData || (h.guid == hostData.guid && h.port == hostData.port)), password);
+            return ConnectTo(MasterServer.FindHost(h => h == hostData), password);
         }
 
         static NetworkConnectionError ConnectTo(HostData host, string password)
@@ -79,7 +75,7 @@ namespace UnityEngine
                 Queue("OnFailedToConnect", NetworkConnectionError.ConnectionFailed);
                 return NetworkConnectionError.NoError;
             }
-            if (host.passwordProtected && host.password != (password ?? ""))
+            if (host.password.Length > 0 && host.password != (password ?? ""))
             {
                 Queue("OnFailedToConnect", NetworkConnectionError.InvalidPassword);
                 return NetworkConnectionError.NoError;
@@ -178,11 +174,8 @@ namespace UnityEngine
             connectingTo = null;
             pending.Clear();
             serverPort = 0;
-            serverUseNat = false;
             maxConnections = -1;
             incomingPassword = "";
-            sendRate = 15f;
-            isMessageQueueRunning = true;
             nextViewId = 1;
         }
     }

@@ -85,25 +85,19 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public float radius = 0.5f;
         public float height = 2f;
-        public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
         internal override Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
         internal override Vector3 WorldExtents { get { return Vector3.Scale(Abs(transform.lossyScale), new Vector3(radius, height * 0.5f, radius)); } }
 
         /// <summary>Moves by the motion; the ground is y = 0 or the top of a collider below.</summary>
         public CollisionFlags Move(Vector3 motion)
         {
-            Vector3 before = transform.position;
-            Vector3 target = before + motion;
+            Vector3 target = transform.position + motion;
             float feet = height * 0.5f - center.y;
             float ground = Physics.GroundBelow(this, target + Vector3.up * feet, feet + 0.5f);
-            isGrounded = target.y - feet <= ground + 1e-3f && motion.y <= 0f;
-            if (isGrounded) target.y = ground;
+            bool grounded = target.y - feet <= ground + 1e-3f && motion.y <= 0f;
+            if (grounded) target.y = ground;
             transform.position = target;
-            velocity = Time.deltaTime > 0f ? (target - before) / Time.deltaTime : Vector3.zero;
-            collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
-            return collisionFlags;
+            return grounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
 
@@ -149,7 +143,6 @@ namespace UnityEngine
         public Collider collider { get { return other; } }
         public Transform transform { get { return other.transform; } }
         public Rigidbody rigidbody { get { return other.attachedRigidbody; } }
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public struct LayerMask
@@ -402,8 +395,8 @@ namespace UnityEngine
             }
             else
             {
-                Send(a, "OnCollision" + phase, new Collision { other = b, relativeVelocity = (a.attachedRigidbody?.velocity ?? Vector3.zero) - (b.attachedRigidbody?.velocity ?? Vector3.zero) });
-                Send(b, "OnCollision" + phase, new Collision { other = a, relativeVelocity = (b.attachedRigidbody?.velocity ?? Vector3.zero) - (a.attachedRigidbody?.velocity ?? Vector3.zero) });
+                Send(a, "OnCollision" + phase, new Collision { other = b });
+                Send(b, "OnCollision" + phase, new Collision { other = a });
             }
         }
 
