@@ -80,6 +80,18 @@ public class MarketItem : MonoBehaviour
                             Debug.LogError("Succsess");
                         }
                     }
+                    else
+                    {
+                        string[] arr = Helpers.DataCont.GetListNonConsumableForName(productId);
+
+                        if (arr != null)
+                        {
+                            for (int i = 0; i < arr.Length; i++)
+                            {
+                                PlayerPrefs.SetInt(arr[i], 1);
+                            }
+                        }
+                    }
                 }
                 else
                 {

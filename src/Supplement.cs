@@ -93,7 +93,7 @@ public class Supplement : MonoBehaviour {
                         shop = gManager.transform.GetComponent<Shop>();
                     }
                     shop.Crystals++;
-                    // In CoinsAttack mode a persistent counter also grows. It starts at 1 when the
+                    // With the Coins video reward a persistent counter also grows. It starts at 1 when the
                     // key does not exist yet.
                     if (Helpers.DataCont.videoRewardType == videoReward.Coins)
                     {

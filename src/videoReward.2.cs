@@ -1,6 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// None comes last, so Coins is 0 and the default value.
+/// Coins comes first, so it is 0 and the default value.
 /// </summary>
 public enum videoReward { Coins, Exp, None, Point }
