@@ -440,11 +440,6 @@ public partial class DfManager : MonoBehaviour
     public void StartSurvival()
     {
         cm.Play();
-        // Survival is single player, so the server object is destroyed and the static instance
-        // cleared; any later code reading ServerControl.instance must handle null until a new
-        // instance exists.
-        Destroy(ServerControl.instance.gameObject);
-        ServerControl.instance = null;
         // The survival coverflow supplies the table number here, matching the list the player
         // browsed in the survival panel.
         tableNumber = coverflowMapsSurvival.parent.GetComponent<ScrollRectSnap>().currentSelectedIndex + 1;
@@ -454,6 +449,11 @@ public partial class DfManager : MonoBehaviour
             // int.Parse throws a FormatException if the enemy count text is not a plain integer,
             // so the text box must only ever hold digits.
             Constants.NUMBER_OF_ENEMIES = int.Parse(maxEnemiesTexBox.text);
+            // Survival is single player, so the server object is destroyed and the static instance
+            // cleared; any later code reading ServerControl.instance must handle null until a new
+            // instance exists.
+            Destroy(ServerControl.instance.gameObject);
+            ServerControl.instance = null;
             // Survival is every one for himself: its single-player hits and the bots' targets are
             // handled in the deathmatch branches.
             Constants.DEATHMACH = true;

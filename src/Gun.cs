@@ -271,6 +271,7 @@ public class Gun : MonoBehaviour {
             if(currentLevel > 0)
             {
                 Achivements.singleton.UpdateAchievementProgress(Achivements.AchievementType.WeaponUpgrade, myGunClass.ID, 1);
+                Achivements.singleton.SaveAchievements();
             }
         }
         else
