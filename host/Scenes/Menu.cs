@@ -27,6 +27,7 @@ namespace Host
             new Root("DfManager", null, typeof(AutorizationController), typeof(Shop), typeof(MenuOptions), typeof(DfManager)),
             new Root("DF2Canvas/pnlMainMenu/pnlChest/btnLeftChest", null, typeof(ChestItem)),
             new Root("DF2Canvas/pnlMainMenu/pnlChest/btnRightChest", null, typeof(ChestItem)),
+            new Root("DF2Canvas/pnlGameModes/TablesContainer/TablesSmallContainer", null, typeof(ScrollRect), typeof(ScrollRectSnap)) { Set = "content=TablesG" },
             new Root("DF2Canvas/pnlGameModes/TablesContainer/TablesSmallContainer/TablesG", null, typeof(GridLayoutGroup), typeof(SimpleSlideshow)),
             new Root("DF2Canvas/pnlTeam/spnlNeutralTeamContainer/spnlNeutralTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
             new Root("DF2Canvas/pnlTeam/spnlRedTeamContainer/spnlRedTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
