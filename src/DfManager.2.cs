@@ -502,6 +502,8 @@ public partial class DfManager : MonoBehaviour
             btnVideoRewardLockedCars.interactable = false;
             pnlVideoRewardLockedCars.gameObject.SetActive(false);
             lblCarsTimer = pnlVideoRewardLockedCars.Find("lblCarsTimer").GetComponent<TextMeshProUGUI>();
+            btnCarsGame.onClick.AddListener(() => pnlVideoRewardLockedCars.gameObject.SetActive(true));
+            btnPlayCarsGame.onClick.AddListener(PlayCarsGame);
 
 
             pnlVideoRewardLockedHunter = mainpage.Find("pnlHunterGame");
@@ -511,6 +513,8 @@ public partial class DfManager : MonoBehaviour
             btnVideoRewardLockedHunter.interactable = false;
             pnlVideoRewardLockedHunter.gameObject.SetActive(false);
             lblHunterTimer = pnlVideoRewardLockedHunter.Find("lblHunterTimer").GetComponent<TextMeshProUGUI>();
+            btnHunterGame.onClick.AddListener(() => pnlVideoRewardLockedHunter.gameObject.SetActive(true));
+            btnPlayHunterGame.onClick.AddListener(PlayHunterGame);
         }
         catch (Exception ec)
         {

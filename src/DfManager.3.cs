@@ -155,6 +155,30 @@ public partial class DfManager : MonoBehaviour
         GameModesFromMain();
     }
 
+    /// <summary>
+    /// The kart race starts while it is bought or its free plays last (the race counts them in
+    /// TimesPlayedCarsGame); else the panel tells that it is locked.
+    /// </summary>
+    private void PlayCarsGame()
+    {
+        timesPlayedCarsGame = PlayerPrefs.GetInt("TimesPlayedCarsGame");
+        canPlayCarsGame = PlayerPrefs.GetInt("battlecall_cars") == 1 || timesPlayedCarsGame < freeTimesForPlayCarsGame;
+        if (canPlayCarsGame) SceneManager.LoadScene("CarsScene1");
+        else GlobalNotification("The kart race is locked", false);
+    }
+
+    /// <summary>
+    /// As PlayCarsGame, for the hunter mode (a match counts its plays in TimesPlayedHunterGame).
+    /// </summary>
+    private void PlayHunterGame()
+    {
+        timesPlayedHunterGame = PlayerPrefs.GetInt("TimesPlayedHunterGame");
+        canPlayHunterGame = PlayerPrefs.GetInt("battlecall_hunter") == 1 || timesPlayedHunterGame < freeTimesForPlayHunterGame;
+        pnlVideoRewardLockedHunter.gameObject.SetActive(!canPlayHunterGame);
+        if (canPlayHunterGame) HunterFromMain();
+        else GlobalNotification("The hunter mode is locked", false);
+    }
+
 
     public void GameModesFromMain()
     {
