@@ -18,7 +18,8 @@ namespace Host
             public string Tag;
             public Type[] Scripts;
             /// <summary>Inspector settings of the scripts, "field=value;field=value" (a field or property; a reference to
-            /// scene content is the path of a child of the row's object; "null": a reference left empty).</summary>
+            /// scene content is the path of a child of the row's object, or with a leading '/' of a root object; "null": a
+            /// reference left empty).</summary>
             public string Set = "";
             /// <summary>False for an object the scene holds inactive until the code shows it (a panel).</summary>
             public bool Active = true;
@@ -82,9 +83,10 @@ namespace Host
                             var p = f == null ? t.GetProperty(kv[0]) : null;
                             var type = f != null ? f.FieldType : p?.PropertyType;
                             if (type == null) continue;
-                            // A reference to scene content names a child of the row's object, e.g. a ScrollRect's content.
+                            // A reference to scene content names a child of the row's object, e.g. a ScrollRect's content,
+                            // or with a leading '/' another root's content, e.g. the camera whose audio a slider sets.
                             object v = kv[1] == "null" ? null : type.IsEnum ? Enum.Parse(type, kv[1])
-                                : typeof(Component).IsAssignableFrom(type) ? go.transform.Find(kv[1]).GetComponent(type)
+                                : typeof(Component).IsAssignableFrom(type) ? (kv[1].StartsWith("/") ? GameObject.Find(kv[1].Substring(1)).transform : go.transform.Find(kv[1])).GetComponent(type)
                                 : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
                             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
                         }

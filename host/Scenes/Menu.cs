@@ -33,6 +33,12 @@ namespace Host
             new Root("DF2Canvas/pnlTeam/spnlRedTeamContainer/spnlRedTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
             new Root("DF2Canvas/pnlTeam/spnlBlueTeamContainer/spnlBlueTeam", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
             new Root("DF2Canvas/pnlOurGames/GamesScroller", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true;elementsPerGroupModifier=1" },
+            // One promoted game of the "our games" panel (its button shows the preview with a store link to its bundle).
+            new Root("DF2Canvas/pnlOurGames/GamesScroller/OurGame1", null, typeof(Button), typeof(BlockGameBinder)) { Set = "gameName=Block Racer;gameDescription=Race blocks;androidBundleStore=com.example.racer" },
+            // The options' volume sliders, each setting the menu camera's audio.
+            new Root("DF2Canvas/pnlOptions/sldMusic", null, typeof(Slider), typeof(ControlSoundMainManu)) { Set = "soundType=Background;cameraAudio=/Main Camera" },
+            new Root("DF2Canvas/pnlOptions/sldSound", null, typeof(Slider), typeof(ControlSoundMainManu)) { Set = "soundType=Effects;cameraAudio=/Main Camera" },
+            new Root("DF2Canvas/pnlOptions/sldVolume", null, typeof(Slider), typeof(ControlSoundMainManu)) { Set = "soundType=Global;cameraAudio=/Main Camera" },
             // The campaign's level screen: a button per campaign node, named btnLVL1, btnLVL2 ...
             new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL1", null, typeof(BtnLevelCampaign)),
             new Root("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL2", null, typeof(BtnLevelCampaign)),
