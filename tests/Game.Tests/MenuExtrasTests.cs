@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
@@ -40,28 +39,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PromoPopupShowsItsStoreLinkThenRateUsIsAskedAndNeverAgain()
+        public void PromoPopupShowsItsLinkThenRateUsIsAskedOnTheRatingSessionAndNeverAgain()
         {
-            Helpers.DataCont.useMasterNotifications = true;
-            Helpers.DataCont.useRateUs = true;
-            Helpers.DataCont.ratingSessions = 1;
-            Constants.POPUPS_FOR_THIS_SESSION_SHOWN = false;
-            Constants.RATE_US_SHOWN_FOR_THIS_SESSION = false;
-            Helpers.DataCont.allMasterNotifications.Add(new MasterNotification("Block Racer", "Race now", "Promo/racer",
-                MasterNotification.MasterNotificationType.Popup, MasterNotification.MasterNotificationVisibility.Session,
-                0, 0, true, "", true, DataContainer.RatingPlatform.GooglePlay, "com.example.racer"));
+            PlayerPrefs.SetInt("CurrentSession", Helpers.DataCont.ratingSessions - 1); // this start is a rating session
             LoadScene(0);
-            Engine.Run(1);
+            Run("wait 1");
 
             const string popup = "DF2Canvas/pnlMasterNotificationsPopup/";
             Assert.Equal("Block Racer", Text(popup + "pnlContent/txtTitle"));
-            At<Button>(popup + "pnlContent/btnPopupNotificationLink").onClick.Invoke();
-            Assert.Contains("Application.OpenURL: market://details?id=com.example.racer", Logs);
+            Run("click " + popup + "pnlContent/btnPopupNotificationLink");
+            Assert.Contains("Application.OpenURL: https://racer.example/", Logs);
 
-            At<Button>(popup + "btnClose").onClick.Invoke();
-            Engine.Run(1);
-            Assert.True(Obj("DF2Canvas/pnlRateUs").activeSelf);
-            At<Button>("DF2Canvas/pnlRateUs/pnlRateContainer/btnRateNever").onClick.Invoke();
+            Assert.False(Obj("DF2Canvas/pnlRateUs").activeSelf);
+            Run("click " + popup + "btnClose");
+            Run("wait 1");
+            Run("click DF2Canvas/pnlRateUs/pnlRateContainer/btnRateNever");
             Assert.Equal(1, PlayerPrefs.GetInt("RateNever"));
         }
 
@@ -69,18 +61,14 @@ namespace Game.Tests
         public void OptionsSetMusicSoundVolumeAndChat()
         {
             LoadScene(0);
-            Menu.OptionsFromMain();
-            Slider music = OptionSlider(ControlSoundMainManu.SliderSoundType.Background);
-            Slider sound = OptionSlider(ControlSoundMainManu.SliderSoundType.Effects);
-            Slider volume = OptionSlider(ControlSoundMainManu.SliderSoundType.Global);
-            Engine.Step();
-
-            music.value = 0.3f;
-            sound.value = 0.6f;
-            volume.value = 0.8f;
+            Run("call DfManager.OptionsFromMain");
+            Run("call UnityEngine.UI.Slider.set_value@DF2Canvas/pnlOptions/sldMusic 0.3");
+            Run("call UnityEngine.UI.Slider.set_value@DF2Canvas/pnlOptions/sldSound 0.6");
+            Run("call UnityEngine.UI.Slider.set_value@DF2Canvas/pnlOptions/sldVolume 0.8");
             Assert.Equal(0.3f, PlayerPrefs.GetFloat("MusicInBackground"));
             Assert.Equal(0.6f, PlayerPrefs.GetFloat("SoundEffects"));
             Assert.Equal(0.8f, PlayerPrefs.GetFloat("GlobalVolume"));
+            Assert.Equal(0.3f, Find<CameraAudioMainMenu>().MusicInBackground);
 
             var options = Find<MenuOptions>();
             options.Show();
@@ -94,38 +82,11 @@ namespace Game.Tests
         public void OurGamesShowsAPromotedGameWithItsStoreLink()
         {
             LoadScene(0);
-            Menu.OpenOurGames();
-            var game = OurGame("Block Racer", "com.example.racer");
-            Engine.Step();
-
-            game.GetComponent<Button>().onClick.Invoke();
+            Run("click btnOurGames");
+            Run("click DF2Canvas/pnlOurGames/GamesScroller/OurGame1");
             Assert.Equal("Block Racer", Text("lblOurGameTitle"));
-            Assert.Equal("amzn://apps/android?p=com.example.racer", game.url);
+            Assert.Equal("amzn://apps/android?p=com.example.racer", At<BlockGameBinder>("DF2Canvas/pnlOurGames/GamesScroller/OurGame1").url);
             Assert.Empty(Exceptions);
-        }
-
-        /// <summary>A volume slider of the options panel, as the scene holds it.</summary>
-        static Slider OptionSlider(ControlSoundMainManu.SliderSoundType type)
-        {
-            var go = new GameObject("sld" + type);
-            go.transform.SetParent(Obj("DF2Canvas/pnlOptions").transform);
-            var slider = go.AddComponent<Slider>();
-            var control = go.AddComponent<ControlSoundMainManu>();
-            control.soundType = type;
-            control.cameraAudio = Find<CameraAudioMainMenu>();
-            return slider;
-        }
-
-        /// <summary>A game item of the "our games" panel, as the scene holds it.</summary>
-        static BlockGameBinder OurGame(string name, string bundle)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(Obj("DF2Canvas/pnlOurGames/GamesScroller").transform);
-            go.AddComponent<Button>();
-            var game = go.AddComponent<BlockGameBinder>();
-            game.gameName = name;
-            game.androidBundleStore = bundle;
-            return game;
         }
     }
 }
