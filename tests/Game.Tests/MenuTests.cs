@@ -61,7 +61,9 @@ namespace Game.Tests
             Assert.True(Active("DF2Canvas/pnlMainMenu"));
 
             Run("call DfManager.AvatarFromMain");
+            Assert.Equal("0", GameObject.Find(Profile + "pnlRankingMultiplayer/lblKillsPlayersValue").GetComponent<TMPro.TextMeshProUGUI>().text);
             Run("click " + Profile + "Checkbox");
+            Run("call DfManager.CheckLogin"); // the checkbox's binding
             Run("type " + Profile + "txtbEmail ana@mail.example");
             Run("type " + Profile + "txtPassword secret1");
             Run("call DfManager.LoginNow");
@@ -90,6 +92,7 @@ namespace Game.Tests
             Run("call DfManager.AvatarFromMain");
             Run("type " + Profile + "txtbPlayerName Ana");
             Run("click " + Profile + "Checkbox");
+            Run("call DfManager.CheckLogin");
             Run("type " + Profile + "txtbEmail ana-at-mail");
             Run("type " + Profile + "txtPassword secret1");
             Run("call DfManager.LoginNow");
@@ -113,8 +116,10 @@ namespace Game.Tests
         {
             LoadScene(0);
             Run("call DfManager.AvatarFromMain");
+            Run("call DfManager.SkinSelectedIndexDown");
+            Assert.Equal(2, PlayerPrefs.GetInt("AvatarSkin")); // from the first skin material to the last of three
             Run("call DfManager.SkinSelectedIndexUp");
-            Assert.Equal(0, PlayerPrefs.GetInt("AvatarSkin")); // one skin material (the art is a placeholder): it wraps
+            Assert.Equal(0, PlayerPrefs.GetInt("AvatarSkin"));
 
             Constants.MORE_CHARACTERS = true;
             try
@@ -141,12 +146,16 @@ namespace Game.Tests
             Assert.True(gun.Unlocked);
             Assert.Equal(50 - 18, Crystals);
 
-            gun.Experience = Helpers.DataCont.txpSteps[1]; // earned in matches
+            gun.Experience = Helpers.DataCont.txpSteps[1]; // earned in a match, which saves it, then back to the menu
+            Helpers.DataCont.SaveGunDataToPlayerPrefs();
+            LoadScene(0);
+            Run("call DfManager.ShopFromMain");
+            gun = GunDefinition.FindMyByID(10);
             Run("click \"" + Guns + "Desert Eagle/btnBuy\"");
             Assert.Equal(1, gun.GunLevel);
             Assert.Equal(32 - gun.gunLevels[1].cost, Crystals);
 
-            GameObject.Find(Guns + "Desert Eagle").GetComponent<Gun>().clickBoostYes();
+            Run("call Gun.clickBoostYes@\"" + Guns + "Desert Eagle\"");
             Run("wait 0.5");
             Assert.True(gun.BoostActive);
             Assert.Equal(23 - gun.BoostCost, Crystals);
@@ -213,6 +222,8 @@ namespace Game.Tests
             LoadScene(0);
             Run("call DfManager.CoinsFromMain");
             Run("click " + CoinOffer);
+            Run("call DfManager.MainFromCoins");
+            Run("click DF2Canvas/pnlMainMenu/btnCarsGame");
             Run("click DF2Canvas/pnlCarsGame/battlecall_cars");
             Assert.Equal(50, Crystals);
             Assert.Equal(0, PlayerPrefs.GetInt("battlecall_cars"));
@@ -228,7 +239,9 @@ namespace Game.Tests
                 Run("call DfManager.CoinsFromMain");
                 Run("click " + CoinOffer);
                 Run("call DfManager.MainFromCoins");
+                Run("click DF2Canvas/pnlMainMenu/btnCarsGame");
                 Run("click DF2Canvas/pnlCarsGame/battlecall_cars");
+                Run("click DF2Canvas/pnlMainMenu/btnHunterGame");
                 Run("click DF2Canvas/pnlHunterGame/battlecall_hunter");
                 Run("call DfManager.OptionsFromMain");
                 Run("click DF2Canvas/pnlOptions/battleoverplanets_removeads");
@@ -277,14 +290,15 @@ namespace Game.Tests
             try
             {
                 LoadScene(0);
+                Run("wait 1"); // the start's promo popup counts a click too
                 int every = Find<DfManager>().adsTriggerCount;
-                for (int i = 0; i < 6; i++) Run("call DfManager.OptionsFromMain");
-                Assert.Equal(6 / every, ads);
+                for (int i = 0; i < every; i++) Run("call DfManager.OptionsFromMain");
+                Assert.Equal(1, ads);
 
                 PlayerPrefs.SetInt("RemoveAds", 1);
                 LoadScene(0);
-                for (int i = 0; i < 6; i++) Run("call DfManager.OptionsFromMain");
-                Assert.Equal(6 / every, ads);
+                for (int i = 0; i < every; i++) Run("call DfManager.OptionsFromMain");
+                Assert.Equal(1, ads);
             }
             finally { Application.logMessageReceived -= count; }
         }
