@@ -58,6 +58,18 @@ namespace Game.Tests
 
         protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
+        /// <summary>In the menu's game-mode panel, slides the carousel to a mode with its slide button (the first press
+        /// only enables sliding) and goes on to the map choice.</summary>
+        protected static void SlideToMode(ModType mode)
+        {
+            for (int i = Helpers.DataCont.allGameModesForGame.FindIndex(m => m.id == mode); i >= 0; i--)
+            {
+                Run("call DfManager.SlideGameModeRight");
+                Run("wait 0.7");
+            }
+            Run("call DfManager.StartMapChoice");
+        }
+
         /// <summary>Runs a host command (wait, call, click, type), as the player does at the host.</summary>
         protected static void Run(string command) { Host.Commands.Run(command); }
 

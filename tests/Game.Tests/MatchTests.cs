@@ -16,18 +16,32 @@ namespace Game.Tests
             Random.InitState(7);
         }
 
-        /// <summary>The menu with a player name, as after the profile screen.</summary>
+        /// <summary>The menu with a player name, as after the profile screen, its promo popup closed.</summary>
         static DfManager Menu()
         {
             LoadScene(0);
             PlayerPrefs.SetString("playerName", "Tester");
             Engine.Run(1);
+            Run("click DF2Canvas/pnlMasterNotificationsPopup/btnClose");
             return Find<DfManager>();
         }
 
-        static GameManager HostDeathmatch()
+        /// <summary>A deathmatch hosted from the menu; a mode other than the shooter is slid to in the mode carousel (the
+        /// hunter's after its main-menu panel's play button).</summary>
+        static GameManager HostDeathmatch(ModType mode = ModType.shooter)
         {
             DfManager menu = Menu();
+            if (mode == ModType.hunter)
+            {
+                Run("click DF2Canvas/pnlMainMenu/btnHunterGame");
+                Run("click DF2Canvas/pnlHunterGame/btnPlayHunter");
+                SlideToMode(mode);
+            }
+            else if (mode != ModType.shooter)
+            {
+                Run("call DfManager.GameModesFromMain");
+                SlideToMode(mode);
+            }
             menu.CheckedDeathmatch();
             menu.StartMultiplayer();
             Engine.Run(3);
@@ -81,8 +95,7 @@ namespace Game.Tests
         [Fact]
         public void HunterMonstersRunTheirSpeciesControllerAndADinoBitesBack()
         {
-            Constants.GAMEMODE = ModType.hunter; // as HunterFromMain sets it
-            GameManager gm = HostDeathmatch();
+            GameManager gm = HostDeathmatch(ModType.hunter);
             Engine.Run(40);
 
             var monsters = Object.FindObjectsOfType<CharConnector>().Where(c => c.isMonster).ToList();
@@ -232,8 +245,7 @@ namespace Game.Tests
         [Fact]
         public void HunterGrabsTheLootOfTheDinoHeKilledAndKeepsItsTrophy()
         {
-            Constants.GAMEMODE = ModType.hunter;
-            GameManager gm = HostDeathmatch();
+            GameManager gm = HostDeathmatch(ModType.hunter);
             Engine.Run(30);
             CharConnector dino = Object.FindObjectsOfType<CharConnector>().First(c => c.isMonster);
             RaidLoot loot = dino.transform.Find("Loot").GetComponent<RaidLoot>(); // the prefab's loot, as SetLootsFromServer finds it
@@ -258,8 +270,7 @@ namespace Game.Tests
         [Fact]
         public void HideAndSeekSeekerTagsAHiderAndTheRoundEndsWithTheRadarOn()
         {
-            Constants.GAMEMODE = ModType.HnS;
-            GameManager gm = HostDeathmatch();
+            GameManager gm = HostDeathmatch(ModType.HnS);
             Engine.Run(25);
             Find<ServerControl>().CallRPCSetSeeker(Helpers.NetViewID, 120f, "Tester"); // the server makes the player seeker
             Engine.Run(11); // the seeker's countdown
@@ -278,8 +289,7 @@ namespace Game.Tests
         [Fact]
         public void EggHuntRoundRunsWithTheBotsOnTheHideAndSeekController()
         {
-            Constants.GAMEMODE = ModType.eggHunt;
-            GameManager gm = HostDeathmatch();
+            GameManager gm = HostDeathmatch(ModType.eggHunt);
             Engine.Run(30);
 
             Assert.True(gm.timerRunning);
