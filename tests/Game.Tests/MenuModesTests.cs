@@ -10,7 +10,6 @@ namespace Game.Tests
 {
     public class MenuModesTests : MenuTest
     {
-        const string GameModes = "DF2Canvas/pnlGameModes/TablesContainer/TablesSmallContainer";
         const string Maps = "DF2Canvas/pnlMultiplayer/TablesContainer/TablesSmallContainer";
         const string SurvivalMaps = "DF2Canvas/pnlSurvival/TablesContainer/TablesSmallContainer";
 
@@ -106,6 +105,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LockedSurvivalMapIsRefusedAndTheMenuGoesOn()
+        {
+            LoadScene(0);
+            Run("call DfManager.SurvivalFromMainMenu");
+            for (int i = 0; i < 3; i++) // the first press only enables sliding
+            {
+                Run("call DfManager.SlideMapSinglePlayerRight");
+                Run("wait 0.7");
+            }
+            Run("call DfManager.StartSurvival");
+            Run("call DfManager.MainMenuFromSurvival");
+            Run("call DfManager.GameModesFromMain");
+            Engine.Run(2);
+            Assert.Equal(0, Engine.LoadedScene);
+            Assert.True(Obj("DF2Canvas/pnlGameModes").activeSelf);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
         public void CampaignLevelStartsSinglePlayerOnItsMap()
         {
             LoadScene(0);
@@ -129,18 +147,34 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HunterStartsAMatchInHunterMode()
+        public void HunterStartsFromItsPanelAsAMatchInHunterMode()
         {
-            Helpers.DataCont.hasMonsters = true;
             LoadScene(0);
-            Menu.HunterFromMain();
-            Choose(GameModes, Helpers.DataCont.allGameModesForGame.FindIndex(m => m.id == ModType.hunter));
-            Menu.StartMapChoice();
+            Run("click DF2Canvas/pnlMainMenu/btnHunterGame");
+            Run("click DF2Canvas/pnlHunterGame/btnPlayHunter");
+            SlideToMode(ModType.hunter);
             Menu.StartMultiplayer();
             Assert.Equal(ModType.hunter, Constants.GAMEMODE);
 
             Engine.Run(2);
             Assert.Equal(1, Engine.LoadedScene);
+        }
+
+        [Fact]
+        public void KartRaceStartsFromItsPanelUntilItsFreePlaysAreUsed()
+        {
+            LoadScene(0);
+            Run("click DF2Canvas/pnlMainMenu/btnCarsGame");
+            Run("click DF2Canvas/pnlCarsGame/btnPlayCars");
+            Assert.Equal(5, Engine.LoadedScene);
+
+            PlayerPrefs.SetInt("TimesPlayedCarsGame", 3); // counted by the race's restarts
+            LoadScene(0);
+            Run("click DF2Canvas/pnlMainMenu/btnCarsGame");
+            Run("click DF2Canvas/pnlCarsGame/btnPlayCars");
+            Run("wait 1");
+            Assert.Equal(0, Engine.LoadedScene);
+            Assert.Equal("The kart race is locked", Text("DF2Canvas/pnlGNotification/lblGNotificationText"));
         }
     }
 }
