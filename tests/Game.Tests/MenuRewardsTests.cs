@@ -73,6 +73,7 @@ namespace Game.Tests
             Assert.Contains(Obj("DF2Canvas/pnlAchievements/pnlAchievementsChild/scrlPnlAchievementsContainer/scrlPnlAchievements")
                 .GetComponentsInChildren<TMPro.TextMeshProUGUI>(), t => t.text == "Knife master");
 
+            Achivements.singleton = null; // a restart: the achievements are read back from what was saved
             LoadScene(0);
             Assert.Equal(Constants.TO_PRIVATE2_STRING, Text("DF2Canvas/pnlProfile/pnlRank/lblCurrentRank"));
             Assert.Empty(Exceptions);
