@@ -92,6 +92,10 @@ public class Achivements {
     /// </summary>
     public void UpdateAchievementProgress(AchievementType type, int id, int trackerValue)
     {
+        // The daily quests advance with the achievements of their kind (kills, maps played and won),
+        // also where the catalogue holds no achievement for that id.
+        if (DailyQuestsManager.singleton != null)
+            DailyQuestsManager.singleton.UpdateActiveQuests(type, id, trackerValue);
         if (this.globalAchivements.ContainsKey(type))
             if (this.globalAchivements[type].ContainsKey(id))
             {

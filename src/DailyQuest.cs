@@ -74,6 +74,14 @@ public class DailyQuest
             SetToCompleted();
     }
 
+    /// <summary>
+    /// Starts the count again from zero (a quest of one game counts each game on its own).
+    /// </summary>
+    public void ResetTrackingValue()
+    {
+        trackingValue = 0;
+    }
+
     private void OnTrackingValueChanged(int id, int value)
     {
         if (onTrackingValueChanged != null)

@@ -322,6 +322,63 @@ public class DailyQuestsManager
         }
     }
 
+    /// <summary>
+    /// Advances the active quests that an achievement's progress matches: a kill with a gun (the
+    /// per-map kinds on the map being played), a player or a monster killed by its character ID, a
+    /// map played or won. Completing a quest removes its type, so the quests are walked on copies.
+    /// </summary>
+    public void UpdateActiveQuests(Achivements.AchievementType type, int id, int value)
+    {
+        foreach (Dictionary<int, DailyQuest> d in new List<Dictionary<int, DailyQuest>>(this.activeDailyQuests.Values))
+        {
+            foreach (DailyQuest quest in new List<DailyQuest>(d.Values))
+            {
+                if (quest.ID == id && IsAdvancedBy(quest, type))
+                    quest.UpdateTrackingValue(value);
+            }
+        }
+    }
+
+    private bool IsAdvancedBy(DailyQuest quest, Achivements.AchievementType type)
+    {
+        switch (quest.GetMyType())
+        {
+            case DailyQuestType.xKillsWithWeapon:
+            case DailyQuestType.xKillsWithWeaponInOneGame:
+                return type == Achivements.AchievementType.WeaponKill;
+            case DailyQuestType.xKillsWithWeaponOnXMap:
+            case DailyQuestType.xKillsWithWeaponOnXMapInOneGame:
+                // Map scenes follow the maps' order from build index 1, as GameManager's map achievements read them.
+                return type == Achivements.AchievementType.WeaponKill
+                    && quest.uniqueID == Helpers.DataCont.allMapsForGame.MapsForGame[Application.loadedLevel - 1].ID;
+            case DailyQuestType.killXMonsters:
+                return type == Achivements.AchievementType.KillsMonsters;
+            case DailyQuestType.killXPlayers:
+                return type == Achivements.AchievementType.KillsPlayers;
+            case DailyQuestType.PlayXMapXTimes:
+                return type == Achivements.AchievementType.MapPlay;
+            case DailyQuestType.WinXMapXTimes:
+                return type == Achivements.AchievementType.MapWin;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Called where a game's play ends: the quests of one game count the next game from zero.
+    /// </summary>
+    public void ResetOneGameQuests()
+    {
+        foreach (DailyQuestType type in new[] { DailyQuestType.xKillsWithWeaponInOneGame, DailyQuestType.xKillsWithWeaponOnXMapInOneGame })
+        {
+            if (this.activeDailyQuests.ContainsKey(type))
+            {
+                foreach (DailyQuest quest in this.activeDailyQuests[type].Values)
+                    quest.ResetTrackingValue();
+            }
+        }
+        SaveQuestsState();
+    }
+
     private void OnQuestTrackingUpdated(int questID, int questValue)
     {
         if(onQuestTrackingUpdated != null)

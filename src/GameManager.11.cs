@@ -142,6 +142,9 @@ public partial class GameManager : MonoBehaviour
         var minutesPlayed = Mathf.RoundToInt((endTime - timerForAchievementStart) / 60);
         Achivements.singleton.UpdateAchievementProgress(Achivements.AchievementType.Others, 2, minutesPlayed);
         Achivements.singleton.SaveAchievements();
+        // A game's play ends here (its round is over or the player leaves it).
+        if (DailyQuestsManager.singleton != null)
+            DailyQuestsManager.singleton.ResetOneGameQuests();
     }
 
     public void RefreshQuickBarSlots()
