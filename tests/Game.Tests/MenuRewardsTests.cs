@@ -52,6 +52,7 @@ namespace Game.Tests
             {
                 LoadScene(0);
                 Engine.Run(1);
+                Run("click DF2Canvas/pnlMasterNotificationsPopup/btnClose"); // the start's promo popup covers the chests
                 Silver.btnClicked();
                 Silver.btnClicked();
                 Engine.Run(1);
@@ -79,23 +80,43 @@ namespace Game.Tests
             Assert.Empty(Exceptions);
         }
 
-        [Fact]
-        public void DailyQuestsAreMadeTrackedAndPaid()
+        /// <summary>A survival game on the first map, started from the menu, where a first tap on fire takes the first gun.</summary>
+        static void StartSurvival()
         {
             LoadScene(0);
-            var quests = DailyQuestsManager.singleton.activeDailyQuests;
-            Assert.Equal(3, quests.Count);
-            DailyQuest quest = quests.Values.First().Values.Single();
+            Run("call DfManager.SurvivalFromMainMenu");
+            Run("call DfManager.StartSurvival");
+            Run("wait 3");
+            Run("call GameManager.Shoot");
+            Run("call GameManager.StopShoot");
+        }
+
+        [Fact]
+        public void DailyQuestsAdvanceInPlayPayTheirRewardAndThoseOfOneGameCountEachGameFromZero()
+        {
+            PlayerPrefs.SetString("playerName", "Ana");
+            LoadScene(0);
+            var all = DailyQuestsManager.singleton.allDailyQuests;
+            var drawn = new Dictionary<DailyQuestsManager.DailyQuestType, Dictionary<int, DailyQuest>>();
+            foreach (DailyQuest q in new[] { all[DailyQuestsManager.DailyQuestType.PlayXMapXTimes][0], all[DailyQuestsManager.DailyQuestType.xKillsWithWeaponInOneGame][Helpers.DataCont.allGuns[0].ID] })
+                drawn[q.GetMyType()] = new Dictionary<int, DailyQuest> { { q.ID, q } };
+            Helpers.SerializeBinaryDataToPrefs(drawn, "DailyQuests"); // the quests an earlier start drew and saved
+            DailyQuestsManager.singleton = null; // a restart
+            StartSurvival();
+            var active = DailyQuestsManager.singleton.activeDailyQuests;
             int coins = Crystals;
 
-            quest.UpdateTrackingValue(1);
-            Assert.True(PlayerPrefs.HasKey("DailyQuests"));
-            Assert.False(quest.IsCompleted());
+            for (int i = 0; i < 5; i++) Run("call GameManager.MapAchivementsPlayed 1"); // the first map's round ends
+            Assert.DoesNotContain(DailyQuestsManager.DailyQuestType.PlayXMapXTimes, active.Keys);
+            Assert.Equal(coins + 50, Crystals);
 
-            quest.UpdateTrackingValue(100);
-            Assert.True(quest.IsCompleted());
-            Assert.Equal(coins + quest.GetRewardValue(), Crystals);
-            Assert.DoesNotContain(quest.GetMyType(), quests.Keys);
+            for (int i = 0; i < 19; i++) Run("call GameManager.IncreaseWeaponKills"); // a kill with the gun in hand
+            Run("call GameManager.BackToMainMenu");
+            StartSurvival();
+            for (int i = 0; i < 19; i++) Run("call GameManager.IncreaseWeaponKills");
+            Assert.Contains(DailyQuestsManager.DailyQuestType.xKillsWithWeaponInOneGame, active.Keys);
+            Run("call GameManager.IncreaseWeaponKills");
+            Assert.Equal(coins + 150, Crystals);
         }
 
         [Fact]
