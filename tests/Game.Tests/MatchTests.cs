@@ -81,6 +81,7 @@ namespace Game.Tests
         [Fact]
         public void DeathmatchSpawnsTheFirstCharacterWithItsMecanimControllerAndAnActiveGun()
         {
+            PlayerPrefs.SetInt("AvatarSkin", 2); // the last of the three skin materials, chosen in the menu
             GameManager gm = HostDeathmatch();
 
             CharConnector player = gm.character;
@@ -90,6 +91,7 @@ namespace Game.Tests
             Assert.Equal(player.Character.vitalityPoints, player.hDamage.Health);
             Assert.Contains(gm.GunSelected, GunDefinition.AllActivateGuns());
             Assert.Same(gm.GunSelected, player.GunSelected);
+            Assert.Equal(2, player.hDamage.avatarSkin);
         }
 
         [Fact]
