@@ -117,7 +117,7 @@ namespace Game.Tests
             Assert.True(gm.character.hDamage.Health < before);
         }
 
-        /// <summary>Stops every bot where it stands and puts one 5 m in front of the player's camera.</summary>
+        /// <summary>Stops every bot where it stands and puts a living one 5 m in front of the player's camera.</summary>
         static CharConnector BotInFront(GameManager gm)
         {
             var bots = Object.FindObjectsOfType<CharConnector>().Where(c => c.isAI).ToList();
@@ -126,8 +126,9 @@ namespace Game.Tests
                 ((MonoBehaviour)b.AnimCtrl).enabled = false;
                 b.GetComponent<NavMeshAgent>().enabled = false;
             }
-            bots[0].transform.position = gm.shooter.transform.position + new Vector3(0, 0, 5);
-            return bots[0];
+            CharConnector bot = bots.First(b => b.hDamage.Health > 0); // one the others have not shot dead meanwhile
+            bot.transform.position = gm.shooter.transform.position + new Vector3(0, 0, 5);
+            return bot;
         }
 
         [Fact]
