@@ -18,7 +18,8 @@ namespace Host
             public string Tag;
             public Type[] Scripts;
             /// <summary>Inspector settings of the scripts, "field=value;field=value" (a field or property; a reference to
-            /// scene content is the path of a child of the row's object; "null": a reference left empty).</summary>
+            /// scene content is the path of a child of the row's object, or with a leading '/' of a root object; "null": a
+            /// reference left empty).</summary>
             public string Set = "";
             /// <summary>False for an object the scene holds inactive until the code shows it (a panel).</summary>
             public bool Active = true;

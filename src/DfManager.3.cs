@@ -155,6 +155,30 @@ public partial class DfManager : MonoBehaviour
         GameModesFromMain();
     }
 
+    /// <summary>
+    /// The kart race starts while it is bought or its free plays last (the race counts them in
+    /// TimesPlayedCarsGame); else the panel tells that it is locked.
+    /// </summary>
+    private void PlayCarsGame()
+    {
+        timesPlayedCarsGame = PlayerPrefs.GetInt("TimesPlayedCarsGame");
+        canPlayCarsGame = PlayerPrefs.GetInt("battlecall_cars") == 1 || timesPlayedCarsGame < freeTimesForPlayCarsGame;
+        if (canPlayCarsGame) SceneManager.LoadScene("CarsScene1");
+        else GlobalNotification("The kart race is locked", false);
+    }
+
+    /// <summary>
+    /// As PlayCarsGame, for the hunter mode (a match counts its plays in TimesPlayedHunterGame).
+    /// </summary>
+    private void PlayHunterGame()
+    {
+        timesPlayedHunterGame = PlayerPrefs.GetInt("TimesPlayedHunterGame");
+        canPlayHunterGame = PlayerPrefs.GetInt("battlecall_hunter") == 1 || timesPlayedHunterGame < freeTimesForPlayHunterGame;
+        pnlVideoRewardLockedHunter.gameObject.SetActive(!canPlayHunterGame);
+        if (canPlayHunterGame) HunterFromMain();
+        else GlobalNotification("The hunter mode is locked", false);
+    }
+
 
     public void GameModesFromMain()
     {
@@ -440,11 +464,6 @@ public partial class DfManager : MonoBehaviour
     public void StartSurvival()
     {
         cm.Play();
-        // Survival is single player, so the server object is destroyed and the static instance
-        // cleared; any later code reading ServerControl.instance must handle null until a new
-        // instance exists.
-        Destroy(ServerControl.instance.gameObject);
-        ServerControl.instance = null;
         // The survival coverflow supplies the table number here, matching the list the player
         // browsed in the survival panel.
         tableNumber = coverflowMapsSurvival.parent.GetComponent<ScrollRectSnap>().currentSelectedIndex + 1;
@@ -454,6 +473,11 @@ public partial class DfManager : MonoBehaviour
             // int.Parse throws a FormatException if the enemy count text is not a plain integer,
             // so the text box must only ever hold digits.
             Constants.NUMBER_OF_ENEMIES = int.Parse(maxEnemiesTexBox.text);
+            // Survival is single player, so the server object is destroyed and the static instance
+            // cleared; any later code reading ServerControl.instance must handle null until a new
+            // instance exists.
+            Destroy(ServerControl.instance.gameObject);
+            ServerControl.instance = null;
             // Survival is every one for himself: its single-player hits and the bots' targets are
             // handled in the deathmatch branches.
             Constants.DEATHMACH = true;
