@@ -108,6 +108,7 @@ public partial class GameManager : MonoBehaviour
             {
                 MapAchivementsWon(Application.loadedLevel);
                 Debug.LogError("Map won");
+                RewardVictorious();
             }
         }
         else
@@ -118,6 +119,7 @@ public partial class GameManager : MonoBehaviour
             {
                 MapAchivementsWon(Application.loadedLevel);
                 Debug.LogError("Map won");
+                RewardVictoriousTeam();
             }
         }
     }

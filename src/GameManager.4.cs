@@ -65,11 +65,11 @@ public partial class GameManager : MonoBehaviour
         //ranks
         character.myRank = GetRankFromPoints(Achivements.singleton.GetTotalAchivementPoints());
         // AwakeFromAbove receives this manager and charData, so both must already be set at this
-        // point.
+        // point, and the shooter too: it takes the player's MaxHealth from the character.
+        Helpers.SetShooter(this.shooter);
         character.AwakeFromAbove(this, charData, false);
         character.DisableNameplatesForMyself();
 
-        Helpers.SetShooter(this.shooter);
         // The view id string is stored before UpdatePlayer, so the player database entry can refer
         // to this instance.
         Helpers.NetViewID = this.shooter.GetComponent<NetworkView>().viewID.ToString();

@@ -1,8 +1,9 @@
 // Stand-in for the animation events of Unity's clips (Unity engine replacement). The clips and animator states are
 // missing art: src/Resources/placeholders.txt names, for a clip or a state, the events it fires and when (a row
 // "@STATE<TAB>Script<TAB>SECONDS:Method,..."; STATE is a legacy clip's name, or NAME=VALUE: an Animator parameter set
-// to that value starts the state). When the state starts, its events are sent by name, at their time, to the scripts
-// of the animating object (a placeholder object gets a blank Script to take them), as Unity does.
+// to that value starts the state, or NAME=VALUE&NAME=VALUE: one of them set while the others hold). When the state
+// starts, its events are sent by name, at their time, to the scripts of the animating object (a placeholder object
+// gets a blank Script to take them), as Unity does.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,7 +19,7 @@ namespace UnityEngine.StandIn
         /// <summary>A clip or state of the behaviour starts: the events of its row (if any) replace the ones it had pending.</summary>
         internal static void Started(Behaviour source, string state)
         {
-            var row = Resources.EventRows.FirstOrDefault(r => r[0] == "@" + state);
+            var row = Resources.EventRows.FirstOrDefault(r => Starts(r[0].Substring(1), state, source));
             if (row == null || source.gameObject == null) return;
             pending.RemoveAll(p => p.Source == source);
             Type receiver = Resources.TypeByName(row[1]);
@@ -28,6 +29,13 @@ namespace UnityEngine.StandIn
                 var timeAndMethod = e.Split(':');
                 pending.Add(new Pending { Source = source, Method = timeAndMethod[1], Due = Time.time + float.Parse(timeAndMethod[0], CultureInfo.InvariantCulture) });
             }
+        }
+
+        /// <summary>A row's state "A=1&amp;B=2" starts when one of its parameters is set to its value while the others hold theirs.</summary>
+        static bool Starts(string rowState, string state, Behaviour source)
+        {
+            var conditions = rowState.Split('&');
+            return conditions.Contains(state) && conditions.All(c => c == state || source is Animator animator && animator.Holds(c));
         }
 
         /// <summary>Sends the events that are due, while their clip's or state's behaviour is enabled on an active object.</summary>

@@ -3,7 +3,8 @@
 // keep real values (by name hash, so the string and hash forms meet); layer weights, speed and IK/look-at targets are
 // held. With no state machine to run, the current state of a layer is a blank default (IsName false, length 0) and
 // there is never a transition. On a placeholder object (missing art) the controller is a blank one with no clips.
-// A parameter set to a value that starts a state named in placeholders.txt fires that state's events (AnimationEvents).
+// A parameter set to a value that starts a state named in placeholders.txt fires that state's events (AnimationEvents);
+// a state named NAME=VALUE&NAME=VALUE starts when one of them is set while the others hold.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -87,6 +88,17 @@ namespace UnityEngine
             floatVelocities[id] = dampTime > 0f ? velocity : 0f;
         }
         public float GetFloat(string name) { return floats.TryGetValue(StringToHash(name), out var v) ? v : 0f; }
+
+        /// <summary>Whether the parameter holds the value, "NAME=VALUE" as a state of placeholders.txt names it.</summary>
+        internal bool Holds(string condition)
+        {
+            var nameAndValue = condition.Split('=');
+            int id = StringToHash(nameAndValue[0]);
+            string value = ints.TryGetValue(id, out var i) ? i.ToString(CultureInfo.InvariantCulture)
+                : floats.TryGetValue(id, out var f) ? f.ToString(CultureInfo.InvariantCulture)
+                : bools.TryGetValue(id, out var b) ? (b ? "true" : "false") : null;
+            return value == nameAndValue[1];
+        }
 
         // ---- layers and states ----
         public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }

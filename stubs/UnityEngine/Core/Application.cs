@@ -13,6 +13,9 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
 
+        /// <summary>A fresh engine (a new process) has no log listeners.</summary>
+        internal static void ResetLog() { logMessageReceived = null; }
+
         internal static void RaiseLog(string condition, string stack, LogType type)
         {
             var handler = logMessageReceived;

@@ -497,6 +497,7 @@ namespace UnityEngine.StandIn
             NetworkLoop.Reset();
             NavMeshLoop.Reset();
             AnimationEvents.Reset();
+            Application.ResetLog();
             Touchscreen.Position = Vector2.zero;
             Touchscreen.Down = false;
         }

@@ -7,23 +7,54 @@ namespace UnityEngine.StandIn
 {
     public static class Settings
     {
-        /// <summary>Sets each field or property named: an enum by name, a number, bool or string; "null" leaves a reference
-        /// empty; a component reference names a child of the component's object by path.</summary>
+        /// <summary>Sets each field or property named: an enum by name, a number, bool or string, a vector "x,y,z"; "null"
+        /// leaves a reference empty; a GameObject or component reference names a child of the component's object by path;
+        /// "array.N.field" sets a field of the N-th entry of an array of inspector records (the array grows to hold it).</summary>
         public static void Apply(Component c, string settings)
         {
-            Type t = c.GetType();
             foreach (var setting in settings.Split(';', StringSplitOptions.RemoveEmptyEntries))
             {
                 var kv = setting.Split('=');
-                var f = t.GetField(kv[0]);
-                var p = f == null ? t.GetProperty(kv[0]) : null;
+                var path = kv[0].Split('.');
+                object target = c;
+                for (int i = 0; i + 2 < path.Length && target != null; i += 2) target = Entry(target, path[i], int.Parse(path[i + 1]));
+                if (target == null) continue;
+                Type t = target.GetType();
+                string name = path[path.Length - 1];
+                var f = t.GetField(name);
+                var p = f == null ? t.GetProperty(name) : null;
                 var type = f != null ? f.FieldType : p?.PropertyType;
                 if (type == null) continue;
                 object v = kv[1] == "null" ? null : type.IsEnum ? Enum.Parse(type, kv[1])
+                    : type == typeof(Vector3) ? Vector(kv[1])
+                    : type == typeof(GameObject) ? c.transform.Find(kv[1]).gameObject
                     : typeof(Component).IsAssignableFrom(type) ? c.transform.Find(kv[1]).GetComponent(type)
                     : Convert.ChangeType(kv[1], type, CultureInfo.InvariantCulture);
-                if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+                if (f != null) f.SetValue(target, v); else p.SetValue(target, v);
             }
+        }
+
+        static Vector3 Vector(string s)
+        {
+            var xyz = s.Split(',');
+            return new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The n-th record of the target's array field (made, and the array grown, as needed), or null.</summary>
+        static object Entry(object target, string field, int n)
+        {
+            var f = target.GetType().GetField(field);
+            if (f == null || !f.FieldType.IsArray) return null;
+            Type element = f.FieldType.GetElementType();
+            var array = (Array)f.GetValue(target);
+            if (array == null || array.Length <= n)
+            {
+                var grown = Array.CreateInstance(element, n + 1);
+                array?.CopyTo(grown, 0);
+                f.SetValue(target, array = grown);
+            }
+            if (array.GetValue(n) == null) array.SetValue(Activator.CreateInstance(element), n);
+            return array.GetValue(n);
         }
     }
 }

@@ -91,14 +91,15 @@ namespace UnityEngine
         internal override Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
         internal override Vector3 WorldExtents { get { return Vector3.Scale(Abs(transform.lossyScale), new Vector3(radius, height * 0.5f, radius)); } }
 
-        /// <summary>Moves by the motion; the ground is y = 0 or the top of a collider below.</summary>
+        /// <summary>Moves by the motion; the ground is y = 0 or the top of a collider below (one it can step onto). The
+        /// object stands on the ground where it is (it was placed there), and stays off it while it is above (a climb).</summary>
         public CollisionFlags Move(Vector3 motion)
         {
             Vector3 before = transform.position;
             Vector3 target = before + motion;
             float feet = height * 0.5f - center.y;
             float ground = Physics.GroundBelow(this, target + Vector3.up * feet, feet + 0.5f);
-            isGrounded = target.y - feet <= ground + 1e-3f && motion.y <= 0f;
+            isGrounded = target.y <= ground + 1e-3f && motion.y <= 0f;
             if (isGrounded) target.y = ground;
             transform.position = target;
             velocity = Time.deltaTime > 0f ? (target - before) / Time.deltaTime : Vector3.zero;
@@ -395,6 +396,8 @@ namespace UnityEngine
         {
             Collider a = pair.Item1, b = pair.Item2;
             if (a.destroyed || b.destroyed) return;
+            // A collider that an earlier message of this step switched off (a pickup hidden on the first touch) gets no more.
+            if (phase != "Exit" && (!a.Live || !b.Live)) return;
             if (a.isTrigger || b.isTrigger)
             {
                 Send(a, "OnTrigger" + phase, b);
