@@ -1,5 +1,7 @@
-// For the tests of the parts that run inside a match (telekinesis, quick bar, survival, level props): the map
-// scene as the host's scene table builds it, single player.
+// For the tests of the parts that run inside a match: the map scene as the host's scene table builds it, and the
+// player at the host, who starts matches from the menu and plays them with the HUD's look pad and joystick.
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -20,5 +22,117 @@ namespace Game.Tests
             Constants.IS_SINGLE_PLAYER = true;
             return game;
         }
+    }
+
+    /// <summary>The player at the host: the menu's buttons, the look pad (a drag of one pixel turns him 0.4 degrees at
+    /// the default sensitivity) and the joystick (its top, forward, at 75,133: the HUD holds it at the bottom left).</summary>
+    static class Player
+    {
+        static void Run(string command) { Host.Commands.Run(command); }
+
+        static string Number(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
+
+        /// <summary>The menu after the profile screen: a player name typed and saved.</summary>
+        public static void Menu()
+        {
+            Engine.LoadSceneNow(0);
+            Engine.Step();
+            Run("call DfManager.AvatarFromMain");
+            Run("type DF2Canvas/pnlProfile/txtbPlayerName Tester");
+            Run("call DfManager.SetPlayerName");
+        }
+
+        /// <summary>A deathmatch hosted from the menu, in a mode chosen beforehand (Constants.GAMEMODE).</summary>
+        public static GameManager Deathmatch()
+        {
+            Menu();
+            Run("call DfManager.CheckedDeathmatch");
+            Run("call DfManager.StartMultiplayer");
+            Run("wait 3");
+            return Object.FindObjectOfType<GameManager>();
+        }
+
+        /// <summary>Survival from the menu against that many bots.</summary>
+        public static GameManager Survival(int enemies)
+        {
+            Menu();
+            Run("call DfManager.SurvivalFromMainMenu");
+            Run("type DF2Canvas/pnlSurvival/pnlMaxEnemies/tbMaxEnemies " + enemies);
+            Run("call DfManager.StartSurvival");
+            Run("wait 3");
+            return Object.FindObjectOfType<GameManager>();
+        }
+
+        public static Transform Me { get { return Helpers.GetShooter().transform; } }
+
+        /// <summary>The way from the player to the point, on the ground.</summary>
+        public static Vector3 Way(Vector3 point)
+        {
+            Vector3 d = point - Me.position;
+            return new Vector3(d.x, 0, d.z);
+        }
+
+        public static float DistanceTo(Vector3 point) { return Way(point).magnitude; }
+
+        /// <summary>Turns the player toward the point with a drag on the look pad.</summary>
+        public static void TurnTo(Vector3 point)
+        {
+            Vector3 d = Way(point);
+            float turn = (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI) - Me.eulerAngles.y;
+            float drag = ((turn % 360 + 540) % 360 - 180) / 0.4f;
+            Run("call CameraControl.OnBeginDrag 640,360");
+            Run("call CameraControl.OnDrag " + Number(640 + drag) + ",360");
+            Run("call CameraControl.OnEndDrag " + Number(640 + drag) + ",360");
+        }
+
+        /// <summary>Turns toward the target and holds the joystick forward until the player is that near it, or something
+        /// moved him away at once (a teleport), or 10 s passed.</summary>
+        public static void WalkTo(Transform target, float near) { Walk(() => target.position, near); }
+
+        public static void WalkTo(Vector3 point, float near) { Walk(() => point, near); }
+
+        static void Walk(System.Func<Vector3> target, float near)
+        {
+            TurnTo(target());
+            Run("call JoystickUGUI.OnPointerDown 75,133");
+            for (float end = Time.time + 10; Time.time < end && DistanceTo(target()) > near;)
+            {
+                Vector3 before = Me.position;
+                Engine.Step();
+                if (Vector3.Distance(before, Me.position) > 3) break;
+                if (Vector3.Angle(Me.forward, Way(target())) > 20) TurnTo(target());
+            }
+            Run("call JoystickUGUI.OnPointerUp 75,133");
+        }
+
+        /// <summary>Aims at the bot (walking up to it when farther than reach) and uses the gun until the bot is dead or the
+        /// time is up; true when it died.</summary>
+        public static bool Fight(CharConnector bot, int gunId, float reach, float seconds)
+        {
+            GameManager game = Object.FindObjectOfType<GameManager>();
+            for (float end = Time.time + seconds; Time.time < end && bot.hDamage.Health > 0;)
+            {
+                if (game.GunSelected == null || game.GunSelected.ID != gunId) // at the start, and after a respawn
+                {
+                    Run("call GameManager.SelectUnlockWeapon " + gunId);
+                    Run("wait 1");
+                }
+                if (DistanceTo(bot.transform.position) > reach) WalkTo(bot.transform, reach * 0.7f);
+                TurnTo(bot.transform.position);
+                Run("call GameManager.Shoot");
+                Run("wait 0.8");
+                Run("call GameManager.StopShoot");
+            }
+            return bot.hDamage.Health <= 0;
+        }
+
+        /// <summary>A living bot, waiting up to a minute for one (to join, or to come back).</summary>
+        public static CharConnector ABot()
+        {
+            for (float end = Time.time + 60; Time.time < end && !Object.FindObjectsOfType<CharConnector>().Any(Alive);) Engine.Step();
+            return Object.FindObjectsOfType<CharConnector>().First(Alive);
+        }
+
+        static bool Alive(CharConnector c) { return c.isAI && c.hDamage.Health > 0; }
     }
 }

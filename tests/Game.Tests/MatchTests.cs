@@ -59,6 +59,7 @@ namespace Game.Tests
             Assert.True(Network.isServer);
             Assert.Equal(Constants.TEAM_BLUE, gm.shooter.GetComponent<HealthAndDamage>().myTeam);
             Assert.True(gm.pnlHud.gameObject.activeSelf);
+            Assert.Equal("240/240", gm.pnlHud.Find("lblHealth").GetComponent<TMPro.TMP_Text>().text); // the character's health
             var bots = Find<PlayerDatabase>().PlayerList.Where(p => p.isAI).ToList();
             Assert.True(bots.Count >= 2, string.Join(",", bots.Select(b => b.playerTeam)));
             Assert.All(bots, b => Assert.Contains(b.playerTeam, new[] { Constants.TEAM_RED, Constants.TEAM_BLUE }));
@@ -116,44 +117,78 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PlayerShootsTheBotInFrontReloadsSwitchesToTheSniperZoomAndStrikesWithTheKnife()
+        public void TheLookPadTurnsThePlayerOntoTheChosenBotHisShotsKillThenHeReloadsAndZoomsTheSniper()
         {
-            GameManager gm = HostDeathmatch();
-            Engine.Run(25);
-            CharConnector bot = BotInFront(gm);
-            gm.SelectUnlockWeapon(38); // Uzi
-            Engine.Run(1);
-            GunClass uzi = gm.GunSelected;
-            int health = bot.hDamage.Health;
+            GameManager gm = Player.Deathmatch();
+            Player.WalkTo(Vector3.zero, 1); // to the middle of the map, before the bots join at the spawns
+            CharConnector bot = Player.ABot();
+            Player.TurnTo(bot.transform.position);
+            Assert.InRange(Vector3.Angle(Player.Me.forward, Player.Way(bot.transform.position)), 0, 1);
 
-            gm.Shoot();
-            Engine.Run(0.5f);
-            gm.StopShoot();
-            Assert.True(bot.hDamage.Health < health);
+            Assert.True(Player.Fight(bot, 38, 15, 30)); // Uzi
             Assert.Equal(gm.shooter.name, bot.hDamage.myAttacker);
+            GunClass uzi = gm.GunSelected;
             Assert.True(uzi.BulletsNow < uzi.BulletsInClip);
-
-            gm.ReloadWeapon();
-            Engine.Run(1.5f);
+            Run("call GameManager.ReloadWeapon");
+            Run("wait 1.5");
             Assert.Equal(uzi.BulletsInClip, uzi.BulletsNow);
 
-            gm.SelectUnlockWeapon(32); // SniperX
-            Engine.Run(1);
-            gm.Sniper();
-            Engine.Run(1);
+            Run("call GameManager.SelectUnlockWeapon 32"); // SniperX
+            Run("wait 1");
+            Run("call GameManager.Sniper");
+            Run("wait 1");
             Assert.Equal("SniperX", gm.character.weaponInHand.name);
             Assert.True(Helpers.GetMainCamera().fieldOfView < 30f);
-
-            gm.SelectUnlockWeapon(1); // Knife
-            Engine.Run(1);
-            health = bot.hDamage.Health;
-            gm.Shoot();
-            gm.character.HitByMelee(); // the swing animation's event
-            Assert.Equal(health - gm.GunSelected.Damage, bot.hDamage.Health);
         }
 
         [Fact]
-        public void KillsAreCreditedThePlayerRespawnsAndTheMatchEndGivesTheBestGunXPOnceAndSendsTheScore()
+        public void AKnifeSwingHurtsTheBotInReachByItsAnimationEventThenEndsTheAction()
+        {
+            GameManager gm = Player.Deathmatch();
+            Player.WalkTo(Vector3.zero, 1); // to the middle of the map, before the bots join at the spawns
+            CharConnector bot = Player.ABot();
+            Run("call GameManager.SelectUnlockWeapon 1"); // Knife
+            Run("wait 1");
+            Player.WalkTo(bot.transform, 2);
+            Player.TurnTo(bot.transform.position);
+            int health = bot.hDamage.Health;
+
+            Run("call GameManager.Shoot");
+            Assert.False(Constants.CAN_SHOOT); // the swing holds shooting and movement
+            Assert.False(gm.character.PlayerMotor.enabled);
+            Run("wait 0.8");
+            Assert.True(bot.hDamage.Health < health);
+            Assert.True(Constants.CAN_SHOOT);
+            Assert.True(gm.character.PlayerMotor.enabled);
+            Assert.True(Player.Fight(bot, 1, 3, 40));
+        }
+
+        [Fact]
+        public void AThrownGrenadeFliesLandsAndExplodesOnTheBotNearby()
+        {
+            Player.Deathmatch();
+            Player.WalkTo(Vector3.zero, 1); // to the middle of the map, before the bots join at the spawns
+            CharConnector bot = Player.ABot();
+            Run("call GameManager.SelectUnlockWeapon 61"); // M24
+            Run("wait 1");
+            Player.WalkTo(bot.transform, 5);
+            Player.TurnTo(bot.transform.position);
+            int health = bot.hDamage.Health;
+
+            Run("call GameManager.Shoot");
+            Run("wait 0.4"); // the throw's event
+            Transform grenade = Find<BombPool>().transform.Cast<Transform>().Single(t => t.name == "Frag_Grenade" && t.gameObject.activeSelf);
+            float top = 0;
+            for (float end = Time.time + 2; Time.time < end && grenade.position.y > 0; Engine.Step()) top = System.Math.Max(top, grenade.position.y);
+            Assert.True(top > 0.2f); // it flew
+            Assert.Equal(0, grenade.position.y, 2); // and landed
+            Run("wait 3.5");
+            Assert.True(bot.hDamage.Health < health);
+            Assert.False(grenade.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void KillsAreCreditedThePlayerRespawnsAndTheWonMatchPaysTheTeamGivesTheBestGunXPOnceAndSendsTheScore()
         {
             PlayerPrefs.SetInt("LoggedIn", 1);
             DfManager menu = Menu();
@@ -180,53 +215,56 @@ namespace Game.Tests
             Assert.False(gm.iAmDead);
             Assert.Equal(gm.character.Character.vitalityPoints, gm.character.hDamage.Health);
 
+            Shop shop = Find<Shop>();
+            int coins = shop.Crystals;
             Engine.Run(75); // a team round lasts 120 s
             Assert.True(gm.IsGameFinished);
+            Assert.Equal(Constants.TEAM_RED, db.GetVinnerTeam());
+            Assert.Equal(coins + Constants.REWARD_VICTORIOUS_TEAM, shop.Crystals);
             Assert.InRange(gun.Experience - xp, 250, 350);
             Engine.Run(0.5f);
             string top = new System.Net.Http.HttpClient().GetStringAsync(WWW.ServerBase + "/Service/UserService/GetTop/4073").Result;
             Assert.Contains("Tester", top);
         }
 
-        /// <summary>The player walks onto a pickup of the pool: the pickup prefab's kind and the touch its trigger
-        /// reports.</summary>
-        static void Pick(GameManager gm, string pool, SuplementType kind)
-        {
-            var pickup = gm.GetAvailableSupplement(pool).GetComponent<Supplement>();
-            gm.allSupplementsDroppedEver.Add(new SupplementHelper { id = pickup.id, isActive = true, name = pool });
-            pickup.gameObject.SetActive(true);
-            pickup.SuplementType = kind;
-            Engine.Step();
-            pickup.SendMessage("OnTriggerEnter", gm.shooter.GetComponent<Collider>());
-            Assert.False(pickup.gameObject.activeSelf);
-        }
-
         [Fact]
-        public void AKillDropsASupplementPickupsPayCoinsAndHealthAndTheShopSellsFullHealth()
+        public void KilledBotsDropPickupsThatPayCoinsAndHealthWhenWalkedOverAndTheShopSellsFullHealth()
         {
-            GameManager gm = HostDeathmatch();
-            Engine.Run(25);
-            CharConnector bot = BotInFront(gm);
-            Engine.Run(6); // a player the bots killed meanwhile is back
+            GameManager gm = Player.Deathmatch();
+            Player.WalkTo(Vector3.zero, 1); // to the middle of the map, before the bots join at the spawns
             Shop shop = Find<Shop>();
-            bot.hDamage.myAttacker = gm.shooter.name;
-            bot.hDamage.JustHited(1000, 0, Helpers.NetViewID);
-            Engine.Step();
-            Assert.Contains(Object.FindObjectsOfType<Supplement>(), s => Vector3.Distance(s.transform.position, bot.transform.position) < 2f);
-            Assert.NotEmpty(gm.allSupplementsDroppedEver);
+            bool paid = false, healed = false;
+            for (int kills = 0; kills < 10 && !(paid && healed); kills++)
+            {
+                Player.Fight(Player.ABot(), 38, 15, 30);
+                Engine.Step();
+                var dropped = Object.FindObjectsOfType<Supplement>().Where(s => s.gameObject.activeInHierarchy).ToList();
+                Supplement coin = dropped.FirstOrDefault(s => s.SuplementType == SuplementType.Coin);
+                if (coin != null && !paid)
+                {
+                    int coins = shop.Crystals, collected = PlayerPrefs.GetInt("CollectedCoins");
+                    Player.WalkTo(coin.transform, 0.3f);
+                    Assert.False(coin.gameObject.activeSelf);
+                    Assert.Equal(coins + 1, shop.Crystals);
+                    Assert.Equal(collected + 1, PlayerPrefs.GetInt("CollectedCoins")); // what a rewarded video doubles
+                    paid = true;
+                }
+                Supplement medkit = dropped.FirstOrDefault(s => s.SuplementType == SuplementType.MedicKit && s.gameObject.activeInHierarchy);
+                if (medkit != null && !healed && gm.character.hDamage.Health < gm.MaxHealth)
+                {
+                    Player.WalkTo(medkit.transform, 0.3f);
+                    Assert.False(medkit.gameObject.activeSelf);
+                    Assert.Equal(gm.MaxHealth, gm.character.hDamage.Health);
+                    healed = true;
+                }
+            }
+            Assert.True(paid && healed);
 
-            int coins = shop.Crystals;
-            Pick(gm, "Coin", SuplementType.Coin);
-            Assert.Equal(coins + 1, shop.Crystals);
-
-            gm.character.hDamage.Health = 50;
-            Pick(gm, "Medkit", SuplementType.MedicKit);
+            for (float end = Time.time + 60; Time.time < end && gm.character.hDamage.Health == gm.MaxHealth;) Engine.Step(); // the bots hit the player
+            int before = shop.Crystals;
+            Run("call Shop.BuyMaxHealth");
             Assert.Equal(gm.MaxHealth, gm.character.hDamage.Health);
-
-            gm.character.hDamage.Health = 50;
-            shop.BuyMaxHealth();
-            Assert.Equal(gm.MaxHealth, gm.character.hDamage.Health);
-            Assert.Equal(coins, shop.Crystals);
+            Assert.True(shop.Crystals < before);
         }
 
         [Fact]
@@ -288,37 +326,31 @@ namespace Game.Tests
             Assert.False(gm.iAmDead);
         }
 
-        /// <summary>A hazard of the map (scene content with its trigger) touched by the player.</summary>
-        static T Hazard<T>(string name, GameManager gm, string message) where T : MonoBehaviour
-        {
-            T hazard = GameObject.Find(name).AddComponent<T>();
-            Engine.Step();
-            hazard.SendMessage(message, gm.shooter.GetComponent<Collider>());
-            return hazard;
-        }
-
         [Fact]
-        public void LavaBurnsEverySecondADeathZoneHurtsAndARespawnZoneSendsThePlayerToTheStart()
+        public void SurvivalStartsAndTheMapsLavaBurnsEverySecondItsDropHurtsAndItsEdgeSendsThePlayerBack()
         {
-            GameManager gm = StartSurvival();
-            foreach (var b in Object.FindObjectsOfType<CharConnector>().Where(c => c.isAI)) b.gameObject.SetActive(false);
+            var errors = new System.Collections.Generic.List<string>();
+            Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) errors.Add(text); };
+            GameManager gm = Player.Survival(0);
+            Assert.Empty(errors); // the map's own ServerCore stands in for the one the menu destroyed
+            Assert.NotNull(ServerControl.instance);
             HealthAndDamage me = gm.character.hDamage;
             int health = me.Health;
 
-            LavaDeath lava = Hazard<LavaDeath>("LavaRiver", gm, "OnTriggerStay");
-            lava.lava = true;
-            lava.SendMessage("OnTriggerStay", gm.shooter.GetComponent<Collider>());
-            Engine.Run(2.5f);
-            lava.SendMessage("OnTriggerExit", gm.shooter.GetComponent<Collider>());
-            Engine.Run(2);
-            Assert.Equal(health - 15, me.Health);
+            Player.WalkTo(GameObject.Find("LavaRiver").transform, 1);
+            Assert.Equal(health - 5, me.Health); // 5 at once
+            Run("wait 2");
+            Assert.Equal(health - 15, me.Health); // then 5 a second
+            Player.WalkTo(GameObject.Find("Abyss").transform, 5); // out of it
+            health = me.Health;
+            Run("wait 2");
+            Assert.Equal(health, me.Health);
 
-            Hazard<DeathCollider>("Abyss", gm, "OnTriggerEnter");
-            Assert.Equal(health - 115, me.Health);
+            Player.WalkTo(GameObject.Find("Abyss").transform, 0.5f);
+            Assert.Equal(health - 100, me.Health);
 
-            gm.shooter.transform.position = new Vector3(40, 0, 40);
-            Hazard<RespawnCollider>("OutOfMap", gm, "OnTriggerEnter");
-            Assert.Equal(Vector3.zero, gm.shooter.transform.position); // the map's spawn points
+            Player.WalkTo(GameObject.Find("OutOfMap").transform, 0.5f);
+            Assert.True(Vector3.Distance(GameObject.Find("SpawnPos/red/0").transform.position, Player.Me.position) < 1); // the start
         }
 
         [Fact]
