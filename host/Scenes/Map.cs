@@ -114,7 +114,7 @@ namespace Host
             new Root("Teleport", null, typeof(Teleport)) { Set = "tunnel=Exit;HaveTunnel=true" },
             // A ladder (12 m high), a door that opens as the player comes near, the debug console.
             new Root("Ladder", null, typeof(BoxCollider), typeof(Ladder)) { Set = "isTrigger=true;size=2,12,2", Position = new Vector3(-20, 0, 10) },
-            new Root("Door", null, typeof(SphereCollider), typeof(Doors)) { Set = "isTrigger=true;radius=1.5;anim=Leaf", Position = new Vector3(-30, 0, 0) },
+            new Root("HouseDoor", null, typeof(SphereCollider), typeof(Doors)) { Set = "isTrigger=true;radius=1.5;anim=Leaf", Position = new Vector3(-30, 0, 0) },
             new Root("DebugConsole", null, typeof(DebugConsoleNative)),
             // Crates that telekinesis moves (their first child the mesh), near each spawn, and their controller.
             new Root("Crate1/Mesh", null, typeof(MeshRenderer), typeof(ParticleSystem)),

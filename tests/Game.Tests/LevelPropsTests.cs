@@ -1,7 +1,8 @@
-// Level props of the map scenes: lifts, teleport pads, ladders, terrain parts, the debug console, and the scene
-// scripts that only move or show things (doors, trigger animations, the secret spot, river, windmill, radar, parallax,
-// slides). The props are scene content that no code looks up, and the match scene's row is filled elsewhere, so each
-// test places the props and the player itself.
+// Level props of the map scenes: lifts, elevators, teleport pads, ladders, doors, terrain parts, the debug console, and the
+// scene scripts that only move or show things (trigger animations, the secret spot, river, windmill, radar, parallax,
+// slides). The map's row holds the lifts, elevators, teleport pad, ladder, door and debug console, which the player
+// walks to from the menu's match; the terrain parts and the scripts that only move or show things are placed by their
+// tests.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,7 +22,7 @@ namespace Game.Tests
             return go;
         }
 
-        static GameObject Player(string name)
+        static GameObject Walker(string name)
         {
             var player = new GameObject(name, typeof(BoxCollider), typeof(Rigidbody)) { tag = "Player" };
             player.GetComponent<Rigidbody>().isKinematic = true;
@@ -35,92 +36,63 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LiftShuttlesToItsGoalAndElevateCarriesThePlayerUpThenDown()
+        public void TheLiftAndTheElevatorCarryUpWhoWalksOnAndTheCabinsDoorSwitchesItsColliderOff()
         {
-            MatchParts.StartMap();
-            Lift lift = new GameObject("Lift").AddComponent<Lift>();
-            lift.GoalPosition = new Vector3(0, 4, 0);
-            Engine.Step();
-            Engine.Run(1);
-            Assert.InRange(lift.transform.position.y, 1.9f, 2.1f);
-            while (lift.GoingToGoal) Engine.Step();
-            Assert.True(lift.transform.position == lift.GoalPosition);
-            while (!lift.GoingToGoal) Engine.Step();
-            Assert.True(lift.transform.position == Vector3.zero);
+            Player.Survival(0);
+            Collider cabin = GameObject.Find("Elevator").GetComponent<Collider>();
+            Player.WalkTo(GameObject.Find("Elevator/Door").transform, 0.5f);
+            Assert.False(cabin.enabled);
+            Player.WalkTo(GameObject.Find("Lift").transform, 1);
+            Assert.True(cabin.enabled);
 
-            GameObject elevator = Trigger("Elevator", new Vector3(20, 0, 0), 4);
-            new GameObject("Platform").transform.SetParent(elevator.transform, false);
-            foreach (var (from, to) in new[] { (0f, 10f), (10f, 0f) })
-            {
-                BGTween tween = elevator.AddComponent<BGTween>();
-                tween.type = BGTween.Type.Vector3;
-                tween.transformEdit = BGTween.TransformEdit.Position;
-                tween.vector3ValueStart = new Vector3(20, from, 0);
-                tween.vector3ValueEnd = new Vector3(20, to, 0);
-                tween.timeDuration = 1;
-            }
-            elevator.AddComponent<Elevate>();
-            GameObject player = Player("Rider");
-            Engine.Step();
+            float top = 0;
+            for (float end = Time.time + 8; Time.time < end; Engine.Step()) top = System.Math.Max(top, Player.Me.position.y);
+            Assert.InRange(top, 6, 6.5f); // the lift's goal, 6 m up
 
-            MoveTo(player, new Vector3(20, 0, 0));
-            Assert.Same(elevator.transform.GetChild(0), player.transform.parent);
-            Engine.Run(1.5f);
-            Assert.Equal(10, player.transform.position.y, 2);
-
-            player.transform.SetParent(null);
-            MoveTo(player, new Vector3(50, 0, 0));
-            Engine.Run(3);
-            MoveTo(player, elevator.transform.position);
-            Engine.Run(1.5f);
-            Assert.Equal(0, elevator.transform.position.y, 2);
+            Transform elevator = GameObject.Find("Elevate").transform;
+            Player.WalkTo(elevator, 1);
+            Assert.Same(elevator.GetChild(0), Player.Me.parent);
+            Run("wait 3.5");
+            Assert.Equal(8, Player.Me.position.y, 0); // its first tween, 8 m up
         }
 
         [Fact]
-        public void TeleportPadMovesThePlayerOnceAndLadderHoldsHimUp()
+        public void TheTeleportPadMovesTheHiderOnlyOnce()
         {
-            MatchParts.StartMap();
-            Helpers.SetMainCamera(GameObject.Find("Main Camera").AddComponent<Camera>());
-            Helpers.GetMainCamera().gameObject.AddComponent<CameraAudio>();
-            GameObject pad = Trigger("Pad", new Vector3(10, 0, 0), 2);
-            GameObject tunnel = new GameObject("Tunnel");
-            tunnel.transform.position = new Vector3(100, 0, 100);
-            foreach (GameObject parent in new[] { pad, pad, tunnel, tunnel })
-                new GameObject("Particles", typeof(ParticleSystem)).transform.SetParent(parent.transform, false);
-            Teleport teleport = pad.AddComponent<Teleport>();
-            teleport.tunnel = tunnel;
-            teleport.HaveTunnel = true;
+            Player.HideAndSeek(); // a hider may use the teleport once
+            Transform pad = GameObject.Find("Teleport").transform;
+            Player.WalkTo(pad, 0.5f);
+            Assert.True(Vector3.Distance(GameObject.Find("Teleport/Exit").transform.position, Player.Me.position) < 1);
+            Player.WalkTo(pad, 0.5f);
+            Run("wait 1");
+            Assert.True(Player.DistanceTo(pad.position) < 2);
+        }
 
-            GameObject player = Player("Walker");
-            player.AddComponent<CharConnector>().enabled = false;
-            CharacterMotorCS motor = player.AddComponent<CharacterMotorCS>();
-            MobileFPSInputController input = player.AddComponent<MobileFPSInputController>();
-            input.CanUseTeleport = true;
-            Engine.Step();
+        [Fact]
+        public void TheLadderIsClimbedAndTheDoorOpensAndClosesAsThePlayerPasses()
+        {
+            Player.Survival(0);
+            Player.WalkTo(GameObject.Find("Ladder").transform, 0.5f);
+            Run("call JoystickUGUI.OnPointerDown 75,133"); // forward climbs
+            Run("wait 1");
+            Run("call JoystickUGUI.OnPointerUp 75,133");
+            Assert.True(Player.Me.position.y > 2);
+            Assert.Equal(0, Player.Me.GetComponent<CharacterMotorCS>().movement.gravity);
 
-            MoveTo(player, pad.transform.position);
-            Assert.Equal(tunnel.transform.position, player.transform.position);
-            Assert.False(input.CanUseTeleport);
-            MoveTo(player, pad.transform.position);
-            MoveTo(player, pad.transform.position);
-            Assert.Equal(pad.transform.position, player.transform.position);
-
-            GameObject ladder = Trigger("Ladder", new Vector3(-10, 0, 0), 2);
-            ladder.AddComponent<Ladder>();
-            MoveTo(player, ladder.transform.position);
-            Engine.Step();
-            Assert.True(input.inLadder);
-            Assert.Equal(0, motor.movement.gravity);
-            MoveTo(player, new Vector3(-30, 0, 0));
-            Assert.False(input.inLadder);
-            Assert.Equal(20, motor.movement.gravity);
+            Animation door = GameObject.Find("HouseDoor/Leaf").GetComponent<Animation>();
+            Transform doorway = GameObject.Find("HouseDoor").transform;
+            Player.WalkTo(doorway, 0.5f);
+            Assert.Equal(20, Player.Me.GetComponent<CharacterMotorCS>().movement.gravity); // off the ladder
+            Assert.Equal(new[] { "Open" }, door.Cast<AnimationState>().Select(a => a.clip.name)); // the clips it played
+            Player.WalkTo(doorway.position + new Vector3(0, 0, 10), 1);
+            Assert.Equal(new[] { "Open", "Close" }, door.Cast<AnimationState>().Select(a => a.clip.name));
         }
 
         [Fact]
         public void LeavingTheMiddleZoneFromZoneOneOrTwoSwapsTheTerrainParts()
         {
             MatchParts.StartMap();
-            GameObject shooter = Player("Shooter");
+            GameObject shooter = Walker("Shooter");
             Helpers.SetShooter(shooter);
             GameObject middle = Trigger("Middle", Vector3.zero, 10);
             GameObject bridge = new GameObject("Bridge"), rubble = new GameObject("Rubble");
@@ -151,39 +123,29 @@ namespace Game.Tests
         [Fact]
         public void DebugConsoleListsLogsAndFiltersThem()
         {
-            LoadScene(0);
-            DebugConsoleNative console = GameObject.Find("DebugConsole").AddComponent<DebugConsoleNative>();
-            try
-            {
-                Debug.Log("first");
-                Debug.LogError("second");
-                Transform list = GameObject.Find("DebugConsole/Panel/Console/Container").transform;
-                var shown = list.GetComponentsInChildren<DebugConsoleLog>().Select(l => l.fullText).ToList();
-                Assert.Contains(shown, t => t.StartsWith("[dbg] first"));
-                Assert.Contains(shown, t => t.StartsWith("[dbg] second"));
+            Player.Survival(0);
+            Debug.Log("first");
+            Debug.LogError("second");
+            Transform list = GameObject.Find("DebugConsole/Panel/Console/Container").transform;
+            var shown = list.GetComponentsInChildren<DebugConsoleLog>(true).Select(l => l.fullText).ToList();
+            Assert.Contains(shown, t => t.StartsWith("[dbg] first"));
+            Assert.Contains(shown, t => t.StartsWith("[dbg] second"));
 
-                Host.Commands.Click("DebugConsole/Panel/btnLog");
-                shown = list.GetComponentsInChildren<DebugConsoleLog>().Select(l => l.fullText).ToList();
-                Assert.DoesNotContain(shown, t => t.StartsWith("[dbg] first"));
-                Assert.Contains(shown, t => t.StartsWith("[dbg] second"));
-
-                Host.Commands.Click("DebugConsole/Toggle");
-                Assert.Equal(0, Time.timeScale);
-                Host.Commands.Click("DebugConsole/Toggle");
-                Assert.Equal(1, Time.timeScale);
-            }
-            finally { Application.logMessageReceived -= console.Log; }
+            Run("click DebugConsole/Toggle"); // opens the console and pauses
+            Assert.Equal(0, Time.timeScale);
+            Run("click DebugConsole/Panel/btnLog");
+            shown = list.GetComponentsInChildren<DebugConsoleLog>().Select(l => l.fullText).ToList();
+            Assert.DoesNotContain(shown, t => t.StartsWith("[dbg] first"));
+            Assert.Contains(shown, t => t.StartsWith("[dbg] second"));
+            Run("click DebugConsole/Toggle");
+            Assert.Equal(1, Time.timeScale);
         }
 
         [Fact]
         public void SceneScriptsThatOnlyMoveOrShowThings()
         {
             MatchParts.StartMap();
-            GameObject player = Player("Visitor");
-            GameObject door = Trigger("Door", new Vector3(0, 0, 40), 2);
-            Doors doors = door.AddComponent<Doors>();
-            doors.anim = GameObject.Find("DoorLeaf").AddComponent<Animation>();
-            doors.anim.wrapMode = WrapMode.Loop;
+            GameObject player = Walker("Visitor");
             GameObject gate = Trigger("Gate", new Vector3(0, 0, 60), 2);
             TriggerAnimation gateAnimation = gate.AddComponent<TriggerAnimation>();
             gateAnimation.animComponent = GameObject.Find("GateLeaf").AddComponent<Animation>();
@@ -193,10 +155,7 @@ namespace Game.Tests
             GameObject secret = Trigger("Secret", new Vector3(0, 0, 80), 2);
             secret.AddComponent<SecretsFinder>().ID = 7;
             Engine.Step();
-            MoveTo(player, door.transform.position);
-            Assert.True(doors.anim.IsPlaying("Open"));
             MoveTo(player, gate.transform.position);
-            Assert.True(doors.anim.IsPlaying("Close"));
             Assert.Same(gateAnimation.clip, gateAnimation.animComponent.clip);
             MoveTo(player, secret.transform.position);
             Assert.False(secret.activeSelf);

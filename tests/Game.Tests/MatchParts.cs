@@ -52,6 +52,19 @@ namespace Game.Tests
             return Object.FindObjectOfType<GameManager>();
         }
 
+        /// <summary>A hide-and-seek round hosted from the menu: the game mode chosen in its carousel (a swipe).</summary>
+        public static GameManager HideAndSeek()
+        {
+            Menu();
+            Run("call DfManager.GameModesFromMain");
+            Run("call ScrollRectSnap.set_currentSelectedIndex@DF2Canvas/pnlGameModes/TablesContainer/TablesSmallContainer 1");
+            Run("call DfManager.StartMapChoice");
+            Run("call DfManager.CheckedDeathmatch");
+            Run("call DfManager.StartMultiplayer");
+            Run("wait 3");
+            return Object.FindObjectOfType<GameManager>();
+        }
+
         /// <summary>Survival from the menu against that many bots.</summary>
         public static GameManager Survival(int enemies)
         {

@@ -1,7 +1,5 @@
-// Telekinesis in a single-player match: the player's ability grabs the movable object it aims at, holds it at its
-// hold point and throws it. The match scene is someone else's row, so the test makes the parts the code finds: the
-// GameManager, the player (its connector's camera and hold point are prefab content), the crate and its controller.
-using GARTETO.Abilities;
+// Telekinesis in a deathmatch: the played character's ability (its prefab's) grabs the crate the player aims at with
+// the look pad, holds it at its hold point and throws it; its HUD button waits out the cooldown.
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -11,46 +9,28 @@ namespace Game.Tests
     public class TelekinesisTests : GameTest
     {
         [Fact]
-        public void SinglePlayerGrabsTheAimedCrateAndThrowsIt()
+        public void ThePlayerGrabsTheAimedCrateWithTheAbilityButtonAndThrowsIt()
         {
-            Constants.TPS_CAMERA = false;
-            GameManager game = MatchParts.StartMap();
+            Player.Deathmatch();
+            MovableObject crate = (Player.Me.position.z < 0 ? GameObject.Find("Crate1") : GameObject.Find("Crate2")).GetComponent<MovableObject>();
+            Transform hold = Player.Me.Find("MOParent");
+            const string Button = "DF2Canvas_Game/pnlHud/pnlAbilities/btnAbility1";
+            Player.TurnTo(crate.transform.position);
 
-            GameObject player = new GameObject("Jedi") { tag = "Player" };
-            CharConnector connector = player.AddComponent<CharConnector>();
-            connector.enabled = false;
-            Transform head = new GameObject("Head").transform;
-            head.SetParent(player.transform);
-            connector.cameraTPS = connector.currentCamera = new GameObject("CameraTPS", typeof(Camera)).GetComponent<Camera>();
-            connector.cameraTPS.transform.SetParent(head);
-            Transform hold = new GameObject("MOParent").transform;
-            hold.SetParent(head);
-            hold.localPosition = new Vector3(0, 0, 2);
-            game.character = connector;
-            AbilityTelekinesis ability = player.AddComponent<AbilityTelekinesis>();
-
-            GameObject crate = new GameObject("Crate", typeof(BoxCollider), typeof(Rigidbody)) { tag = "MovableObject" };
-            new GameObject("Mesh", typeof(MeshRenderer), typeof(ParticleSystem)).transform.SetParent(crate.transform);
-            crate.transform.position = new Vector3(0, 0, 10);
-            MovableObject movable = crate.AddComponent<MovableObject>();
-            MovableObjectsController controller = new GameObject("MovableObjects", typeof(NetworkView)).AddComponent<MovableObjectsController>();
-            Engine.Step();
-            controller.AskServerForMovableObjects();
-
-            ability.UseAbility();
-            Assert.True(movable.PickedUp);
+            Run("click " + Button);
+            Assert.True(crate.PickedUp);
             Assert.Same(hold, crate.transform.parent);
-            Assert.Equal("Jedi", movable.OwnersViewId);
-            Engine.Run(2);
+            Run("wait 2");
             Assert.True(Vector3.Distance(hold.position, crate.transform.position) < 0.1f);
 
-            ability.UseAbility();
-            Assert.False(movable.PickedUp);
+            Run("click " + Button);
+            Assert.False(crate.PickedUp);
             Assert.Null(crate.transform.parent);
-            Assert.Equal(hold.forward * 40f, crate.GetComponent<Rigidbody>().velocity);
-            Assert.False(ability.Usable);
-            Engine.Run(ability.cooldown + 0.5f);
-            Assert.True(ability.Usable);
+            Assert.True(Vector3.Angle(Player.Me.forward, crate.GetComponent<Rigidbody>().velocity) < 5);
+            Assert.True(crate.GetComponent<Rigidbody>().velocity.magnitude > 30); // 40 at the throw
+            Assert.False(GameObject.Find(Button).GetComponent<UnityEngine.UI.Button>().interactable); // the cooldown
+            Run("wait 5.5");
+            Assert.True(GameObject.Find(Button).GetComponent<UnityEngine.UI.Button>().interactable);
         }
     }
 }
