@@ -487,6 +487,7 @@ namespace UnityEngine.StandIn
         /// <summary>Destroys everything and restarts time: a fresh scene for a test.</summary>
         public static void Reset()
         {
+            Application.ResetLog();
             foreach (var r in roots.ToList()) DestroyNow(r);
             roots.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear(); pendingSceneOps.Clear();
             lock (pendingTasks) pendingTasks.Clear();
@@ -497,7 +498,6 @@ namespace UnityEngine.StandIn
             NetworkLoop.Reset();
             NavMeshLoop.Reset();
             AnimationEvents.Reset();
-            Application.ResetLog();
             Touchscreen.Position = Vector2.zero;
             Touchscreen.Down = false;
         }
