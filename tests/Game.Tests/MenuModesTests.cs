@@ -102,7 +102,7 @@ namespace Game.Tests
 
             Engine.Run(2);
             Assert.Equal(2, Engine.LoadedScene);
-            Assert.True(ServerControl.instance == null);
+            Assert.True(ServerControl.instance != null); // the map's own server object, the menu's destroyed
         }
 
         [Fact]
