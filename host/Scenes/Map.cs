@@ -48,7 +48,7 @@ namespace Host
             new Root("DF2Canvas_Game/pnlHud/InventoryDragCursor", null, typeof(InventoryDragCursor)),
             new Root("DF2Canvas_Game/pnlHud/pnlAbilities/btnAbility1", null, typeof(Image), typeof(Button)),
             // The chat switch in the options, the thrown-weapon pool (a hidden template of each projectile the code names, by
-            // the gun that throws it) and the egg hunt's collectables.
+            // the gun that throws it; lobbed at 6 m/s, as a landed grenade slides on) and the egg hunt's collectables.
             new Root("MenuOptions", null, typeof(MenuOptions)),
             new Root("BombPool/Frag_Grenade", null, typeof(Rigidbody), typeof(SphereCollider), typeof(WeaponBehaviour), typeof(Explosive)) { Set = "isTrigger=true;radius=5;weaponType=fragGrenade", Active = false },
             new Root("BombPool/RedDynamite", null, typeof(Rigidbody), typeof(SphereCollider), typeof(WeaponBehaviour), typeof(Explosive)) { Set = "isTrigger=true;radius=4;weaponType=redDynamite", Active = false },
@@ -98,7 +98,7 @@ namespace Host
             // A lift platform shuttling 6 m up and down, with the controller that syncs the lifts.
             new Root("Lift", null, typeof(NetworkView), typeof(BoxCollider), typeof(Lift)) { Set = "size=4,0.5,4;GoalPosition=30,6,-10", Position = new Vector3(30, 0, -10) },
             new Root("LiftsController", null, typeof(NetworkView), typeof(LiftsController)),
-            // An elevator that carries who steps in 8 m up (its first tween) and, next time, down (its second); the platform
+            // An elevator that carries the player who steps in 8 m up (its first tween) and, next time, down (its second); the platform
             // he stands on is its first child.
             new Root("Elevate/Platform", null, typeof(BoxCollider)) { Set = "size=4,0.2,4" },
             new Root("Elevate", null, typeof(BGTween)) { Set = "vector3ValueStart=40,0,-10;vector3ValueEnd=40,8,-10;timeDuration=3", Position = new Vector3(40, 0, -10) },
@@ -112,7 +112,7 @@ namespace Host
             new Root("Teleport/Glow2", null, typeof(ParticleSystem)),
             new Root("Teleport/Exit", null) { Position = new Vector3(-40, 0, 0) },
             new Root("Teleport", null, typeof(Teleport)) { Set = "tunnel=Exit;HaveTunnel=true" },
-            // A ladder (12 m high), a door that opens as the player comes near, the debug console.
+            // A ladder 6 m high, a door that opens as the player comes near, the debug console.
             new Root("Ladder", null, typeof(BoxCollider), typeof(Ladder)) { Set = "isTrigger=true;size=2,12,2", Position = new Vector3(-20, 0, 10) },
             new Root("HouseDoor", null, typeof(SphereCollider), typeof(Doors)) { Set = "isTrigger=true;radius=1.5;anim=Leaf", Position = new Vector3(-30, 0, 0) },
             new Root("DebugConsole", null, typeof(DebugConsoleNative)),
