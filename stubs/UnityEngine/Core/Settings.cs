@@ -9,21 +9,31 @@ namespace UnityEngine.StandIn
     public static class Settings
     {
         /// <summary>Sets each field or property named on a component or object: an enum by name, a number, bool or
-        /// string, a Vector3 "x y z"; "null" leaves a reference empty; a component reference names a child of `at` by path,
-        /// or with a leading '/' another root's content (the camera whose audio a slider sets).</summary>
-        public static void Apply(object target, Transform at, string settings)
+        /// string, a vector "x,y,z" (or "x y z"); "null" leaves a reference empty; a GameObject or component reference
+        /// names a child of `at` by path, or with a leading '/' another root's content (the camera whose audio a slider
+        /// sets); "array.N.field" sets a field of the N-th entry of an array of inspector records (the array grows to
+        /// hold it).</summary>
+        public static void Apply(object owner, Transform at, string settings)
         {
-            Type t = target.GetType();
             foreach (var setting in settings.Split(';', StringSplitOptions.RemoveEmptyEntries))
             {
                 var kv = setting.Split('=');
-                var f = t.GetField(kv[0]);
-                var p = f == null ? t.GetProperty(kv[0]) : null;
+                var path = kv[0].Split('.');
+                object target = owner;
+                for (int i = 0; i + 2 < path.Length && target != null; i += 2) target = Entry(target, path[i], int.Parse(path[i + 1]));
+                if (target == null) continue;
+                Type t = target.GetType();
+                string name = path[path.Length - 1];
+                var f = t.GetField(name);
+                var p = f == null ? t.GetProperty(name) : null;
                 var type = f != null ? f.FieldType : p?.PropertyType;
                 if (type == null) continue;
+                Transform found = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)
+                    ? (kv[1].StartsWith("/") ? GameObject.Find(kv[1].Substring(1)).transform : at.Find(kv[1])) : null;
                 object v = kv[1] == "null" ? null : type.IsEnum ? Enum.Parse(type, kv[1])
-                    : typeof(Component).IsAssignableFrom(type) ? (kv[1].StartsWith("/") ? GameObject.Find(kv[1].Substring(1)).transform : at.Find(kv[1])).GetComponent(type)
                     : type == typeof(Vector3) ? Vector(kv[1])
+                    : type == typeof(GameObject) ? found.gameObject
+                    : typeof(Component).IsAssignableFrom(type) ? found.GetComponent(type)
                     : Convert.ChangeType(kv[1], type, CultureInfo.InvariantCulture);
                 if (f != null) f.SetValue(target, v); else p.SetValue(target, v);
             }
@@ -31,8 +41,25 @@ namespace UnityEngine.StandIn
 
         static Vector3 Vector(string s)
         {
-            var xyz = s.Split(' ').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+            var xyz = s.Split(',', ' ').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
             return new Vector3(xyz[0], xyz[1], xyz[2]);
+        }
+
+        /// <summary>The n-th record of the target's array field (made, and the array grown, as needed), or null.</summary>
+        static object Entry(object target, string field, int n)
+        {
+            var f = target.GetType().GetField(field);
+            if (f == null || !f.FieldType.IsArray) return null;
+            Type element = f.FieldType.GetElementType();
+            var array = (Array)f.GetValue(target);
+            if (array == null || array.Length <= n)
+            {
+                var grown = Array.CreateInstance(element, n + 1);
+                array?.CopyTo(grown, 0);
+                f.SetValue(target, array = grown);
+            }
+            if (array.GetValue(n) == null) array.SetValue(Activator.CreateInstance(element), n);
+            return array.GetValue(n);
         }
     }
 }
