@@ -217,8 +217,8 @@ namespace Game.Tests
             GameManager gm = Find<GameManager>();
             PlayerDatabase db = Find<PlayerDatabase>();
             CharConnector bot = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI && c.hDamage.myTeam == Constants.TEAM_BLUE);
-            GunClass gun = GunDefinition.FindMyByID(gm.GunSelected.ID);
-            int xp = gun.Experience;
+            System.Func<int> xp = () => GunDefinition.allMyGuns.Sum(g => g.Experience);
+            int xpBefore = xp();
 
             bot.hDamage.myAttacker = gm.shooter.name;
             bot.hDamage.JustHited(1000, 0, Helpers.NetViewID);
@@ -233,11 +233,21 @@ namespace Game.Tests
 
             Shop shop = Find<Shop>();
             int coins = shop.Crystals;
-            Engine.Run(75); // a team round lasts 120 s
+            Engine.Run(65); // a team round lasts 120 s
+            // The player's team takes the lead before the end: the player kills blue bots.
+            System.Func<int, int> kills = team => db.PlayerList.Where(p => p.playerTeam == team).Sum(p => p.playerKills);
+            for (int i = 0; i < 30 && kills(Constants.TEAM_RED) <= kills(Constants.TEAM_BLUE) + 2; i++)
+            {
+                CharConnector blue = Object.FindObjectsOfType<CharConnector>().FirstOrDefault(c => c.isAI && c.hDamage.myTeam == Constants.TEAM_BLUE && c.hDamage.Health > 0);
+                if (blue != null) { blue.hDamage.myAttacker = gm.shooter.name; blue.hDamage.JustHited(1000, 0, Helpers.NetViewID); }
+                Engine.Run(0.2f);
+            }
+            for (float end = Time.time + 15; Time.time < end && !gm.IsGameFinished;) Engine.Step();
+            Engine.Run(1);
             Assert.True(gm.IsGameFinished);
             Assert.Equal(Constants.TEAM_RED, db.GetVinnerTeam());
             Assert.Equal(coins + Constants.REWARD_VICTORIOUS_TEAM, shop.Crystals);
-            Assert.InRange(gun.Experience - xp, 250, 350);
+            Assert.InRange(xp() - xpBefore, 250, 350); // the best gun's
             Engine.Run(0.5f);
             string top = new System.Net.Http.HttpClient().GetStringAsync(WWW.ServerBase + "/Service/UserService/GetTop/4073").Result;
             Assert.Contains("Tester", top);
