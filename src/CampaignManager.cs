@@ -79,6 +79,8 @@ public class CampaignManager : MonoBehaviour {
 		GameObject questLogGO = gManager.Hud.transform.Find("pnlQuestLog").gameObject;
 		guiQuest = questLogGO.GetComponent<GuiQuestLogManager>();
 		
+		// Every kill objective listens on the one subscription made here.
+		gManager.OnSomethingDied += EnemyKilled;
 		Initialize();
 	}
 
@@ -878,6 +880,20 @@ public class CampaignManager : MonoBehaviour {
 	private void EnemyKilled(int id)
 	{
 		enemiesKilled++;
+
+		// Kills are tallied per gun across the whole level: the gun the player holds when the
+		// death is reported.
+		if(gManager.GunSelected != null)
+		{
+			int weaponID = gManager.GunSelected.ID;
+			if(allWeaponKills.ContainsKey(weaponID))
+			{
+				allWeaponKills[weaponID] += 1;
+			}else
+			{
+				allWeaponKills.Add(weaponID, 1);
+			}
+		}
 		
 		Debug.LogError(enemiesKilled);
 
@@ -936,9 +952,10 @@ public class CampaignManager : MonoBehaviour {
 					case CampaigneType.killSpecificInTime:
 					{
 						// For this type, PrefabTriggerPath holds a numeric ID that is compared
-						// with the ID of the kill. A value that is not numeric makes int.Parse
-						// throw.
-						if(id == int.Parse(currentCampaign.AllQuests[i].PrefabTriggerPath))
+						// with the ID of the kill. An empty one (the first level's, whose specific
+						// kills are its character items) matches no kill.
+						int specificID;
+						if(int.TryParse(currentCampaign.AllQuests[i].PrefabTriggerPath, out specificID) && id == specificID)
 						{
 							specificEnemiesKilled++;
 							Debug.LogError("Specific killed id: " + id + " count " + specificEnemiesKilled);
@@ -953,21 +970,11 @@ public class CampaignManager : MonoBehaviour {
 					
 					case CampaigneType.killMoreWithSpecificWeapon:
 					{
-						// Kills are tallied per ID across the whole level, whatever the ID of the
-						// objective.
-						if(allWeaponKills.ContainsKey(id))
-						{
-							allWeaponKills[id] += 1;
-						}else
-						{
-							allWeaponKills.Add(id, 1);
-						}
-
 						int specWep = int.Parse(currentCampaign.AllQuests[i].PrefabTriggerPath);
 
-						if(specWep == id)
+						if(allWeaponKills.ContainsKey(specWep))
 						{
-							if(currentCampaign.AllQuests[i].KillsOverTime <= allWeaponKills[id])
+							if(currentCampaign.AllQuests[i].KillsOverTime <= allWeaponKills[specWep])
 							{
 								CheckCollectableForObjective(currentCampaign.AllQuests[i]);
 							}
@@ -1296,7 +1303,6 @@ public class CampaignManager : MonoBehaviour {
 				}
 
 				StartTimerCoundown(unlockedObjective);
-				gManager.OnSomethingDied += EnemyKilled;
 
 				unlockedObjective.State = StateOFCampain.InProgress;
 
@@ -1310,7 +1316,6 @@ public class CampaignManager : MonoBehaviour {
 					StartCoroutine(SpawnEnemy());
 				}
 				StartTimerCoundown(unlockedObjective);
-				gManager.OnSomethingDied += EnemyKilled;
 
 				unlockedObjective.State = StateOFCampain.InProgress;
 				
@@ -1358,7 +1363,6 @@ public class CampaignManager : MonoBehaviour {
 			case CampaigneType.killSpecificInTime:
 			{
 				StartTimerCoundown(unlockedObjective);
-				gManager.OnSomethingDied += EnemyKilled;
 				
 				unlockedObjective.State = StateOFCampain.InProgress;
 
@@ -1366,9 +1370,13 @@ public class CampaignManager : MonoBehaviour {
 			}
 			case CampaigneType.killMoreWithSpecificWeapon:
 			{
-				
+				if(!SpawnStarted)
+				{
+					SpawnStarted = true;
+					StartCoroutine(SpawnEnemy());
+				}
+
 				StartTimerCoundown(unlockedObjective);
-				gManager.OnSomethingDied += EnemyKilled;
 
 				unlockedObjective.State = StateOFCampain.InProgress;
 				
@@ -1383,7 +1391,6 @@ public class CampaignManager : MonoBehaviour {
 				}
 
 				StartTimerCoundown(unlockedObjective);
-				gManager.OnSomethingDied += EnemyKilled;
 
 				unlockedObjective.State = StateOFCampain.InProgress;
 				

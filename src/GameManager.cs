@@ -799,11 +799,13 @@ public partial class GameManager : MonoBehaviour
 		}
 
 		// Campaign forces single-player mode here, and this must happen before the check below so
-		// that SetupSurvivalGame runs for campaign rounds.
+		// that SetupSurvivalGame runs for campaign rounds. As in survival, every one is for himself:
+		// the single-player hits and the bots' targets are handled in the deathmatch branches.
 		if (Constants.GAMEMODE == ModType.campaign)
 		{
 			SetCampaigneData();
 			Constants.IS_SINGLE_PLAYER = true;
+			Constants.DEATHMACH = true;
 		}
 
 		if (Constants.IS_SINGLE_PLAYER) SetupSurvivalGame();

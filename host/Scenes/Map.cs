@@ -10,9 +10,10 @@ namespace Host
         {
             // The HUD's radar (it deactivates itself in single player) stands where the HUD holds it, not on GameManager.
             new Root("DF2Canvas_Game/pnlHud/Radar", null, typeof(RadarUGUI)),
-            // Where players and bots appear (GameManager.GetSpawnPositions finds every SpawnPosition).
-            new Root("SpawnPos/red/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Red" },
-            new Root("SpawnPos/blue/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Blue" },
+            // Where players and bots appear (GameManager.GetSpawnPositions finds every SpawnPosition), ahead of the origin where a
+            // campaign level starts the player.
+            new Root("SpawnPos/red/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Red", Position = new Vector3(0, 0, 20) },
+            new Root("SpawnPos/blue/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Blue", Position = new Vector3(0, 0, 30) },
             // Single-player bots take their names from the scene's EnemyGenerator (HealthAndDamage.Initialize).
             new Root("EnemyGenerator", null, typeof(EnemyGenerator)),
             // GameManager finds its Shop on its own object (a picked-up gun goes through Shop.ActivatedGun), and the Shop finds the

@@ -29,9 +29,8 @@ namespace Game.Tests
             LoadScene(0);
             Find<DfManager>().OpenCampaignPanel();
             Engine.Step();
-            GameObject.Find("DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL" + button).GetComponent<BtnLevelCampaign>().ShowLevel();
-            Find<LevelCampaignControlGUI>().StartLevel();
-            Engine.Step();
+            Run("call BtnLevelCampaign.ShowLevel@DF2Canvas/pnlCampaign/ImageCampaign/pnlLevels/btnLVL" + button);
+            Run("call LevelCampaignControlGUI.StartLevel");
             Engine.Step();
         }
 
@@ -39,6 +38,14 @@ namespace Game.Tests
         {
             Helpers.GetShooter().transform.position = position;
             Engine.Run(0.5f);
+        }
+
+        /// <summary>The level's wave bot falls (a fight the player cannot have yet: the first level gives no gun).</summary>
+        static void WaveBotDies()
+        {
+            HealthAndDamage bot = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI && !c.name.StartsWith("telohranitelj")).hDamage;
+            bot.myAttacker = Helpers.GetShooter().name;
+            bot.JustHitedSinglePlayer(1000, 0);
         }
 
         static CampaignCollectable Item(string name) => Object.FindObjectsOfType<CampaignCollectable>().First(c => c.name == name);
@@ -53,6 +60,7 @@ namespace Game.Tests
             GameObject jump = GameObject.Find("DF2Canvas_Game/pnlHud/btnJump");
             Assert.False(jump.activeSelf);                                   // a guiChange item turned the jump button off
 
+            WaveBotDies();
             Item("telohranitelj").GetComponent<HealthAndDamage>().Health = 0;  // both bodyguards die
             Item("telohranitelj 2").GetComponent<HealthAndDamage>().Health = 0;
             WalkTo(new Vector3(12.28f, -39.01f, -24.44f));                 // the knife
@@ -96,6 +104,7 @@ namespace Game.Tests
         public void LevelFailsWhenTheBodyguardsAreNotKilledInTime()
         {
             PlayLevelFromLevelScreen(1);
+            WaveBotDies();
             Engine.Run(59);
             Assert.Equal(1, Engine.LoadedScene);
             Engine.Run(5);
@@ -117,6 +126,39 @@ namespace Game.Tests
             Assert.Equal(0, Engine.LoadedScene);
             Assert.True(Nodes[2].Unlocked);
             Assert.Equal(2, Helpers.DataCont.nodeIDCurrent);
+        }
+
+        /// <summary>Fires the gun in hand, a burst a second, until the objective is done; the deaths seen meanwhile.</summary>
+        static int FireUntilFinished(CampaignObjectives objective, int deaths)
+        {
+            Find<GameManager>().OnSomethingDied += id => deaths++;
+            for (int second = 0; second < 60 && objective.State != StateOFCampain.Finished; second++)
+            {
+                Run("call GameManager.Shoot");
+                Run("wait 1");
+            }
+            return deaths;
+        }
+
+        [Fact]
+        public void ThirdLevelIsWonByTenKillsWithTheRifleAndTenWithTheSniper()
+        {
+            Nodes[2].Unlocked = true;
+            PlayLevelFromLevelScreen(3);
+            Assert.Equal(3, Engine.LoadedScene);
+            Run("call GameManager.WeaponsFromHud");
+            Run("call GameManager.SelectUnlockWeapon 105");                  // the AK47
+            int deaths = FireUntilFinished(Nodes[2].AllQuests[0], 0);
+            Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[0].State);
+            Assert.InRange(deaths, 10, 11);                                   // each death counted once
+            Assert.Equal(StateOFCampain.InProgress, Nodes[2].AllQuests[1].State);
+
+            Run("call GameManager.WeaponsFromHud");
+            Run("call GameManager.SelectUnlockWeapon 81");                   // the sniper
+            FireUntilFinished(Nodes[2].AllQuests[1], 0);
+            Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[1].State);
+            Run("wait 4");
+            Assert.Equal(0, Engine.LoadedScene);                             // won: back to the menu
         }
 
         [Fact]

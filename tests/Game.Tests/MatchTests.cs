@@ -102,15 +102,13 @@ namespace Game.Tests
             Assert.True(gm.character.hDamage.Health < before);
         }
 
-        /// <summary>Stops every bot where it stands and puts one 5 m in front of the player's camera.</summary>
+        /// <summary>Stops a living bot and puts it 5 m in front of the player's camera; the other bots leave.</summary>
         static CharConnector BotInFront(GameManager gm)
         {
-            var bots = Object.FindObjectsOfType<CharConnector>().Where(c => c.isAI).ToList();
-            foreach (var b in bots)
-            {
-                ((MonoBehaviour)b.AnimCtrl).enabled = false;
-                b.GetComponent<NavMeshAgent>().enabled = false;
-            }
+            var bots = Object.FindObjectsOfType<CharConnector>().Where(c => c.isAI).OrderBy(c => c.hDamage.Health <= 0).ToList();
+            foreach (var b in bots.Skip(1)) b.gameObject.SetActive(false);
+            ((MonoBehaviour)bots[0].AnimCtrl).enabled = false;
+            bots[0].GetComponent<NavMeshAgent>().enabled = false;
             bots[0].transform.position = gm.shooter.transform.position + new Vector3(0, 0, 5);
             return bots[0];
         }
@@ -318,7 +316,7 @@ namespace Game.Tests
 
             gm.shooter.transform.position = new Vector3(40, 0, 40);
             Hazard<RespawnCollider>("OutOfMap", gm, "OnTriggerEnter");
-            Assert.Equal(Vector3.zero, gm.shooter.transform.position); // the map's spawn points
+            Assert.Contains(gm.shooter.transform.position, Object.FindObjectsOfType<SpawnPosition>().Select(s => s.transform.position)); // the map's spawn points
         }
 
         [Fact]
