@@ -3119,6 +3119,8 @@ public class GameLevelEditor : MonoBehaviour
                 string newData = Helpers.SerializeBinaryDataToString(levelEditorNewData);
                 PlayerPrefs.SetString("MyCustomLevels", newData);
                 RegenerateDataInSavedWorldDictionary(resultDictionary["Id"].ToString());
+                // The loaded map carries the id that its saved copy was given, so it can be voted for.
+                tmpLevelData.Add("WorldID", int.Parse(resultDictionary["Id"].ToString()));
                 LoadMap(tmpLevelData);
             }
         }

@@ -11,8 +11,10 @@ namespace Host
             // The editor camera the player flies (found by name) and the drag-look surface that turns it.
             new Root("Navigator", null, typeof(Camera)),
             new Root("LevelEditorCanvas_game/pnlHud/TouchPanel", null, typeof(ControlY), typeof(CameraControlLEvelEditor)),
-            // The ground the map is built on (scaled to the map size; placing rays stop on its "Teren" tag).
-            new Root("pivotplane", "Teren", typeof(BoxCollider)),
+            // The ground the map is built on: scaled to the map size about its corner pivot, it covers the sectors from the
+            // origin on (placing rays stop on its "Teren" tag).
+            new Root("pivotplane", null),
+            new Root("pivotplane/plane", "Teren", typeof(BoxCollider)) { Position = new Vector3(0.5f, 0, 0.5f) },
             // Panels the editor opens by toggling them, hidden until then.
             new Root("LevelEditorCanvas_game/pnlHud/pnlLevelGrid", null) { Active = false },
             new Root("LevelEditorCanvas_game/pnlLevels/pnlSearch", null) { Active = false },

@@ -14,14 +14,11 @@ namespace Game.Tests
     {
         const string Hud = "LevelEditorCanvas_game/";
 
-        /// <summary>The level editor on a placeholder object (its scene row is filled elsewhere).</summary>
+        /// <summary>The level editor, opened from the menu.</summary>
         static GameLevelEditor LevelEditor()
         {
-            Engine.BuildScene(() =>
-            {
-                GameObject.Find("Main Camera").AddComponent<CameraAudioMainMenuLE>();
-                GameObject.Find("LevelEditor").AddComponent<GameLevelEditor>();
-            });
+            LoadScene(0);
+            Run("call DfManager.LevelEditorFromMainMenu");
             Engine.Step();
             return Find<GameLevelEditor>();
         }
@@ -58,8 +55,8 @@ namespace Game.Tests
         {
             Helpers.DataCont = (DataContainer)Resources.Load("dataContainer");
             PlayerPrefs.SetString("playerName", "Ana");
-            LevelEditor();
-            GameObject.Find(Hud + "pnlMapSizeSelection/pnlMapSize/mapSizeContainer").transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+            LevelEditor().OpenMapSelectorPanel();
+            Run("click " + Hud + "pnlMapSizeSelection/pnlMapSize/mapSizeContainer/mapSizePrefab(Clone)");
             Run("click " + Hud + "pnlHud/btnSaveMap");
             Run("click " + Hud + "pnlTakeMapScreenshot/pnlScreenshot/btnCapture");
             Run("type " + Hud + "pnlTakeMapScreenshot/pnlPreview/pnlScreenshotPreview/tbxMapname Castle");
@@ -76,18 +73,14 @@ namespace Game.Tests
             Run("click " + Hud + "pnlLevels/pnlDownload/btnYes");
             Run("wait 0.5");
 
-            world = ListedWorld(editor, "Castle");
-            Assert.True(world.downloaded);
-            world.transform.Find("btnLoadWorld").GetComponent<Button>().onClick.Invoke();
             Assert.Equal(world.id, PlayerPrefs.GetInt("LoadedWorldID"));
             Run("click " + Hud + "pnlHud/btnVotes");
             Run("wait 0.5");
-            Assert.Equal("1", ListedWorld(editor, "Castle").votes);
+            world = ListedWorld(editor, "Castle");
+            Assert.Equal(("1", true), (world.votes, world.downloaded));
 
-            ListedWorld(editor, "Castle").transform.Find("btnLoadWorld").GetComponent<Button>().onClick.Invoke();
-            Run("click " + Hud + "pnlHud/btnVotes");
-            Run("wait 0.5");
-            Assert.Equal("1", ListedWorld(editor, "Castle").votes);
+            world.transform.Find("btnLoadWorld").GetComponent<Button>().onClick.Invoke();
+            Assert.False(GameObject.Find(Hud + "pnlHud").transform.Find("btnVotes").gameObject.activeSelf); // voted once: no second vote
         }
 
         [Fact]

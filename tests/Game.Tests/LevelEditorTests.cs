@@ -19,12 +19,6 @@ namespace Game.Tests
         {
             WWW.ServerBase = server.BaseUrl;
             PlayerPrefs.SetString("playerName", "Builder");
-            // The building's art is missing: it gets a mesh of 3000 triangles, which the sectors' budget counts.
-            GameObject house = Resources.Load<GameObject>("MapPainter/Kuce");
-            house.GetComponent<MeshRenderer>();
-            var mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.right, Vector3.up } };
-            mesh.triangles = Enumerable.Repeat(new[] { 0, 1, 2 }, 3000).SelectMany(t => t).ToArray();
-            house.GetComponent<MeshFilter>().sharedMesh = mesh;
         }
 
         void IDisposable.Dispose()
@@ -88,6 +82,12 @@ namespace Game.Tests
         {
             Press("pnlHud/btnSaveMap");
             Press("pnlTakeMapScreenshot/pnlScreenshot/btnCapture");
+            NameAndSave(name);
+        }
+
+        /// <summary>On the screenshot's preview: the map's name typed and saved.</summary>
+        static void NameAndSave(string name)
+        {
             Host.Commands.Type(Hud + "pnlTakeMapScreenshot/pnlPreview/pnlScreenshotPreview/tbxMapname", name);
             Press("pnlTakeMapScreenshot/pnlPreview/btnSaveMap");
             Engine.Run(0.5f);
@@ -101,6 +101,7 @@ namespace Game.Tests
             OpenEditorOnSmallMap();
             PickBuilding();
             Press("pnlHud/btnAttack");                                   // place it where the camera looks
+            Press("pnlHud/btnJump");                                     // stop placing
             Vector3 where = Placed.Single().transform.position;
             SaveAs("Village");
 
@@ -110,7 +111,7 @@ namespace Game.Tests
             Assert.Equal("S", map["mapSize"]);
             Assert.Equal(1, Convert.ToInt32(map["WorldID"]));            // the id the server gave it
 
-            OpenEditor();
+            OpenEditor().GetTopWorlds();                                 // the maps panel
             Press("pnlLevels/myMaps/Panel/MyMapsGrid/btnMyCustomMaps(Clone)");
             Assert.Equal(where, Placed.Single().transform.position);
             Assert.Equal(1, PlayerPrefs.GetInt("LoadedWorldID"));
@@ -150,20 +151,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GroundReachesTheFarCornerSector()
+        {
+            OpenEditorOnSmallMap();
+            Drag(0, 136);                                                // look far ahead, toward the map's far corner
+            PickBuilding();
+            Press("pnlHud/btnAttack");
+            Press("pnlHud/btnJump");
+            SaveAs("Corner");
+
+            PlaceableObjectHelper saved = SavedObjects(SavedMaps.Single()).Single();
+            Assert.Equal((2, 2), (saved.segX, saved.segY));
+        }
+
+        [Fact]
         public void SectorTakesObjectsUpToItsTriangleBudgetAndDeletingFreesIt()
         {
             OpenEditorOnSmallMap();
             PickBuilding();
-            Press("pnlHud/btnAttack", 3);                                // 3 x 3000 triangles in a 7000 sector
-            Assert.Equal(2, Placed.Length);
+            Press("pnlHud/btnAttack", 584);                              // boxes of 12 triangles in a 7000 sector
+            Assert.Equal(583, Placed.Length);
             Press("pnlHud/btnJump");
             Press("pnlHud/btnAttack");                                   // select the top one
             Press("pnlHud/pnlEditControls/btnDeleteObject");
             Engine.Step();
-            Assert.Single(Placed);
+            Assert.Equal(582, Placed.Length);
             PickBuilding();
-            Press("pnlHud/btnAttack");
-            Assert.Equal(2, Placed.Length);
+            Press("pnlHud/btnAttack", 2);
+            Assert.Equal(583, Placed.Length);
         }
 
         [Fact]
@@ -172,7 +187,7 @@ namespace Game.Tests
             OpenEditorOnSmallMap();
             SaveAs("");
             Assert.False(PlayerPrefs.HasKey("MyCustomLevels"));
-            SaveAs("Village");
+            NameAndSave("Village");
             OpenEditorOnSmallMap();
             SaveAs("Village");                                           // the name is taken: nothing saved or sent
             Assert.Equal(4, Engine.LoadedScene);
@@ -180,7 +195,7 @@ namespace Game.Tests
 
             var full = Enumerable.Range(0, 35).Select(i => new Dictionary<string, object> { { "mapName", "map" + i } }).ToList();
             PlayerPrefs.SetString("MyCustomLevels", Helpers.SerializeBinaryDataToString(full));
-            SaveAs("Town");
+            NameAndSave("Town");
             Assert.Equal(35, SavedMaps.Count);
             Assert.Equal(4, Engine.LoadedScene);
         }
@@ -191,6 +206,7 @@ namespace Game.Tests
             OpenEditorOnSmallMap();
             PickBuilding();
             Press("pnlHud/btnAttack");
+            Press("pnlHud/btnJump");
             SaveAs("Village");
             PlayerPrefs.DeleteAll();                                     // someone else, on another device
             PlayerPrefs.SetString("playerName", "Visitor");
@@ -215,16 +231,13 @@ namespace Game.Tests
             Assert.Equal(1, Convert.ToInt32(SavedMaps.Single()["WorldID"]));
             Assert.Single(Placed);
 
-            editor.GetTopWorlds();
-            Engine.Run(0.2f);
-            Assert.True(Find<LevelEditorLeaderboardHelper>().downloaded);
-            Press(row + "/btnLoadWorld");                                // load the downloaded copy
-            Press("pnlHud/btnVotes");
+            Press("pnlHud/btnVotes");                                    // right after the download
             Engine.Run(0.2f);
             Assert.Equal(new List<int> { 1 }, Helpers.DeserializeBinaryDataFromString<List<int>>(PlayerPrefs.GetString("MyVotedMaps")));
             editor.GetTopWorlds();
             Engine.Run(0.2f);
-            Assert.Equal("1", Find<LevelEditorLeaderboardHelper>().votes);
+            LevelEditorLeaderboardHelper listed = Find<LevelEditorLeaderboardHelper>();
+            Assert.Equal(("1", true), (listed.votes, listed.downloaded));
         }
 
         [Fact]

@@ -3,8 +3,9 @@
 // JSON file (its "m_Script" names the class) populated into CreateInstance; a TextAsset is any other file. Missing
 // art or prefabs load as blank placeholders of the asked type; placeholders.txt there says which type an untyped
 // load of a missing path gives (default GameObject; a component type: a prefab whose root holds that component) and,
-// in further columns, a missing prefab's tag and the component types that it does not hold (GetComponent on it gives
-// no blank one of those); an empty NAME.prefab file lists a prefab for LoadAll (a blank placeholder named NAME).
+// in further columns, a missing prefab's tag, the component types that it does not hold (GetComponent on it gives
+// no blank one of those) and those that it holds from the start, as its art would (a MeshFilter there holds a blank
+// unit box mesh); an empty NAME.prefab file lists a prefab for LoadAll (a blank placeholder named NAME).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -153,7 +154,8 @@ namespace UnityEngine
         }
 
         /// <summary>Column `column` of the longest placeholders.txt entry that the path starts with (1: the asset kind,
-        /// 2: a prefab's tag, 3: the component types that the prefab does not hold, which the code adds itself), or null.</summary>
+        /// 2: a prefab's tag, 3: the component types that the prefab does not hold, which the code adds itself, 4: the
+        /// component types that it holds from the start), or null.</summary>
         static string PlaceholderEntry(string path, int column)
         {
             if (placeholderTypes == null)
@@ -184,9 +186,12 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
                 var go = GameObject.CreatePlaceholder(name, null, true);
-                string tag = PlaceholderEntry(path, 2), absent = PlaceholderEntry(path, 3);
+                string tag = PlaceholderEntry(path, 2), absent = PlaceholderEntry(path, 3), held = PlaceholderEntry(path, 4);
                 if (!string.IsNullOrEmpty(tag)) go.tag = tag;
                 if (absent != null) go.absent = new HashSet<string>(absent.Split(','));
+                if (!string.IsNullOrEmpty(held))
+                    foreach (string part in held.Split(','))
+                        if (go.GetComponent(TypeByName("UnityEngine." + part) ?? TypeByName(part)) is MeshFilter filter) filter.sharedMesh = BlankBox();
                 if (type == typeof(GameObject) || type == typeof(Object)) return go;
                 return go.GetComponent(type);
             }
@@ -195,6 +200,15 @@ namespace UnityEngine
             var o = (Object)Activator.CreateInstance(type, true);
             o.name = name;
             return o;
+        }
+
+        /// <summary>The mesh of missing art: a unit box about the pivot (8 corners, 12 triangles).</summary>
+        static Mesh BlankBox()
+        {
+            var box = new Mesh { name = "Box" };
+            box.vertices = Enumerable.Range(0, 8).Select(i => new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)).ToArray();
+            box.triangles = new[] { 0, 2, 6, 0, 6, 4, 1, 5, 7, 1, 7, 3, 0, 4, 5, 0, 5, 1, 2, 3, 7, 2, 7, 6, 0, 1, 3, 0, 3, 2, 4, 6, 7, 4, 7, 5 };
+            return box;
         }
 
         public static Object Load(string path) { return Load(path, null); }
