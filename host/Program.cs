@@ -28,7 +28,8 @@ namespace Host
             WWW.ServerBase = "http://127.0.0.1:" + server.Port;
             try
             {
-                SceneTable.Install();
+                // `lightsaber`: the lightsaber game, a build of its own whose scene 0 is its menu.
+                SceneTable.Install(args.Contains("lightsaber"));
                 Engine.LoadSceneNow(0);
                 Engine.Step();
                 string line;

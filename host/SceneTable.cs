@@ -24,29 +24,45 @@ namespace Host
             public bool Active = true;
             /// <summary>Where the object stands in the world (a root, or a child of a placeholder).</summary>
             public Vector3 Position;
+            /// <summary>For an Animation among the scripts: the clips it holds, "name=seconds;..." (blank clips of that
+            /// length).</summary>
+            public string Clips = "";
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
         /// <summary>Scene names by build index: the menu, the maps of DataContainer.allMapsForGame (scene = map position
-        /// + 1), the level editor (Constants.EDITOR_LEVEL), the kart race and the lightsaber-mode menu.</summary>
-        public static readonly string[] Names = { "Menu", "China", "Western", "Subway", "LevelEditor", "CarsScene1", "LightsaberMenu" };
+        /// + 1), the level editor (Constants.EDITOR_LEVEL) and the kart race.</summary>
+        public static readonly string[] Names = { "Menu", "China", "Western", "Subway", "LevelEditor", "CarsScene1" };
+
+        /// <summary>The lightsaber game's own build: its menu is scene 0 and the maps follow, as its battle loads them.</summary>
+        public static readonly string[] LightsaberNames = { "LightsaberMenu", "China", "Western", "Subway" };
+
+        static bool lightsaberGame;
 
         /// <summary>The root objects and scripts of each scene, by build index (each row in host/Scenes/).</summary>
-        public static Dictionary<int, Root[]> Scenes => new Dictionary<int, Root[]>
-        {
-            { 0, Menu },
-            { 1, Map },
-            { 2, Map },
-            { 3, Map },
-            { 4, LevelEditor },
-            { 5, Cars },
-            { 6, LightsaberMenu },
-        };
+        public static Dictionary<int, Root[]> Scenes => lightsaberGame
+            ? new Dictionary<int, Root[]>
+            {
+                { 0, LightsaberMenu },
+                { 1, Map },
+                { 2, Map },
+                { 3, Map },
+            }
+            : new Dictionary<int, Root[]>
+            {
+                { 0, Menu },
+                { 1, Map },
+                { 2, Map },
+                { 3, Map },
+                { 4, LevelEditor },
+                { 5, Cars },
+            };
 
-        /// <summary>Makes Engine load scenes through this table.</summary>
-        public static void Install()
+        /// <summary>Makes Engine load scenes through this table: the game's, or the lightsaber game's.</summary>
+        public static void Install(bool lightsaber = false)
         {
-            Engine.SceneNames = Names;
+            lightsaberGame = lightsaber;
+            Engine.SceneNames = lightsaber ? LightsaberNames : Names;
             Engine.SceneLoaded = Create;
         }
 
@@ -87,6 +103,19 @@ namespace Host
                                 : typeof(Component).IsAssignableFrom(type) ? go.transform.Find(kv[1]).GetComponent(type)
                                 : Convert.ChangeType(kv[1], type, System.Globalization.CultureInfo.InvariantCulture);
                             if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+                        }
+                        if (c is Animation animation)
+                        {
+                            // Stopped first: the stand-in makes its states when first asked, and would count a first
+                            // clip added to a new Animation twice.
+                            animation.Stop();
+                            foreach (var clip in r.Clips.Split(';', StringSplitOptions.RemoveEmptyEntries))
+                            {
+                                var kv = clip.Split('=');
+                                var made = new AnimationClip { name = kv[0] };
+                                typeof(AnimationClip).GetProperty("length").SetValue(made, float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture));
+                                animation.AddClip(made, kv[0]);
+                            }
                         }
                     }
                     if (!r.Active) go.SetActive(false);

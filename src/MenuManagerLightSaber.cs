@@ -1677,6 +1677,8 @@ public class MenuManagerLightSaber : MonoBehaviour
             cm.PlayEffect("confirm_button");
             shop.Crystals -= Helpers.DataCont.allMapsForGame.MapsForGame[index].Price;
             Helpers.DataCont.allMapsForGame.MapsForGame[index].unlocked = true;
+            // Saved as the main menu saves the same unlock.
+            Helpers.DataCont.SaveMapDataToPlayerPrefs(Helpers.DataCont.allMapsForGame.MapsForGame[index].Name);
             lockPanel.SetActive(false);
             Notify(Helpers.DataCont.allMapsForGame.MapsForGame[index].mapName + " Unlocked!");
             CancelMapPurchase();

@@ -32,8 +32,8 @@ public class Shop : MonoBehaviour
     private int chips = 20;
 
     /// <summary>
-    /// True only when Awake ran in a main menu (scene 0 or the lightsaber-mode menu); it picks which
-    /// manager the setters refresh.
+    /// True only when Awake ran in scene 0, the main menu; it picks which manager the setters
+    /// refresh.
     /// </summary>
     private bool inMain = false;
     private AutorizationController autorizationCtrl;
@@ -175,8 +175,8 @@ public class Shop : MonoBehaviour
         else
             PlayerPrefs.SetInt("chips", chips);
 
-        // Scene index 0 and the lightsaber-mode menu are treated as the main menu throughout this class.
-        if (Application.loadedLevel == 0 || FindObjectOfType<MenuManagerLightSaber>() != null)
+        // Scene index 0 is treated as the main menu throughout this class.
+        if (Application.loadedLevel == 0)
         {
             inMain = true;
         }

@@ -1,4 +1,4 @@
-// Scene 6, the lightsaber-mode menu: the scripts src/ finds there.
+// Scene 0 of the lightsaber game, its menu: the scripts src/ finds there.
 using UnityEngine;
 
 namespace Host
@@ -7,6 +7,13 @@ namespace Host
     {
         static readonly Root[] LightsaberMenu =
         {
+            new Root("SplashCanvas/SplashScreen", null, typeof(SplashScreen)),
+            new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(PlayerDatabase), typeof(ServerControl)),
+            // The menu's 3D camera moves between the panels with the clips the menu names (blank, a second each).
+            new Root("menuNavigationCamera", null, typeof(Animation))
+            {
+                Clips = "MainToWeapons2=1;Weapons2ToMain=1;MainToSettings=1;SettingsToMain=1;MainToProfile=1;ProfileToMain=1;MainToMapSelection=1;MapSelectionToMain=1",
+            },
             new Root("WorldGUI/pnlWeaponSelection/pnlArmory/pnlWeapons/pnlweaponContainer", null, typeof(SetGunsModuleLightsaber)),
             new Root("MenuManager", null, typeof(AudioSource), typeof(CameraAudioMainMenu), typeof(AutorizationController), typeof(Shop), typeof(MenuManagerLightSaber)),
         };

@@ -1,4 +1,4 @@
-// The lightsaber-mode menu (scene 6), reached from the host's start: guns bought, boosted, upgraded and skinned with
+// The lightsaber game's menu (scene 0 of its own program): guns bought, boosted, upgraded and skinned with
 // crystals, maps unlocked, the battle started, the supply chest opened, and the player signed in; and the sword's hit
 // on another player in the battle.
 using System;
@@ -17,14 +17,22 @@ namespace Game.Tests
         const string Options = "WorldGUI/pnlSelectedWeapon/pnlWeaponStats/pnlAllProperties/pnlBottomBarOptions/";
         const string Account = "OverlayGUI/pnlAccountSettings/pnlMainBar/";
 
+        /// <summary>The lightsaber game started as its own program: its menu is scene 0.</summary>
         static void StartLightsaberMenu()
         {
+            Host.SceneTable.Install(true);
             LoadScene(0);
-            SceneManager.LoadScene(6);
             Engine.Run(1);
         }
 
         static void Click(string path) { Host.Commands.Click(path); Engine.Step(); }
+
+        /// <summary>A navigation button pressed and its camera move waited for.</summary>
+        static void Go(string button) { Click(button); Engine.Run(2); }
+
+        static void OpenArmory() => Go("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnArmory");
+
+        static void Back() => Go("OverlayGUI/pnlNavigationBar/pnlBackBar/btnBack");
 
         static GunClass SavedGun(string name)
         {
@@ -38,10 +46,9 @@ namespace Game.Tests
             StartLightsaberMenu();
             Transform list = GameObject.Find(Guns.TrimEnd('/')).transform;
             int entries = list.childCount;
-            Click("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnArmory");
-            Engine.Run(1);
+            OpenArmory();
             Assert.Equal(entries, list.childCount);
-            Click(Guns + "Luger Pistol");
+            Go(Guns + "Luger Pistol");
             Click(Options + "btnLevelUp");
             Assert.Equal(50 - 18, PlayerPrefs.GetInt("crystals"));
 
@@ -59,9 +66,11 @@ namespace Game.Tests
         {
             PlayerPrefs.SetInt("crystals", 10);
             StartLightsaberMenu();
-            Click(Guns + "Luger Pistol");
+            OpenArmory();
+            Go(Guns + "Luger Pistol");
             Click(Options + "btnLevelUp");
-            Click(Guns + "Glock");
+            Back();
+            Go(Guns + "Glock");
             Click(Options + "btnBoost48");
             Assert.Equal(10, PlayerPrefs.GetInt("crystals"));
             Assert.False(SavedGun("Luger Pistol").Unlocked);
@@ -73,8 +82,9 @@ namespace Game.Tests
         {
             PlayerPrefs.SetInt("crystals", 300);
             StartLightsaberMenu();
+            OpenArmory();
             GunClass saber = GameObject.Find(Guns + "Sith lightsaber").GetComponent<GunLightsaber>().myGunClass;
-            Click(Guns + "Sith lightsaber");
+            Go(Guns + "Sith lightsaber");
             Click(Options + "btnLevelUp");
             Assert.Equal(0, saber.GunLevel);
             Assert.Equal(300, PlayerPrefs.GetInt("crystals"));
@@ -82,7 +92,8 @@ namespace Game.Tests
             for (int level = 1; level <= 2; level++)
             {
                 saber.Experience = Helpers.DataCont.txpSteps[level];
-                Click(Guns + "Sith lightsaber");
+                Back();
+                Go(Guns + "Sith lightsaber");
                 Click(Options + "btnLevelUp");
             }
             int afterUpgrades = 300 - saber.gunLevels[1].cost - saber.gunLevels[2].cost;
@@ -99,17 +110,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UnlockedMapStartsTheBattleOnItsScene()
+        public void NamedPlayerUnlocksAMapThatIsSavedAndStartsTheBattleOnItsScene()
         {
             StartLightsaberMenu();
-            Transform maps = GameObject.Find("WorldGUI/pnlMapSelection/pnlNewMapSelection/Panel/pnlMapScroller/Container").transform;
+            Go("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnProfile");
+            Host.Commands.Type("WorldGUI/pnlProfile/pnlAllProperties/tbxCharacterName", "Ana");
+            Assert.Equal("Ana", PlayerPrefs.GetString("playerName"));
+            Back();
+            Go("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnBattle");      // the maps (a player without a name gets the profile)
+            const string subwayButton = "WorldGUI/pnlMapSelection/pnlNewMapSelection/Panel/pnlMapScroller/Container/Child0(Clone)#3";
             Map subway = Helpers.DataCont.allMapsForGame.MapsForGame[2];
-            maps.GetChild(3).Find("mapImage").parent.Find("pnlLocked/btnUnlock").GetComponent<Button>().onClick.Invoke();
+            Click(subwayButton + "/pnlLocked/btnUnlock");
             Click("WorldGUI/pnlMapSelection/pnlConfirmMapUnlock/pnlConfirm/pnlContent/btnYes");
             Assert.True(subway.Unlocked);
             Assert.Equal(50 - subway.Price, PlayerPrefs.GetInt("crystals"));
+            Assert.Contains("{\"MapName\":\"Subway\",\"MapID\":2,\"Unlocked\":true", PlayerPrefs.GetString("MapData"));
 
-            maps.GetChild(3).GetComponent<Button>().onClick.Invoke();
+            Click(subwayButton);
             Click("OverlayGUI/pnlNavigationBar/pnlBackAndBattle/btnBattle");
             Engine.Run(3);
             Assert.Equal(3, Application.loadedLevel);
@@ -142,6 +159,8 @@ namespace Game.Tests
             try
             {
                 StartLightsaberMenu();
+                Go("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnProfile");
+                Click("WorldGUI/pnlProfile/pnlAllProperties/btnAccountSettings");
                 Host.Commands.Type(Account + "pnlLogin/tbxEmail", "jedi@temple.example");
                 Host.Commands.Type(Account + "pnlLogin/tbxPassword", "force1");
                 Click(Account + "pnlLogin/btnSubmit");
@@ -154,6 +173,7 @@ namespace Game.Tests
                 Host.Commands.Type(Account + "pnlChangePassword/tbxRepeatPassword", "force2");
                 Click(Account + "pnlChangePassword/btnSubmit");
                 Engine.Run(1);
+                Click("OverlayGUI/pnlAccountSettings/pnlBackBar/btnBack");
 
                 Click(Account + "pnlLoginDetails/btnSubmit");
                 Assert.False(PlayerPrefs.HasKey("PlayerID"));
@@ -162,6 +182,8 @@ namespace Game.Tests
                 Engine.Run(1);
                 Assert.False(PlayerPrefs.HasKey("PlayerEmail"));
 
+                Click("OverlayGUI/pnlAccountSettings/pnlBackBar/btnBack");      // reopened, the panel asks to sign in again
+                Click("WorldGUI/pnlProfile/pnlAllProperties/btnAccountSettings");
                 Host.Commands.Type(Account + "pnlLogin/tbxPassword", "force2");
                 Click(Account + "pnlLogin/btnSubmit");
                 Engine.Run(1);
