@@ -25,29 +25,45 @@ namespace Host
             public bool Active = true;
             /// <summary>Where the object stands in the world (a root, or a child of a placeholder).</summary>
             public Vector3 Position;
+            /// <summary>For an Animation among the scripts: the clips it holds, "name=seconds;..." (blank clips of that
+            /// length).</summary>
+            public string Clips = "";
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
         /// <summary>Scene names by build index: the menu, the maps of DataContainer.allMapsForGame (scene = map position
-        /// + 1), the level editor (Constants.EDITOR_LEVEL), the kart race and the lightsaber-mode menu.</summary>
-        public static readonly string[] Names = { "Menu", "China", "Western", "Subway", "LevelEditor", "CarsScene1", "LightsaberMenu" };
+        /// + 1), the level editor (Constants.EDITOR_LEVEL) and the kart race.</summary>
+        public static readonly string[] Names = { "Menu", "China", "Western", "Subway", "LevelEditor", "CarsScene1" };
+
+        /// <summary>The lightsaber game's own build: its menu is scene 0 and the maps follow, as its battle loads them.</summary>
+        public static readonly string[] LightsaberNames = { "LightsaberMenu", "China", "Western", "Subway" };
+
+        static bool lightsaberGame;
 
         /// <summary>The root objects and scripts of each scene, by build index (each row in host/Scenes/).</summary>
-        public static Dictionary<int, Root[]> Scenes => new Dictionary<int, Root[]>
-        {
-            { 0, Menu },
-            { 1, Map },
-            { 2, Map },
-            { 3, Map },
-            { 4, LevelEditor },
-            { 5, Cars },
-            { 6, LightsaberMenu },
-        };
+        public static Dictionary<int, Root[]> Scenes => lightsaberGame
+            ? new Dictionary<int, Root[]>
+            {
+                { 0, LightsaberMenu },
+                { 1, Map },
+                { 2, Map },
+                { 3, Map },
+            }
+            : new Dictionary<int, Root[]>
+            {
+                { 0, Menu },
+                { 1, Map },
+                { 2, Map },
+                { 3, Map },
+                { 4, LevelEditor },
+                { 5, Cars },
+            };
 
-        /// <summary>Makes Engine load scenes through this table.</summary>
-        public static void Install()
+        /// <summary>Makes Engine load scenes through this table: the game's, or the lightsaber game's.</summary>
+        public static void Install(bool lightsaber = false)
         {
-            Engine.SceneNames = Names;
+            lightsaberGame = lightsaber;
+            Engine.SceneNames = lightsaber ? LightsaberNames : Names;
             Engine.SceneLoaded = Create;
         }
 
@@ -73,7 +89,19 @@ namespace Host
                     else go = GameObject.Find(r.Name);
                     if (r.Tag != null) go.tag = r.Tag;
                     if (r.Position != Vector3.zero) go.transform.position = r.Position;
-                    foreach (var t in r.Scripts) Settings.Apply(go.AddComponent(t), go.transform, r.Set);
+                    foreach (var t in r.Scripts)
+                    {
+                        var c = go.AddComponent(t);
+                        Settings.Apply(c, go.transform, r.Set);
+                        if (c is Animation animation)
+                            foreach (var clip in r.Clips.Split(';', StringSplitOptions.RemoveEmptyEntries))
+                            {
+                                var kv = clip.Split('=');
+                                var made = new AnimationClip { name = kv[0] };
+                                typeof(AnimationClip).GetProperty("length").SetValue(made, float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture));
+                                animation.AddClip(made, kv[0]);
+                            }
+                    }
                     if (!r.Active) go.SetActive(false);
                 }
             });

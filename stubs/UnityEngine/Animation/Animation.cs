@@ -126,18 +126,19 @@ namespace UnityEngine
 
         AnimationState Add(AnimationClip clip, string name)
         {
+            var all = States; // made from the clips held so far, before this one joins them
             int i = clipNames.IndexOf(name);
             var state = new AnimationState(this, name, clip);
             if (i >= 0)
             {
                 clips[i] = clip;
-                States[States.FindIndex(s => s.name == name)] = state;
+                all[all.FindIndex(s => s.name == name)] = state;
             }
             else
             {
                 clips.Add(clip);
                 clipNames.Add(name);
-                States.Add(state);
+                all.Add(state);
             }
             return state;
         }

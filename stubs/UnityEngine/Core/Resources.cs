@@ -5,8 +5,10 @@
 // load of a missing path gives (default GameObject; a component type: a prefab whose root holds that component) and,
 // in further columns, a missing prefab's tag and the component types that it does not hold (GetComponent on it gives
 // no blank one of those) and the parts that it holds ([PATH:]Type(field=value;...),...: components with their inspector
-// settings on its root or the child at PATH, or the settings of that object itself: GameObject(tag=...)); an empty NAME.prefab file lists a prefab for LoadAll (a blank placeholder named NAME).
-// Its rows that begin with "@" give the events of missing clips and animator states (StandIn.AnimationEvents).
+// settings on its root or the child at PATH, or the settings of that object itself: GameObject(tag=...); a MeshFilter
+// there holds a blank unit box mesh, as its art would); an empty NAME.prefab file lists a prefab for LoadAll (a blank
+// placeholder named NAME). Its rows that begin with "@" give the events of missing clips and animator states
+// (StandIn.AnimationEvents).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -205,6 +207,7 @@ namespace UnityEngine
                     object target = typeAndSettings[0] == "GameObject" ? holder
                         : holder.AddComponent(TypeByName(typeAndSettings[0]) ?? TypeByName("UnityEngine." + typeAndSettings[0]), true);
                     StandIn.Settings.Apply(target, holder.transform, typeAndSettings.Length > 1 ? typeAndSettings[1] : "");
+                    if (target is MeshFilter filter) filter.sharedMesh = BlankBox();
                 }
                 if (type == typeof(GameObject) || type == typeof(Object)) return go;
                 return go.GetComponent(type);
@@ -214,6 +217,15 @@ namespace UnityEngine
             var o = (Object)Activator.CreateInstance(type, true);
             o.name = name;
             return o;
+        }
+
+        /// <summary>The mesh of missing art: a unit box about the pivot (8 corners, 12 triangles).</summary>
+        static Mesh BlankBox()
+        {
+            var box = new Mesh { name = "Box" };
+            box.vertices = Enumerable.Range(0, 8).Select(i => new Vector3((i & 1) - 0.5f, ((i >> 1) & 1) - 0.5f, ((i >> 2) & 1) - 0.5f)).ToArray();
+            box.triangles = new[] { 0, 2, 6, 0, 6, 4, 1, 5, 7, 1, 7, 3, 0, 4, 5, 0, 5, 1, 2, 3, 7, 2, 7, 6, 0, 1, 3, 0, 3, 2, 4, 6, 7, 4, 7, 5 };
+            return box;
         }
 
         public static Object Load(string path) { return Load(path, null); }
