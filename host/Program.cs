@@ -25,7 +25,8 @@ namespace Host
             int port = int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out var p) ? p : 8765;
             var server = new GameServer.Server(port);
             server.Start();
-            WWW.ServerBase = "http://127.0.0.1:" + server.Port;
+            // The server stand-in answers the game's requests unless the setting GAME_SERVER_URL points them elsewhere.
+            if (Environment.GetEnvironmentVariable("GAME_SERVER_URL") == null) WWW.ServerBase = "http://127.0.0.1:" + server.Port;
             try
             {
                 // `lightsaber`: the lightsaber game, a build of its own whose scene 0 is its menu.

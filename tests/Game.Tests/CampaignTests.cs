@@ -128,12 +128,19 @@ namespace Game.Tests
             Assert.Equal(2, Helpers.DataCont.nodeIDCurrent);
         }
 
-        /// <summary>Fires the gun in hand, a burst a second, until the objective is done; the deaths seen meanwhile.</summary>
-        static int FireUntilFinished(CampaignObjectives objective, int deaths)
+        /// <summary>Holds the gun (buying ammo and taking it again when its ammo ran out and the game changed weapon) and
+        /// fires a burst a second until the objective is done; the deaths seen meanwhile.</summary>
+        static int FireUntilFinished(CampaignObjectives objective, int gun)
         {
+            int deaths = 0;
             Find<GameManager>().OnSomethingDied += id => deaths++;
             for (int second = 0; second < 60 && objective.State != StateOFCampain.Finished; second++)
             {
+                if (Find<GameManager>().GunSelected.ID != gun)
+                {
+                    Run("call Shop.FullAmmoForAllWeapons");
+                    Run("call GameManager.SelectUnlockWeapon " + gun);
+                }
                 Run("call GameManager.Shoot");
                 Run("wait 1");
             }
@@ -148,14 +155,14 @@ namespace Game.Tests
             Assert.Equal(3, Engine.LoadedScene);
             Run("call GameManager.WeaponsFromHud");
             Run("call GameManager.SelectUnlockWeapon 105");                  // the AK47
-            int deaths = FireUntilFinished(Nodes[2].AllQuests[0], 0);
+            int deaths = FireUntilFinished(Nodes[2].AllQuests[0], 105);
             Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[0].State);
             Assert.InRange(deaths, 10, 11);                                   // each death counted once
             Assert.Equal(StateOFCampain.InProgress, Nodes[2].AllQuests[1].State);
 
             Run("call GameManager.WeaponsFromHud");
             Run("call GameManager.SelectUnlockWeapon 81");                   // the sniper
-            FireUntilFinished(Nodes[2].AllQuests[1], 0);
+            FireUntilFinished(Nodes[2].AllQuests[1], 81);
             Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[1].State);
             Run("wait 4");
             Assert.Equal(0, Engine.LoadedScene);                             // won: back to the menu
