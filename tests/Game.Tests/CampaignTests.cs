@@ -203,6 +203,19 @@ namespace Game.Tests
             Engine.Run(1);
         }
 
+        /// <summary>A finger's drag on a dial: pressed at the screen's middle, moved sideways until the dial stands at the
+        /// angle (a pixel turns it half a degree; the player watches it turn), then lifted. `press` and `lift` are the
+        /// dial's handlers, as the event system calls them.</summary>
+        static void Drag(Transform dial, float toDegrees, string press, string lift)
+        {
+            float turn = ((dial.eulerAngles.z - toDegrees) % 360 + 540) % 360 - 180;
+            float x = 640 + 2 * turn;
+            string to = x.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",360";
+            Run("call " + press + " 640,360");
+            Run("call UnityEngine.StandIn.Touchscreen.MoveTo " + to);
+            Run("call " + lift + " " + to);
+        }
+
         [Fact]
         public void SafeOpenedByAQuestItemIsSolvedDialByDial()
         {
@@ -214,14 +227,11 @@ namespace Game.Tests
             Assert.True(Constants.PAUSED);
             Assert.False(close.activeSelf);
 
-            dial0.rotation = Quaternion.Euler(0, 0, 90);                      // not yet at the base's angle
-            controller.OnEndDrag(null);
+            Drag(dial0, 90, "SafeController.OnBeginDrag", "SafeController.OnEndDrag");   // not yet at the base's angle
             Assert.False(dial1.GetComponent<CanvasGroup>().interactable);
-            dial0.rotation = Quaternion.identity;
-            controller.OnEndDrag(null);
+            Drag(dial0, 0, "SafeController.OnBeginDrag", "SafeController.OnEndDrag");
             Assert.True(dial1.GetComponent<CanvasGroup>().interactable);    // the next dial unlocks
-            dial1.rotation = Quaternion.identity;
-            controller.OnEndDrag(null);
+            Drag(dial1, 0, "SafeController.OnBeginDrag", "SafeController.OnEndDrag");
 
             Assert.True(close.activeSelf);
             Assert.Equal(StateOFCampain.Finished, safe.State);
@@ -234,20 +244,19 @@ namespace Game.Tests
         {
             var multiSafe = new Collectable { Name = "pizza safe", MyCondition = CollectableCondition.Talk, QuestType = QuestLogType.multiSafe, Info = "Turn the rings" };
             PlayLevelWithQuestItem(multiSafe);
-            var rings = Object.FindObjectsOfType<SafePartHelper>();
+            const string rings = QuestLog + "/pnlMultiSafe/pnlRings/";
+            Transform ring0 = GameObject.Find(rings + "ring0").transform, ring1 = GameObject.Find(rings + "ring1").transform;
             GameObject close = GameObject.Find(QuestLog + "/btnClose");
             Assert.False(close.activeSelf);
 
-            rings[0].transform.rotation = Quaternion.identity;
-            rings[1].transform.rotation = Quaternion.Euler(0, 0, 30);
-            rings[0].OnEndDrag(null);
+            Drag(ring0, 0, "SafePartHelper.OnDrag@" + rings + "ring0", "SafePartHelper.OnEndDrag@" + rings + "ring0");
+            Drag(ring1, 30, "SafePartHelper.OnDrag@" + rings + "ring1", "SafePartHelper.OnEndDrag@" + rings + "ring1");
             Assert.False(close.activeSelf);
-            rings[1].transform.rotation = Quaternion.Euler(0, 0, 2);          // within the two-step window
-            rings[1].OnEndDrag(null);
+            Drag(ring1, 2, "SafePartHelper.OnDrag@" + rings + "ring1", "SafePartHelper.OnEndDrag@" + rings + "ring1"); // within the two-step window
 
             Assert.True(close.activeSelf);
             Assert.Equal(StateOFCampain.Finished, multiSafe.State);
-            Assert.False(rings[0].gameObject.activeSelf);
+            Assert.False(ring0.gameObject.activeSelf);
             Engine.Run(2.5f);
             Assert.True(GameObject.Find(QuestLog + "/pnlMultiSafe/ringCircleSlider").GetComponent<UnityEngine.UI.Slider>().value > 0.9f);
         }

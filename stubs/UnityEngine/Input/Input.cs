@@ -54,5 +54,8 @@ namespace UnityEngine.StandIn
     {
         public static Vector2 Position;
         public static bool Down;
+
+        /// <summary>The finger moves to the point (a drag in progress, which the game reads from Input).</summary>
+        public static void MoveTo(Vector2 point) { Position = point; }
     }
 }
