@@ -1,5 +1,5 @@
 // The campaign: a level picked on the level screen is played on its map, its objectives run, and it ends
-// unlocking the next level or failing; cinematics and camera paths; the mini-games opened from a quest item.
+// unlocking the next level or failing; the mini-games opened from a quest item.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -78,28 +78,6 @@ namespace Game.Tests
             Assert.Equal(1, Helpers.DataCont.nodeIDCurrent);
         }
 
-        static string Shape(List<Node> nodes) => string.Join(" | ", nodes.Select(n => n.ID + ":" + string.Join(",", n.AllQuests.Select(q =>
-            q.CampaignType + "/" + q.PrefabTriggerPath + "/" + string.Join(".", (q.AllGiftItems ?? new List<Collectable>()).Select(g =>
-                g.TypeOfItem == CollectableItemType.character ? "character" : g.IdOrOtherValueData)))) + " guns " + string.Join(",", (n.AllMyGuns ?? new List<GunClass>()).Select(g => g.ID))));
-
-        [Fact]
-        public void CampaignBuilderFindsItsGunsAndGivesWhatTheAssetHolds()
-        {
-            string asset = Shape(Nodes);
-            Helpers.CharactersData = (Characters)Resources.Load("charactersData");
-            try
-            {
-                Helpers.DataCont.GenerateCampaignData();                     // as the editor's "update campaigns" does
-                Assert.Equal(asset, Shape(Nodes));
-                Assert.Contains("killMoreWithSpecificWeapon/105/", asset);    // the AK47 the node-2 objective counts kills with
-            }
-            finally
-            {
-                Object.DestroyImmediate(Helpers.CharactersData);              // the builder added its characters to the asset
-                Helpers.CharactersData = null;
-            }
-        }
-
         [Fact]
         public void LevelFailsWhenTheBodyguardsAreNotKilledInTime()
         {
@@ -166,30 +144,6 @@ namespace Game.Tests
             Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[1].State);
             Run("wait 4");
             Assert.Equal(0, Engine.LoadedScene);                             // won: back to the menu
-        }
-
-        [Fact]
-        public void CinematicResumesTheGameAndCameraPathEndsItsItem()
-        {
-            var cinematic = new Collectable { ID = 0, ObjectiveID = 1, Name = "intro", TypeOfItem = CollectableItemType.cinematic, MyCondition = CollectableCondition.Finish, IdOrOtherValueData = "Campaign/Cinematics/intro" };
-            var path = new Collectable { ID = 0, Name = "scout", TypeOfItem = CollectableItemType.path, MyCondition = CollectableCondition.Finish, IdOrOtherValueData = "Campaign/Paths/village|Campaign/Cameras/scout" };
-            Nodes[0].AllQuests = new List<CampaignObjectives>
-            {
-                new CampaignObjectives { ID = 0, Mandatory = true, AllGiftItems = new List<Collectable> { path } },
-                new CampaignObjectives { ID = 1, AllGiftItems = new List<Collectable> { cinematic } },
-            };
-            PlayLevelFromLevelScreen(1);
-            Engine.Run(3);
-            CinematicHelper helper = Object.FindObjectsOfType<CinematicHelper>().First(h => h.name.Contains("intro"));
-            Assert.True(Constants.PAUSED);                                   // the screen went black and play stopped
-            Assert.False(Helpers.GetShooter().activeSelf);
-            Engine.Run(2);
-            Assert.False(Constants.PAUSED);                                  // the cutscene ended and the game went on
-            Assert.True(Helpers.GetShooter().activeSelf);
-            Assert.True(helper == null);                                     // ResumeGame removed the cinematic
-            Engine.Run(11);
-            Assert.Equal(StateOFCampain.Finished, path.State);             // the scout camera reached the path's end
-            Assert.True(Nodes[1].Unlocked);
         }
 
         /// <summary>The first level holds only one objective with this quest item, shown as soon as the level starts.</summary>

@@ -238,6 +238,8 @@ namespace Game.Tests
             Engine.Run(0.2f);
             LevelEditorLeaderboardHelper listed = Find<LevelEditorLeaderboardHelper>();
             Assert.Equal(("1", true), (listed.votes, listed.downloaded));
+            Press(row + "/btnLoadWorld");
+            Assert.False(GameObject.Find(Hud + "pnlHud").transform.Find("btnVotes").gameObject.activeSelf); // voted once: no second vote
         }
 
         [Fact]

@@ -161,30 +161,30 @@ namespace Game.Tests
                 StartLightsaberMenu();
                 Go("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnProfile");
                 Click("WorldGUI/pnlProfile/pnlAllProperties/btnAccountSettings");
-                Host.Commands.Type(Account + "pnlLogin/tbxEmail", "jedi@temple.example");
-                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "force1");
+                Host.Commands.Type(Account + "pnlLogin/tbxEmail", "ana@mail.example");
+                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "secret1");
                 Click(Account + "pnlLogin/btnSubmit");
                 Engine.Run(1);
                 Assert.True(PlayerPrefs.HasKey("PlayerID"));
 
                 Click(Account + "pnlLoginDetails/btnChangePassword");
-                Host.Commands.Type(Account + "pnlChangePassword/tbxOldPassword", "force1");
-                Host.Commands.Type(Account + "pnlChangePassword/tbxNewPassword", "force2");
-                Host.Commands.Type(Account + "pnlChangePassword/tbxRepeatPassword", "force2");
+                Host.Commands.Type(Account + "pnlChangePassword/tbxOldPassword", "secret1");
+                Host.Commands.Type(Account + "pnlChangePassword/tbxNewPassword", "secret2");
+                Host.Commands.Type(Account + "pnlChangePassword/tbxRepeatPassword", "secret2");
                 Click(Account + "pnlChangePassword/btnSubmit");
                 Engine.Run(1);
                 Click("OverlayGUI/pnlAccountSettings/pnlBackBar/btnBack");
 
                 Click(Account + "pnlLoginDetails/btnSubmit");
                 Assert.False(PlayerPrefs.HasKey("PlayerID"));
-                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "force1");
+                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "secret1");
                 Click(Account + "pnlLogin/btnSubmit");
                 Engine.Run(1);
                 Assert.False(PlayerPrefs.HasKey("PlayerEmail"));
 
                 Click("OverlayGUI/pnlAccountSettings/pnlBackBar/btnBack");      // reopened, the panel asks to sign in again
                 Click("WorldGUI/pnlProfile/pnlAllProperties/btnAccountSettings");
-                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "force2");
+                Host.Commands.Type(Account + "pnlLogin/tbxPassword", "secret2");
                 Click(Account + "pnlLogin/btnSubmit");
                 Engine.Run(1);
                 Assert.True(PlayerPrefs.HasKey("PlayerID"));
@@ -197,7 +197,7 @@ namespace Game.Tests
         {
             // The battle on the first map: a hosted match, where another player is a bot that joins 10-20 s in.
             StartLightsaberMenu();
-            PlayerPrefs.SetString("playerName", "Vader");
+            PlayerPrefs.SetString("playerName", "Ana");
             GameObject.Find("WorldGUI/pnlMapSelection/pnlNewMapSelection/Panel/pnlMapScroller/Container").transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
             Click("OverlayGUI/pnlNavigationBar/pnlBackAndBattle/btnBattle");
             for (float end = Time.time + 25; Time.time < end && !UnityEngine.Object.FindObjectsOfType<CharConnector>().Any(c => c.isAI);) Engine.Step();
@@ -224,7 +224,7 @@ namespace Game.Tests
             blade.transform.position = victim.transform.position;
             Engine.Step();
             Assert.Equal(before - saber.Damage, health.Health);
-            Assert.Equal("Vader", health.myAttacker);
+            Assert.Equal("Ana", health.myAttacker);
         }
     }
 }

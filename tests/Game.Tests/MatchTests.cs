@@ -250,7 +250,7 @@ namespace Game.Tests
             Assert.InRange(xp() - xpBefore, 250, 350); // the best gun's
             Engine.Run(0.5f);
             string top = new System.Net.Http.HttpClient().GetStringAsync(WWW.ServerBase + "/Service/UserService/GetTop/4073").Result;
-            Assert.Contains("Tester", top);
+            Assert.Contains("\"Nick\":\"Tester\",\"Email\":\"\",\"Score\":" + Achivements.singleton.AchivementPoints + "}", top); // the player's achievement points
         }
 
         [Fact]

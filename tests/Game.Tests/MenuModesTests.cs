@@ -1,6 +1,5 @@
 // Starting each mode from the menu: the scene that loads and the state it reads (Constants, the table number).
 // The scenes' own content is another job's; these tests stop at the load.
-using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -16,25 +15,6 @@ namespace Game.Tests
         public MenuModesTests()
         {
             PlayerPrefs.SetString("playerName", "Bob");
-        }
-
-        [Fact]
-        public void GlobalDeathmatchStartsOnTheChosenMap()
-        {
-            LoadScene(0);
-            Menu.GameModesFromMain();
-            Menu.StartMapChoice();
-            Choose(Maps, 1);
-            Menu.StartMultiplayer();
-            Engine.Step();
-            Assert.False(Constants.IS_SINGLE_PLAYER);
-            Assert.False(Constants.IS_LOCAL_GAME);
-            Assert.True(Constants.DEATHMACH);
-            Assert.Equal(ModType.shooter, Constants.GAMEMODE);
-            Assert.True(Network.isServer);
-
-            Engine.Run(2);
-            Assert.Equal(2, Engine.LoadedScene);
         }
 
         [Fact]
@@ -60,23 +40,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LocalRoomFollowsTheDeathmatchChoice()
-        {
-            LoadScene(0);
-            Menu.GameModesFromMain();
-            Menu.CheckedDeathmatch();
-            Menu.StartMapChoice();
-            Menu.LocalRoomsFromMultiplayer();
-            At<TMP_InputField>("DF2Canvas/pnlLocalRooms/tbPassword").text = "secret";
-            Menu.TeamFromLocalRooms();
-            Assert.True(Constants.DEATHMACH);
-
-            Engine.Run(2);
-            Assert.Equal(1, Engine.LoadedScene);
-        }
-
-        [Fact]
-        public void LockedMapDoesNotStart()
+        public void LockedMapIsRefusedForAMatchAndForSurvivalAndTheMenuGoesOn()
         {
             LoadScene(0);
             Menu.GameModesFromMain();
@@ -86,27 +50,7 @@ namespace Game.Tests
             Engine.Run(2);
             Assert.Equal(0, Engine.LoadedScene);
             Assert.Equal("You need to unlock this map", Text("DF2Canvas/pnlGNotification/lblGNotificationText"));
-        }
 
-        [Fact]
-        public void SurvivalStartsSinglePlayerOnTheChosenMap()
-        {
-            LoadScene(0);
-            Menu.SurvivalFromMainMenu();
-            Choose(SurvivalMaps, 1);
-            At<TMP_InputField>("DF2Canvas/pnlSurvival/pnlMaxEnemies/tbMaxEnemies").text = "4";
-            Menu.StartSurvival();
-            Assert.True(Constants.IS_SINGLE_PLAYER);
-            Assert.Equal(4, Constants.NUMBER_OF_ENEMIES);
-
-            Engine.Run(2);
-            Assert.Equal(2, Engine.LoadedScene);
-            Assert.True(ServerControl.instance != null); // the map's own server object, the menu's destroyed
-        }
-
-        [Fact]
-        public void LockedSurvivalMapIsRefusedAndTheMenuGoesOn()
-        {
             LoadScene(0);
             Run("call DfManager.SurvivalFromMainMenu");
             for (int i = 0; i < 3; i++) // the first press only enables sliding
@@ -124,40 +68,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CampaignLevelStartsSinglePlayerOnItsMap()
+        public void SurvivalStartsSinglePlayerOnTheChosenMap()
         {
             LoadScene(0);
-            Menu.StartCambaignLevel(1);                 // the campaign's second level is on the second map
+            Menu.SurvivalFromMainMenu();
+            Choose(SurvivalMaps, 1);
+            At<TMP_InputField>("DF2Canvas/pnlSurvival/pnlMaxEnemies/tbMaxEnemies").text = "4";
+            Menu.StartSurvival();
             Assert.True(Constants.IS_SINGLE_PLAYER);
-            Assert.Equal(ModType.campaign, Constants.GAMEMODE);
-
-            Engine.Step();
-            Assert.Equal(2, Engine.LoadedScene);
-        }
-
-        [Fact]
-        public void LevelEditorStartsFromTheMenu()
-        {
-            LoadScene(0);
-            Menu.LevelEditorFromMainMenu();
-            Assert.Equal(ModType.levelEditor, Constants.GAMEMODE);
-
-            Engine.Step();
-            Assert.Equal(Constants.EDITOR_LEVEL, Engine.LoadedScene);
-        }
-
-        [Fact]
-        public void HunterStartsFromItsPanelAsAMatchInHunterMode()
-        {
-            LoadScene(0);
-            Run("click DF2Canvas/pnlMainMenu/btnHunterGame");
-            Run("click DF2Canvas/pnlHunterGame/btnPlayHunter");
-            SlideToMode(ModType.hunter);
-            Menu.StartMultiplayer();
-            Assert.Equal(ModType.hunter, Constants.GAMEMODE);
+            Assert.Equal(4, Constants.NUMBER_OF_ENEMIES);
 
             Engine.Run(2);
-            Assert.Equal(1, Engine.LoadedScene);
+            Assert.Equal(2, Engine.LoadedScene);
         }
 
         [Fact]

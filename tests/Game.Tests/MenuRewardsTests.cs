@@ -174,6 +174,7 @@ namespace Game.Tests
             var rows = Obj("DF2Canvas/pnlLeaderboard/scrlPnlLeaderboardContainer/scrlPnlLeaderboardContainer/scrlPnlLeaderboard")
                 .GetComponentsInChildren<TMPro.TextMeshProUGUI>().Where(t => t.text.Contains(" - ")).ToList();
             Assert.Equal(new[] { "1 - Ann", "2 - Me" }, rows.Select(r => r.text));
+            Assert.Equal("90", rows[0].transform.Find("score").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.Equal(Color.yellow, rows[1].color);
             Assert.NotEqual(Color.yellow, rows[0].color);
         }

@@ -165,6 +165,7 @@ namespace Game.Tests
             LoadScene(0);
             Assert.True(GunDefinition.FindMyByID(10).Unlocked);
             Assert.Equal(1, GunDefinition.FindMyByID(10).GunLevel);
+            Assert.Equal(gun.gunLevels[1].damage, GunDefinition.FindMyByID(10).Damage); // the level's stats read back
         }
 
         [Fact]

@@ -1,13 +1,12 @@
 // The kill cam of a match records the players' poses (the last 300 frames) and replays them. Nothing in the code
-// starts it (nor the survival waves), so the test starts it as a caller would; the match scene's parts are made by
-// the test (MatchParts).
+// starts it, so the test starts it as a caller would; the match scene's parts are made by the test (MatchParts).
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class SurvivalAndKillCamTests : GameTest
+    public class KillCamTests : GameTest
     {
         [Fact]
         public void KillCamReplaysTheLastThreeHundredRecordedFrames()
