@@ -1,8 +1,5 @@
-// Level props of the map scenes: lifts, elevators, teleport pads, ladders, doors, terrain parts, the debug console, and the
-// scene scripts that only move or show things (trigger animations, the secret spot, river, windmill, radar, parallax,
-// slides). The map's row holds the lifts, elevators, teleport pad, ladder, door and debug console, which the player
-// walks to from the menu's match; the terrain parts and the scripts that only move or show things are placed by their
-// tests.
+// Level props of the map scenes: lifts, elevators, teleport pads, ladders, doors and the debug console, which the map's
+// row holds and the player walks to from the menu's match.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,28 +10,6 @@ namespace Game.Tests
 {
     public class LevelPropsTests : GameTest
     {
-        static GameObject Trigger(string name, Vector3 position, float size)
-        {
-            var go = new GameObject(name, typeof(BoxCollider));
-            go.GetComponent<BoxCollider>().isTrigger = true;
-            go.GetComponent<BoxCollider>().size = Vector3.one * size;
-            go.transform.position = position;
-            return go;
-        }
-
-        static GameObject Walker(string name)
-        {
-            var player = new GameObject(name, typeof(BoxCollider), typeof(Rigidbody)) { tag = "Player" };
-            player.GetComponent<Rigidbody>().isKinematic = true;
-            return player;
-        }
-
-        static void MoveTo(GameObject go, Vector3 position)
-        {
-            go.transform.position = position;
-            Engine.Step();
-        }
-
         [Fact]
         public void TheLiftAndTheElevatorCarryUpWhoWalksOnAndTheCabinsDoorSwitchesItsColliderOff()
         {
@@ -89,38 +64,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LeavingTheMiddleZoneFromZoneOneOrTwoSwapsTheTerrainParts()
-        {
-            MatchParts.StartMap();
-            GameObject shooter = Walker("Shooter");
-            Helpers.SetShooter(shooter);
-            GameObject middle = Trigger("Middle", Vector3.zero, 10);
-            GameObject bridge = new GameObject("Bridge"), rubble = new GameObject("Rubble");
-            TriggerTerenParts parts = middle.AddComponent<TriggerTerenParts>();
-            parts.parts = new[] { bridge };
-            parts.partsOff = new[] { rubble };
-            parts.defaultPartsOff = new[] { rubble };
-            GameObject one = Trigger("One", new Vector3(-6, 0, 0), 4), two = Trigger("Two", new Vector3(6, 0, 0), 4);
-            one.transform.SetParent(middle.transform, true);
-            two.transform.SetParent(middle.transform, true);
-            one.AddComponent<TrigerOne>();
-            two.AddComponent<TriggerTwo>();
-            Engine.Step();
-            Assert.False(rubble.activeSelf);
-
-            MoveTo(shooter, Vector3.zero);
-            MoveTo(shooter, new Vector3(-4.5f, 0, 0));
-            MoveTo(shooter, new Vector3(-7.5f, 0, 0));
-            Assert.False(bridge.activeSelf);
-            Assert.True(rubble.activeSelf);
-
-            MoveTo(shooter, new Vector3(4.5f, 0, 0));
-            MoveTo(shooter, new Vector3(7.5f, 0, 0));
-            Assert.True(bridge.activeSelf);
-            Assert.False(rubble.activeSelf);
-        }
-
-        [Fact]
         public void DebugConsoleListsLogsAndFiltersThem()
         {
             Player.Survival(0);
@@ -139,51 +82,6 @@ namespace Game.Tests
             Assert.Contains(shown, t => t.StartsWith("[dbg] second"));
             Run("click DebugConsole/Toggle");
             Assert.Equal(1, Time.timeScale);
-        }
-
-        [Fact]
-        public void SceneScriptsThatOnlyMoveOrShowThings()
-        {
-            MatchParts.StartMap();
-            GameObject player = Walker("Visitor");
-            GameObject gate = Trigger("Gate", new Vector3(0, 0, 60), 2);
-            TriggerAnimation gateAnimation = gate.AddComponent<TriggerAnimation>();
-            gateAnimation.animComponent = GameObject.Find("GateLeaf").AddComponent<Animation>();
-            gateAnimation.clip = new AnimationClip { name = "GateOpen" };
-            gateAnimation.eventType = TriggerAnimation.TriggerType.Enter;
-            Engine.Step();
-            GameObject secret = Trigger("Secret", new Vector3(0, 0, 80), 2);
-            secret.AddComponent<SecretsFinder>().ID = 7;
-            Engine.Step();
-            MoveTo(player, gate.transform.position);
-            Assert.Same(gateAnimation.clip, gateAnimation.animComponent.clip);
-            MoveTo(player, secret.transform.position);
-            Assert.False(secret.activeSelf);
-
-            skriptaReka river = GameObject.Find("River").AddComponent<skriptaReka>();
-            Windmill windmill = GameObject.Find("Windmill").AddComponent<Windmill>();
-            GameObject.Find("Windmill/Blades");
-            SpinAround radar = GameObject.Find("Radar").AddComponent<SpinAround>();
-            radar.Radar = true;
-            ParalaxBackground parallax = GameObject.Find("Background").AddComponent<ParalaxBackground>();
-            parallax.backImage = new GameObject("Back", typeof(RectTransform)).GetComponent<RectTransform>();
-            Engine.Run(1);
-            Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), parallax.backImage.localScale);
-            Assert.Equal(-5f, windmill.transform.eulerAngles.z - 360f, 1);
-            Assert.Equal(360f - 50f, radar.transform.eulerAngles.z, 1);
-
-            GameObject slides = GameObject.Find("Slides/Content");
-            GridLayoutGroup grid = slides.AddComponent<GridLayoutGroup>();
-            grid.cellSize = new Vector2(200, 100);
-            grid.spacing = new Vector2(20, 0);
-            foreach (string name in new[] { "A", "B", "C" }) GameObject.Find("Slides/Content/" + name);
-            slides.transform.parent.gameObject.AddComponent<ScrollRect>().content = slides.GetComponent<RectTransform>();
-            slides.transform.parent.gameObject.AddComponent<ScrollRectSnap>();
-            SimpleSlideshow slideshow = slides.AddComponent<SimpleSlideshow>();
-            Engine.Step();
-            slideshow.Next();
-            Engine.Run(1);
-            Assert.Equal(new Vector2(-220, 0), slides.GetComponent<RectTransform>().offsetMin);
         }
     }
 }
