@@ -44,16 +44,9 @@ public class CharacterMotorCS : MonoBehaviour
     [System.NonSerialized]
     public bool grounded = true;
 
-    public float pushUpSpeed = 6f;
-
     [System.Serializable]
     public class CharacterMotorMovement
     {
-        public float maxForwardSpeed = 10f;
-        public float maxSidewaysSpeed = 10f;
-        public float maxBackwardsSpeed = 10f;
-        public float maxGroundAcceleration = 30f;
-        public float maxAirAcceleration = 20f;
         /// <summary>
         /// Ladders set gravity and maxFallSpeed to 0 while the player is inside and back to 20 on
         /// exit.
@@ -74,28 +67,22 @@ public class CharacterMotorCS : MonoBehaviour
         /// DontJump zones switch jumping off for the local shooter.
         /// </summary>
         public bool enabled = true;
-        public float baseHeight = 1f;
-
-        [System.NonSerialized]
-        public bool jumping = false;
-        [System.NonSerialized]
-        public float lastButtonDownTime = -100f;
     }
 
     public CharacterMotorJumping jumping = new CharacterMotorJumping();
 
-    /// <summary>
-    /// Mass that AddImpact divides the force by, and how fast an impact fades.
-    /// </summary>
-    public float impactMass = 3f;
-    public float impactDamping = 5f;
+    private const float speed = 10f;
+    private const float groundAcceleration = 30f;
+    private const float airAcceleration = 20f;
+    private const float jumpHeight = 1f;
+    private const float pushUpSpeed = 6f;
+
+    // AddImpact divides the force by impactMass; impactDamping is how fast an impact fades.
+    private const float impactMass = 3f;
+    private const float impactDamping = 5f;
 
     private Vector3 impact = Vector3.zero;
     private CharacterController controller;
-    private bool lastInputJump;
-
-    // A jump press counts for this long, so a press just before landing still jumps.
-    private const float jumpBufferTime = 0.2f;
 
     void Awake()
     {
@@ -115,16 +102,31 @@ public class CharacterMotorCS : MonoBehaviour
 
         float dt = Time.deltaTime;
 
-        // A jump is taken from the moment the button goes down, not while it is held.
-        if (inputJump && !lastInputJump)
-        {
-            jumping.lastButtonDownTime = Time.time;
-        }
-        lastInputJump = inputJump;
-
         Vector3 velocity = movement.velocity;
-        velocity = ApplyInputVelocityChange(velocity, dt);
-        velocity = ApplyGravityAndJumping(velocity, dt);
+        Vector3 desired = canControl ? new Vector3(inputMoveDirection.x, 0f, inputMoveDirection.z) : Vector3.zero;
+        if (desired.magnitude > 1f)
+        {
+            desired = desired.normalized;
+        }
+        // The horizontal speed changes at most by the acceleration, less in the air.
+        Vector3 horizontal = Vector3.MoveTowards(new Vector3(velocity.x, 0f, velocity.z), desired * speed,
+            (grounded ? groundAcceleration : airAcceleration) * dt);
+        velocity.x = horizontal.x;
+        velocity.z = horizontal.z;
+
+        if (pushUp)
+        {
+            velocity.y = pushUpSpeed;
+        }
+        else
+        {
+            velocity.y = Mathf.Max(velocity.y - movement.gravity * dt, -movement.maxFallSpeed);
+            if (grounded && canControl && jumping.enabled && inputJump)
+            {
+                // The speed that reaches jumpHeight against the current gravity.
+                velocity.y = Mathf.Sqrt(2f * jumpHeight * movement.gravity);
+            }
+        }
 
         Vector3 motion = velocity * dt;
         if (impact.sqrMagnitude > 0.04f)
@@ -132,86 +134,14 @@ public class CharacterMotorCS : MonoBehaviour
             motion += impact * dt;
         }
 
-        CollisionFlags flags = controller.Move(motion);
-
-        bool wasGrounded = grounded;
-        grounded = !pushUp && (flags & CollisionFlags.Below) != 0;
-        if (grounded)
-        {
-            if (velocity.y < 0f)
-            {
-                velocity.y = 0f;
-            }
-            if (!wasGrounded)
-            {
-                jumping.jumping = false;
-            }
-        }
-        // Hitting a ceiling ends the rise.
-        if ((flags & CollisionFlags.Above) != 0 && velocity.y > 0f)
+        grounded = !pushUp && (controller.Move(motion) & CollisionFlags.Below) != 0;
+        if (grounded && velocity.y < 0f)
         {
             velocity.y = 0f;
         }
         movement.velocity = velocity;
 
         impact = Vector3.Lerp(impact, Vector3.zero, impactDamping * dt);
-    }
-
-    private Vector3 ApplyInputVelocityChange(Vector3 velocity, float dt)
-    {
-        Vector3 desired = canControl ? GetDesiredHorizontalVelocity() : Vector3.zero;
-        Vector3 horizontal = new Vector3(velocity.x, 0f, velocity.z);
-        float maxChange = (grounded ? movement.maxGroundAcceleration : movement.maxAirAcceleration) * dt;
-        horizontal = Vector3.MoveTowards(horizontal, desired, maxChange);
-        return new Vector3(horizontal.x, velocity.y, horizontal.z);
-    }
-
-    private Vector3 ApplyGravityAndJumping(Vector3 velocity, float dt)
-    {
-        if (pushUp)
-        {
-            velocity.y = pushUpSpeed;
-            return velocity;
-        }
-
-        velocity.y -= movement.gravity * dt;
-        if (velocity.y < -movement.maxFallSpeed)
-        {
-            velocity.y = -movement.maxFallSpeed;
-        }
-
-        if (grounded && canControl && jumping.enabled && !jumping.jumping
-            && inputJump && Time.time - jumping.lastButtonDownTime < jumpBufferTime)
-        {
-            grounded = false;
-            jumping.jumping = true;
-            velocity.y = CalculateJumpVerticalSpeed(jumping.baseHeight);
-        }
-        return velocity;
-    }
-
-    /// <summary>
-    /// Local wish direction scaled by the forward, backward and sideways limits.
-    /// </summary>
-    private Vector3 GetDesiredHorizontalVelocity()
-    {
-        Vector3 local = transform.InverseTransformDirection(inputMoveDirection);
-        local.y = 0f;
-        if (local.magnitude > 1f)
-        {
-            local = local.normalized;
-        }
-        local.x *= movement.maxSidewaysSpeed;
-        local.z *= (local.z > 0f) ? movement.maxForwardSpeed : movement.maxBackwardsSpeed;
-        Vector3 world = transform.TransformDirection(local);
-        world.y = 0f;
-        return world;
-    }
-
-    private float CalculateJumpVerticalSpeed(float targetJumpHeight)
-    {
-        // The speed that reaches the given height against the current gravity.
-        return Mathf.Sqrt(2f * targetJumpHeight * movement.gravity);
     }
 
     /// <summary>
