@@ -13,16 +13,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GunCard : MonoBehaviour
 {
-    public RawImage imgIcon;
-    public TextMeshProUGUI lblTitle;
-    public TextMeshProUGUI lblValue;
-
     private DfManager dfManager;
-
-    void Awake()
-    {
-        FindParts();
-    }
 
     /// <summary>Coins: 5 to 14 when low, otherwise 15 to 49.</summary>
     public void GetRandomCoinCard(bool low)
@@ -160,38 +151,12 @@ public class GunCard : MonoBehaviour
 
     private void Show(string iconPath, string title, string value)
     {
-        FindParts();
-        if (imgIcon != null && !string.IsNullOrEmpty(iconPath))
+        if (!string.IsNullOrEmpty(iconPath))
         {
-            imgIcon.texture = Resources.Load<Texture>(iconPath);
+            transform.Find("imgIcon").GetComponent<RawImage>().texture = Resources.Load<Texture>(iconPath);
         }
-        if (lblTitle != null)
-        {
-            lblTitle.text = title;
-        }
-        if (lblValue != null)
-        {
-            lblValue.text = value;
-        }
-    }
-
-    private void FindParts()
-    {
-        if (imgIcon == null)
-        {
-            Transform t = transform.Find("imgIcon");
-            if (t != null) imgIcon = t.GetComponent<RawImage>();
-        }
-        if (lblTitle == null)
-        {
-            Transform t = transform.Find("lblTitle");
-            if (t != null) lblTitle = t.GetComponent<TextMeshProUGUI>();
-        }
-        if (lblValue == null)
-        {
-            Transform t = transform.Find("lblValue");
-            if (t != null) lblValue = t.GetComponent<TextMeshProUGUI>();
-        }
+        transform.Find("lblTitle").GetComponent<TextMeshProUGUI>().text = title;
+        transform.Find("lblValue").GetComponent<TextMeshProUGUI>().text = value;
     }
 
     private DfManager GetDfManager()
