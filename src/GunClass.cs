@@ -65,8 +65,6 @@ public class GunClass
     public string Description = string.Empty;
     public string PathToPrefab = string.Empty;
     public string PathToIcon = string.Empty;
-    public string PathToAchivementIcon = string.Empty;
-    public string PathToAchivementIconLocked = string.Empty;
     /// <summary>Shot sounds; one is picked at random.</summary>
     public string[] PathToWeaponAudio = new string[0];
     public string PathToReloadWeaponAudio = string.Empty;
@@ -86,7 +84,8 @@ public class GunClass
     }
 
     /// <summary>
-    /// Catalogue constructor (DataWeapons). The base stats become gunLevels[0].
+    /// Catalogue constructor (DataWeapons). The base stats become gunLevels[0]; the achievement icon
+    /// paths are not kept (nothing shows them).
     /// </summary>
     public GunClass(int id, string name, string nameStatic, int cost, bool unlocked, int gunLevel, GunType type,
         int bulletsInClip, int bulletsMax, int bulletsNow, int bulletsMaxDefault, float pause, int damage, int experience,
@@ -111,8 +110,6 @@ public class GunClass
         Description = description;
         PathToPrefab = pathToPrefab;
         PathToIcon = pathToIcon;
-        PathToAchivementIcon = pathToAchivementIcon;
-        PathToAchivementIconLocked = pathToAchivementIconLocked;
         PathToWeaponAudio = pathToWeaponAudio ?? new string[0];
         PathToReloadWeaponAudio = pathToReloadWeaponAudio;
         this.twoHanded = twoHanded;
@@ -150,8 +147,6 @@ public class GunClass
         Description = other.Description;
         PathToPrefab = other.PathToPrefab;
         PathToIcon = other.PathToIcon;
-        PathToAchivementIcon = other.PathToAchivementIcon;
-        PathToAchivementIconLocked = other.PathToAchivementIconLocked;
         PathToWeaponAudio = other.PathToWeaponAudio == null ? new string[0] : (string[])other.PathToWeaponAudio.Clone();
         PathToReloadWeaponAudio = other.PathToReloadWeaponAudio;
         twoHanded = other.twoHanded;
