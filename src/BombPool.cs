@@ -26,15 +26,10 @@ public class BombPool : MonoBehaviour
     /// </summary>
     public float throwSpeed = 20f;
 
-    /// <summary>
-    /// Distance thrown when the aim ray found no target point.
-    /// </summary>
-    public float defaultThrowDistance = 20f;
-
-    /// <summary>
-    /// Fuse of projectiles that carry an Explosive.
-    /// </summary>
-    public float explosiveFuseTime = 3f;
+    // Distance thrown when the aim ray found no target point, and the fuse of projectiles that
+    // carry an Explosive.
+    private const float defaultThrowDistance = 20f;
+    private const float explosiveFuseTime = 3f;
 
     private List<GameObject>[] pools;
     private readonly Dictionary<GameObject, Vector3> targets = new Dictionary<GameObject, Vector3>();
