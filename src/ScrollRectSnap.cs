@@ -1,39 +1,30 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// Horizontal coverflow scroller. It sits on the scroll view; its content (the ScrollRect's content,
 /// or else its first child) holds one item per active child, one step apart: the cell width plus
 /// spacing of the content's GridLayoutGroup, as SimpleSlideshow assumes. Item i is selected when the
 /// content's left offset is at -i * step (index 2 of 200 + 20 cells sits at x = -440).
-/// SimpleSlideshow (the menu's slide buttons) and drags move the content; when the content comes to
-/// rest the index takes the item it rests on, and a change raises OnIndexChanged. After a drag the
-/// content glides to the nearest item, which is selected at once.
+/// SimpleSlideshow (the menu's slide buttons) moves the content; when the content comes to rest the
+/// index takes the item it rests on, and a change raises OnIndexChanged.
 /// Setting currentSelectedIndex or calling SnapFromRandomWeapon jumps the content to that item.
 /// </summary>
-public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
+public class ScrollRectSnap : MonoBehaviour
 {
     public delegate void IndexChanged(int index);
 
-    /// <summary>Raised with the new index when the selected item changes by a slide, a drag or SnapFromRandomWeapon.</summary>
+    /// <summary>Raised with the new index when the selected item changes by a slide or SnapFromRandomWeapon.</summary>
     public event IndexChanged OnIndexChanged;
 
     /// <summary>The items of the scroller: the active children of the content, in order.</summary>
     public List<GameObject> objectsInScroller = new List<GameObject>();
 
-    // How fast the content glides to the nearest item after a drag (fraction of the way per second).
-    private const float SnapSpeed = 10f;
-
     private int selectedIndex;
-    private ScrollRect scrollRect;
     private Transform content;
     private float lastContentX;
-    private bool dragging;
     private bool moving;
-    private bool snapping;
-    private int snapTarget;
 
     /// <summary>
     /// The selected item. Setting it moves the content straight to that item (clamped to the items
@@ -63,7 +54,6 @@ public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     {
         FindContent();
         RefreshItems();
-        snapping = false;
         JumpTo(selectedIndex, false);
     }
 
@@ -75,31 +65,7 @@ public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
     {
         FindContent();
         RefreshItems();
-        snapping = false;
         JumpTo(index, true);
-    }
-
-    public void OnBeginDrag(PointerEventData eventData)
-    {
-        dragging = true;
-        snapping = false;
-    }
-
-    public void OnEndDrag(PointerEventData eventData)
-    {
-        dragging = false;
-        float step = GetStep();
-        if (content == null || step <= 0f)
-        {
-            return;
-        }
-        if (scrollRect != null)
-        {
-            scrollRect.StopMovement();
-        }
-        snapTarget = ClampIndex(Mathf.RoundToInt(-GetContentX() / step));
-        snapping = true;
-        SetIndex(snapTarget, true);
     }
 
     void Update()
@@ -121,20 +87,6 @@ public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             return;
         }
 
-        if (snapping && !dragging)
-        {
-            float target = -snapTarget * step;
-            float x = GetContentX();
-            float next = Mathf.Lerp(x, target, SnapSpeed * Time.deltaTime);
-            if (Mathf.Abs(next - target) < 0.5f)
-            {
-                next = target;
-                snapping = false;
-            }
-            MoveContentTo(next);
-            return;
-        }
-
         // The index follows the content once something has moved it and it has come to rest, so a
         // slide reports the item it stops on (a wrap from the last item to the first passes the
         // others without selecting them), and a content that starts between two items does not
@@ -145,7 +97,7 @@ public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             lastContentX = contentX;
             moving = true;
         }
-        else if (moving && !dragging)
+        else if (moving)
         {
             moving = false;
             SetIndex(ClampIndex(Mathf.RoundToInt(-contentX / step)), true);
@@ -190,7 +142,7 @@ public class ScrollRectSnap : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         {
             return;
         }
-        scrollRect = GetComponent<ScrollRect>();
+        ScrollRect scrollRect = GetComponent<ScrollRect>();
         if (scrollRect != null && scrollRect.content != null)
         {
             content = scrollRect.content;
