@@ -341,73 +341,23 @@ public static class Helpers
     #endregion
 
     #region Time
-    private static readonly string[] TimeFormats =
-    {
-        "MM/dd/yyyy HH:mm:ss", "MM/dd/yyyy h:mm:ss tt", "M/d/yyyy H:mm:ss", "M/d/yyyy h:mm:ss tt", "M/d/yyyy h:mm:ss",
-        "dd.MM.yyyy HH:mm:ss", "d.M.yyyy H:mm:ss", "dd.MM.yyyy. HH:mm:ss", "d.M.yyyy. H:mm:ss",
-        "yyyy-MM-dd HH:mm:ss", "yyyy-MM-ddTHH:mm:ss", "yyyy-MM-ddTHH:mm:ss.FFFFFFFK", "o", "s", "r", "u"
-    };
-
     /// <summary>
-    /// Parses a time string: the server's time (the text inside its &lt;string&gt; answer, plain or
-    /// as a WCF "/Date(ms)/" value) or a DateTime.ToString() this game stored earlier. The culture
-    /// the writer used (this process's current culture) is tried first, then the invariant and
-    /// en-US cultures and fixed formats. Empty or unreadable text gives the device time, as the game
-    /// does when it cannot reach the time server.
+    /// Parses a time string: the server's time (the text inside its &lt;string&gt; answer) or a
+    /// DateTime.ToString() this game stored earlier. Empty or unreadable text gives the device time,
+    /// as the game does when it cannot reach the time server.
     /// </summary>
     public static DateTime GetTimeFromString(string time)
     {
-        if (string.IsNullOrEmpty(time))
-        {
-            return DateTime.Now;
-        }
-        string text = time.Trim().Trim('"').Trim();
-        if (text.Length == 0)
-        {
-            return DateTime.Now;
-        }
-
         DateTime result;
-        if (TryParseWcfDate(text, out result))
+        if (DateTime.TryParse(time, out result))
         {
             return result;
         }
-
-        CultureInfo[] cultures = { CultureInfo.CurrentCulture, CultureInfo.InvariantCulture, CultureInfo.GetCultureInfo("en-US") };
-        foreach (CultureInfo culture in cultures)
+        if (!string.IsNullOrEmpty(time))
         {
-            if (DateTime.TryParse(text, culture, DateTimeStyles.AllowWhiteSpaces, out result))
-            {
-                return result;
-            }
+            Debug.LogError("Helpers.GetTimeFromString: cannot read the time \"" + time + "\"; using the device time.");
         }
-        if (DateTime.TryParseExact(text, TimeFormats, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out result))
-        {
-            return result;
-        }
-
-        Debug.LogError("Helpers.GetTimeFromString: cannot read the time \"" + time + "\"; using the device time.");
         return DateTime.Now;
-    }
-
-    private static bool TryParseWcfDate(string text, out DateTime result)
-    {
-        result = DateTime.MinValue;
-        string t = text.Replace("\\/", "/");
-        if (!t.StartsWith("/Date(", StringComparison.Ordinal) || !t.EndsWith(")/", StringComparison.Ordinal))
-        {
-            return false;
-        }
-        string inner = t.Substring(6, t.Length - 8);
-        int sign = inner.IndexOfAny(new[] { '+', '-' }, 1);
-        string millis = sign > 0 ? inner.Substring(0, sign) : inner;
-        long ms;
-        if (!long.TryParse(millis, NumberStyles.Integer, CultureInfo.InvariantCulture, out ms))
-        {
-            return false;
-        }
-        result = DateTimeOffset.FromUnixTimeMilliseconds(ms).LocalDateTime;
-        return true;
     }
     #endregion
 }
