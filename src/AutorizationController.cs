@@ -1,12 +1,3 @@
-// The game's client of its user service: signing in (a new email makes the account), the top-ten
-// list of the DF menu, and the server's copy of a signed-in player's weapons, maps and game data.
-// Written from its callers (DFManager.cs, DfManager.*.cs, Shop.cs, Gun.cs, GunLightSaber.cs,
-// MenuManagerLightSaber.cs). The service is reached over WWW at a *.example host, which the
-// WWW stand-in sends to the game server stand-in (stubs/GameServer).
-//
-// PlayerPrefs written here, all read elsewhere: "PlayerEmail" (also the score upload's and the
-// top-list highlight's email), "PlayerPassword" (the hash), "PlayerID" (set once the server
-// accepted the sign-in; guests have none) and "LoggedIn" (1/0).
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -16,6 +7,13 @@ using System.Xml;
 using Newtonsoft.Json;
 using UnityEngine;
 
+/// <summary>
+/// The game's client of its user service: signing in (a new email makes the account), the top-ten
+/// list of the DF menu, and the server's copy of a signed-in player's weapons, maps and game data.
+/// PlayerPrefs written here, all read elsewhere: "PlayerEmail" (also the score upload's and the
+/// top-list highlight's email), "PlayerPassword" (the hash), "PlayerID" (set once the server
+/// accepted the sign-in; guests have none) and "LoggedIn" (1/0).
+/// </summary>
 public class AutorizationController : MonoBehaviour
 {
     private const string ServiceUrl = "http://users.example:11148/Service/UserService/";
@@ -68,7 +66,10 @@ public class AutorizationController : MonoBehaviour
     /// </summary>
     public void SendGunData(GunClass gun, bool update)
     {
-        if (gun == null || !PlayerPrefs.HasKey("PlayerID")) return;
+        if (gun == null || !PlayerPrefs.HasKey("PlayerID"))
+        {
+            return;
+        }
         WWWForm form = UserForm();
         form.AddField("WeaponId", gun.ID.ToString());
         form.AddField("GunLevel", gun.GunLevel.ToString());
@@ -85,7 +86,10 @@ public class AutorizationController : MonoBehaviour
     /// </summary>
     public void SetGameData(bool update)
     {
-        if (!PlayerPrefs.HasKey("PlayerID")) return;
+        if (!PlayerPrefs.HasKey("PlayerID"))
+        {
+            return;
+        }
         WWWForm form = UserForm();
         form.AddField("Coins", PlayerPrefs.GetInt("crystals"));
         form.AddField("Diamonds", PlayerPrefs.GetInt("chips"));
@@ -96,7 +100,10 @@ public class AutorizationController : MonoBehaviour
     /// <summary>Sends the map's unlock state to the server when signed in. update as in SendGunData.</summary>
     public void SetMapData(Map map, bool update)
     {
-        if (map == null || !PlayerPrefs.HasKey("PlayerID")) return;
+        if (map == null || !PlayerPrefs.HasKey("PlayerID"))
+        {
+            return;
+        }
         WWWForm form = UserForm();
         form.AddField("MapId", map.ID);
         form.AddField("Name", map.Name ?? string.Empty);
@@ -113,7 +120,10 @@ public class AutorizationController : MonoBehaviour
     {
         string email = PlayerPrefs.GetString("PlayerEmail");
         string newPassword = PlayerPrefs.GetString("PlayerPassword");
-        if (string.IsNullOrEmpty(email) || string.IsNullOrEmpty(oldPassword) || string.IsNullOrEmpty(newPassword)) return;
+        if (string.IsNullOrEmpty(email) || string.IsNullOrEmpty(oldPassword) || string.IsNullOrEmpty(newPassword))
+        {
+            return;
+        }
         StartCoroutine(ChangePasswordCoroutine(email, oldPassword, newPassword));
     }
 
@@ -124,7 +134,10 @@ public class AutorizationController : MonoBehaviour
         {
             byte[] digest = sha.ComputeHash(Encoding.UTF8.GetBytes(password ?? string.Empty));
             var sb = new StringBuilder(digest.Length * 2);
-            foreach (byte b in digest) sb.Append(b.ToString("x2"));
+            foreach (byte b in digest)
+            {
+                sb.Append(b.ToString("x2"));
+            }
             return sb.ToString();
         }
     }
@@ -141,7 +154,10 @@ public class AutorizationController : MonoBehaviour
     /// </summary>
     public static string GetStringForResponse(string text)
     {
-        if (string.IsNullOrEmpty(text)) return string.Empty;
+        if (string.IsNullOrEmpty(text))
+        {
+            return string.Empty;
+        }
         try
         {
             XmlDocument doc = new XmlDocument();
@@ -157,8 +173,7 @@ public class AutorizationController : MonoBehaviour
         }
     }
 
-    // ---- coroutines ---------------------------------------------------------------------------
-
+    #region Coroutines
     private IEnumerator SignInCoroutine(string email, string hash)
     {
         WWWForm form = new WWWForm();
@@ -175,7 +190,10 @@ public class AutorizationController : MonoBehaviour
             yield break;
         }
         // Another account was signed in meanwhile.
-        if (PlayerPrefs.GetString("PlayerEmail") != email) yield break;
+        if (PlayerPrefs.GetString("PlayerEmail") != email)
+        {
+            yield break;
+        }
 
         JsonUser user = FromJson<JsonUser>(GetStringForResponse(www.text));
         if (user == null || user.UserId <= 0)
@@ -238,7 +256,10 @@ public class AutorizationController : MonoBehaviour
         yield return www;
 
         // Only the latest request fills the list.
-        if (request != topTenRequest) yield break;
+        if (request != topTenRequest)
+        {
+            yield break;
+        }
         if (www.error != null)
         {
             Debug.LogError("Could not fetch the top list: " + www.error);
@@ -246,18 +267,27 @@ public class AutorizationController : MonoBehaviour
         }
         List<Dictionary<string, object>> rows = FromJson<List<Dictionary<string, object>>>(GetStringForResponse(www.text));
         DfManager menu = FindObjectOfType<DfManager>();
-        if (rows == null || menu == null || menu.spnlLeaderboard == null) yield break;
+        if (rows == null || menu == null || menu.spnlLeaderboard == null)
+        {
+            yield break;
+        }
 
         // The rows of the previous list go; the menu's own pooled rows stay.
         foreach (GameObject row in topTenRows)
         {
-            if (row != null) Destroy(row);
+            if (row != null)
+            {
+                Destroy(row);
+            }
         }
         topTenRows.Clear();
 
         Transform panel = menu.spnlLeaderboard;
         var before = new HashSet<Transform>();
-        for (int i = 0; i < panel.childCount; i++) before.Add(panel.GetChild(i));
+        for (int i = 0; i < panel.childCount; i++)
+        {
+            before.Add(panel.GetChild(i));
+        }
 
         for (int i = 0; i < rows.Count; i++)
         {
@@ -267,7 +297,10 @@ public class AutorizationController : MonoBehaviour
         for (int i = 0; i < panel.childCount; i++)
         {
             Transform child = panel.GetChild(i);
-            if (!before.Contains(child)) topTenRows.Add(child.gameObject);
+            if (!before.Contains(child))
+            {
+                topTenRows.Add(child.gameObject);
+            }
         }
     }
 
@@ -304,9 +337,9 @@ public class AutorizationController : MonoBehaviour
             Debug.LogError(operation + " failed: " + www.error);
         }
     }
+    #endregion
 
-    // ---- helpers ------------------------------------------------------------------------------
-
+    #region Helpers
     /// <summary>A form that names the signed-in player and this game.</summary>
     private static WWWForm UserForm()
     {
@@ -318,7 +351,10 @@ public class AutorizationController : MonoBehaviour
 
     private static T FromJson<T>(string json) where T : class
     {
-        if (string.IsNullOrEmpty(json)) return null;
+        if (string.IsNullOrEmpty(json))
+        {
+            return null;
+        }
         try
         {
             return JsonConvert.DeserializeObject<T>(json, JsonSettings);
@@ -335,4 +371,5 @@ public class AutorizationController : MonoBehaviour
         object value;
         return row != null && row.TryGetValue(key, out value) && value != null ? value.ToString().Trim() : string.Empty;
     }
+    #endregion
 }
