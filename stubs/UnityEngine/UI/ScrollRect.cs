@@ -22,7 +22,5 @@ namespace UnityEngine.UI
             get { return m_NormalizedPosition.y; }
             set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
         }
-
-        public virtual void StopMovement() { }
     }
 }
