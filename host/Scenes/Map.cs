@@ -63,6 +63,11 @@ namespace Host
                 + "throwables.2.gunID=92;throwables.2.prefab=PurpleDynamite;throwables.3.gunID=93;throwables.3.prefab=BlueDynamite;throwables.4.gunID=94;throwables.4.prefab=ThreeBlueDynamite;"
                 + "throwables.5.gunID=95;throwables.5.prefab=GreenDynamite;throwables.6.gunID=96;throwables.6.prefab=YellowDynamite;throwables.7.gunID=90;throwables.7.prefab=Snowball;"
                 + "throwables.8.gunID=97;throwables.8.prefab=Egg" },
+            // The egg hunt's spawn points (the collectable setting names their container), apart from the spawns and props.
+            new Root("EggPositions/Egg1", null) { Position = new Vector3(-8, 0.5f, -20) },
+            new Root("EggPositions/Egg2", null) { Position = new Vector3(8, 0.5f, -20) },
+            new Root("EggPositions/Egg3", null) { Position = new Vector3(-8, 0.5f, 20) },
+            new Root("EggPositions/Egg4", null) { Position = new Vector3(8, 0.5f, 20) },
             new Root("CollectableManager", null, typeof(CollectableManager)),
             // The HUD's quest log (it hides itself in Awake) and the campaign mini-games it shows, each panel inactive until
             // shown: the safe's dials "0", "1" ...; the multi-safe's rings beside the pizza, circle, slider and door; the dots

@@ -338,9 +338,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EggHuntRoundRunsWithTheBotsOnTheHideAndSeekController()
+        public void EggHuntRoundCountsTheEggThePlayerWalksOverWithTheBotsOnTheHideAndSeekController()
         {
             GameManager gm = HostDeathmatch(ModType.eggHunt);
+            // The eggs stand at the map's egg positions; the player walks over the nearest.
+            CollectableObject egg = Object.FindObjectsOfType<CollectableObject>().OrderBy(e => Player.DistanceTo(e.transform.position)).First();
+            Player.WalkTo(egg.transform, 0.5f);
+            Assert.False(egg.Active);
+            Assert.Equal(1, Find<CollectableManager>().allPlayerCollectableTracker[egg.InformationID][Helpers.NetViewID].collected);
             Engine.Run(30);
 
             Assert.True(gm.timerRunning);
