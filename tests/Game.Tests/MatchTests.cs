@@ -213,6 +213,7 @@ namespace Game.Tests
             Engine.Run(1);
             menu.AddPlayerToRedTeam();
             menu.CreateRoomGlobal();
+            Random.InitState(2); // bots take a random team: from here a blue one is in by 40 s, whatever the map's load drew
             Engine.Run(40);
             GameManager gm = Find<GameManager>();
             PlayerDatabase db = Find<PlayerDatabase>();
