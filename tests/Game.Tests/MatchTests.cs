@@ -213,6 +213,7 @@ namespace Game.Tests
             Engine.Run(1);
             menu.AddPlayerToRedTeam();
             menu.CreateRoomGlobal();
+            Random.InitState(2); // bots take a random team: from here a blue one is in by 40 s, whatever the map's load drew
             Engine.Run(40);
             GameManager gm = Find<GameManager>();
             PlayerDatabase db = Find<PlayerDatabase>();
@@ -338,9 +339,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EggHuntRoundRunsWithTheBotsOnTheHideAndSeekController()
+        public void EggHuntRoundCountsTheEggThePlayerWalksOverWithTheBotsOnTheHideAndSeekController()
         {
             GameManager gm = HostDeathmatch(ModType.eggHunt);
+            // The eggs stand at the map's egg positions; the player walks over the nearest.
+            CollectableObject egg = Object.FindObjectsOfType<CollectableObject>().OrderBy(e => Player.DistanceTo(e.transform.position)).First();
+            Player.WalkTo(egg.transform, 0.5f);
+            Assert.False(egg.Active);
+            Assert.Equal(1, Find<CollectableManager>().allPlayerCollectableTracker[egg.InformationID][Helpers.NetViewID].collected);
             Engine.Run(30);
 
             Assert.True(gm.timerRunning);
