@@ -147,5 +147,18 @@ namespace Game.Tests
         }
 
         static bool Alive(CharConnector c) { return c.isAI && c.hDamage.Health > 0; }
+
+        /// <summary>From the middle of the map (where the player goes before the bots join at the spawns), takes the gun,
+        /// walks up to a bot and faces it.</summary>
+        public static CharConnector FaceABotWith(int gunId, float near)
+        {
+            WalkTo(Vector3.zero, 1);
+            CharConnector bot = ABot();
+            Run("call GameManager.SelectUnlockWeapon " + gunId);
+            Run("wait 1");
+            WalkTo(bot.transform, near);
+            TurnTo(bot.transform.position);
+            return bot;
+        }
     }
 }

@@ -161,12 +161,7 @@ namespace Game.Tests
         public void AKnifeSwingHurtsTheBotInReachByItsAnimationEventThenEndsTheAction()
         {
             GameManager gm = Player.Deathmatch();
-            Player.WalkTo(Vector3.zero, 1); // to the middle of the map, before the bots join at the spawns
-            CharConnector bot = Player.ABot();
-            Run("call GameManager.SelectUnlockWeapon 1"); // Knife
-            Run("wait 1");
-            Player.WalkTo(bot.transform, 2);
-            Player.TurnTo(bot.transform.position);
+            CharConnector bot = Player.FaceABotWith(1, 2); // the knife
             int health = bot.hDamage.Health;
 
             Run("call GameManager.Shoot");
@@ -183,12 +178,7 @@ namespace Game.Tests
         public void AThrownGrenadeFliesLandsAndExplodesOnTheBotNearby()
         {
             Player.Deathmatch();
-            Player.WalkTo(Vector3.zero, 1); // to the middle of the map, before the bots join at the spawns
-            CharConnector bot = Player.ABot();
-            Run("call GameManager.SelectUnlockWeapon 61"); // M24
-            Run("wait 1");
-            Player.WalkTo(bot.transform, 5);
-            Player.TurnTo(bot.transform.position);
+            CharConnector bot = Player.FaceABotWith(61, 5); // the M24 grenade
             int health = bot.hDamage.Health;
 
             Run("call GameManager.Shoot");
