@@ -194,6 +194,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DeathmatchRoundIsPlayedToTheEndOfItsTimer()
+        {
+            // 1800 s of a full room's fights, bots coming and going, kill feed and effects: the engine keeps up to the end.
+            GameManager gm = Player.Deathmatch();
+            Run("wait 1790");
+            Assert.False(gm.IsGameFinished);
+            Assert.True(gm.pnlHud.gameObject.activeSelf);
+            Run("wait 15");
+            Assert.True(gm.IsGameFinished);
+            Assert.False(gm.pnlHud.gameObject.activeSelf); // the results instead
+        }
+
+        [Fact]
         public void KillsAreCreditedThePlayerRespawnsAndTheWonMatchPaysTheTeamGivesTheBestGunXPOnceAndSendsTheScore()
         {
             PlayerPrefs.SetInt("LoggedIn", 1);

@@ -42,6 +42,13 @@ namespace UnityEngine.StandIn
                 foreach (var go in Tree(r, true)) yield return go;
         }
 
+        /// <summary>The objects active in the hierarchy: an inactive object's subtree is not walked.</summary>
+        internal static IEnumerable<GameObject> ActiveObjects()
+        {
+            foreach (var r in Roots())
+                foreach (var go in Tree(r, false)) yield return go;
+        }
+
         internal static IEnumerable<GameObject> Tree(GameObject go, bool includeInactive)
         {
             if (go.destroyed || (!includeInactive && !go.activeSelfFlag)) yield break;
@@ -52,8 +59,8 @@ namespace UnityEngine.StandIn
 
         internal static IEnumerable<Object> FindObjects(Type type)
         {
-            if (typeof(GameObject) == type) return AllObjects().Where(g => g.activeInHierarchy).Cast<Object>().ToList();
-            return AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
+            if (typeof(GameObject) == type) return ActiveObjects().Cast<Object>().ToList();
+            return ActiveObjects().SelectMany(g => g.components)
                 .Where(c => !c.destroyed && type.IsInstanceOfType(c)).Cast<Object>().ToList();
         }
 
@@ -64,6 +71,7 @@ namespace UnityEngine.StandIn
 
         internal static void ComponentAdded(Component c)
         {
+            if (c is Collider collider) Physics.Register(collider);
             if (c is MonoBehaviour mb)
             {
                 behaviours.Add(mb);
@@ -188,6 +196,7 @@ namespace UnityEngine.StandIn
                 if (mb.awoken) Call(mb, "OnDestroy");
                 behaviours.Remove(mb);
             }
+            if (c is Collider collider) Physics.Unregister(collider);
             c.OnDestroyInternal();
             c.destroyed = true;
         }
@@ -300,14 +309,20 @@ namespace UnityEngine.StandIn
 
         internal static void StopCoroutines(MonoBehaviour mb, Func<Coroutine, bool> which)
         {
-            foreach (var co in mb.coroutines.Where(which).ToList()) Finish(co);
+            foreach (var co in mb.coroutines.Where(which).ToList()) End(co);
+            mb.coroutines.RemoveAll(co => co.Done);
         }
 
         static void Finish(Coroutine co)
         {
-            co.Done = true;
+            End(co);
             co.Owner.coroutines.Remove(co);
-            coroutines.Remove(co);
+        }
+
+        // A coroutine that ends leaves the engine's list at the next pass over it (RunCoroutines).
+        static void End(Coroutine co)
+        {
+            co.Done = true;
             if (co.Child != null && !co.Child.Done) Finish(co.Child);
         }
 
@@ -342,18 +357,20 @@ namespace UnityEngine.StandIn
 
         static void RunCoroutines(bool endOfFrame)
         {
+            coroutines.RemoveAll(co => co.Done);
             foreach (var co in coroutines.ToList())
             {
-                if (co.Done || co.Owner.destroyed || !coroutines.Contains(co)) continue;
+                if (co.Done || co.Owner.destroyed) continue;
                 if (Ready(co, endOfFrame)) Advance(co);
             }
         }
 
         // ---------------- messages by name ----------------
-        static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<(Type, string), MethodInfo[]> methodCache = new System.Collections.Concurrent.ConcurrentDictionary<(Type, string), MethodInfo[]>();
 
         static MethodInfo[] Methods(Type type, string name)
         {
+            if (methodCache.TryGetValue((type, name), out var known)) return known;
             lock (methodCache)
             {
                 if (methodCache.TryGetValue((type, name), out var found)) return found;

@@ -184,23 +184,23 @@ namespace UnityEngine
             }
             if (parts.Length == 1)
             {
-                foreach (var go in Engine.AllObjects())
-                    if (go.name == name && go.activeInHierarchy) return go;
+                foreach (var go in Engine.ActiveObjects())
+                    if (go.name == name) return go;
             }
             GameObject rootGo = Engine.Roots().FirstOrDefault(r => r.activeSelf && r.name == parts[0]) ?? CreatePlaceholder(parts[0]);
             return parts.Length == 1 ? rootGo : rootGo.transform.Find(string.Join("/", parts.Skip(1))).gameObject;
         }
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            foreach (var go in Engine.AllObjects())
-                if (go.tag == tag && go.activeInHierarchy) return go;
+            foreach (var go in Engine.ActiveObjects())
+                if (go.tag == tag) return go;
             var ph = CreatePlaceholder(tag);
             ph.tag = tag;
             return ph;
         }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
-            return Engine.AllObjects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
+            return Engine.ActiveObjects().Where(go => go.tag == tag).ToArray();
         }
 
         internal override void OnDestroyInternal()

@@ -66,6 +66,14 @@ namespace UnityEngine
             dirty = false;
         }
 
-        internal static void Flush() { if (dirty) Save(); }
+        static DateTime saved;
+
+        /// <summary>Each engine step: changes are written at most once a second (Unity writes them on Save and on quitting).</summary>
+        internal static void Flush()
+        {
+            if (!dirty || (DateTime.UtcNow - saved).TotalSeconds < 1) return;
+            Save();
+            saved = DateTime.UtcNow;
+        }
     }
 }

@@ -145,7 +145,7 @@ namespace UnityEngine
         // ---------------- messages ----------------
         internal static void SendToAll(string message, object arg)
         {
-            foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy).ToList())
+            foreach (GameObject go in Engine.ActiveObjects().ToList())
                 if (!go.destroyed) Engine.Message(go, message, arg);
         }
 

@@ -180,10 +180,12 @@ namespace UnityEngine
 
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> Colliders()
-        {
-            return Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.Live);
-        }
+        // The colliders that exist, in the order they were made (the engine registers each one when it is added).
+        static readonly List<Collider> registered = new List<Collider>();
+        internal static void Register(Collider c) { registered.Add(c); }
+        internal static void Unregister(Collider c) { registered.Remove(c); }
+
+        static List<Collider> Colliders() { return registered.Where(c => c.Live).ToList(); }
 
         internal static bool Intersect(Collider c, Ray ray, float maxDistance, out float distance, out Vector3 normal)
         {
@@ -298,7 +300,7 @@ namespace UnityEngine
         static void MoveBodies(float dt)
         {
             var solids = Colliders().Where(c => !c.isTrigger).ToList();
-            var bodies = Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().Where(r => !r.destroyed && !r.isKinematic).ToList();
+            var bodies = Engine.ActiveObjects().SelectMany(g => g.components).OfType<Rigidbody>().Where(r => !r.destroyed && !r.isKinematic).ToList();
             foreach (var rb in bodies)
             {
                 if (rb.useGravity) rb.velocity += gravity * dt;
@@ -366,13 +368,14 @@ namespace UnityEngine
         internal static void Simulate()
         {
             MoveBodies(Time.deltaTime);
-            var all = Colliders().ToList();
+            var all = Colliders();
+            var moves = all.Select(Moves).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    if (a.gameObject == b.gameObject || !(Moves(a) || Moves(b))) continue;
+                    if (!(moves[i] || moves[j]) || a.gameObject == b.gameObject) continue;
                     if (!Overlaps(a, b)) continue;
                     var key = a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a);
                     now.Add(key);
