@@ -96,7 +96,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HunterMonstersRunTheirSpeciesControllerAndADinoBitesBack()
+        public void HunterMonstersRunTheirSpeciesControllerStayOnTheGroundAndBite()
         {
             GameManager gm = HostDeathmatch(ModType.hunter);
             Engine.Run(40);
@@ -104,18 +104,13 @@ namespace Game.Tests
             var monsters = Object.FindObjectsOfType<CharConnector>().Where(c => c.isMonster).ToList();
             Assert.NotEmpty(monsters);
             Assert.All(monsters, m => Assert.Contains(m.AnimCtrl.GetType().Name, new[] { "Rex", "Raptor", "Triceratops", "Deer", "Guard", "Bear" }));
-            // A dino with a bite (the species are drawn at random; a peaceful deer runs from its attacker, and the first
-            // seven species of the data have no base attack).
-            Component hunter = monsters.Where(m => m.Character.BaseAttack > 0).Select(m => (Component)m.AnimCtrl).First(c => c is Rex || c is Raptor || c is Triceratops);
-            // The species controllers are called by name, as CharConnector does.
-            hunter.GetType().GetMethod("Deffend").Invoke(hunter, new object[] { Helpers.NetViewID }); // the player hit it
-            hunter.transform.position = gm.shooter.transform.position;
-            Engine.Step();
-            int before = gm.character.hDamage.Health;
-
-            hunter.GetType().GetMethod("Attack").Invoke(hunter, null); // the event of its attack animation
-
-            Assert.True(gm.character.hDamage.Health < before);
+            Assert.All(monsters, m => Assert.Equal(0, m.transform.position.y, 2));      // wandering on the ground
+            // A dino with a bite (the first seven species of the data have no base attack) finds the player standing at
+            // his spawn, and its bite state's animation event hurts him.
+            for (float end = Time.time + 60; Time.time < end && gm.character.hDamage.Health == gm.MaxHealth;) Engine.Step();
+            Assert.True(gm.character.hDamage.Health < gm.MaxHealth);
+            CharConnector biter = Object.FindObjectsOfType<CharConnector>().First(c => c.name == gm.character.hDamage.myAttacker);
+            Assert.True(biter.isMonster && biter.Character.BaseAttack > 0);
         }
 
         /// <summary>Stops every bot where it stands and puts a living one 5 m in front of the player's camera.</summary>
@@ -290,16 +285,14 @@ namespace Game.Tests
             GameManager gm = HostDeathmatch(ModType.hunter);
             Engine.Run(30);
             CharConnector dino = Object.FindObjectsOfType<CharConnector>().First(c => c.isMonster);
-            RaidLoot loot = dino.transform.Find("Loot").GetComponent<RaidLoot>(); // the prefab's loot, as SetLootsFromServer finds it
-            Engine.Step();
-            Assert.Same(loot, dino.myLoot);
+            RaidLoot loot = dino.myLoot;                                         // the prefab's Loot part
+            Assert.Same(dino.transform, loot.transform.parent);
 
-            dino.hDamage.myAttacker = gm.shooter.name;
-            dino.hDamage.JustHited(5000, 0, Helpers.NetViewID);
-            Assert.True(loot.gameObject.activeSelf);
+            Assert.True(Player.Fight(dino, 38, 15, 40));                         // the Uzi
+            Assert.True(loot.gameObject.activeSelf);                            // dropped where the dino fell
             Assert.Same(loot, gm.lootList.Values.Single());
 
-            loot.SendMessage("OnTriggerEnter", gm.shooter.GetComponent<Collider>()); // the player walks into it
+            Player.WalkTo(loot.transform, 0.5f);
             Assert.Same(gm.shooter.transform, loot.transform.parent);
             Engine.Run(11);
 

@@ -1,5 +1,5 @@
-// Stand-in for Unity's NavMesh queries (Unity engine replacement; no baked nav mesh): every point is on the mesh and
-// every path is the straight line from start to end, complete.
+// Stand-in for Unity's NavMesh queries (Unity engine replacement; no baked nav mesh): the mesh is the ground (y = 0)
+// everywhere, and every path is the straight line from start to end, complete.
 using System;
 
 namespace UnityEngine
@@ -51,7 +51,8 @@ namespace UnityEngine
 
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, distance = 0f, mask = 1, hit = true };
+            // The nearest point of the mesh: the ground under (or above) the point.
+            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0f, sourcePosition.z), normal = Vector3.up, distance = Mathf.Abs(sourcePosition.y), mask = 1, hit = true };
             return true;
         }
     }

@@ -164,7 +164,8 @@ namespace UnityEngine
             if (left <= 1e-4f) { currentVelocity = Vector3.zero; return; }
 
             Vector3 dir = to / dist;
-            float travel = Mathf.Min(speed * dt, left);
+            // A whole step while outside the stopping distance, so that it comes to rest within it (as Unity's agent does).
+            float travel = Mathf.Min(speed * dt, dist);
             currentVelocity = dir * (travel / dt);
             transform.position = pos + dir * travel;
             Vector3 flat = new Vector3(dir.x, 0f, dir.z);

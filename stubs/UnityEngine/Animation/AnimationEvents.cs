@@ -2,9 +2,10 @@
 // missing art: src/Resources/placeholders.txt names, for a clip or a state, the events it fires and when (a row
 // "@STATE<TAB>Script<TAB>SECONDS:Method,..."; STATE is a legacy clip's name, or NAME=VALUE: an Animator parameter set
 // to that value starts the state, or NAME=VALUE&NAME=VALUE: one of them set while the others hold; OBJECT/STATE: only
-// the state of the animator on the object of that name, e.g. the first-person arms). When the state
-// starts, its events are sent by name, at their time, to the scripts of the animating object (a placeholder object
-// gets a blank Script to take them), as Unity does.
+// the state of the animator on the object of that name, e.g. the first-person arms, or in the object of that name, e.g.
+// a species of monster). When the state starts, its events are sent by name, at their time, to the scripts of the
+// animating object (a placeholder object gets a blank Script to take them), as Unity does; a fourth column, the length
+// of a looping animator state's clip, sends them again each length, while the state holds.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,7 +15,7 @@ namespace UnityEngine.StandIn
 {
     public static class AnimationEvents
     {
-        class Pending { public Behaviour Source; public string Method; public float Due; }
+        class Pending { public Behaviour Source; public string Method; public float Due; public string[] Row; }
         static readonly List<Pending> pending = new List<Pending>();
 
         /// <summary>A clip or state of the behaviour starts: the events of its row (if any) replace the ones it had pending.</summary>
@@ -28,7 +29,7 @@ namespace UnityEngine.StandIn
             foreach (var e in row[2].Split(','))
             {
                 var timeAndMethod = e.Split(':');
-                pending.Add(new Pending { Source = source, Method = timeAndMethod[1], Due = Time.time + float.Parse(timeAndMethod[0], CultureInfo.InvariantCulture) });
+                pending.Add(new Pending { Source = source, Method = timeAndMethod[1], Due = Time.time + float.Parse(timeAndMethod[0], CultureInfo.InvariantCulture), Row = row });
             }
         }
 
@@ -37,7 +38,7 @@ namespace UnityEngine.StandIn
         static bool Starts(string rowState, string state, Behaviour source)
         {
             int slash = rowState.IndexOf('/');
-            if (slash >= 0 && rowState.Substring(0, slash) != source.gameObject?.name) return false;
+            if (slash >= 0 && rowState.Substring(0, slash) != source.gameObject?.name && rowState.Substring(0, slash) != source.transform.root.name) return false;
             rowState = rowState.Substring(slash + 1);
             var conditions = rowState.Split('&');
             return conditions.Contains(state) && conditions.All(c => c == state || source is Animator animator && animator.Holds(c));
@@ -49,7 +50,10 @@ namespace UnityEngine.StandIn
             foreach (var p in pending.Where(p => p.Due <= Time.time + 1e-6f).ToList())
             {
                 pending.Remove(p);
+                bool loops = p.Row.Length > 3;
+                if (loops && !(p.Source is Animator animator && p.Row[0].Substring(1).Split('/').Last().Split('&').All(animator.Holds))) continue;
                 if (p.Source && p.Source.isActiveAndEnabled) Engine.SendMessageTo(p.Source.gameObject, p.Method, null, false);
+                if (loops && p.Source) pending.Add(new Pending { Source = p.Source, Method = p.Method, Due = p.Due + float.Parse(p.Row[3], CultureInfo.InvariantCulture), Row = p.Row });
             }
         }
 
