@@ -877,13 +877,13 @@ public class CampaignManager : MonoBehaviour {
 
 	#region ENEMY RELATED
 
-	private void EnemyKilled(int id)
+	private void EnemyKilled(int id, bool byPlayer)
 	{
 		enemiesKilled++;
 
-		// Kills are tallied per gun across the whole level: the gun the player holds when the
-		// death is reported.
-		if(gManager.GunSelected != null)
+		// The player's kills are tallied per gun across the whole level: the gun he holds when
+		// the death is reported.
+		if(gManager.GunSelected != null && byPlayer)
 		{
 			int weaponID = gManager.GunSelected.ID;
 			if(allWeaponKills.ContainsKey(weaponID))

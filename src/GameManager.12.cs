@@ -13,10 +13,10 @@ public partial class GameManager : MonoBehaviour
     /// Called by HealthAndDamage.Die in campaign mode with the dead character's id; the campaign
     /// kill objectives (CampaignManager.EnemyKilled) listen on OnSomethingDied.
     /// </summary>
-    public void SomethingDied(int id)
+    public void SomethingDied(int id, bool byPlayer)
     {
         if (OnSomethingDied != null)
-            OnSomethingDied(id);
+            OnSomethingDied(id, byPlayer);
     }
 
     /// <summary>

@@ -391,9 +391,9 @@ public partial class GameManager : MonoBehaviour
 	#region Event
 
 	/// <summary>
-	/// Raised for deaths during campaign rounds.
+	/// Raised for deaths during campaign rounds; byPlayer: the player made the kill.
 	/// </summary>
-	public delegate void SomethingDiedCampaign(int id);
+	public delegate void SomethingDiedCampaign(int id, bool byPlayer);
 	public event SomethingDiedCampaign OnSomethingDied;
 
 	public delegate void TimerEvent(float time);

@@ -594,7 +594,7 @@ public class HealthAndDamage : MonoBehaviour {
 		if (gameObject != Helpers.GetShooter())
 		{
 			if (Constants.GAMEMODE == ModType.campaign)
-				gManager.SomethingDied(connector.Character.id);
+				gManager.SomethingDied(connector.Character.id, myAttacker == Helpers.GetShooter().name);
 		
 		
 

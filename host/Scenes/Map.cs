@@ -14,6 +14,8 @@ namespace Host
             // items that the data places at the middle of the map.
             new Root("SpawnPos/red/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Red", Position = new Vector3(0, 0, -30) },
             new Root("SpawnPos/blue/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Blue", Position = new Vector3(0, 0, 30) },
+            // Where the campaign puts the player at a level's start (CampaignManager), off the items at the middle.
+            new Root("CampaignePlayerStartPosition", null) { Position = new Vector3(25, 0, 0) },
             // The server object of a map started without the menu's (survival: the menu destroyed it); a copy beside the
             // menu's kept one removes itself.
             new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(PlayerDatabase), typeof(ServerControl)),

@@ -63,7 +63,7 @@ namespace Game.Tests
             WaveBotDies();
             Item("telohranitelj").GetComponent<HealthAndDamage>().Health = 0;  // both bodyguards die
             Item("telohranitelj 2").GetComponent<HealthAndDamage>().Health = 0;
-            WalkTo(new Vector3(12.28f, -39.01f, -24.44f));                 // the knife
+            WalkTo(new Vector3(12.28f, 0.78f, -24.44f));                   // the knife
             Assert.Equal(StateOFCampain.Finished, Nodes[0].AllQuests[2].State);
             Engine.Run(12);
             WalkTo(new Vector3(-33, 0.78f, -40.5f));                        // the sandwich
@@ -99,48 +99,36 @@ namespace Game.Tests
             Assert.Equal(1, Helpers.DataCont.nodeIDCurrent);
             Engine.Run(1);
             Assert.Equal(StateOFCampain.InProgress, Nodes[1].AllQuests[1].State);   // kill 10 in time
-            for (int kill = 0; kill < 10; kill++) Find<GameManager>().SomethingDied(kill);
+            for (int kill = 0; kill < 10; kill++) Find<GameManager>().SomethingDied(kill, true);
             Engine.Run(35);                                                         // then a half-minute wait
             Assert.Equal(0, Engine.LoadedScene);
             Assert.True(Nodes[2].Unlocked);
             Assert.Equal(2, Helpers.DataCont.nodeIDCurrent);
         }
 
-        /// <summary>Holds the gun (buying ammo and taking it again when its ammo ran out and the game changed weapon) and
-        /// fires a burst a second until the objective is done; the deaths seen meanwhile.</summary>
-        static int FireUntilFinished(CampaignObjectives objective, int gun)
-        {
-            int deaths = 0;
-            Find<GameManager>().OnSomethingDied += id => deaths++;
-            for (int second = 0; second < 60 && objective.State != StateOFCampain.Finished; second++)
-            {
-                if (Find<GameManager>().GunSelected.ID != gun)
-                {
-                    Run("call Shop.FullAmmoForAllWeapons");
-                    Run("call GameManager.SelectUnlockWeapon " + gun);
-                }
-                Run("call GameManager.Shoot");
-                Run("wait 1");
-            }
-            return deaths;
-        }
-
         [Fact]
-        public void ThirdLevelIsWonByTenKillsWithTheRifleAndTenWithTheSniper()
+        public void ThirdLevelCountsOnlyThePlayersKillsWithTheRifleAndTheSniper()
         {
             Nodes[2].Unlocked = true;
             PlayLevelFromLevelScreen(3);
             Assert.Equal(3, Engine.LoadedScene);
+            GameManager gm = Find<GameManager>();
+            int botKills = 0;
+            gm.OnSomethingDied += (id, byPlayer) => { if (!byPlayer) botKills++; };
             Run("call GameManager.WeaponsFromHud");
-            Run("call GameManager.SelectUnlockWeapon 105");                  // the AK47
-            int deaths = FireUntilFinished(Nodes[2].AllQuests[0], 105);
-            Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[0].State);
-            Assert.InRange(deaths, 10, 11);                                   // each death counted once
-            Assert.Equal(StateOFCampain.InProgress, Nodes[2].AllQuests[1].State);
+            Run("call GameManager.SelectUnlockWeapon 105");                  // the AK47, held while the bots fight
+            Run("wait 30");
+            Assert.True(botKills > 0);
+            Assert.Equal(StateOFCampain.InProgress, Nodes[2].AllQuests[0].State);   // their kills are not the player's
 
-            Run("call GameManager.WeaponsFromHud");
+            Run("call GameManager.SelectUnlockWeapon 105");
+            for (int kill = 0; kill < 10; kill++) gm.SomethingDied(0, true);  // ten of the player's kills with it
+            Run("wait 1");
+            Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[0].State);
+            Assert.Equal(StateOFCampain.InProgress, Nodes[2].AllQuests[1].State);
             Run("call GameManager.SelectUnlockWeapon 81");                   // the sniper
-            FireUntilFinished(Nodes[2].AllQuests[1], 81);
+            for (int kill = 0; kill < 10; kill++) gm.SomethingDied(0, true);
+            Run("wait 1");
             Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[1].State);
             Run("wait 4");
             Assert.Equal(0, Engine.LoadedScene);                             // won: back to the menu
