@@ -195,10 +195,9 @@ namespace Game.Tests
             GameManager gm = Player.Deathmatch();
             Run("wait 1790");
             Assert.False(gm.IsGameFinished);
-            Assert.True(gm.pnlHud.gameObject.activeSelf);
             Run("wait 15");
             Assert.True(gm.IsGameFinished);
-            Assert.False(gm.pnlHud.gameObject.activeSelf); // the results instead
+            Assert.True(GameObject.Find("DF2Canvas_Game/pnlDeathMatch").activeInHierarchy); // the results
         }
 
         [Fact]

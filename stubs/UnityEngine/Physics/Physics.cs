@@ -236,9 +236,9 @@ namespace UnityEngine
         {
             var hits = new List<RaycastHit>();
             bool triggers = q == QueryTriggerInteraction.Collide || (q == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
-            foreach (var c in Colliders())
+            foreach (var c in registered)
             {
-                if (!InMask(c, layerMask) || (c.isTrigger && !triggers)) continue;
+                if (!InMask(c, layerMask) || (c.isTrigger && !triggers) || !c.Live) continue;
                 if (Intersect(c, ray, maxDistance, out float d, out Vector3 n)) hits.Add(new RaycastHit(c, ray.GetPoint(d), n, d));
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
