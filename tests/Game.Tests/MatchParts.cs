@@ -52,6 +52,19 @@ namespace Game.Tests
             return Object.FindObjectOfType<GameManager>();
         }
 
+        /// <summary>A team match hosted from the menu, the player in the blue team (a team match plays in the third person).</summary>
+        public static GameManager TeamMatch()
+        {
+            Menu();
+            Run("call DfManager.CheckedTeamfight");
+            Run("call DfManager.StartMultiplayer");
+            Run("wait 1");
+            Run("call DfManager.AddPlayerToBlueTeam");
+            Run("call DfManager.CreateRoomGlobal");
+            Run("wait 3");
+            return Object.FindObjectOfType<GameManager>();
+        }
+
         /// <summary>A hide-and-seek round hosted from the menu: the game mode chosen in its carousel (a swipe).</summary>
         public static GameManager HideAndSeek()
         {
@@ -96,6 +109,18 @@ namespace Game.Tests
             Run("call CameraControl.OnBeginDrag 640,360");
             Run("call CameraControl.OnDrag " + Number(640 + drag) + ",360");
             Run("call CameraControl.OnEndDrag " + Number(640 + drag) + ",360");
+        }
+
+        /// <summary>Turns toward the point and tilts the camera onto it (an up or down drag on the look pad).</summary>
+        public static void AimAt(Vector3 point)
+        {
+            TurnTo(point);
+            Transform eye = Helpers.GetMainCamera().transform;
+            float pitch = (float)(System.Math.Atan2(point.y - eye.position.y, DistanceTo(point)) * 180 / System.Math.PI);
+            float drag = (pitch + ((eye.localEulerAngles.x + 180) % 360 - 180)) / 0.4f;
+            Run("call CameraControl.OnBeginDrag 640,360");
+            Run("call CameraControl.OnDrag 640," + Number(360 + drag));
+            Run("call CameraControl.OnEndDrag 640," + Number(360 + drag));
         }
 
         /// <summary>Turns toward the target and holds the joystick forward until the player is that near it, or something

@@ -255,6 +255,7 @@ namespace Game.Tests
             {
                 Player.Fight(Player.ABot(), 38, 15, 30);
                 Engine.Step();
+                for (float end = Time.time + 10; gm.iAmDead && Time.time < end;) Engine.Step(); // the bots shot him meanwhile: he respawns
                 var dropped = Object.FindObjectsOfType<Supplement>().Where(s => s.gameObject.activeInHierarchy).ToList();
                 Supplement coin = dropped.FirstOrDefault(s => s.SuplementType == SuplementType.Coin);
                 if (coin != null && !paid)

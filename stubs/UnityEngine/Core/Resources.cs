@@ -205,8 +205,10 @@ namespace UnityEngine
                     GameObject holder = colon < 0 ? go : go.transform.Find(part.Substring(0, colon)).gameObject;
                     var typeAndSettings = part.Substring(colon + 1).TrimEnd(')').Split('(');
                     object target = typeAndSettings[0] == "GameObject" ? holder
-                        : holder.AddComponent(TypeByName(typeAndSettings[0]) ?? TypeByName("UnityEngine." + typeAndSettings[0]), true);
+                        : holder.AddComponent(TypeByName(typeAndSettings[0]) ?? TypeByName("UnityEngine." + typeAndSettings[0]), false);
                     StandIn.Settings.Apply(target, holder.transform, typeAndSettings.Length > 1 ? typeAndSettings[1] : "");
+                    // The references the settings leave empty are blank content (none for one they name: no stray blank).
+                    if (target is Component added) StandIn.Cloner.FillReferences(added);
                     if (target is MeshFilter filter) filter.sharedMesh = BlankBox();
                 }
                 if (type == typeof(GameObject) || type == typeof(Object)) return go;
