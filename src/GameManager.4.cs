@@ -123,6 +123,7 @@ public partial class GameManager : MonoBehaviour
         // ShooterIsCreated has run.
         aGuns.Invoke("GetRandomStartingWeapon", 0.3f);
         ToggleCamera();
+        SetupAbilities();
         SetupMovableObjects();
         SetupLiftObjects();
         Invoke("FightSound", 0.5f);

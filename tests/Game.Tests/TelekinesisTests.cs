@@ -11,6 +11,7 @@ namespace Game.Tests
     {
         [Theory]
         [InlineData(false)]
+        [InlineData(true)]
         public void ThePlayerGrabsTheAimedCrateWithTheAbilityButtonAndThrowsIt(bool teamMatch)
         {
             if (teamMatch) Player.TeamMatch(); else Player.Deathmatch();
