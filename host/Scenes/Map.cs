@@ -28,17 +28,18 @@ namespace Host
             // The global notification label fades in and out with its two tweens; the coins panel's grid.
             new Root("DF2Canvas_Game/pnlGNotification/lblGNotificationText1", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas_Game/pnlCoins/ScrollPanelContainerPadding/ScrollPanelContainer/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
-            // The HUD's weapon list and the quick-bar slots First ... Nine, each in the bar (hide-and-seek hides their parent).
+            // The HUD's weapon list and the quick-bar slots First ... Nine, each in the bar (hide-and-seek hides their parent), marked
+            // as the bar's (a tap selects the slot's gun, a drop fills it).
             new Root("DF2Canvas_Game/pnlHud/pnlWeapons/spnlWeaponsContainer/spnlWeapons", null, typeof(ActiveGuns)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/First", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Two", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Three", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Four", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Five", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Six", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Seven", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Eight", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Nine", null, typeof(InventoryItem)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/First", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Two", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Three", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Four", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Five", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Six", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Seven", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Eight", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Nine", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
             // Hide-and-seek hiding spots (GameManager finds "SniperPos" and picks among its children).
             new Root("SniperPos/Spot1", null),
             new Root("SniperPos/Spot2", null),

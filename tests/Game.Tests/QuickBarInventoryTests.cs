@@ -1,5 +1,5 @@
 // The quick bar of a match: a weapon dragged from the HUD's weapon list onto a slot is saved to "InventorySave" and the
-// next match loads it back into that slot.
+// next match loads it back into that slot, where a tap selects it and a drop still places a weapon.
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +7,8 @@ namespace Game.Tests
 {
     public class QuickBarInventoryTests : GameTest
     {
-        const string Weapons = "DF2Canvas_Game/pnlHud/pnlWeapons/spnlWeaponsContainer/spnlWeapons/", Slot = "DF2Canvas_Game/pnlHud/pnlQuickBar/Two";
+        const string Weapons = "DF2Canvas_Game/pnlHud/pnlWeapons/spnlWeaponsContainer/spnlWeapons/", Slot = "DF2Canvas_Game/pnlHud/pnlQuickBar/Two",
+            Slot3 = "DF2Canvas_Game/pnlHud/pnlQuickBar/Three";
 
         [Fact]
         public void WeaponDroppedOnASlotIsSavedAndLoadedBackInTheNextMatch()
@@ -25,6 +26,16 @@ namespace Game.Tests
             game = Player.Deathmatch();
             Assert.Equal(38, GameObject.Find(Slot).GetComponent<InventoryItem>().itemID);
             Assert.Equal("Uzi", game.invetoryGuns["Two"].ItemName);
+            Assert.NotEqual(38, game.GunSelected.ID);
+            Run("call InventoryItem.OnPointerClick@" + Slot + " 500,100"); // a tap on the slot takes its gun
+            Assert.Equal(38, game.GunSelected.ID);
+
+            Run("call GameManager.WeaponsFromHud"); // and a drop on another slot moves it there
+            Run("call InventoryItem.OnPointerDown@" + Weapons + "Uzi 300,300");
+            Run("call InventoryItem.OnDrop@" + Slot3 + " 600,100");
+            Run("call InventoryItem.OnPointerUp@" + Weapons + "Uzi 600,100");
+            Assert.Equal(38, GameObject.Find(Slot3).GetComponent<InventoryItem>().itemID);
+            Assert.Equal(-1, GameObject.Find(Slot).GetComponent<InventoryItem>().itemID);
         }
     }
 }
