@@ -44,8 +44,9 @@ namespace Host
             new Root("SniperPos/Spot1", null),
             new Root("SniperPos/Spot2", null),
             new Root("SniperPos/Spot3", null),
-            // The HUD's look pad (a drag turns the player and tilts the camera), the quick bar's drag cursor and the ability button.
-            new Root("DF2Canvas_Game/pnlHud/pnlLook", null, typeof(ControlY), typeof(CameraControl)),
+            // The HUD's look pad over the whole screen (1280x720; a drag turns the player and tilts the camera, a tap outside the
+            // joystick shoots in hide-and-seek), the quick bar's drag cursor and the ability button.
+            new Root("DF2Canvas_Game/pnlHud/pnlLook", null, typeof(RectTransform), typeof(ControlY), typeof(CameraControl)) { Set = "sizeDelta=1280,720", Position = new Vector3(640, 360, 0) },
             new Root("DF2Canvas_Game/pnlHud/InventoryDragCursor", null, typeof(InventoryDragCursor)),
             new Root("DF2Canvas_Game/pnlHud/pnlAbilities/btnAbility1", null, typeof(Image), typeof(Button)),
             // The chat switch in the options, the thrown-weapon pool (a hidden template of each projectile the code names, by

@@ -320,8 +320,7 @@ namespace Game.Tests
             CharConnector hider = BotInFront(gm);
             Assert.Equal(2, hider.hDamage.myTeam);
 
-            gm.ShootHnS(new Vector2(Screen.width / 2, Screen.height / 2));
-            Engine.Step();
+            Run("call CameraControl.OnPointerUp 640,360"); // a tap on him, on the look pad
             Assert.Equal(1, hider.hDamage.myTeam);
 
             Engine.Run(125);

@@ -9,10 +9,10 @@ namespace UnityEngine.StandIn
     public static class Settings
     {
         /// <summary>Sets each field or property named on a component or object: an enum by name, a number, bool or
-        /// string, a vector "x,y,z" (or "x y z"); "null" leaves a reference empty; a GameObject or component reference
-        /// names a child of `at` by path, or with a leading '/' another root's content (the camera whose audio a slider
-        /// sets); "array.N.field" sets a field of the N-th entry of an array of inspector records (the array grows to
-        /// hold it).</summary>
+        /// string, a vector "x,y,z" (or "x y z"; a Vector2 "x,y"); "null" leaves a reference empty; a GameObject or
+        /// component reference names a child of `at` by path, or with a leading '/' another root's content (the camera
+        /// whose audio a slider sets); "array.N.field" sets a field of the N-th entry of an array of inspector records
+        /// (the array grows to hold it).</summary>
         public static void Apply(object owner, Transform at, string settings)
         {
             foreach (var setting in settings.Split(';', StringSplitOptions.RemoveEmptyEntries))
@@ -32,6 +32,7 @@ namespace UnityEngine.StandIn
                     ? (kv[1].StartsWith("/") ? GameObject.Find(kv[1].Substring(1)).transform : at.Find(kv[1])) : null;
                 object v = kv[1] == "null" ? null : type.IsEnum ? Enum.Parse(type, kv[1])
                     : type == typeof(Vector3) ? Vector(kv[1])
+                    : type == typeof(Vector2) ? (Vector2)Vector(kv[1])
                     : type == typeof(GameObject) ? found.gameObject
                     : typeof(Component).IsAssignableFrom(type) ? found.GetComponent(type)
                     : Convert.ChangeType(kv[1], type, CultureInfo.InvariantCulture);
@@ -42,7 +43,7 @@ namespace UnityEngine.StandIn
         static Vector3 Vector(string s)
         {
             var xyz = s.Split(',', ' ').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
-            return new Vector3(xyz[0], xyz[1], xyz[2]);
+            return new Vector3(xyz[0], xyz[1], xyz.Length > 2 ? xyz[2] : 0);
         }
 
         /// <summary>The n-th record of the target's array field (made, and the array grown, as needed), or null.</summary>
