@@ -314,6 +314,7 @@ public class MenuManagerLightSaber : MonoBehaviour
         LoadAllTransitionClips();
         FindAllCoins();
         SetWorldPanelsForAnimation();
+        Helpers.DataCont.LoadMapData();
         GenerateMaps();
         cm.PlayBackgroundMusicMain();
         SetExperienceRankingAndLevel();

@@ -49,6 +49,16 @@ namespace Game.Tests
             foreach (var pair in initialStatics) pair.Key.SetValue(null, Copy(pair.Value));
         }
 
+        /// <summary>The program quit and started again: what it saved is read back, the rest is fresh.</summary>
+        protected void Restart()
+        {
+            Engine.Quit();
+            Engine.Reset();
+            ResetGameStatics();
+            PlayerPrefs.UseFile(prefsFile);
+            UnityEngine.Object.DestroyImmediate(Resources.Load("dataContainer"));
+        }
+
         /// <summary>Loads a scene through the host's scene table and runs its first step.</summary>
         protected static void LoadScene(int index)
         {

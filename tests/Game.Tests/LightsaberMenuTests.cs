@@ -110,7 +110,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NamedPlayerUnlocksAMapThatIsSavedAndStartsTheBattleOnItsScene()
+        public void NamedPlayerUnlocksAMapThatIsSavedAndStartsTheBattleOnItsSceneAndStaysUnlockedAfterARestart()
         {
             StartLightsaberMenu();
             Go("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnProfile");
@@ -131,6 +131,12 @@ namespace Game.Tests
             Engine.Run(3);
             Assert.Equal(3, Application.loadedLevel);
             Assert.True(Network.isServer);
+
+            Restart();
+            StartLightsaberMenu();
+            Assert.True(Helpers.DataCont.allMapsForGame.MapsForGame[2].Unlocked);
+            Transform maps = GameObject.Find("WorldGUI/pnlMapSelection/pnlNewMapSelection/Panel/pnlMapScroller/Container").transform;
+            Assert.False(maps.GetChild(3).Find("pnlLocked").gameObject.activeSelf); // Subway's button (after the template) shows no lock
         }
 
         [Fact]
