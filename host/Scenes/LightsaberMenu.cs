@@ -15,6 +15,8 @@ namespace Host
                 Clips = "MainToWeapons2=1;Weapons2ToMain=1;MainToSettings=1;SettingsToMain=1;MainToProfile=1;ProfileToMain=1;MainToMapSelection=1;MapSelectionToMain=1",
             },
             new Root("WorldGUI/pnlWeaponSelection/pnlArmory/pnlWeapons/pnlweaponContainer", null, typeof(SetGunsModuleLightsaber)),
+            // The supply chest's prize panel, hidden until a chest is opened.
+            new Root("OverlayGUI/pnlAlwaysVisible/pnlSupplyPrize", null) { Active = false },
             new Root("MenuManager", null, typeof(AudioSource), typeof(CameraAudioMainMenu), typeof(AutorizationController), typeof(Shop), typeof(MenuManagerLightSaber)),
         };
     }

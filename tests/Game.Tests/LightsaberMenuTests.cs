@@ -146,15 +146,19 @@ namespace Game.Tests
             Helpers.SerializeBinaryDataToPrefs(new SupplyDelivery(start.ToString(), start.AddMinutes(Constants.SUPPLY_PRIZE_WAIT_DURATION).ToString()), "SupplyDelivery");
             StartLightsaberMenu();
             GameObject chest = GameObject.Find("OverlayGUI/pnlAlwaysVisible/btnOpenSupply");
+            GameObject prizes = GameObject.Find("OverlayGUI/pnlAlwaysVisible").transform.Find("pnlSupplyPrize").gameObject;
             Assert.True(chest.activeSelf);
+            Assert.False(prizes.activeSelf); // shown only with a chest opened
 
             Click("OverlayGUI/pnlAlwaysVisible/btnOpenSupply");
+            Assert.True(prizes.activeSelf);
             Assert.InRange(PlayerPrefs.GetInt("crystals"), 50 + 5, 50 + 14);
             for (int i = 0; i < 3; i++) Click("OverlayGUI/pnlAlwaysVisible/pnlSupplyPrize/btnNextPrize");
             Engine.Run(1);
             SupplyDelivery next = Helpers.DeserializeBinaryDataFromString<SupplyDelivery>(PlayerPrefs.GetString("SupplyDelivery"));
             Assert.InRange((Helpers.GetTimeFromString(next.startTime) - DateTime.Now).TotalMinutes, -2, 2);
             Assert.False(chest.activeSelf);
+            Assert.False(prizes.activeSelf);
         }
 
         [Fact]
