@@ -93,6 +93,9 @@ namespace Game.Tests
             Assert.Contains(gm.GunSelected, GunDefinition.AllActivateGuns());
             Assert.Same(gm.GunSelected, player.GunSelected);
             Assert.Equal(2, player.hDamage.avatarSkin);
+            // On his models (the first-person one reads its material: its own copy, "Skin3 (Instance)", as in Unity).
+            Assert.StartsWith(gm.skinMaterial[2].name, player.avatarFPS.GetComponent<AvatarCustomSkin>().avatarMesh.Single().sharedMaterial.name);
+            Assert.StartsWith(gm.skinMaterial[2].name, player.avatar.GetComponent<AvatarCustomSkin>().avatarMesh.Single().sharedMaterial.name);
         }
 
         [Fact]

@@ -118,6 +118,8 @@ namespace Game.Tests
             Run("call DfManager.AvatarFromMain");
             Run("call DfManager.SkinSelectedIndexDown");
             Assert.Equal(2, PlayerPrefs.GetInt("AvatarSkin")); // from the first skin material to the last of three
+            DfManager menu = Find<DfManager>();
+            Assert.StartsWith(menu.skinMaterial[2].name, menu.avatarMeshes.Single().sharedMaterial.name); // the preview wears it
             Run("call DfManager.SkinSelectedIndexUp");
             Assert.Equal(0, PlayerPrefs.GetInt("AvatarSkin"));
 

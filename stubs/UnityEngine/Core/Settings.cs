@@ -11,7 +11,7 @@ namespace UnityEngine.StandIn
         /// <summary>Sets each field or property named on a component or object: an enum by name, a number, bool or
         /// string, a vector "x,y,z" (or "x y z"; a Vector2 "x,y"); "null" leaves a reference empty; a GameObject or
         /// component reference names a child of `at` by path, or with a leading '/' another root's content (the camera
-        /// whose audio a slider sets); "array.N.field" sets a field of the N-th entry of an array of inspector records
+        /// whose audio a slider sets), an array of them the paths joined by '|'; "array.N.field" sets a field of the N-th entry of an array of inspector records
         /// (the array grows to hold it).</summary>
         public static void Apply(object owner, Transform at, string settings)
         {
@@ -28,16 +28,31 @@ namespace UnityEngine.StandIn
                 var p = f == null ? t.GetProperty(name) : null;
                 var type = f != null ? f.FieldType : p?.PropertyType;
                 if (type == null) continue;
-                Transform found = type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)
-                    ? (kv[1].StartsWith("/") ? GameObject.Find(kv[1].Substring(1)).transform : at.Find(kv[1])) : null;
+                Type element = type.IsArray ? type.GetElementType() : null;
                 object v = kv[1] == "null" ? null : type.IsEnum ? Enum.Parse(type, kv[1])
                     : type == typeof(Vector3) ? Vector(kv[1])
                     : type == typeof(Vector2) ? (Vector2)Vector(kv[1])
-                    : type == typeof(GameObject) ? found.gameObject
-                    : typeof(Component).IsAssignableFrom(type) ? found.GetComponent(type)
+                    : IsReference(type) ? Reference(type, at, kv[1])
+                    : element != null && IsReference(element) ? References(element, at, kv[1].Split('|'))
                     : Convert.ChangeType(kv[1], type, CultureInfo.InvariantCulture);
                 if (f != null) f.SetValue(target, v); else p.SetValue(target, v);
             }
+        }
+
+        static bool IsReference(Type type) { return type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type); }
+
+        /// <summary>The object at the path (a child of `at`, or with a leading '/' a root's content) or its component.</summary>
+        static object Reference(Type type, Transform at, string path)
+        {
+            Transform found = path.StartsWith("/") ? GameObject.Find(path.Substring(1)).transform : at.Find(path);
+            return type == typeof(GameObject) ? found.gameObject : (object)found.GetComponent(type);
+        }
+
+        static Array References(Type element, Transform at, string[] paths)
+        {
+            var array = Array.CreateInstance(element, paths.Length);
+            for (int i = 0; i < paths.Length; i++) array.SetValue(Reference(element, at, paths[i]), i);
+            return array;
         }
 
         static Vector3 Vector(string s)
