@@ -2709,7 +2709,8 @@ public class MecanimControllerAnimBasedHnS : MonoBehaviour
 				}
 				CheckIfSomeoneIsInFront();
 				
-				if(destinationReached)
+				// A hider seen in this step stays the target; the next spot is taken only when none is seen.
+				if(destinationReached && !hasEnemy)
 				{
 					chasingTarget = gManager.GetSniperPositionExcluded(chasingTarget);
 					destinationReached = false;

@@ -332,6 +332,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HideAndSeekBotSeekerTagsHidersWithoutAnException()
+        {
+            GameManager gm = HostDeathmatch(ModType.HnS);
+            string exception = null;
+            Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Exception) exception = exception ?? message; };
+            Engine.Run(25);
+            CharConnector seeker = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI);
+            Find<ServerControl>().CallRPCSetSeeker(seeker.GetComponent<NetworkView>().viewID.ToString(), 120f, seeker.name);
+            int seekers = 1;
+            for (int second = 0; second < 125; second++) // the round: the bot walks from hiding spot to hiding spot
+            {
+                Engine.Run(1);
+                seekers = System.Math.Max(seekers, Object.FindObjectsOfType<CharConnector>().Count(c => c.hDamage.myTeam == 1));
+            }
+            Assert.True(seekers > 1); // the hiders he tagged seek with him
+            Assert.Null(exception);
+        }
+
+        [Fact]
         public void EggHuntRoundCountsTheEggThePlayerWalksOverWithTheBotsOnTheHideAndSeekController()
         {
             GameManager gm = HostDeathmatch(ModType.eggHunt);
