@@ -30,23 +30,25 @@ namespace Host
             // The global notification label fades in and out with its two tweens; the coins panel's grid.
             new Root("DF2Canvas_Game/pnlGNotification/lblGNotificationText1", null, typeof(BGTween), typeof(BGTween)),
             new Root("DF2Canvas_Game/pnlCoins/ScrollPanelContainerPadding/ScrollPanelContainer/Child0", null, typeof(GridLayoutGroup), typeof(GridChildrenScaler)) { Set = "isGrid=true" },
-            // The HUD's weapon list and the quick-bar slots First ... Nine, each in the bar (hide-and-seek hides their parent).
+            // The HUD's weapon list and the quick-bar slots First ... Nine, each in the bar (hide-and-seek hides their parent), marked
+            // as the bar's (a tap selects the slot's gun, a drop fills it).
             new Root("DF2Canvas_Game/pnlHud/pnlWeapons/spnlWeaponsContainer/spnlWeapons", null, typeof(ActiveGuns)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/First", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Two", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Three", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Four", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Five", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Six", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Seven", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Eight", null, typeof(InventoryItem)),
-            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Nine", null, typeof(InventoryItem)),
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/First", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Two", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Three", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Four", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Five", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Six", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Seven", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Eight", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
+            new Root("DF2Canvas_Game/pnlHud/pnlQuickBar/Nine", null, typeof(InventoryItem)) { Set = "fromScrollerBar=true" },
             // Hide-and-seek hiding spots (GameManager finds "SniperPos" and picks among its children).
             new Root("SniperPos/Spot1", null),
             new Root("SniperPos/Spot2", null),
             new Root("SniperPos/Spot3", null),
-            // The HUD's look pad (a drag turns the player and tilts the camera), the quick bar's drag cursor and the ability button.
-            new Root("DF2Canvas_Game/pnlHud/pnlLook", null, typeof(ControlY), typeof(CameraControl)),
+            // The HUD's look pad over the whole screen (1280x720; a drag turns the player and tilts the camera, a tap outside the
+            // joystick shoots in hide-and-seek), the quick bar's drag cursor and the ability button.
+            new Root("DF2Canvas_Game/pnlHud/pnlLook", null, typeof(RectTransform), typeof(ControlY), typeof(CameraControl)) { Set = "sizeDelta=1280,720", Position = new Vector3(640, 360, 0) },
             new Root("DF2Canvas_Game/pnlHud/InventoryDragCursor", null, typeof(InventoryDragCursor)),
             new Root("DF2Canvas_Game/pnlHud/pnlAbilities/btnAbility1", null, typeof(Image), typeof(Button)),
             // The chat switch in the options, the thrown-weapon pool (a hidden template of each projectile the code names, by

@@ -110,7 +110,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void NamedPlayerUnlocksAMapThatIsSavedAndStartsTheBattleOnItsScene()
+        public void NamedPlayerUnlocksAMapThatIsSavedAndStartsTheBattleOnItsSceneAndStaysUnlockedAfterARestart()
         {
             StartLightsaberMenu();
             Go("OverlayGUI/pnlNavigationBar/pnlGlobalNavigation/btnProfile");
@@ -131,6 +131,12 @@ namespace Game.Tests
             Engine.Run(3);
             Assert.Equal(3, Application.loadedLevel);
             Assert.True(Network.isServer);
+
+            Restart();
+            StartLightsaberMenu();
+            Assert.True(Helpers.DataCont.allMapsForGame.MapsForGame[2].Unlocked);
+            Transform maps = GameObject.Find("WorldGUI/pnlMapSelection/pnlNewMapSelection/Panel/pnlMapScroller/Container").transform;
+            Assert.False(maps.GetChild(3).Find("pnlLocked").gameObject.activeSelf); // Subway's button (after the template) shows no lock
         }
 
         [Fact]
@@ -140,15 +146,19 @@ namespace Game.Tests
             Helpers.SerializeBinaryDataToPrefs(new SupplyDelivery(start.ToString(), start.AddMinutes(Constants.SUPPLY_PRIZE_WAIT_DURATION).ToString()), "SupplyDelivery");
             StartLightsaberMenu();
             GameObject chest = GameObject.Find("OverlayGUI/pnlAlwaysVisible/btnOpenSupply");
+            GameObject prizes = GameObject.Find("OverlayGUI/pnlAlwaysVisible").transform.Find("pnlSupplyPrize").gameObject;
             Assert.True(chest.activeSelf);
+            Assert.False(prizes.activeSelf); // shown only with a chest opened
 
             Click("OverlayGUI/pnlAlwaysVisible/btnOpenSupply");
+            Assert.True(prizes.activeSelf);
             Assert.InRange(PlayerPrefs.GetInt("crystals"), 50 + 5, 50 + 14);
             for (int i = 0; i < 3; i++) Click("OverlayGUI/pnlAlwaysVisible/pnlSupplyPrize/btnNextPrize");
             Engine.Run(1);
             SupplyDelivery next = Helpers.DeserializeBinaryDataFromString<SupplyDelivery>(PlayerPrefs.GetString("SupplyDelivery"));
             Assert.InRange((Helpers.GetTimeFromString(next.startTime) - DateTime.Now).TotalMinutes, -2, 2);
             Assert.False(chest.activeSelf);
+            Assert.False(prizes.activeSelf);
         }
 
         [Fact]

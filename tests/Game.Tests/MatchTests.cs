@@ -93,6 +93,9 @@ namespace Game.Tests
             Assert.Contains(gm.GunSelected, GunDefinition.AllActivateGuns());
             Assert.Same(gm.GunSelected, player.GunSelected);
             Assert.Equal(2, player.hDamage.avatarSkin);
+            // On his models (the first-person one reads its material: its own copy, "Skin3 (Instance)", as in Unity).
+            Assert.StartsWith(gm.skinMaterial[2].name, player.avatarFPS.GetComponent<AvatarCustomSkin>().avatarMesh.Single().sharedMaterial.name);
+            Assert.StartsWith(gm.skinMaterial[2].name, player.avatar.GetComponent<AvatarCustomSkin>().avatarMesh.Single().sharedMaterial.name);
         }
 
         [Fact]
@@ -262,6 +265,7 @@ namespace Game.Tests
             {
                 Player.Fight(Player.ABot(), 38, 15, 30);
                 Engine.Step();
+                for (float end = Time.time + 10; gm.iAmDead && Time.time < end;) Engine.Step(); // the bots shot him meanwhile: he respawns
                 var dropped = Object.FindObjectsOfType<Supplement>().Where(s => s.gameObject.activeInHierarchy).ToList();
                 Supplement coin = dropped.FirstOrDefault(s => s.SuplementType == SuplementType.Coin);
                 if (coin != null && !paid)
@@ -324,13 +328,31 @@ namespace Game.Tests
             CharConnector hider = BotInFront(gm);
             Assert.Equal(2, hider.hDamage.myTeam);
 
-            gm.ShootHnS(new Vector2(Screen.width / 2, Screen.height / 2));
-            Engine.Step();
+            Run("call CameraControl.OnPointerUp 640,360"); // a tap on him, on the look pad
             Assert.Equal(1, hider.hDamage.myTeam);
 
             Engine.Run(125);
             Assert.True(gm.IsGameFinished);
             Assert.True(gm.myRadar.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void HideAndSeekBotSeekerTagsHidersWithoutAnException()
+        {
+            GameManager gm = HostDeathmatch(ModType.HnS);
+            string exception = null;
+            Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Exception) exception = exception ?? message; };
+            Engine.Run(25);
+            CharConnector seeker = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI);
+            Find<ServerControl>().CallRPCSetSeeker(seeker.GetComponent<NetworkView>().viewID.ToString(), 120f, seeker.name);
+            int seekers = 1;
+            for (int second = 0; second < 125; second++) // the round: the bot walks from hiding spot to hiding spot
+            {
+                Engine.Run(1);
+                seekers = System.Math.Max(seekers, Object.FindObjectsOfType<CharConnector>().Count(c => c.hDamage.myTeam == 1));
+            }
+            Assert.True(seekers > 1); // the hiders he tagged seek with him
+            Assert.Null(exception);
         }
 
         [Fact]
