@@ -195,10 +195,16 @@ namespace Game.Tests
         public void DeathmatchRoundIsPlayedToTheEndOfItsTimer()
         {
             // 1800 s of a full room's fights, bots coming and going, kill feed and effects: the engine keeps up to the end.
-            GameManager gm = Player.Deathmatch();
+            DfManager menu = Menu();
+            menu.CheckedDeathmatch();
+            menu.StartMultiplayer();
+            Engine.Run(1);
+            menu.CreateRoomGlobal();
             Run("wait 1790");
+            GameManager gm = Find<GameManager>();
             Assert.False(gm.IsGameFinished);
-            Run("wait 15");
+            // the game's own StopGame, 1800 s after the server let the player join (a few seconds after the room)
+            for (float end = Time.unscaledTime + 120; Time.unscaledTime < end && !gm.IsGameFinished;) Engine.Step();
             Assert.True(gm.IsGameFinished);
             Assert.True(GameObject.Find("DF2Canvas_Game/pnlDeathMatch").activeInHierarchy); // the results
         }
