@@ -3,18 +3,17 @@ using System;
 
 namespace UnityEngine
 {
-    /// <summary>Unity's global random generator: one shared, seedable sequence.</summary>
+    /// <summary>Unity's global random generator: one shared, seedable sequence (main thread only, as Unity's).</summary>
     public static class Random
     {
-        private static readonly object gate = new object();
         private static int currentSeed = Environment.TickCount;
         private static System.Random rng = new System.Random(currentSeed);
 
         /// <summary>Setting the seed restarts the sequence, so the same seed gives the same numbers.</summary>
         public static int seed
         {
-            get { lock (gate) return currentSeed; }
-            set { lock (gate) { currentSeed = value; rng = new System.Random(value); } }
+            get { return currentSeed; }
+            set { currentSeed = value; rng = new System.Random(value); }
         }
 
         public static void InitState(int seed) { Random.seed = seed; }
@@ -25,7 +24,7 @@ namespace UnityEngine
             get
             {
                 long n;
-                lock (gate) n = rng.NextInt64(0, 0x1000001);
+                n = rng.NextInt64(0, 0x1000001);
                 return n / 16777216f;
             }
         }
@@ -46,11 +45,8 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             if (min == max) return min;
-            lock (gate)
-            {
-                if (max > min) return (int)(min + rng.NextInt64(0, (long)max - min));
-                return (int)(min - rng.NextInt64(0, (long)min - max));
-            }
+            if (max > min) return (int)(min + rng.NextInt64(0, (long)max - min));
+            return (int)(min - rng.NextInt64(0, (long)min - max));
         }
 
         public static Vector3 insideUnitSphere
@@ -96,7 +92,7 @@ namespace UnityEngine
             get
             {
                 double u1, u2, u3;
-                lock (gate) { u1 = rng.NextDouble(); u2 = rng.NextDouble(); u3 = rng.NextDouble(); }
+                u1 = rng.NextDouble(); u2 = rng.NextDouble(); u3 = rng.NextDouble();
                 double a = Math.Sqrt(1 - u1), b = Math.Sqrt(u1);
                 double t2 = 2 * Math.PI * u2, t3 = 2 * Math.PI * u3;
                 return new Quaternion((float)(a * Math.Sin(t2)), (float)(a * Math.Cos(t2)),
