@@ -272,11 +272,14 @@ public partial class GameManager : MonoBehaviour
                 // the inventory instance.
                 currentGun = GunDefinition.AddNewGunToInventory(currentGun);
 
+                // The gun goes to the scroller before its activation shows the bullets of the gun in
+                // hand; with none in hand (a level's start with several guns), it is taken in hand.
+                this.GetActiveGuns().AddGunToScroller(currentGun);
+                if (GunSelected == null) GunSelected = currentGun;
+
                 var sH = transform.GetComponent<Shop>();
 
                 sH.ActivatedGun(currentGun.ID);
-
-                this.GetActiveGuns().AddGunToScroller(currentGun);
 
                 break;
             case CollectableItemType.belt:

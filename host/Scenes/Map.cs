@@ -15,12 +15,14 @@ namespace Host
             new Root("SpawnPos/red/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Red", Position = new Vector3(0, 0, -30) },
             new Root("SpawnPos/blue/0", null, typeof(SpawnPosition)) { Set = "TeamColor=Blue", Position = new Vector3(0, 0, 30) },
             // Where the campaign puts the player at a level's start (CampaignManager), off the items at the middle.
-            new Root("CampaignePlayerStartPosition", null) { Position = new Vector3(25, 0, 0) },
+            new Root("CampaignePlayerStartPosition", null) { Position = new Vector3(0, 0, -15) },
             // The server object of a map started without the menu's (survival: the menu destroyed it); a copy beside the
             // menu's kept one removes itself.
             new Root("ServerCore", "ServerCore", typeof(NetworkView), typeof(PlayerDatabase), typeof(ServerControl)),
             // Single-player bots take their names from the scene's EnemyGenerator (HealthAndDamage.Initialize).
             new Root("EnemyGenerator", null, typeof(EnemyGenerator)),
+            // The HUD's quest log hides itself in its Awake, which runs before GameManager's Awake turns the HUD off and on.
+            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog", null, typeof(GuiQuestLogManager)),
             // GameManager finds its Shop on its own object (a picked-up gun goes through Shop.ActivatedGun), and the Shop finds the
             // AutorizationController that sends the new balance.
             // Tagged "manager" (HealthAndDamage and PlayerDatabase find it by tag); its camera and tracked attacker are set at
@@ -73,10 +75,9 @@ namespace Host
             new Root("EggPositions/Egg3", null) { Position = new Vector3(-8, 0.5f, 20) },
             new Root("EggPositions/Egg4", null) { Position = new Vector3(8, 0.5f, 20) },
             new Root("CollectableManager", null, typeof(CollectableManager)),
-            // The HUD's quest log (it hides itself in Awake) and the campaign mini-games it shows, each panel inactive until
-            // shown: the safe's dials "0", "1" ...; the multi-safe's rings beside the pizza, circle, slider and door; the dots
-            // game's dots (the last six children of pnlDots are not dots) and the knife spots named after them.
-            new Root("DF2Canvas_Game/pnlHud/pnlQuestLog", null, typeof(GuiQuestLogManager)),
+            // The campaign mini-games that the quest log shows, each panel inactive until shown: the safe's dials "0", "1" ...;
+            // the multi-safe's rings beside the pizza, circle, slider and door; the dots game's dots (the last six children of
+            // pnlDots are not dots) and the knife spots named after them.
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlSafe", null) { Active = false },
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlSafe/Safe", null, typeof(SafeController)),
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlSafe/Safe/0", null, typeof(Image), typeof(CanvasGroup)),

@@ -11,6 +11,7 @@ namespace Game.Tests
     public class CampaignTests : GameTest
     {
         const string QuestLog = "DF2Canvas_Game/pnlHud/pnlQuestLog";
+        const string GameOver = "DF2Canvas_Game/pnlGameOver";
 
         public CampaignTests()
         {
@@ -34,12 +35,6 @@ namespace Game.Tests
             Engine.Step();
         }
 
-        static void WalkTo(Vector3 position)
-        {
-            Helpers.GetShooter().transform.position = position;
-            Engine.Run(0.5f);
-        }
-
         /// <summary>The level's wave bot falls (a fight the player cannot have yet: the first level gives no gun).</summary>
         static void WaveBotDies()
         {
@@ -50,32 +45,143 @@ namespace Game.Tests
 
         static CampaignCollectable Item(string name) => Object.FindObjectsOfType<CampaignCollectable>().First(c => c.name == name);
 
-        [Fact]
-        public void FirstLevelIsPlayedToItsEndAndUnlocksTheSecond()
+        /// <summary>True when the object at the path is shown (walked from its root without making placeholders).</summary>
+        static bool Shown(string path)
         {
+            IEnumerable<Transform> level = Engine.Components(typeof(Transform), false).Cast<Transform>().Where(t => t.parent == null);
+            Transform found = null;
+            foreach (string part in path.Split('/'))
+            {
+                found = level.FirstOrDefault(t => t.name == part && t.gameObject.activeInHierarchy);
+                if (found == null) return false;
+                level = found.Cast<Transform>();
+            }
+            return true;
+        }
+
+        /// <summary>The level goes on and the player is in it (not back at the menu or dead).</summary>
+        static bool Playing(int scene) => Engine.LoadedScene == scene && Shown("DF2Canvas_Game/pnlHud/pnlLook");
+
+        /// <summary>Reads a shown quest dialog to its last page and closes it.</summary>
+        static void ReadDialog()
+        {
+            if (!Shown(QuestLog)) return;
+            for (int page = 0; page < 10 && Shown(QuestLog + "/pnlReport/btnNextPage"); page++) Host.Commands.Click(QuestLog + "/pnlReport/btnNextPage");
+            if (Shown(QuestLog + "/btnClose")) Host.Commands.Click(QuestLog + "/btnClose");
+        }
+
+        /// <summary>Plays on for that long (or until the level ends), reading each dialog as it comes.</summary>
+        static void Wait(float seconds)
+        {
+            int scene = Engine.LoadedScene;
+            for (float end = Time.time + seconds; Time.time < end && Engine.LoadedScene == scene;)
+            {
+                Run("wait 0.5");
+                if (Engine.LoadedScene == scene) ReadDialog();
+            }
+        }
+
+        /// <summary>The player's fight on a campaign map: dialogs read, the gun taken from the HUD's weapon list when
+        /// another is in hand, its ammo bought with a coin, a knife swung at the bot's side, a gun aimed at its body and
+        /// led as it moves; until the bot dies, the time is up, the player dies or the level ends.</summary>
+        static void Fight(CharConnector bot, int gunId, float reach, float seconds)
+        {
+            GameManager game = Find<GameManager>();
+            int scene = Engine.LoadedScene;
+            for (float end = Time.time + seconds; Time.time < end && bot.hDamage.Health > 0 && Playing(scene);)
+            {
+                ReadDialog();
+                if (game.GunSelected == null || game.GunSelected.ID != gunId)
+                {
+                    Run("call GameManager.WeaponsFromHud");
+                    Run("call GameManager.SelectUnlockWeapon " + gunId);
+                }
+                if (game.GunSelected.BulletsNow == 0 && game.GunSelected.BulletsMax == 0) Run("call Shop.FullAmmoForWeapon");
+                if (Player.DistanceTo(bot.transform.position) > reach) Player.WalkTo(bot.transform, reach * 0.7f);
+                Vector3 before = bot.transform.position;
+                Engine.Step();
+                if (!Playing(scene)) break;
+                if (gunId == 1) Player.TurnTo(bot.transform.position);
+                else Player.AimAt(bot.transform.position + (bot.transform.position - before) * 7 + Vector3.up);
+                if (!Playing(scene)) break;
+                Run("call GameManager.Shoot");
+                Run("wait 0.8");
+                if (Engine.LoadedScene == scene) Run("call GameManager.StopShoot");
+            }
+        }
+
+        /// <summary>Fights the nearest living bot with the gun until done or the level ends; after a death, the game-over
+        /// panel's restart.</summary>
+        static void FightUntil(System.Func<bool> done, int gunId, float reach)
+        {
+            int scene = Engine.LoadedScene;
+            while (Engine.LoadedScene == scene && !done())
+            {
+                if (Shown(GameOver)) Run("call GameManager.Restart");
+                CharConnector bot = Object.FindObjectsOfType<CharConnector>().Where(c => c.isAI && c.hDamage.Health > 0)
+                    .OrderBy(c => Player.DistanceTo(c.transform.position)).FirstOrDefault();
+                if (bot == null || !Playing(scene)) Wait(1);
+                else Fight(bot, gunId, reach, 8);
+            }
+        }
+
+        [Fact]
+        public void LevelsOneToThreeAreWonOneAfterAnotherByPlay()
+        {
+            Player.Menu();
             PlayLevelFromLevelScreen(1);
-            Assert.Equal(1, Engine.LoadedScene);
-            Assert.Single(Engine.Components(typeof(CampaignManager), true));
-            Engine.Run(1);
-            GameObject jump = GameObject.Find("DF2Canvas_Game/pnlHud/btnJump");
-            Assert.False(jump.activeSelf);                                   // a guiChange item turned the jump button off
-
-            WaveBotDies();
-            Item("telohranitelj").GetComponent<HealthAndDamage>().Health = 0;  // both bodyguards die
-            Item("telohranitelj 2").GetComponent<HealthAndDamage>().Health = 0;
-            WalkTo(new Vector3(12.28f, 0.78f, -24.44f));                   // the knife
-            Assert.Equal(StateOFCampain.Finished, Nodes[0].AllQuests[2].State);
-            Engine.Run(12);
-            WalkTo(new Vector3(-33, 0.78f, -40.5f));                        // the sandwich
-            for (int page = 0; page < 3; page++) Host.Commands.Click(QuestLog + "/pnlReport/btnNextPage");
-            Engine.Run(30);
-            Assert.True(jump.activeSelf);
-            Assert.True(Nodes[0].AllQuests.Where(q => q.ID != 0).All(q => q.State == StateOFCampain.Finished));
-
-            Engine.Run(210);                                                  // the survive-time objective ends the level
-            Assert.Equal(0, Engine.LoadedScene);
+            GameManager game = Find<GameManager>();
+            Wait(1);
+            Player.WalkTo(new Vector3(12.28f, 0, -24.44f), 0.5f);            // the knife
+            Wait(1);
+            Assert.Equal(1, game.GunSelected.ID);
+            foreach (string name in new[] { "telohranitelj", "telohranitelj 2" })
+                Fight(Object.FindObjectsOfType<CharConnector>().First(c => c.name == name), 1, 5, 30);
+            Wait(1);
+            Assert.Equal(StateOFCampain.Finished, Nodes[0].AllQuests[1].State);
+            Player.WalkTo(Item("weaponID:65").transform, 0.5f);               // the bodyguards' Glock, to the weapon list
+            Assert.Contains(game.GetActiveGuns().glist, g => g.ID == 65);
+            Player.WalkTo(new Vector3(-33, 0, -40.5f), 1);                     // where the food will lie, when hunger comes
+            int scene = Engine.LoadedScene;
+            while (Engine.LoadedScene == scene)
+            {
+                if (Shown(GameOver)) Run("call GameManager.Restart");
+                ReadDialog();
+                CampaignCollectable food = Object.FindObjectsOfType<CampaignCollectable>().FirstOrDefault(c => c.name == "model path:Campaign/Models/sendvic");
+                bool fed = Nodes[0].AllQuests[4].State == StateOFCampain.Finished;
+                CharConnector bot = Object.FindObjectsOfType<CharConnector>().FirstOrDefault(c => c.isAI && c.hDamage.Health > 0);
+                if (!Playing(scene)) Wait(0.5f);
+                else if (food != null) Player.WalkTo(food.transform, 0.5f);
+                else if (bot != null && (fed || Player.DistanceTo(bot.transform.position) < 3)) Fight(bot, 1, 5, fed ? 8 : 1);
+                else Wait(0.5f);
+            }
+            Assert.Equal(0, Engine.LoadedScene);                              // survived to the level's end
             Assert.True(Nodes[1].Unlocked);
-            Assert.Equal(1, Helpers.DataCont.nodeIDCurrent);
+
+            PlayLevelFromLevelScreen(2);
+            game = Find<GameManager>();
+            Wait(1);
+            Player.WalkTo(Item("weaponID:81").transform, 0.5f);               // the sniper, before any gun is held
+            Assert.Equal(81, game.GunSelected.ID);
+            Assert.Equal(StateOFCampain.Finished, Nodes[1].AllQuests[0].AllGiftItems[1].State);
+            FightUntil(() => false, 81, 40);                                  // ten deaths in time, then half a minute
+            Assert.True(Nodes[2].Unlocked);
+
+            PlayLevelFromLevelScreen(3);
+            game = Find<GameManager>();
+            int sniperKills = 0, othersKills = 0, sniperKillsAtItsObjective = 0;
+            game.OnSomethingDied += (id, byPlayer) =>
+            {
+                if (!byPlayer) othersKills++;
+                else if (game.GunSelected.ID == 81) sniperKills++;
+                if (sniperKillsAtItsObjective == 0 && Nodes[2].AllQuests[1].State == StateOFCampain.Finished) sniperKillsAtItsObjective = sniperKills;
+            };
+            FightUntil(() => Nodes[2].AllQuests[1].State == StateOFCampain.Finished, 81, 40);
+            Assert.Equal(10, sniperKillsAtItsObjective);                      // the player's ten, not the bots' among themselves
+            Assert.True(othersKills > 0);
+            FightUntil(() => false, 105, 12);                                 // then ten with the AK47
+            Assert.Equal(0, Engine.LoadedScene);                              // won: back to the menu
+            Assert.All(Nodes[2].AllQuests, q => Assert.Equal(StateOFCampain.Finished, q.State));
         }
 
         [Fact]
@@ -88,50 +194,6 @@ namespace Game.Tests
             Engine.Run(5);
             Assert.Equal(0, Engine.LoadedScene);
             Assert.False(Nodes[1].Unlocked);
-        }
-
-        [Fact]
-        public void SecondButtonPlaysTheSecondNodeOnItsMapAndUnlocksTheThird()
-        {
-            Nodes[1].Unlocked = true;
-            PlayLevelFromLevelScreen(2);
-            Assert.Equal(2, Engine.LoadedScene);
-            Assert.Equal(1, Helpers.DataCont.nodeIDCurrent);
-            Engine.Run(1);
-            Assert.Equal(StateOFCampain.InProgress, Nodes[1].AllQuests[1].State);   // kill 10 in time
-            for (int kill = 0; kill < 10; kill++) Find<GameManager>().SomethingDied(kill, true);
-            Engine.Run(35);                                                         // then a half-minute wait
-            Assert.Equal(0, Engine.LoadedScene);
-            Assert.True(Nodes[2].Unlocked);
-            Assert.Equal(2, Helpers.DataCont.nodeIDCurrent);
-        }
-
-        [Fact]
-        public void ThirdLevelCountsOnlyThePlayersKillsWithTheRifleAndTheSniper()
-        {
-            Nodes[2].Unlocked = true;
-            PlayLevelFromLevelScreen(3);
-            Assert.Equal(3, Engine.LoadedScene);
-            GameManager gm = Find<GameManager>();
-            int botKills = 0;
-            gm.OnSomethingDied += (id, byPlayer) => { if (!byPlayer) botKills++; };
-            Run("call GameManager.WeaponsFromHud");
-            Run("call GameManager.SelectUnlockWeapon 105");                  // the AK47, held while the bots fight
-            Run("wait 30");
-            Assert.True(botKills > 0);
-            Assert.Equal(StateOFCampain.InProgress, Nodes[2].AllQuests[0].State);   // their kills are not the player's
-
-            Run("call GameManager.SelectUnlockWeapon 105");
-            for (int kill = 0; kill < 10; kill++) gm.SomethingDied(0, true);  // ten of the player's kills with it
-            Run("wait 1");
-            Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[0].State);
-            Assert.Equal(StateOFCampain.InProgress, Nodes[2].AllQuests[1].State);
-            Run("call GameManager.SelectUnlockWeapon 81");                   // the sniper
-            for (int kill = 0; kill < 10; kill++) gm.SomethingDied(0, true);
-            Run("wait 1");
-            Assert.Equal(StateOFCampain.Finished, Nodes[2].AllQuests[1].State);
-            Run("wait 4");
-            Assert.Equal(0, Engine.LoadedScene);                             // won: back to the menu
         }
 
         /// <summary>The first level holds only one objective with this quest item, shown as soon as the level starts.</summary>

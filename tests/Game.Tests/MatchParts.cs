@@ -106,9 +106,14 @@ namespace Game.Tests
             Vector3 d = Way(point);
             float turn = (float)(System.Math.Atan2(d.x, d.z) * 180 / System.Math.PI) - Me.eulerAngles.y;
             float drag = ((turn % 360 + 540) % 360 - 180) / 0.4f;
-            Run("call CameraControl.OnBeginDrag 640,360");
-            Run("call CameraControl.OnDrag " + Number(640 + drag) + ",360");
-            Run("call CameraControl.OnEndDrag " + Number(640 + drag) + ",360");
+            Drag(Number(640 + drag) + ",360");
+        }
+
+        /// <summary>A drag on the look pad from the screen's middle to the point, while the HUD shows it (not once he died).</summary>
+        static void Drag(string to)
+        {
+            foreach (string part in new[] { "OnBeginDrag 640,360", "OnDrag " + to, "OnEndDrag " + to })
+                if (Object.FindObjectOfType<CameraControl>() != null) Run("call CameraControl." + part);
         }
 
         /// <summary>Turns toward the point and tilts the camera onto it (an up or down drag on the look pad).</summary>
@@ -118,13 +123,11 @@ namespace Game.Tests
             Transform eye = Helpers.GetMainCamera().transform;
             float pitch = (float)(System.Math.Atan2(point.y - eye.position.y, DistanceTo(point)) * 180 / System.Math.PI);
             float drag = (pitch + ((eye.localEulerAngles.x + 180) % 360 - 180)) / 0.4f;
-            Run("call CameraControl.OnBeginDrag 640,360");
-            Run("call CameraControl.OnDrag 640," + Number(360 + drag));
-            Run("call CameraControl.OnEndDrag 640," + Number(360 + drag));
+            Drag("640," + Number(360 + drag));
         }
 
         /// <summary>Turns toward the target and holds the joystick forward until the player is that near it, or something
-        /// moved him away at once (a teleport), or 10 s passed.</summary>
+        /// moved him away at once (a teleport), or 10 s passed, or the HUD went down (he died).</summary>
         public static void WalkTo(Transform target, float near) { Walk(() => target.position, near); }
 
         public static void WalkTo(Vector3 point, float near) { Walk(() => point, near); }
@@ -137,10 +140,10 @@ namespace Game.Tests
             {
                 Vector3 before = Me.position;
                 Engine.Step();
-                if (Vector3.Distance(before, Me.position) > 3) break;
+                if (Vector3.Distance(before, Me.position) > 3 || Object.FindObjectOfType<JoystickUGUI>() == null) break;
                 if (Vector3.Angle(Me.forward, Way(target())) > 20) TurnTo(target());
             }
-            Run("call JoystickUGUI.OnPointerUp 75,133");
+            if (Object.FindObjectOfType<JoystickUGUI>() != null) Run("call JoystickUGUI.OnPointerUp 75,133");
         }
 
         /// <summary>Aims at the bot (walking up to it when farther than reach) and uses the gun until the bot is dead or the

@@ -96,6 +96,7 @@ namespace Game.Tests
             // On his models (the first-person one reads its material: its own copy, "Skin3 (Instance)", as in Unity).
             Assert.StartsWith(gm.skinMaterial[2].name, player.avatarFPS.GetComponent<AvatarCustomSkin>().avatarMesh.Single().sharedMaterial.name);
             Assert.StartsWith(gm.skinMaterial[2].name, player.avatar.GetComponent<AvatarCustomSkin>().avatarMesh.Single().sharedMaterial.name);
+            Assert.False(gm.pnlHud.Find("pnlQuestLog").gameObject.activeSelf);          // the HUD shows no empty quest dialog
         }
 
         [Fact]
