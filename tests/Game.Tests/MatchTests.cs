@@ -310,6 +310,8 @@ namespace Game.Tests
             CharConnector dino = Object.FindObjectsOfType<CharConnector>().First(c => c.isMonster);
             RaidLoot loot = dino.myLoot;                                         // the prefab's Loot part
             Assert.Same(dino.transform, loot.transform.parent);
+            TMPro.TMP_Text left = gm.Hud.transform.Find("DinoPanelContainer/" + dino.Character.id + "/dinoInfoButton/dinoLeft").GetComponent<TMPro.TMP_Text>();
+            Assert.True(int.Parse(left.text) >= 1);                              // the HUD's trophy panel counts the monsters of its kind
 
             Assert.True(Player.Fight(dino, 38, 15, 40));                         // the Uzi
             Assert.True(loot.gameObject.activeSelf);                            // dropped where the dino fell
