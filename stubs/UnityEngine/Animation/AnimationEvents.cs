@@ -18,12 +18,11 @@ namespace UnityEngine.StandIn
         class Pending { public Behaviour Source; public string Method; public float Due; public string[] Row; }
         static readonly List<Pending> pending = new List<Pending>();
 
-        /// <summary>A clip or state of the behaviour starts: the events of its row (if any) replace the ones it had pending.
-        /// Started again while its own events are pending, it plays on (Unity does not rewind a clip that is playing).</summary>
+        /// <summary>A clip or state of the behaviour starts: the events of its row (if any) replace the ones it had pending.</summary>
         internal static void Started(Behaviour source, string state)
         {
             var row = Resources.EventRows.FirstOrDefault(r => Starts(r[0].Substring(1), state, source));
-            if (row == null || source.gameObject == null || pending.Any(p => p.Source == source && p.Row == row)) return;
+            if (row == null || source.gameObject == null) return;
             pending.RemoveAll(p => p.Source == source);
             Type receiver = Resources.TypeByName(row[1]);
             if (receiver != null && source.gameObject.isPlaceholder && source.gameObject.GetComponents(receiver).Length == 0) source.gameObject.GetComponent(receiver);
