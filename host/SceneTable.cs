@@ -28,6 +28,9 @@ namespace Host
             /// <summary>For an Animation among the scripts: the clips it holds, "name=seconds;..." (blank clips of that
             /// length).</summary>
             public string Clips = "";
+            /// <summary>False for a prop that holds only the scripts listed (set on its last row): the code's GetComponent of
+            /// another type gives null, as in the scene, not a blank one.</summary>
+            public bool Placeholder = true;
             public Root(string name, string tag, params Type[] scripts) { Name = name; Tag = tag; Scripts = scripts; }
         }
 
@@ -102,6 +105,7 @@ namespace Host
                                 animation.AddClip(made, kv[0]);
                             }
                     }
+                    if (!r.Placeholder) Settings.Apply(go, go.transform, "isPlaceholder=false");
                     if (!r.Active) go.SetActive(false);
                 }
             });

@@ -605,12 +605,12 @@ public partial class GameManager : MonoBehaviour {
 			go = allPlayers[allPlayers.Keys.ElementAt(randIndex)];
 			trys--;
 			if(go != null) {
-				Ray ray = new Ray(whoAsks.transform.position, go.transform.position - whoAsks.transform.position);
+				Ray ray = new Ray(whoAsks.transform.position, go.transform.FindChild("Teme").position - whoAsks.transform.position);
 				Debug.DrawRay(whoAsks.transform.position, (go.transform.position - whoAsks.transform.position)*50, Color.blue);
 
-				// The nested ifs work as one test. The ray must first hit a "TemeColider"
-				// collider, and its root must not be this object; only then is that collider's
-				// parent returned.
+				// The nested ifs work as one test. The ray, aimed at the candidate's head "Teme" as
+				// the sniper's shot is, must first hit a "TemeColider" collider, and its root must
+				// not be this object; only then is that collider's parent returned.
 				if (Physics.Raycast(ray, out hit, 100, layerMask) && hit.transform.tag == "TemeColider")
 				if (hit.transform.root.gameObject != this.gameObject) {
 					return hit.transform.parent.gameObject;

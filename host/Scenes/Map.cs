@@ -102,35 +102,35 @@ namespace Host
             new Root("DF2Canvas_Game/pnlHud/pnlQuestLog/pnlHandGame/dotsPosForKnife/dot2", null),
             // Hazards and level props, apart from the spawns (each a trigger the player walks into, but the lift's platform):
             // a lava river that burns while the player stands in it, a deadly drop, a zone that sends him back to the start.
-            new Root("LavaRiver", null, typeof(SphereCollider), typeof(LavaDeath)) { Set = "isTrigger=true;radius=3;lava=true;holeLava=false", Position = new Vector3(20, 0, -10) },
-            new Root("Abyss", null, typeof(SphereCollider), typeof(DeathCollider)) { Set = "isTrigger=true;radius=2", Position = new Vector3(20, 0, 0) },
-            new Root("OutOfMap", null, typeof(SphereCollider), typeof(RespawnCollider)) { Set = "isTrigger=true;radius=2", Position = new Vector3(20, 0, 10) },
+            new Root("LavaRiver", null, typeof(SphereCollider), typeof(LavaDeath)) { Set = "isTrigger=true;radius=3;lava=true;holeLava=false", Position = new Vector3(20, 0, -10), Placeholder = false },
+            new Root("Abyss", null, typeof(SphereCollider), typeof(DeathCollider)) { Set = "isTrigger=true;radius=2", Position = new Vector3(20, 0, 0), Placeholder = false },
+            new Root("OutOfMap", null, typeof(SphereCollider), typeof(RespawnCollider)) { Set = "isTrigger=true;radius=2", Position = new Vector3(20, 0, 10), Placeholder = false },
             // A lift platform shuttling 6 m up and down, with the controller that syncs the lifts.
-            new Root("Lift", null, typeof(NetworkView), typeof(BoxCollider), typeof(Lift)) { Set = "size=4,0.5,4;GoalPosition=30,6,-10", Position = new Vector3(30, 0, -10) },
+            new Root("Lift", null, typeof(NetworkView), typeof(BoxCollider), typeof(Lift)) { Set = "size=4,0.5,4;GoalPosition=30,6,-10", Position = new Vector3(30, 0, -10), Placeholder = false },
             new Root("LiftsController", null, typeof(NetworkView), typeof(LiftsController)),
             // An elevator that carries the player who steps in 8 m up (its first tween) and, next time, down (its second); the platform
             // he stands on is its first child.
-            new Root("Elevate/Platform", null, typeof(BoxCollider)) { Set = "size=4,0.2,4" },
+            new Root("Elevate/Platform", null, typeof(BoxCollider)) { Set = "size=4,0.2,4", Placeholder = false },
             new Root("Elevate", null, typeof(BGTween)) { Set = "vector3ValueStart=40,0,-10;vector3ValueEnd=40,8,-10;timeDuration=3", Position = new Vector3(40, 0, -10) },
-            new Root("Elevate", null, typeof(BGTween), typeof(NetworkView), typeof(BoxCollider), typeof(Elevate)) { Set = "vector3ValueStart=40,8,-10;vector3ValueEnd=40,0,-10;timeDuration=3;isTrigger=true;size=4,3,4" },
+            new Root("Elevate", null, typeof(BGTween), typeof(NetworkView), typeof(BoxCollider), typeof(Elevate)) { Set = "vector3ValueStart=40,8,-10;vector3ValueEnd=40,0,-10;timeDuration=3;isTrigger=true;size=4,3,4", Placeholder = false },
             // An elevator cabin whose collider is off while the player stands at its door.
-            new Root("Elevator", null, typeof(BoxCollider)) { Set = "size=3,3,3", Position = new Vector3(40, 0, 10) },
-            new Root("Elevator/Door", null, typeof(SphereCollider), typeof(ElevatorOnOffTrigger)) { Set = "isTrigger=true;radius=1.5", Position = new Vector3(40, 0, 6) },
+            new Root("Elevator", null, typeof(BoxCollider)) { Set = "size=3,3,3", Position = new Vector3(40, 0, 10), Placeholder = false },
+            new Root("Elevator/Door", null, typeof(SphereCollider), typeof(ElevatorOnOffTrigger)) { Set = "isTrigger=true;radius=1.5", Position = new Vector3(40, 0, 6), Placeholder = false },
             // A teleport pad (its first two children its particles) and the tunnel exit it sends the player to.
             new Root("Teleport", null, typeof(SphereCollider)) { Set = "isTrigger=true;radius=1.5", Position = new Vector3(-20, 0, -10) },
             new Root("Teleport/Glow1", null, typeof(ParticleSystem)),
             new Root("Teleport/Glow2", null, typeof(ParticleSystem)),
             new Root("Teleport/Exit", null) { Position = new Vector3(-40, 0, 0) },
-            new Root("Teleport", null, typeof(Teleport)) { Set = "tunnel=Exit;HaveTunnel=true" },
+            new Root("Teleport", null, typeof(Teleport)) { Set = "tunnel=Exit;HaveTunnel=true", Placeholder = false },
             // A ladder 6 m high, a door that opens as the player comes near, the debug console.
-            new Root("Ladder", null, typeof(BoxCollider), typeof(Ladder)) { Set = "isTrigger=true;size=2,12,2", Position = new Vector3(-20, 0, 10) },
-            new Root("HouseDoor", null, typeof(SphereCollider), typeof(Doors)) { Set = "isTrigger=true;radius=1.5;anim=Leaf", Position = new Vector3(-30, 0, 0) },
+            new Root("Ladder", null, typeof(BoxCollider), typeof(Ladder)) { Set = "isTrigger=true;size=2,12,2", Position = new Vector3(-20, 0, 10), Placeholder = false },
+            new Root("HouseDoor", null, typeof(SphereCollider), typeof(Doors)) { Set = "isTrigger=true;radius=1.5;anim=Leaf", Position = new Vector3(-30, 0, 0), Placeholder = false },
             new Root("DebugConsole", null, typeof(DebugConsoleNative)),
             // Crates that telekinesis moves (their first child the mesh), near each spawn, and their controller.
             new Root("Crate1/Mesh", null, typeof(MeshRenderer), typeof(ParticleSystem)),
-            new Root("Crate1", "MovableObject", typeof(BoxCollider), typeof(Rigidbody), typeof(MovableObject)) { Position = new Vector3(-10, 0.5f, -30) },
+            new Root("Crate1", "MovableObject", typeof(BoxCollider), typeof(Rigidbody), typeof(MovableObject)) { Position = new Vector3(-10, 0.5f, -30), Placeholder = false },
             new Root("Crate2/Mesh", null, typeof(MeshRenderer), typeof(ParticleSystem)),
-            new Root("Crate2", "MovableObject", typeof(BoxCollider), typeof(Rigidbody), typeof(MovableObject)) { Position = new Vector3(10, 0.5f, 30) },
+            new Root("Crate2", "MovableObject", typeof(BoxCollider), typeof(Rigidbody), typeof(MovableObject)) { Position = new Vector3(10, 0.5f, 30), Placeholder = false },
             new Root("MovableObjects", null, typeof(NetworkView), typeof(MovableObjectsController)),
         };
     }

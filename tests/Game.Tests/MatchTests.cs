@@ -195,14 +195,10 @@ namespace Game.Tests
         [Fact]
         public void DeathmatchRoundIsPlayedToTheEndOfItsTimer()
         {
-            // 1800 s of a full room's fights, bots coming and going, kill feed and effects: the engine keeps up to the end.
-            DfManager menu = Menu();
-            menu.CheckedDeathmatch();
-            menu.StartMultiplayer();
-            Engine.Run(1);
-            menu.CreateRoomGlobal();
-            Run("wait 1790");
-            GameManager gm = Find<GameManager>();
+            // 1800 s of a full room's fights, bots coming and going (snipers among them), kill feed and effects: the engine
+            // keeps up to the end.
+            GameManager gm = Player.Deathmatch();
+            Run("wait 1789");
             Assert.False(gm.IsGameFinished);
             // the game's own StopGame, 1800 s after the server let the player join (a few seconds after the room)
             for (float end = Time.unscaledTime + 120; Time.unscaledTime < end && !gm.IsGameFinished;) Engine.Step();
@@ -240,7 +236,6 @@ namespace Game.Tests
             Assert.Equal(gm.character.Character.vitalityPoints, gm.character.hDamage.Health);
 
             Shop shop = Find<Shop>();
-            int coins = shop.Crystals;
             Engine.Run(65); // a team round lasts 120 s
             // The player's team takes the lead before the end: the player kills blue bots.
             System.Func<int, int> kills = team => db.PlayerList.Where(p => p.playerTeam == team).Sum(p => p.playerKills);
@@ -250,7 +245,8 @@ namespace Game.Tests
                 if (blue != null) { blue.hDamage.myAttacker = gm.shooter.name; blue.hDamage.JustHited(1000, 0, Helpers.NetViewID); }
                 Engine.Run(0.2f);
             }
-            for (float end = Time.time + 15; Time.time < end && !gm.IsGameFinished;) Engine.Step();
+            int coins = 0; // the balance before the round's end (a coin that a bot killed beside the player drops is his)
+            for (float end = Time.time + 15; Time.time < end && !gm.IsGameFinished;) { coins = shop.Crystals; Engine.Step(); }
             Engine.Run(1);
             Assert.True(gm.IsGameFinished);
             Assert.Equal(Constants.TEAM_RED, db.GetVinnerTeam());
@@ -325,6 +321,42 @@ namespace Game.Tests
             var trophies = (System.Collections.Generic.Dictionary<int, int>)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter()
                 .Deserialize(new System.IO.MemoryStream(System.Convert.FromBase64String(PlayerPrefs.GetString("HunterTrophy"))));
             Assert.Equal(1, trophies[dino.Character.id]);
+        }
+
+        [Fact]
+        public void ASniperBotFindsACharacterInSightByHisHeadAndShootsAtHim()
+        {
+            GameManager gm = Player.Deathmatch();
+            CharConnector sniper = null;
+            for (float end = Time.time + 300; Time.time < end && sniper == null; Engine.Step()) // a bot draws its gun as it comes back
+                sniper = Object.FindObjectsOfType<CharConnector>().FirstOrDefault(c => c.isAI && c.animType == GunType.Sniper && c.hDamage.Health > 0);
+            GameObject target = null;
+            for (int i = 0; i < 30 && target == null; i++, Engine.Step()) target = gm.GetMeEnemyforSniper(sniper.cameraFPS.gameObject); // its ChangeSniperTarget's ask
+            Assert.NotNull(target.GetComponent<CharConnector>());
+            Assert.NotSame(sniper.gameObject, target);
+
+            bool hit = false; // a character's health drops by his shot
+            for (float end = Time.time + 30; Time.time < end && !hit && sniper.animType == GunType.Sniper;)
+            {
+                var health = Object.FindObjectsOfType<CharConnector>().ToDictionary(c => c, c => c.hDamage.Health);
+                Engine.Step();
+                hit = health.Any(h => h.Key.hDamage.Health < h.Value && h.Key.hDamage.myAttacker == sniper.name);
+            }
+            Assert.True(hit);
+        }
+
+        [Fact]
+        public void AHuntersBearSearchesForPreyPastTheMapsProps()
+        {
+            var exceptions = new System.Collections.Generic.List<string>();
+            Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message); };
+            HostDeathmatch(ModType.hunter);
+            Bear bear = null;
+            for (float end = Time.time + 120; Time.time < end && bear == null; Engine.Step()) bear = Find<Bear>();
+            Assert.Contains(Physics.OverlapSphere(bear.transform.position, 20, 1), c => !c.CompareTag("Player")); // a prop in its reach
+
+            Engine.Run(7); // its searches, every 3 s
+            Assert.Empty(exceptions);
         }
 
         [Fact]

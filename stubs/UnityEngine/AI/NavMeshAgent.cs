@@ -1,6 +1,6 @@
 // Stand-in for Unity's NavMeshAgent (Unity engine replacement; no nav mesh): the agent walks the straight line to its
-// destination at its speed, stops within stoppingDistance and turns to face where it goes. NavMeshLoop.Step moves
-// every live agent once per engine step.
+// destination (on the ground, where the mesh is) at its speed, stops within stoppingDistance and turns to face where it
+// goes. NavMeshLoop.Step moves every live agent once per engine step.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,7 +71,7 @@ namespace UnityEngine
         public bool SetDestination(Vector3 destination)
         {
             if (!Check("SetDestination")) return false;
-            target = destination;
+            target = new Vector3(destination.x, 0f, destination.z); // the nearest point of the mesh: the ground (NavMesh)
             hasPathFlag = true;
             return true;
         }

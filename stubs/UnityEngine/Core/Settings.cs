@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine.StandIn
 {
@@ -12,7 +13,8 @@ namespace UnityEngine.StandIn
         /// string, a vector "x,y,z" (or "x y z"; a Vector2 "x,y"); "null" leaves a reference empty; a GameObject or
         /// component reference names a child of `at` by path, or with a leading '/' another root's content (the camera
         /// whose audio a slider sets), an array of them the paths joined by '|'; "array.N.field" sets a field of the N-th entry of an array of inspector records
-        /// (the array grows to hold it).</summary>
+        /// (the array grows to hold it); a GameObject's isPlaceholder=false: it holds only the parts named, as scene or prefab
+        /// content does (GetComponent of another type gives null, not a blank one).</summary>
         public static void Apply(object owner, Transform at, string settings)
         {
             foreach (var setting in settings.Split(';', StringSplitOptions.RemoveEmptyEntries))
@@ -24,7 +26,7 @@ namespace UnityEngine.StandIn
                 if (target == null) continue;
                 Type t = target.GetType();
                 string name = path[path.Length - 1];
-                var f = t.GetField(name);
+                var f = t.GetField(name) ?? (target is GameObject ? t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) : null);
                 var p = f == null ? t.GetProperty(name) : null;
                 var type = f != null ? f.FieldType : p?.PropertyType;
                 if (type == null) continue;
