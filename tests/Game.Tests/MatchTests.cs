@@ -80,6 +80,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HoldingTheJoystickRunsThePlayersAnimationUntilItIsLetGo()
+        {
+            GameManager gm = HostDeathmatch();
+            Animator animator = gm.character.avatarFPS.GetComponent<Animator>();
+
+            Run("call JoystickUGUI.OnPointerDown 75,133");
+            Run("wait 0.5");
+            Assert.True(animator.GetBool("move"));
+            Assert.True(animator.GetFloat("VelocityZ") > 0.5f);
+            Run("call JoystickUGUI.OnPointerUp 75,133");
+            Run("wait 0.5");
+            Assert.False(animator.GetBool("move"));
+        }
+
+        [Fact]
         public void DeathmatchSpawnsTheFirstCharacterWithItsMecanimControllerAndAnActiveGun()
         {
             PlayerPrefs.SetInt("AvatarSkin", 2); // the last of the three skin materials, chosen in the menu
