@@ -16,7 +16,7 @@ public class JoystickUGUI : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,
 
         // In level editor mode manager stays null, so every manager call sits behind this same
         // check.
-        if (!Helpers.DataCont.HasSomeGameMode(ModType.levelEditor))
+        if (Constants.GAMEMODE != ModType.levelEditor)
         {
             manager = FindObjectOfType<GameManager>();
         }
@@ -25,7 +25,7 @@ public class JoystickUGUI : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,
 	}
 
 	public virtual void OnPointerDown(PointerEventData ped){
-        if (!Helpers.DataCont.HasSomeGameMode(ModType.levelEditor))
+        if (Constants.GAMEMODE != ModType.levelEditor)
         {
             manager.JoystickDataOnOff(true);
         }
@@ -38,7 +38,7 @@ public class JoystickUGUI : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,
 		// Zero is also sent to the manager, so movement stops on release.
 		inputVector = Vector3.zero;
 
-        if (!Helpers.DataCont.HasSomeGameMode(ModType.levelEditor))
+        if (Constants.GAMEMODE != ModType.levelEditor)
         {
             manager.JoystickDataOnOff(false);
             manager.JoystickData(inputVector.x, inputVector.z);
@@ -67,7 +67,7 @@ public class JoystickUGUI : MonoBehaviour,IPointerUpHandler,IPointerDownHandler,
 		}
 
         // If the point misses the rectangle, the previous inputVector is sent again.
-        if (!Helpers.DataCont.HasSomeGameMode(ModType.levelEditor))
+        if (Constants.GAMEMODE != ModType.levelEditor)
         {
             manager.JoystickData(inputVector.x , inputVector.z);
         }

@@ -1,5 +1,6 @@
 // Scene 4, the level editor: the scripts src/ finds there.
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -11,6 +12,10 @@ namespace Host
             // The editor camera the player flies (found by name) and the drag-look surface that turns it.
             new Root("Navigator", null, typeof(Camera)),
             new Root("LevelEditorCanvas_game/pnlHud/TouchPanel", null, typeof(ControlY), typeof(CameraControlLEvelEditor)),
+            // The HUD's stick (its background Image and the knob, its first child): it moves the editor camera, and the player in
+            // test play (GameLevelEditor and MobileFPSInputController read JoystickUGUI's input).
+            new Root("LevelEditorCanvas_game/pnlHud/Left Thumbstick/Knob", null, typeof(Image)),
+            new Root("LevelEditorCanvas_game/pnlHud/Left Thumbstick", null, typeof(Image), typeof(JoystickUGUI)),
             // The ground the map is built on: scaled to the map size about its corner pivot, it covers the sectors from the
             // origin on (placing rays stop on its "Teren" tag).
             new Root("pivotplane", null),

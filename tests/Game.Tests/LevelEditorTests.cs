@@ -242,6 +242,28 @@ namespace Game.Tests
             Assert.False(GameObject.Find(Hud + "pnlHud").transform.Find("btnVotes").gameObject.activeSelf); // voted once: no second vote
         }
 
+        /// <summary>The stick held forward for a second, then let go, as the host's commands touch it.</summary>
+        static void Walk()
+        {
+            Host.Commands.Run("call JoystickUGUI.OnPointerDown 75,133");
+            Engine.Run(1);
+            Host.Commands.Run("call JoystickUGUI.OnPointerUp 75,133");
+            Engine.Run(0.5f);
+        }
+
+        [Fact]
+        public void StickMovesTheCameraUntilItIsLetGo()
+        {
+            OpenEditorOnSmallMap();
+            Transform camera = Find<GameLevelEditor>().GetLevelEditorCamera();
+            Vector3 start = camera.position;
+            Walk();
+            Vector3 moved = camera.position;
+            Engine.Run(1);
+            Assert.True(Vector3.Distance(start, moved) > 5);
+            Assert.Equal(moved, camera.position);
+        }
+
         [Fact]
         public void TestPlayPutsAPlayerWhereTheCameraIsAndTakesItAway()
         {
@@ -250,12 +272,15 @@ namespace Game.Tests
             GameObject save = GameObject.Find(Hud + "pnlHud/btnSaveMap");
             Press("pnlHud/btnTestPlayMode");
             GameObject player = Helpers.GetShooter();
-            Assert.Equal(camera.position, player.transform.position);
+            Assert.True(Vector3.Distance(camera.position, player.transform.position) < 0.1f); // falling from there
             Assert.False(camera.gameObject.activeSelf);
             Assert.False(save.activeSelf);
             float facing = player.transform.eulerAngles.y;
             Drag(112, 0);                                                // looking around turns the player now
             Assert.Equal(facing + 45, player.transform.eulerAngles.y, 0);
+            Vector3 before = player.transform.position;
+            Walk();                                                      // the stick walks the player
+            Assert.True(Vector3.Distance(before, player.transform.position) > 3);
 
             Press("pnlHud/btnTestPlayMode");
             Assert.True(player == null);
