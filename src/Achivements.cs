@@ -552,7 +552,10 @@ public class Achivements {
                 }
             }
             else
+            {
                 toAdd_NewAchievementTypes.Add(a.Key);
+                toAdd_Ids[a.Key] = new List<int>(a.Value.Keys);
+            }
         }
 
         #region merging
