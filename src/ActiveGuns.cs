@@ -36,12 +36,14 @@ public class ActiveGuns : MonoBehaviour
 
             model.SetActive(true);
             model.transform.parent = this.transform;
-            // This lookup runs before the null check below, so a template without a textureSprite
-            // child throws here rather than reaching the fallback.
-            UnityEngine.UI.RawImage image = model.transform.FindChild("textureSprite").GetComponent<UnityEngine.UI.RawImage>();
+            // A template without a textureSprite child gets the fallback image below.
             model.name = glist[i].NameStatic;
             Transform childTransform = model.transform.FindChild("textureSprite");
-            image.texture = Resources.Load(glist[i].PathToIcon, typeof(Texture2D)) as Texture2D;
+            if (childTransform != null)
+            {
+                UnityEngine.UI.RawImage image = childTransform.GetComponent<UnityEngine.UI.RawImage>();
+                image.texture = Resources.Load(glist[i].PathToIcon, typeof(Texture2D)) as Texture2D;
+            }
             if (childTransform == null)
             {
                 UnityEngine.UI.RawImage imageComp = model.gameObject.AddComponent<UnityEngine.UI.RawImage>();
@@ -91,11 +93,11 @@ public class ActiveGuns : MonoBehaviour
         glist.Add(gun);
         weaponsIndex++;
         
-        // If this is called before Start has run, Start is invoked so the template gets cached.
-        // That also builds entries for every gun already in glist.
+        // If this is called before Start has run, the entry is left to Start, which builds
+        // entries for every gun in glist.
         if (modelPrefab == null)
         {
-            Start();
+            return;
         }
 
         GameObject model = GameObject.Instantiate(modelPrefab) as GameObject;
@@ -111,9 +113,12 @@ public class ActiveGuns : MonoBehaviour
             image.texture = Resources.Load(glist.FirstOrDefault(i => i.ID == gun.ID).PathToIcon, typeof(Texture)) as Texture;
         }
 
-        // The component is added here instead of being read from the clone, so a template that
-        // already has an InventoryItem ends up with two.
-        InventoryItem invItem = model.gameObject.AddComponent<InventoryItem>();
+        // The component is read from the clone and only added when the template has none.
+        InventoryItem invItem = model.GetComponent<InventoryItem>();
+        if (invItem == null)
+        {
+            invItem = model.gameObject.AddComponent<InventoryItem>();
+        }
         invItem.itemID = gun.ID;
         invItem.ItemName = model.name;
         invItem.Icon = gun.PathToIcon;
@@ -225,9 +230,9 @@ public class ActiveGuns : MonoBehaviour
                         }
                         else
                         {
-                            // Unlike the other branch, this wraps to 0, so slot 0 itself is never
-                            // checked as a candidate here.
-                            bSlot = 0;
+                            // Setting -1 makes the next check look at slot 0, so the search wraps
+                            // to the start of the bar.
+                            bSlot = -1;
                         }
                         if (bSlot == startingBSlot)
                         {

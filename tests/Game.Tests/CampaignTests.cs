@@ -12,6 +12,7 @@ namespace Game.Tests
     {
         const string QuestLog = "DF2Canvas_Game/pnlHud/pnlQuestLog";
         const string GameOver = "DF2Canvas_Game/pnlGameOver";
+        const string Weapons = "DF2Canvas_Game/pnlHud/pnlWeapons/spnlWeaponsContainer/spnlWeapons";
 
         public CampaignTests()
         {
@@ -141,6 +142,9 @@ namespace Game.Tests
             Assert.Equal(StateOFCampain.Finished, Nodes[0].AllQuests[1].State);
             Player.WalkTo(Item("weaponID:65").transform, 0.5f);               // the bodyguards' Glock, to the weapon list
             Assert.Contains(game.GetActiveGuns().glist, g => g.ID == 65);
+            Run("call GameManager.WeaponsFromHud");                           // each gun once in the weapon list
+            Assert.Equal(game.GetActiveGuns().glist.Count + 1, GameObject.Find(Weapons).transform.childCount); // and the template
+            Run("call GameManager.SelectUnlockWeapon 1");
             Player.WalkTo(new Vector3(-33, 0, -40.5f), 1);                     // where the food will lie, when hunger comes
             int scene = Engine.LoadedScene;
             while (Engine.LoadedScene == scene)
