@@ -1874,9 +1874,14 @@ public class BGTween : MonoBehaviour
 
 		SetToEndValue();
 
+		bool firesOnDisable = isActiveAndEnabled;
+
 		if (turnOffOnFinished)
 		{
 			gameObject.SetActive(false);
+
+			// OnDisable calls Stop, and that call fires the finished event.
+			if (firesOnDisable) yield break;
 		}
 
 		CallEventFinished();
@@ -1926,9 +1931,14 @@ public class BGTween : MonoBehaviour
 
 		SetToEndValue();
 
+		bool firesOnDisable = isActiveAndEnabled;
+
 		if (turnOffOnFinished)
 		{
 			gameObject.SetActive(false);
+
+			// OnDisable calls Stop, and that call fires the finished event.
+			if (firesOnDisable) yield break;
 		}
 
 		CallEventFinished();
@@ -2082,9 +2092,14 @@ public class BGTween : MonoBehaviour
 
 		SetToEndValue();
 
+		bool firesOnDisable = isActiveAndEnabled;
+
 		if (turnOffOnFinished)
 		{
 			gameObject.SetActive(false);
+
+			// OnDisable calls Stop, and that call fires the finished event.
+			if (firesOnDisable) yield break;
 		}
 
 		CallEventFinished();
@@ -2137,9 +2152,14 @@ public class BGTween : MonoBehaviour
             }
         }
 
+		bool firesOnDisable = isActiveAndEnabled;
+
 		if (turnOffOnFinished)
 		{
 			gameObject.SetActive(false);
+
+			// OnDisable calls Stop, and that call fires the finished event.
+			if (firesOnDisable) yield break;
 		}
 
 		CallEventFinished();		
@@ -2251,9 +2271,14 @@ public class BGTween : MonoBehaviour
 	        }
         }
 
+		bool firesOnDisable = isActiveAndEnabled;
+
 		if (turnOffOnFinished)
 		{
 			gameObject.SetActive(false);
+
+			// OnDisable calls Stop, and that call fires the finished event.
+			if (firesOnDisable) yield break;
 		}
 
 		CallEventFinished();		
@@ -2304,9 +2329,14 @@ public class BGTween : MonoBehaviour
 
         }
 
+		bool firesOnDisable = isActiveAndEnabled;
+
 		if (turnOffOnFinished)
 		{
 			gameObject.SetActive(false);
+
+			// OnDisable calls Stop, and that call fires the finished event.
+			if (firesOnDisable) yield break;
 		}
 
 		CallEventFinished();	
@@ -2345,9 +2375,14 @@ public class BGTween : MonoBehaviour
             StopCoroutine(activeCoroutine);
         }
 
+		bool firesOnDisable = isActiveAndEnabled;
+
 		if (turnOffOnFinished)
 		{
 			gameObject.SetActive(false);
+
+			// OnDisable calls Stop again, and that call fires the finished event.
+			if (firesOnDisable) return;
 		}
 
 		CallEventFinished();
