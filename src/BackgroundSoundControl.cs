@@ -64,7 +64,10 @@ public class BackgroundSoundControl : MonoBehaviour
     public void ResetBackgroundSound()
     {
         _progressBar.value = 0.5f;
-        gManager.CameraAudio.MusicInBackground = _progressBar.value;
+        if (gManager.CameraAudio != null)
+        {
+            gManager.CameraAudio.MusicInBackground = _progressBar.value;
+        }
     }
 
     void ShooterAlive()
