@@ -236,6 +236,11 @@ public class Rex : MonoBehaviour, IAnimConnector
 								float tempDistance = Vector3.Distance(transform.position, hitTarget.position);
 								tempEnemiesDistance.Add(tempDistance);
 							}
+							else
+							{
+								tempEnemyList.RemoveAt(i);
+								i--;
+							}
 						}
 
 						if (tempEnemiesDistance.Count != 0)

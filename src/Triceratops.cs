@@ -241,6 +241,11 @@ public class Triceratops : MonoBehaviour, IAnimConnector
                                 float tempDistance = Vector3.Distance(transform.position, hitTarget.position);
                                 tempEnemiesDistance.Add(tempDistance);
                             }
+                            else
+                            {
+                                tempEnemyList.RemoveAt(i);
+                                i--;
+                            }
                         }
 
                         if (tempEnemiesDistance.Count != 0)
