@@ -69,6 +69,7 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 	string[] animNameOther = new string[] { "Run Onehanded", "Run Twohanded", "Death Onehanded", "Death Twohanded", "Run Onehanded", "Death Twohanded", "Run Twohanded", "Death Twohanded", "Run Onehanded",  "Death Onehanded", "Idle Avatar", "Idle Onehanded", "Idle Twohanded", "Idle Twohanded", "Idle Twohanded", "Idle Onehanded", "HitKnife", "Shoot OneHanded", "Shoot TwoHanded", "Shoot StaticOneHanded", "Shoot StaticTwoHanded", "HitKnifeParticle" };
 
 	private Vector3 oldPos = Vector3.zero;
+	private int lastRunOthersFrame = -1;
 	private Vector3 lastPos = Vector3.zero;
 	private Vector3 moveDirection = Vector3.zero;
 
@@ -1188,6 +1189,10 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 	/// </summary>
 	private void ReturnToRunOthers()
 	{
+		if (lastRunOthersFrame == Time.frameCount) {
+			return;
+		}
+		lastRunOthersFrame = Time.frameCount;
 		bool work = false;
 
 		if (Vector3.Distance (oldPos, transform.position) > 0.03f) {
