@@ -68,7 +68,7 @@ public class BombController : MonoBehaviour {
 			if(collision.rigidbody != null)
 			{
 				// Skipping the owner's rigidbody keeps the bomb from sticking to whoever threw it.
-				if(collision.rigidbody != ownerRigidbody)
+				if(collision.rigidbody != ownerRigidbody && myJoint == null)
                 {
                     myJoint = gameObject.AddComponent<FixedJoint>();
                     myJoint.connectedBody = collision.rigidbody;
