@@ -212,10 +212,20 @@ public class CameraAudio : MonoBehaviour
         {
             globalVolume = value;
 
-            // Re-applies the product to both sources so a global change never needs the
-            // per-channel setters.
+            // Re-applies the product to the music and effect sources so a global change never
+            // needs the per-channel setters.
             backgroundAudioSource.volume = musicInBackground * GlobalVolume;
             effectSource.volume = soundEffects * GlobalVolume;
+            if (audioSourceWalking != null) audioSourceWalking.volume = soundEffects * GlobalVolume;
+            if (LavaSFVillage != null) LavaSFVillage.volume = soundEffects * GlobalVolume;
+            if (receiveHitSource != null) receiveHitSource.volume = soundEffects * GlobalVolume;
+            if (_ambientSounds != null)
+            {
+                for (int i = 0; i < _ambientSounds.Length; i++)
+                {
+                    _ambientSounds[i].AudioSource.volume = soundEffects * GlobalVolume;
+                }
+            }
             PlayerPrefs.SetFloat("GlobalVolume", globalVolume);
         }
     }
@@ -584,12 +594,11 @@ public class CameraAudio : MonoBehaviour
                     return ac.name == clipPlay;
                 });
 
-                // A missed name is loaded from Resources and cached; a failed load adds null to
-                // the list.
+                // A missed name is loaded from Resources and cached; a failed load is not cached.
                 if (male == null)
                 {
                     male = (AudioClip)Resources.Load("Audio/muzika/" + clipPlay);
-                    clips.Add(male);
+                    if (male != null) clips.Add(male);
                 }
 
                 effectSource.clip = male;
@@ -659,7 +668,7 @@ public class CameraAudio : MonoBehaviour
             if (bolClip == null)
             {
                 bolClip = (AudioClip)Resources.Load("Audio/muzika/" + hitClipName);
-                clips.Add(bolClip);
+                if (bolClip != null) clips.Add(bolClip);
             }
 
             receiveHitSource.clip = bolClip;
@@ -826,11 +835,11 @@ public class CameraAudio : MonoBehaviour
 
     void Set3DSoundMute(bool mute)
     {
-        if (TriDeSounds != null || TriDeSounds.Length > 0)
+        if (TriDeSounds != null && TriDeSounds.Length > 0)
         {
             for (int i = 0; i < TriDeSounds.Length; i++)
             {
-                TriDeSounds[i].mute = mute;
+                if (TriDeSounds[i] != null) TriDeSounds[i].mute = mute;
             }
         }
     }
@@ -859,11 +868,11 @@ public class CameraAudio : MonoBehaviour
         // Scene 0 is skipped, so the menu scene keeps its own 3D volumes.
         if (Application.loadedLevel != 0)
         {
-            if (TriDeSounds != null || TriDeSounds.Length > 0)
+            if (TriDeSounds != null && TriDeSounds.Length > 0)
             {
                 for (int i = 0; i < TriDeSounds.Length; i++)
                 {
-                    TriDeSounds[i].volume = volume;
+                    if (TriDeSounds[i] != null) TriDeSounds[i].volume = volume;
                 }
             }
         }
