@@ -151,7 +151,7 @@ public class CameraAudioMainMenu : MonoBehaviour
         {
             AudioClip male = clips.Find(delegate (AudioClip ac)
             {
-                return ac.name == clipPlay;
+                return ac != null && ac.name == clipPlay;
             });
 
             if (male == null)

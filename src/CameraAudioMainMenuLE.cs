@@ -127,7 +127,7 @@ public class CameraAudioMainMenuLE : MonoBehaviour
 
             // A name not found is loaded from Resources and cached; a failed load still adds null,
             // and later lookups then skip that null entry and load again.
-            AudioClip clip = clips.Find(ac => ac.name == clipPlay);
+            AudioClip clip = clips.Find(ac => ac != null && ac.name == clipPlay);
             if (clip == null)
             {
                 if (Constants.GAMEMODE != ModType.levelEditor)
