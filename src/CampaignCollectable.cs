@@ -61,6 +61,7 @@ public class CampaignCollectable : MonoBehaviour {
                 HealthAndDamage healthSys = gameObject.transform.GetComponent<HealthAndDamage>();
                 tmpCollectable = oneCollectable;
                 healthSys.idOfCollectable = oneCollectable.ID;
+                healthSys.onDied -= IJustDiedNotifyCampaign;
                 healthSys.onDied += IJustDiedNotifyCampaign;                    
                 break;
             case CollectableCondition.TalkWithMeAndKillMe:
@@ -81,9 +82,9 @@ public class CampaignCollectable : MonoBehaviour {
                 // only when no CameraMapScout exists.
                 CameraMapScout c = gameObject.transform.GetComponentInChildren<CameraMapScout>();
                 CinematicHelper ch = gameObject.transform.GetComponent<CinematicHelper>();
-                if (c != null) { c.onPathCompleted += Cms_onPathCompleted; }
+                if (c != null) { c.onPathCompleted -= Cms_onPathCompleted; c.onPathCompleted += Cms_onPathCompleted; }
                 else if(ch!=null)
-                { ch.onCinematicComplete += Cms_onPathCompleted; }
+                { ch.onCinematicComplete -= Cms_onPathCompleted; ch.onCinematicComplete += Cms_onPathCompleted; }
 
                 break;
         }
