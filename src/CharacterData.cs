@@ -492,7 +492,7 @@ public class CharacterData
         }
         else
         {
-            var previusItem = new Collectable(wep.ID);
+            weaponInRightHand = new Collectable(wep.ID);
             weaponInRightHand.TypeOfItem = CollectableItemType.weapon;
         }
     }
