@@ -1561,13 +1561,21 @@ public class Characters : ScriptableObject
 	}
 	public void CopyCharDataFromAvailable(CharacterData charData)
 	{
-		CharacterData charDataFromAvailable = allCharacters.FirstOrDefault(g => g.ID == charData.ID);
-		charDataFromAvailable = charData;
+		int index = allCharacters.FindIndex(g => g.ID == charData.ID);
+		if (index >= 0)
+			allCharacters[index] = charData;
+		int availableIndex = allCharactersAvailable.FindIndex(g => g.ID == charData.ID);
+		if (availableIndex >= 0)
+			allCharactersAvailable[availableIndex] = charData;
 	}
 	public void CopyMonsterDataFromAvailable(CharacterData monsterData)
 	{
-		CharacterData charDataFromAvailable = allCharacters.FirstOrDefault(g => g.ID == monsterData.ID);
-		charDataFromAvailable = monsterData;
+		int index = allMonsters.FindIndex(g => g.ID == monsterData.ID);
+		if (index >= 0)
+			allMonsters[index] = monsterData;
+		int availableIndex = allMonstersAvailable.FindIndex(g => g.ID == monsterData.ID);
+		if (availableIndex >= 0)
+			allMonstersAvailable[availableIndex] = monsterData;
 	}
 	/// <summary>
 	/// Searches only available characters. Returns null for an unknown ID or an unavailable
