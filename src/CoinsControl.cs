@@ -38,14 +38,14 @@ public class CoinsControl : MonoBehaviour
         }
         else
         {
-            // This fallback always shows crystals, whatever myCoinType is set to.
+            // This fallback shows the coin type chosen by myCoinType.
             GameManager gm = FindObjectOfType<GameManager>();
 
             if (gm != null)
             {
                 shop = gm.pnlShop.GetComponent<Shop>();
 
-                ChangeChoins(shop.Crystals);
+                ChangeChoins(myCoinType == CoinType.Chip ? shop.Chips : shop.Crystals);
             }
         }
 
