@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using System;
 using System.Linq;
 using System.Reflection.Emit;
+using System.Globalization;
 using Newtonsoft.Json;
 
 [System.Serializable]
@@ -227,7 +228,9 @@ public class CollectableManager : MonoBehaviour
 	{
 		foreach (KeyValuePair<int, CollectableObjectSettings> item in allCollectableInformations)
 		{
-			if (item.Value.botTracksCollectable == global::CollectableObjectSettings.BotTrackingColectables.Always)
+			if (item.Value.botTracksCollectable == global::CollectableObjectSettings.BotTrackingColectables.Always
+				&& item.Value.collectablePositions != null
+				&& (allBotTrackableCollectables == null || !allBotTrackableCollectables.ContainsKey(item.Key)))
 			{
 				if (allBotTrackableCollectables == null)
 				{
@@ -374,7 +377,7 @@ public class CollectableManager : MonoBehaviour
 			Debug.LogError("Can't spawn new egg, no more free positions!");
 			return;
 		}
-		string position = pos.x + ";" + pos.y + ";" + pos.z;
+		string position = pos.x.ToString(CultureInfo.InvariantCulture) + ";" + pos.y.ToString(CultureInfo.InvariantCulture) + ";" + pos.z.ToString(CultureInfo.InvariantCulture);
 		int skinId;
 		Material mat = SetRandomSkin(item, out skinId);
 
@@ -395,9 +398,9 @@ public class CollectableManager : MonoBehaviour
 		}
 		string[] temp = pos.Split(';');
 		Vector3 positionTemp = Vector3.zero;
-		positionTemp.x = float.Parse(temp[0]);
-		positionTemp.y = float.Parse(temp[1]);
-		positionTemp.z = float.Parse(temp[2]);
+		positionTemp.x = float.Parse(temp[0], CultureInfo.InvariantCulture);
+		positionTemp.y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+		positionTemp.z = float.Parse(temp[2], CultureInfo.InvariantCulture);
 
 		GameObject pref = Resources.Load<GameObject>(setting.prefab);
 		GameObject objTemp = Helpers.GetFromPool(pref, null, ref setting.pool);
@@ -418,9 +421,9 @@ public class CollectableManager : MonoBehaviour
 		CollectableObjectSettings setting = allCollectableInformations[key];
 		string[] temp = pos.Split(';');
 		Vector3 positionTemp = Vector3.zero;
-		positionTemp.x = float.Parse(temp[0]);
-		positionTemp.y = float.Parse(temp[1]);
-		positionTemp.z = float.Parse(temp[2]);
+		positionTemp.x = float.Parse(temp[0], CultureInfo.InvariantCulture);
+		positionTemp.y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+		positionTemp.z = float.Parse(temp[2], CultureInfo.InvariantCulture);
 		
 		GameObject pref = Resources.Load<GameObject>(setting.prefab);
 		GameObject objTemp = Helpers.GetFromPool(pref, null, ref setting.pool);
@@ -466,6 +469,7 @@ public class CollectableManager : MonoBehaviour
 					newG.groupID = item.Value.uniqueGroupID;
 					newG.totalCollectables = new List<int>();
 					newG.totalCollectables.Add(item.Value.uniqueID);
+					allUniqueCollectables.Add(newG.groupID, newG);
 				}
 			}
 		}
@@ -513,6 +517,16 @@ public class CollectableManager : MonoBehaviour
 				}
 			}
 			info.collectables[collectableID].Active = false;
+			if (Network.isServer)
+			{
+				for (int i = 0; i < info.collectablePositions.Count; i++)
+				{
+					if (info.collectablePositions[i].id == collectableID)
+					{
+						info.collectablePositions[i].positionUsed = false;
+					}
+				}
+			}
 		}
 		else
 		{
@@ -579,6 +593,7 @@ public class CollectableManager : MonoBehaviour
 					allPlayerCollectableTracker[infoKey] = new Dictionary<string, CollectableScoreManager>();
 					allPlayerCollectableTracker[infoKey].Add(playerViewID, c);
 					Debug.LogError("player does not exist for this item, initializing tracker list and adding collected item for a player: " + playerViewID);
+					IncreasePlayerFoundCount(playerViewID);
 				}
 				else if (allPlayerCollectableTracker[infoKey].ContainsKey(playerViewID))
 				{
@@ -609,6 +624,7 @@ public class CollectableManager : MonoBehaviour
 					c.playerName = GetPlayerNameFromViewID(playerViewID);
 					c.collected = 1;
 					allPlayerCollectableTracker[infoKey].Add(playerViewID, c);
+					IncreasePlayerFoundCount(playerViewID);
 				}
 			}
 		}
@@ -622,10 +638,26 @@ public class CollectableManager : MonoBehaviour
 			Dictionary<string, CollectableScoreManager> tempDict = new Dictionary<string, CollectableScoreManager>();
 			tempDict.Add(playerViewID, c);
 			allPlayerCollectableTracker.Add(infoKey, tempDict);
+			IncreasePlayerFoundCount(playerViewID);
 			Debug.LogError("Nothing is collected, initializing tracker list and adding collected item for a player: " + playerViewID);
 		}
 	}
 	
+	private void IncreasePlayerFoundCount (string playerViewID)
+	{
+		PlayerDataClass dataTemp = pDatabase.PlayerList.FirstOrDefault(p => p.networkViewID == playerViewID);
+		if (dataTemp != null && dataTemp.networkViewID == playerViewID)
+		{
+			dataTemp.eggsFound++;
+			if (dataTemp.networkViewID == Helpers.NetViewID)
+			{
+				int totalEggsCollected = PlayerPrefs.GetInt("EggsCollected");
+				totalEggsCollected++;
+				PlayerPrefs.SetInt("EggsCollected", totalEggsCollected);
+			}
+		}
+	}
+
 	private string GetPlayerNameFromViewID (string viewID)
 	{
 		for (int i = 0; i < pDatabase.PlayerList.Count; i++)

@@ -420,6 +420,7 @@ namespace Game.Tests
             Player.WalkTo(egg.transform, 0.5f);
             Assert.False(egg.Active);
             Assert.Equal(1, Find<CollectableManager>().allPlayerCollectableTracker[egg.InformationID][Helpers.NetViewID].collected);
+            Assert.Equal(1, PlayerPrefs.GetInt("EggsCollected")); // the saved total counts his first egg
             Engine.Run(30);
 
             Assert.True(gm.timerRunning);
