@@ -278,6 +278,7 @@ public partial class DataContainer : ScriptableObject
 		}
 		
 		// add all achivad types
+		achTypes.Clear();
 		achTypes.Add(0, "guns");
 		achTypes.Add(1, "gamePlayed");
 		achTypes.Add(2, "gameWin");
@@ -513,7 +514,7 @@ public partial class DataContainer : ScriptableObject
 		{
 			GameObject dummy = (GameObject)Resources.Load("UGUIPrefabs/ModelGun");
 			
-			int numMapsEver = allGuns.Count;
+			int numMapsEver = Mathf.Min(allGuns.Count, allMapsForGame.MapsForGame.Count);
 			
 			List<UnityEngine.Texture> mapTesture = new List<Texture> ();
 			for (int i = 0; i < allMapsForGame.MapsForGame.Count; i++) 
@@ -949,6 +950,7 @@ public partial class DataContainer : ScriptableObject
                     }
                     #endregion
                     GunClass gun = GetGunDataForIDPlayerPrefs(ID);
+                    if (gun == null) continue;
                     // The catalogue gun is copied rather than changed, so the saved progress does
                     // not leak into allGuns.
                     GunClass gunToBeSet = new GunClass(gun) { Unlocked = unlocked, isAvailableInThisGame = available, GunLevel = boostLVL, Experience = xp, BoostActive = boostActive, boostEndTime = boostEndTime };
@@ -1005,7 +1007,7 @@ public partial class DataContainer : ScriptableObject
 
         var dict = (Dictionary<string, object>)Json.Deserialize(loadString);
 
-        if (dict.ContainsKey("guns"))
+        if (dict != null && dict.ContainsKey("guns"))
         {
             var gun_dict = (Dictionary<string, object>)dict["guns"];
 
@@ -1092,6 +1094,7 @@ public partial class DataContainer : ScriptableObject
     private void CompareGunIdWithDataContainer()
     {
         List<GunClass> allGuns = GetGunsListFromPlayerPreffs();
+        if (allGuns == null) return;
         // Rewrites the gun IDs stored under "GunData" so that old per-game IDs match the shared
         // weapon catalogue. Which table is used depends on the app's bundle identifier. Each
         // stored gun goes through the switch once, so the mappings do not chain: a gun stored as 0
