@@ -116,6 +116,7 @@ public partial class DfManager : MonoBehaviour {
         while (scrollPanelGlobal.childCount > 0) {
 
             Transform trans = scrollPanelGlobal.GetChild(0);
+            trans.SetParent(null);
             Destroy(trans.gameObject);
         }
     }
@@ -124,6 +125,7 @@ public partial class DfManager : MonoBehaviour {
         while (scrollPanelLocal.childCount > 0) {
 
             Transform trans = scrollPanelLocal.GetChild(0);
+            trans.SetParent(null);
             Destroy(trans.gameObject);
         }
     }
@@ -937,7 +939,7 @@ public partial class DfManager : MonoBehaviour {
         // platforms get no text change.
         if (Application.platform == RuntimePlatform.Android) {
 
-            if (bgb.url == string.Empty) {
+            if (bgb.url == string.Empty || String.IsNullOrEmpty(bg.AndroidBundleStore)) {
                 btnGoToLink.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = "iOS Only";
             } else {
                 EventSubscriberURL(btnGoToLink, bgb);
@@ -946,7 +948,7 @@ public partial class DfManager : MonoBehaviour {
 
         } else if (Application.platform == RuntimePlatform.IPhonePlayer) {
 
-            if (bgb.url == string.Empty) {
+            if (bgb.url == string.Empty || String.IsNullOrEmpty(bg.iTunesStoreLink)) {
                 btnGoToLink.transform.GetChild(0).GetComponent<TextMeshProUGUI>().text = "Android Only";
             } else {
                 EventSubscriberURL(btnGoToLink, bgb);

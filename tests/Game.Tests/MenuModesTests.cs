@@ -37,6 +37,21 @@ namespace Game.Tests
 
             Engine.Run(2);
             Assert.Equal(2, Engine.LoadedScene);
+
+            LoadScene(0); // back in the menu, a second search lists the room again
+            Menu.GameModesFromMain();
+            Menu.CheckedTeamfight();
+            Menu.LocalRoomsFromMultiplayer();
+            At<TMP_InputField>("DF2Canvas/pnlLocalRooms/tbPassword").text = "secret";
+            Transform rooms = Obj("DF2Canvas/pnlLocalRooms/PnlLocal/scrlPnlLocal").transform;
+            Menu.SearchForLocalRooms();
+            Engine.Run(1);
+            int listed = rooms.childCount;
+            Menu.SearchForLocalRooms(); // the old list is cleared first
+            Engine.Run(1);
+            Assert.True(listed > 0);
+            Assert.Equal(listed, rooms.childCount);
+            Assert.Empty(Exceptions);
         }
 
         [Fact]
