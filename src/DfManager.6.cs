@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.Events;
 using TMPro;
 using GameAnalyticsSDK;
@@ -527,7 +528,7 @@ public partial class DfManager : MonoBehaviour
                 GameObject monsterPrefab = (GameObject)Resources.Load("Characters/" + monstersToSet[i].PrefabPath);
                 GameObject instantiatedMonster = (GameObject)Instantiate(monsterPrefab, Vector3.zero, Quaternion.identity);
 
-                AvatarCustomSkin monsterCustomClass = monsterPrefab.GetComponent<AvatarCustomSkin>();
+                AvatarCustomSkin monsterCustomClass = instantiatedMonster.GetComponent<AvatarCustomSkin>();
 
                 Material setMat = new Material((Material)Resources.Load("Trophies/Prefabs/TrophyMaterial", typeof(Material)));
                 // The trophy material borrows the main texture of the first material on the first
@@ -793,7 +794,7 @@ public partial class DfManager : MonoBehaviour
             cam.orthographicSize = cData.cameraSize;
             string[] offsets = cData.offsetPosition.Split(';');
 
-            placeForModel.transform.localPosition = new Vector3(float.Parse(offsets[0]), float.Parse(offsets[1]), float.Parse(offsets[2]));
+            placeForModel.transform.localPosition = new Vector3(float.Parse(offsets[0], CultureInfo.InvariantCulture), float.Parse(offsets[1], CultureInfo.InvariantCulture), float.Parse(offsets[2], CultureInfo.InvariantCulture));
         }
 
         SubscribeTrophyButtonEvent(detailsButton, img, cData.Name, cData.Description);
@@ -956,8 +957,7 @@ public partial class DfManager : MonoBehaviour
         txtMasterNotificationTitle.text = notification.title;
         txtMasterNotificationDescription.text = notification.description;
 
-        // Only link notifications turn the button on. The in-app branch reuses the button and
-        // leaves its visibility as it was.
+        // Link and in-app notifications turn the button on. Other notifications hide it.
         if (notification.hasLink)
         {
             btnMasterNotificationLink.gameObject.SetActive(true);
@@ -988,6 +988,7 @@ public partial class DfManager : MonoBehaviour
         }
         else if (notification.inapps)
         {
+            btnMasterNotificationLink.gameObject.SetActive(true);
             btnMasterNotificationLink.onClick.RemoveAllListeners();
             btnMasterNotificationLink.onClick.AddListener(() => { GoToCoinsPanel(pnlMasterNotifications); });
         }
