@@ -125,7 +125,7 @@ public class DotsController : MonoBehaviour {
     }
     IEnumerator RandomPointsSpawner()
     {
-        while (timer > 0)
+        while (timer > 0 && timerInUse)
         {
             // Each cycle has a 0.5 s gap, then the dot shows for 1 s, then the dot and knife are
             // hidden, so only one dot is shown at a time.
@@ -148,6 +148,10 @@ public class DotsController : MonoBehaviour {
     }
     public void IncreaseFails()
     {
+        if (!timerInUse)
+        {
+            return;
+        }
         fails++;
         // With maxFails 3, the third fail gives 0, which empties HPSlider and ends the game.
         float calculate = maxFails - fails;
@@ -168,6 +172,10 @@ public class DotsController : MonoBehaviour {
     {
         // After 9 taps currentCounter is 9 and the label reads 1; the 10th tap stops the timer
         // without incrementing.
+        if (!timerInUse)
+        {
+            return;
+        }
         if (currentCounter < maxCounter-1)
         {
             currentCounter++;
