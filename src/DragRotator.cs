@@ -60,7 +60,7 @@ public class DragRotator : MonoBehaviour , IPointerDownHandler , IPointerUpHandl
 		Vector3 currentRotation = Vector3.zero;
 		// Angles outside 0 to 180 become negative, so a Y of 350 lerps from -10 toward 0 along the
 		// short way instead of sweeping back through 180.
-		if (objectToRotate.transform.localEulerAngles.y > 0 && objectToRotate.transform.localEulerAngles.y < 180)
+		if (objectToRotate.transform.localEulerAngles.y >= 0 && objectToRotate.transform.localEulerAngles.y < 180)
 			currentRotation = objectToRotate.transform.localEulerAngles;
 		else
 			currentRotation = new Vector3(objectToRotate.transform.localEulerAngles.x,objectToRotate.transform.localEulerAngles.y - 360,objectToRotate.transform.localEulerAngles.z);
