@@ -68,6 +68,10 @@ public class Elevate : MonoBehaviour {
 	
 	[RPC]
 	private void StartUpOthers(){
+		if (inMove)
+		{
+			return;
+		}
 		tweens[0].Play();
 		inMove = true;
 		Invoke("ResetInMove", tweens[0].timeDuration + 3);
@@ -91,6 +95,10 @@ public class Elevate : MonoBehaviour {
 	
 	[RPC]
 	private void StartDownOthers(){
+		if (inMove)
+		{
+			return;
+		}
 		tweens[1].Play();
 		inMove = true;
 		Invoke("ResetInMove", tweens[1].timeDuration+3);
