@@ -87,9 +87,9 @@ public class EnemyAI : MonoBehaviour
 			{
 					LookAt ();
 			}
-			// Attack and chase logic runs in the shop or when not paused; the block below then
-			// stops the agent in those same shop or paused states.
-			if (gManager.inShop || Constants.PAUSED == false)
+			// Attack and chase logic runs only outside the shop and when not paused; the block
+			// below stops the agent in the shop or paused states.
+			if (!gManager.inShop && Constants.PAUSED == false)
 			{
 				if ( Helpers.DataCont.onlyOneWeapon )
 				{
