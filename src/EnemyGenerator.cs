@@ -165,9 +165,8 @@ public class EnemyGenerator : MonoBehaviour {
 					{
 						charData = chars.GetRandomAvailableMonsterForType(true);
 						
-						// Draws a second random monster for the prefab, which can differ from
-						// charData above.
-						prefab = (GameObject) Resources.Load("Characters/InGame/"+chars.GetRandomAvailableMonsterForType(true).PrefabPath, typeof(GameObject));
+						// Loads the prefab for the monster chosen in charData above.
+						prefab = (GameObject) Resources.Load("Characters/InGame/"+charData.PrefabPath, typeof(GameObject));
 						
 						spawnMonster = true;
 					}
