@@ -159,6 +159,9 @@ public class EnemyHp : MonoBehaviour
 
         enemyAI.ResetMe();
 
+        StopDmgByLava();
+        left = false;
+        right = false;
         lavaDeath = false;
         // Restored before despawning so an instance taken from the pool again starts at 100.
         // lavaDeath is cleared first so the next death plays its clip.
