@@ -67,11 +67,11 @@ public class EnviromentalDamage : MonoBehaviour
     {
             if (other.tag == "Player")
             {
-                player = other.gameObject;
-                CharConnector charConnector = player.GetComponent<CharConnector>();
+                CharConnector charConnector = other.GetComponent<CharConnector>();
 
                 if (charConnector.isMine)
                 {
+                    player = other.gameObject;
                     HealthAndDamage hD = charConnector.hDamage;
                     // A loop is not started while takEnvDamage is set; DealDamage clears the flag
                     // on every tick.
@@ -106,7 +106,7 @@ public class EnviromentalDamage : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            if (player != null)
+            if (player != null && other.gameObject == player)
             {
                 player.GetComponent<HealthAndDamage>().takEnvDamage = false;
                 StopTakingDamage();
