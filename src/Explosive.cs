@@ -138,8 +138,7 @@ public class Explosive : MonoBehaviour {
             HealthAndDamage tempHp = other.GetComponent<HealthAndDamage>();
             
             if (tempHp !=null)
-                if (tempHp.myTeam != userTeam)
-                    targetsToDamage.Remove(tempHp);
+                targetsToDamage.Remove(tempHp);
         }
     }
 
