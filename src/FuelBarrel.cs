@@ -19,7 +19,7 @@ public class FuelBarrel : MonoBehaviour {
 
     /// <summary>
     /// Players and enemies are added on enter and taken off on exit; barrels are added while they
-    /// stay in range and are never removed.
+    /// stay in range. The whole list is cleared when the barrel is disabled.
     /// </summary>
     public List<GameObject> inTrigger = new List<GameObject>();
 
@@ -73,6 +73,11 @@ public class FuelBarrel : MonoBehaviour {
         }
     }
 
+    void OnDisable()
+    {
+        inTrigger.Clear();
+    }
+
     [RPC]
     public void BlowBarrel()
     {
@@ -82,6 +87,7 @@ public class FuelBarrel : MonoBehaviour {
         {
             tempParticleBoom[i].Play();
         }
+        inTrigger.RemoveAll(g => g == null);
         if (inTrigger.Count > 0)
         {
             for (int i = 0; i < inTrigger.Count; i++)
@@ -106,7 +112,7 @@ public class FuelBarrel : MonoBehaviour {
                         // This branch always damages through HealthAndDamage, even in single
                         // player.
                         inTrigger[i].GetComponent<HealthAndDamage>().GetDamagedEnviroment(explosionDamage, killName, string.Empty);
-                        StartCoroutine(ResetCsCMotor(inTrigger[i]));
+                        inTrigger[i].GetComponent<CharacterMotorCS>().StartCoroutine(ResetCsCMotor(inTrigger[i]));
                     }
                 }
                 else
