@@ -129,6 +129,6 @@ public class FuelBarrelRPC : MonoBehaviour
     IEnumerator RandomTimeCoroutine(int i,float t)
     {
         yield return new WaitForSeconds(t);
-        GetComponent<NetworkView>().RPC("BlowBarrel", RPCMode.All, i);
+        BlowBarrel(i);
     }
 }
