@@ -21,7 +21,7 @@ public class GUIEffects : MonoBehaviour {
 	void Awake()
 	{
 		myRect = GetComponent<RectTransform> ();
-		rParent = transform.GetComponentInParent<RectTransform> ();
+		rParent = transform.parent != null ? transform.parent.GetComponentInParent<RectTransform> () : myRect;
 		bgTween = GetComponent<BGTween> ();
 	}
 
@@ -44,6 +44,7 @@ public class GUIEffects : MonoBehaviour {
         if (refGAH.time > 0)
         {
             timer = refGAH.time;
+            StopCoroutine("TurnOffOnBGTween");
             StartCoroutine("TurnOffOnBGTween");
         }
         else
