@@ -32,10 +32,18 @@ public class GUIMain : MonoBehaviour
 
     bool roomDelayPassed;
 
+    private static GUIMain instance;
+
     GameState gameState;
 
     void Awake()
     {
+        if (instance != null && instance != this)
+        {
+            Destroy(transform.gameObject);
+            return;
+        }
+        instance = this;
         DontDestroyOnLoad(transform.gameObject);
     }
 
@@ -142,11 +150,11 @@ public class GUIMain : MonoBehaviour
                 }
                 if (roomDelayPassed)
                 {
-                    // Reads the master server list on every repaint, not roomsOnPasswordWorld, so
-                    // a row is there only until AutoUpdateListLocal clears it.
-                    if (MasterServer.PollHostList().Length != 0)
+                    // Reads roomsOnPasswordWorld, which AutoUpdateListLocal filled before clearing
+                    // the master server list.
+                    if (roomsOnPasswordWorld != null && roomsOnPasswordWorld.Count != 0)
                     {
-                        HostData[] hostDataBox = MasterServer.PollHostList();
+                        HostData[] hostDataBox = (HostData[])roomsOnPasswordWorld.ToArray(typeof(HostData));
                         int counter = 0;
                         foreach (HostData hd in hostDataBox)
                         {
@@ -254,6 +262,8 @@ public class GUIMain : MonoBehaviour
     /// </summary>
     void OnDisconnectedFromServer()
     {
+        gameState = GameState.main;
+        roomDelayPassed = false;
         Application.LoadLevel(Application.loadedLevel);
     }
 
