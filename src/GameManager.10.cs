@@ -618,7 +618,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		// Only active entries are spawned. Each one takes its position, id and remaining timer
 		// from the snapshot and is also recorded in allSupplementsDroppedEver.
-		List<SupplementHelper> supplements = (List<SupplementHelper>)Json.Deserialize (response);
+		List<SupplementHelper> supplements = JsonConvert.DeserializeObject<List<SupplementHelper>> (response);
 		for (int i = 0; i < supplements.Count; i++) {
 			if (supplements [i].isActive) {
 				GameObject tmpSupplement = null;
