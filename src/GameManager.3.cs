@@ -355,7 +355,7 @@ public partial class GameManager : MonoBehaviour {
 
 	public void PlayerLeaved(Transform enemy) {
 		if (enemyDisconnected != null) 	
-			enemyDisconnected(this.transform);
+			enemyDisconnected(enemy);
 	}
 
 	public Transform GetEnemyForMeExclude(Transform enemy, CharConnector myGuard, int team) {
@@ -373,7 +373,7 @@ public partial class GameManager : MonoBehaviour {
 			do {
 				foundThis = GetEnemyForMe();
 				if (myGuard) {
-					if (foundThis != enemy && foundThis != myGuard)
+					if (foundThis != enemy && foundThis != myGuard.transform)
 						return foundThis;
 				} else {
 					if (foundThis != enemy)
@@ -395,8 +395,8 @@ public partial class GameManager : MonoBehaviour {
 				if (allBluePlayers.Count > 0) {
 					int randomNumber = Random.Range(0, allBluePlayers.Count);
 					netID = allBluePlayers[randomNumber];
-					if (myGuard && myGuard == allPlayers[netID].transform) {
-						if (randomNumber == allBluePlayers.Count) {
+					if (allBluePlayers.Count > 1 && myGuard && allPlayers.ContainsKey(netID) && myGuard.transform == allPlayers[netID].transform) {
+						if (randomNumber == allBluePlayers.Count - 1) {
 							randomNumber--;
 						} else {
 							randomNumber++;
@@ -410,8 +410,8 @@ public partial class GameManager : MonoBehaviour {
 				if (allRedPlayers.Count > 0) {
 					int randomNumber = Random.Range(0, allRedPlayers.Count);
 					netID = allRedPlayers[randomNumber];
-					if (myGuard && myGuard == allPlayers[netID].transform) {
-						if (randomNumber == allRedPlayers.Count) {
+					if (allRedPlayers.Count > 1 && myGuard && allPlayers.ContainsKey(netID) && myGuard.transform == allPlayers[netID].transform) {
+						if (randomNumber == allRedPlayers.Count - 1) {
 							randomNumber--;
 						} else {
 							randomNumber++;
