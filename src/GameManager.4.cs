@@ -803,6 +803,7 @@ public partial class GameManager : MonoBehaviour
         character.transform.rotation = GetSeekerPos().transform.rotation;
         character.PlayerMotor.canControl = true;
         character.GetComponent<CharacterController>().enabled = true;
+        shooter.GetComponent<BoxCollider>().enabled = true;
         GameObject cam = Helpers.GetMainCameraGO();
         cam.GetComponent<Camera>().fieldOfView = 60f;
 
@@ -955,6 +956,7 @@ public partial class GameManager : MonoBehaviour
         }
         character.PlayerMotor.enabled = true;
         shooter.GetComponent<CharacterController>().enabled = true;
+        shooter.GetComponent<BoxCollider>().enabled = true;
 
         GameObject objectMainCamera = Helpers.GetMainCameraGO();
 

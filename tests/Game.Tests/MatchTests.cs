@@ -248,6 +248,7 @@ namespace Game.Tests
             Assert.True(gm.iAmDead);
             Engine.Run(6);
             Assert.False(gm.iAmDead);
+            Assert.True(gm.shooter.GetComponent<BoxCollider>().enabled); // shots hit him again
             Assert.Equal(gm.character.Character.vitalityPoints, gm.character.hDamage.Health);
 
             Shop shop = Find<Shop>();
