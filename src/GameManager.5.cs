@@ -477,16 +477,16 @@ public partial class GameManager : MonoBehaviour
 		}
 
 
-		// differ is the size gap between the teams; at most differ - 1 bots move, so a gap of 1 is
-		// left alone. Example: blue 6, red 2 gives differ 4, so up to 3 bots move, leaving 3 blue
-		// and 5 red.
+		// differ is the size gap between the teams; at most differ / 2 bots move, so a gap of 1 is
+		// left alone. Example: blue 6, red 2 gives differ 4, so up to 2 bots move, leaving 4 blue
+		// and 4 red.
 		int differ = 0, randTemp = 0;
 
 		if (blueTeam.Count > redTeam.Count) {
 			differ = blueTeam.Count - redTeam.Count;
 			if (differ > 1) {
 
-				for (int i_local = 0; i_local < differ - 1; i_local++) {
+				for (int i_local = 0; i_local < differ / 2; i_local++) {
 					// The loop stops early when the larger team has no more AI players, so the
 					// teams can stay uneven.
 					if (normalBluePlayers.Count == 0)
@@ -511,7 +511,7 @@ public partial class GameManager : MonoBehaviour
 
 			if (differ > 1) {
 
-				for (int i_local = 0; i_local < differ - 1; i_local++)
+				for (int i_local = 0; i_local < differ / 2; i_local++)
 				{
 					if (normalRedPlayers.Count == 0)
 						break;
@@ -735,6 +735,7 @@ public partial class GameManager : MonoBehaviour
             for (int j = 0; j < sortedPlayers.Count; j++)
             {
                 var tempPlayer2 = sortedPlayers[j];
+                tempPlayer1 = sortedPlayers[i];
                 if (sortedPlayers[i].avarageScore == sortedPlayers[j].avarageScore)
                     if (sortedPlayers[i].playerKills < sortedPlayers[j].playerKills)
                     {
@@ -841,6 +842,7 @@ public partial class GameManager : MonoBehaviour
 			for (int j = 0; j < sortedPlayers.Count; j++)
 			{
 				var tempPlayer2 = sortedPlayers[j];
+				tempPlayer1 = sortedPlayers[i];
 				if (sortedPlayers[i].avarageScore == sortedPlayers[j].avarageScore)
 					if (sortedPlayers[i].playerKills < sortedPlayers[j].playerKills)
 					{
