@@ -479,9 +479,9 @@ public partial class GameManager : MonoBehaviour
                 {
                     switch (hitinfo.transform.tag)
                     {
-                        // This shotgun case has no shooter check and handles only the Player tag,
-                        // so pellets that hit a PathFollower go to the default case. There is also
-                        // no blood effect on this path.
+                        // This shotgun case has no shooter check and handles the Player and
+                        // PathFollower tags. There is also no blood effect on this path.
+                        case "PathFollower":
                         case "Player":
                         {
                             HealthAndDamage temp = hitinfo.transform.GetComponent<HealthAndDamage>();
