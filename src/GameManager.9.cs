@@ -615,7 +615,7 @@ public partial class GameManager : MonoBehaviour {
                 // Newly created panels hide their count label; existing panels show it.
                 button.transform.Find("dinoLeft").GetComponent<TextMeshProUGUI>().enabled = false;
 
-                button.image.overrideSprite = GetTrophyImageSprite(cd.PrefabPath, "potraga");
+                button.image.overrideSprite = GetTrophyImageSprite(cd.Name, "potraga");
 
                 DinoButtonInfo dbi = button.GetComponent<DinoButtonInfo>();
 
