@@ -57,7 +57,7 @@ public class GridChildrenScaler : MonoBehaviour
     {
 		while (true)
         {
-			if (isGrid && gridLayoutGroup == null)
+			if (gridLayoutGroup == null)
             {
 				gridLayoutGroup = GetComponent<GridLayoutGroup> ();
 			}
@@ -161,9 +161,9 @@ public class GridChildrenScaler : MonoBehaviour
     }
     void OnEnable()
     {
-        if (!isRectReenabled)
+        if (!isRectReenabled && scrlRect != null)
         {
-            // Requires a ScrollRect on the parent; re-enabled once, 1.5 s after the first enable.
+            // Only when the parent has a ScrollRect; re-enabled once, 1.5 s after the first enable.
             scrlRect.enabled = false;
             Invoke("ReenableScrollRect", 1.5f);
         }
@@ -182,8 +182,8 @@ public class GridChildrenScaler : MonoBehaviour
 			elementAspect = elementSize.x / elementSize.y;
             if (float.IsNaN(elementAspect) || float.IsInfinity(elementAspect))
                 elementAspect = 1f;
-			StartMe ();
 		}
+		StartMe ();
     }
 
     void OnDisable()
