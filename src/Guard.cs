@@ -98,8 +98,8 @@ public class Guard : MonoBehaviour , IAnimConnector
         }
         gManager = connector.gManager;
         hDamage = connector.hDamage;
-        // Each call of Initialize adds another handler, so the game-finished event reaches this
-        // once per call.
+        // The handler is removed before it is added, so the game-finished event reaches this once.
+        gManager.onGameIsFinished-=StartStopMe;
         gManager.onGameIsFinished+=StartStopMe;
         // If the round ended before this spawned, stop now rather than wait for an event that has
         // already fired.
@@ -182,6 +182,11 @@ public class Guard : MonoBehaviour , IAnimConnector
                 if (currentState != (int) State.Stand)
                 {
                     ChangeAnimatorState((int)State.Stand);
+                }
+                agent.SetDestination(Target.transform.position);
+                if(distanceToTarget>chaseRange || distanceToGuardingTarget>chaseRange)
+                {
+                    ClearTarget();
                 }
             }
             else
@@ -483,6 +488,14 @@ public class Guard : MonoBehaviour , IAnimConnector
     public void StopMonster()
     {
         enabled = false;
+    }
+
+    void OnDestroy()
+    {
+        if (gManager != null)
+        {
+            gManager.onGameIsFinished-=StartStopMe;
+        }
     }
 
     /// <summary>
