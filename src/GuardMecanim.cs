@@ -1583,9 +1583,9 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
     {
         Vector3 direction = Vector3.zero;
 
-        // In Follow the guard faces its current enemy (Player). In every other state it faces the
+        // Outside Follow the guard faces its current enemy (Player). In Follow it faces the
         // guarded target.
-        if (state == State.Follow)
+        if (state != State.Follow)
         {
             if (Player)
             {
@@ -1622,7 +1622,6 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
 
     private void Chase()
     {
-        ReturnToRunOthers();
         if (inAnimation)
         {
             inAnimation = false;
