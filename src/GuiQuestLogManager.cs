@@ -82,7 +82,10 @@ public class GuiQuestLogManager : MonoBehaviour {
         else
         {
             pageCounter = 0;
-            btnNextPage.onClick.RemoveAllListeners();
+            if (btnNextPage != null)
+            {
+                btnNextPage.onClick.RemoveAllListeners();
+            }
         }
 
         // This listener is added without clearing, so each Awake adds another close handler.
@@ -226,8 +229,14 @@ public class GuiQuestLogManager : MonoBehaviour {
                 break;
 
 
-            // handGame has no case here, so pnlHandGame stays active while the container is
-            // hidden.
+            case QuestLogType.handGame:
+                pnlHandGame.SetActive(false);
+                break;
+
+            case QuestLogType.guiChange:
+                pnlReport.SetActive(false);
+                break;
+
             default:
                 break;
         }
@@ -252,7 +261,10 @@ public class GuiQuestLogManager : MonoBehaviour {
         {
             cMAnager.CollectableIsNowCompleted(currentCollectable);
             pageCounter = 0;
-            btnNextPage.onClick.RemoveAllListeners();
+            if (btnNextPage != null)
+            {
+                btnNextPage.onClick.RemoveAllListeners();
+            }
 
             switch (currentCollectable.QuestType)
             {
