@@ -55,6 +55,8 @@ public class IKControl : MonoBehaviour
 	        case TypesOfControl.None:
 	            break;
 	        case TypesOfControl.Stairs:
+                leftHandWeight = Mathf.Lerp(leftHandWeight, maxWeight, 2 * Time.deltaTime);
+                rightHandWeight = Mathf.Lerp(rightHandWeight, maxWeight, 2 * Time.deltaTime);
                
 	            break;
             case TypesOfControl.Ladders:
@@ -106,8 +108,8 @@ public class IKControl : MonoBehaviour
 
 
 
-                            // The feet reuse the hand weights; leftHandWeight is never raised
-                            // here, so the left foot stays at weight 0.
+                            // The feet reuse the hand weights, which FixedUpdate eases up
+                            // while Stairs is active.
                             animator.SetIKPositionWeight(AvatarIKGoal.LeftFoot, leftHandWeight);
 
                             animator.SetIKPosition(AvatarIKGoal.LeftFoot,
