@@ -234,6 +234,8 @@ public class InventoryItem : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
 
     public void OnPointerDown(PointerEventData eventData)
     {
+        // A press on an empty slot leaves no item from an earlier drag to drop.
+        InventoryDragCursor.singleton.Data = null;
         OnDrag(eventData);
         ShowTooltip(eventData);
     }
@@ -326,7 +328,7 @@ public class InventoryItem : MonoBehaviour, IPointerUpHandler, IPointerDownHandl
             }
             else
             {
-                if (data.fromScrollerBar)
+                if (data.fromScrollerBar && data != this)
                 {
                     fromQuickBar = true;
 

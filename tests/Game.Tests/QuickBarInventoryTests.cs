@@ -8,7 +8,7 @@ namespace Game.Tests
     public class QuickBarInventoryTests : GameTest
     {
         const string Weapons = "DF2Canvas_Game/pnlHud/pnlWeapons/spnlWeaponsContainer/spnlWeapons/", Slot = "DF2Canvas_Game/pnlHud/pnlQuickBar/Two",
-            Slot3 = "DF2Canvas_Game/pnlHud/pnlQuickBar/Three";
+            Slot3 = "DF2Canvas_Game/pnlHud/pnlQuickBar/Three", First = "DF2Canvas_Game/pnlHud/pnlQuickBar/First";
 
         [Fact]
         public void WeaponDroppedOnASlotIsSavedAndLoadedBackInTheNextMatch()
@@ -36,6 +36,17 @@ namespace Game.Tests
             Run("call InventoryItem.OnPointerUp@" + Weapons + "Uzi 600,100");
             Assert.Equal(38, GameObject.Find(Slot3).GetComponent<InventoryItem>().itemID);
             Assert.Equal(-1, GameObject.Find(Slot).GetComponent<InventoryItem>().itemID);
+
+            Run("call InventoryItem.OnPointerDown@" + Slot3 + " 600,100"); // a slot dropped back on itself keeps its gun
+            Run("call InventoryItem.OnDrop@" + Slot3 + " 600,100");
+            Run("call InventoryItem.OnPointerUp@" + Slot3 + " 600,100");
+            Assert.Equal(38, GameObject.Find(Slot3).GetComponent<InventoryItem>().itemID);
+            int first = GameObject.Find(First).GetComponent<InventoryItem>().itemID;
+            Run("call InventoryItem.OnPointerDown@" + Slot + " 500,100"); // and an empty slot dropped on another moves nothing
+            Run("call InventoryItem.OnDrop@" + First + " 400,100");
+            Run("call InventoryItem.OnPointerUp@" + Slot + " 400,100");
+            Assert.Equal(38, GameObject.Find(Slot3).GetComponent<InventoryItem>().itemID);
+            Assert.Equal(first, GameObject.Find(First).GetComponent<InventoryItem>().itemID);
         }
     }
 }
