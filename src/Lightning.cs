@@ -28,9 +28,11 @@ public class Lightning : MonoBehaviour {
 
     public void newMyZigs(int  newParticles)
     {
+        zigs = newParticles;
         oneOverZigs = 1.0f / (float)zigs;
 
         particleEmitter.emit = false;
+        particleEmitter.ClearParticles();
         particleEmitter.Emit(zigs);
         particles = particleEmitter.particles;
     }

@@ -47,6 +47,9 @@ namespace UnityEngine
             set { live = value == null ? new Particle[0] : (Particle[])value.Clone(); }
         }
 
+        /// <summary>Removes every live particle.</summary>
+        public void ClearParticles() { live = new Particle[0]; }
+
         /// <summary>Adds count particles at the emitter, white, with one second of energy.</summary>
         public void Emit(int count)
         {
