@@ -1056,9 +1056,11 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
             return;
         }
 
-        // CAN_SHOOT is a global, so it blocks shooting for every character until ResetAnim sets it
+        // CAN_SHOOT is a global, so only a non-AI character clears it here until ResetAnim sets it
         // again.
-        Constants.CAN_SHOOT = false;
+        if (!connector.isAI) {
+            Constants.CAN_SHOOT = false;
+        }
         // weaponType -1 plays the holster transition; the real type is set only when the clip
         // ends, in ResetAnim.
         anim.SetInteger("weaponType", -1);
@@ -1084,7 +1086,9 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
         SetStateMachine(MecanimStateMachine.none);
         anim.SetLayerWeight(1, 0);
         anim.SetInteger("weaponType", (int)(connector.GunSelected.Type));
-        Constants.CAN_SHOOT = true;
+        if (!connector.isAI) {
+            Constants.CAN_SHOOT = true;
+        }
     }
     #endregion
     #region Setting the explosion position
