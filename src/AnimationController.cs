@@ -854,6 +854,7 @@ public class AnimationController : MonoBehaviour, IAnimConnector
             destinationPoint = transform.position;
             agent.SetDestination(destinationPoint);
             anim.CrossFade(animNameOther[11]);
+            StopCoroutine("ChangeSniperTarget");
             StartCoroutine("ChangeSniperTarget");
         }
     }
@@ -1318,7 +1319,6 @@ public class AnimationController : MonoBehaviour, IAnimConnector
     }
 
     private void Chase(){
-        ReturnToRunOthers();
         // Chasing ends any attack animation state and re-sends the current destination each call.
         if (inAnimation)
             inAnimation = false;

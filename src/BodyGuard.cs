@@ -1052,6 +1052,7 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 				destinationPoint = transform.position;
 				agent.SetDestination (destinationPoint);
 				anim.CrossFade (animNameOther [11]);
+				StopCoroutine ("ChangeSniperTarget");
 				StartCoroutine ("ChangeSniperTarget");
 			}
 		}

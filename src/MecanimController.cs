@@ -873,6 +873,7 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
                 agent.SetDestination(destinationPoint);
 
                 MecanimFire();
+                StopCoroutine("ChangeSniperTarget");
                 StartCoroutine("ChangeSniperTarget");
             }
         }
@@ -995,8 +996,7 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
     }
     void ReturnToRunOthers() {
         bool move = false;
-        // A move of more than 0.03 units since the last call counts as walking; this runs more
-        // than once per frame for the AI because Chase calls it too.
+        // A move of more than 0.03 units since the last call counts as walking.
         if (Vector3.Distance(oldPos, transform.position) > 0.03f) {
             move = true; // other player walking
         }
@@ -1190,7 +1190,6 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
     #endregion
     #region Attacking
     void Chase() {
-        ReturnToRunOthers();
         if (inAnimation) {
             inAnimation = false;
         }

@@ -1515,8 +1515,15 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 	}
 	
 	int findLastCoverIndex = 0;
+	private int lastRunOthersFrame = -1;
 	void ReturnToRunOthers()
 	{
+		// Only the first call in a frame measures movement, since a later call would always see
+		// none.
+		if(lastRunOthersFrame == Time.frameCount)
+			return;
+		lastRunOthersFrame = Time.frameCount;
+		
 		bool Valid = false;
 		
 		// Movement under 0.01 units per frame counts as standing still. This also avoids
@@ -2448,6 +2455,7 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 				
 				MecanimFire();
 				
+				StopCoroutine("ChangeSniperTarget");
 				StartCoroutine("ChangeSniperTarget");
 			}
 		}

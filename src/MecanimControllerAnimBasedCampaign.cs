@@ -1171,6 +1171,7 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 				destinationPoint = transform.position;
 				StartMoving(destinationPoint);	
 				MecanimFire ();
+				StopCoroutine("ChangeSniperTarget");
 				StartCoroutine("ChangeSniperTarget");
 			}
 			

@@ -1793,7 +1793,6 @@ public class SurvivalPlayer : MonoBehaviour,IAnimConnector
     }
     private void Chase()
     {
-        ReturnToRunOthers();
         if (inAnimation)
         {
             inAnimation = false;

@@ -146,6 +146,15 @@ namespace Game.Tests
             if (Object.FindObjectOfType<JoystickUGUI>() != null) Run("call JoystickUGUI.OnPointerUp 75,133");
         }
 
+        /// <summary>Faces the target and holds the joystick back until the player is that far from it (a second at most).</summary>
+        static void BackAway(Transform target, float far)
+        {
+            TurnTo(target.position);
+            Run("call JoystickUGUI.OnPointerDown 75,33");
+            for (float end = Time.time + 1; Time.time < end && DistanceTo(target.position) < far;) Engine.Step();
+            if (Object.FindObjectOfType<JoystickUGUI>() != null) Run("call JoystickUGUI.OnPointerUp 75,33");
+        }
+
         /// <summary>Aims at the bot (walking up to it when farther than reach) and uses the gun until the bot is dead or the
         /// time is up; true when it died.</summary>
         public static bool Fight(CharConnector bot, int gunId, float reach, float seconds)
@@ -159,6 +168,7 @@ namespace Game.Tests
                     Run("wait 1");
                 }
                 if (DistanceTo(bot.transform.position) > reach) WalkTo(bot.transform, reach * 0.7f);
+                else if (DistanceTo(bot.transform.position) < 1) BackAway(bot.transform, 1);
                 TurnTo(bot.transform.position);
                 Run("call GameManager.Shoot");
                 Run("wait 0.8");

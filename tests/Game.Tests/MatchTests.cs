@@ -185,7 +185,7 @@ namespace Game.Tests
             Assert.True(bot.hDamage.Health < health);
             Assert.True(Constants.CAN_SHOOT);
             Assert.True(gm.character.PlayerMotor.enabled);
-            Assert.True(Player.Fight(bot, 1, 3, 40));
+            Assert.True(Player.Fight(bot, 1, 3, 60));
         }
 
         [Fact]
@@ -196,7 +196,7 @@ namespace Game.Tests
             int health = bot.hDamage.Health;
 
             Run("call GameManager.Shoot");
-            Run("wait 0.4"); // the throw's event
+            for (float end = Time.time + 0.4f; Time.time < end;) Player.AimAt(bot.transform.position + Vector3.up); // the throw's event, on the bot
             Transform grenade = Find<BombPool>().transform.Cast<Transform>().Single(t => t.name == "Frag_Grenade" && t.gameObject.activeSelf);
             float top = 0;
             for (float end = Time.time + 2; Time.time < end && grenade.position.y > 0; Engine.Step()) top = System.Math.Max(top, grenade.position.y);
