@@ -926,8 +926,8 @@ public class AnimationController : MonoBehaviour, IAnimConnector
         else{
             switch (connector.GunSelected.Type){
                 case GunType.Bomb:
-                    int maxB = 0;
-                    // maxB is 0, so this branch never runs and the else empties the bomb's ammo.
+                    int maxB = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
+                    // The carried total is split into a full clip and the reserve.
                     if (maxB > connector.GunSelected.BulletsInClip){
                         connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;
                         connector.GunSelected.BulletsMax = maxB - connector.GunSelected.BulletsInClip;

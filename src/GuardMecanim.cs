@@ -1242,9 +1242,9 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
             switch (connector.GunSelected.Type)
             {
                 case GunType.Bomb:
-                    int ammo = 0;
+                    int ammo = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
 
-                    // ammo is fixed at 0 here, so the bomb's clip and reserve are both set to 0.
+                    // The carried total is split into a full clip and the reserve.
                     if (ammo > connector.GunSelected.BulletsInClip)
                     {
                         connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;

@@ -952,9 +952,8 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
         else {
             switch (connector.GunSelected.Type) {
                 case GunType.Bomb:
-                    // numOfBullets is always 0 here, so only the else branch runs and the bomb
-                    // ends with no bullets.
-                    int numOfBullets = 0;
+                    // The carried total is split into a full clip and the reserve.
+                    int numOfBullets = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
                     if (numOfBullets > connector.GunSelected.BulletsInClip) {
                         connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;
                         connector.GunSelected.BulletsMax = numOfBullets - connector.GunSelected.BulletsInClip;

@@ -2560,9 +2560,8 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 			switch(connector.GunSelected.Type)
 			{				
 			case GunType.Bomb:
-				int num = 0;
-				// num is 0, so the else branch always runs and empties the bomb's current and
-				// spare ammo.
+				int num = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
+				// The carried total is split into a full clip and the reserve.
 				if(num > connector.GunSelected.BulletsInClip)
 				{
 					connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;

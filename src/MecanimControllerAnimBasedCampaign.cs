@@ -581,12 +581,12 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 								if(HDscript.connector != connector.MyGuardCharConnector) {
 									connector.MyGuardCharConnector.ExecuteDeffend(HDscript.networkViewID);
 									HDscript.myAttacker = transform.name;
-				                    HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, Player.transform));                    
+				                    HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, hit.transform));                    
 								}
 							} else{
 								
 							HDscript.myAttacker = transform.name;
-			                HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, Player.transform));
+			                HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, hit.transform));
 							}
 		                }
 		            } else {
@@ -594,11 +594,11 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 							if(HDscript.connector != connector.MyGuardCharConnector) {
 								connector.MyGuardCharConnector.ExecuteDeffend(HDscript.networkViewID);
 								HDscript.myAttacker = transform.name;
-			                    HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, Player.transform));                    
+			                    HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, hit.transform));                    
 							}
 						} else {
 							HDscript.myAttacker = transform.name;
-			                HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, Player.transform));
+			                HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, hit.transform));
 						}
 					}
 				}
@@ -1269,9 +1269,9 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 			
 			switch(connector.GunSelected.Type) {
 			case GunType.Bomb:
-				int bulletsCarried = 0;
+				int bulletsCarried = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
 				
-				// bulletsCarried is 0, so this branch always leaves the clip and reserve empty.
+				// The carried total is split into a full clip and the reserve.
 				if(bulletsCarried > connector.GunSelected.BulletsInClip) {
 					connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;
 					connector.GunSelected.BulletsMax = bulletsCarried - connector.GunSelected.BulletsInClip;
@@ -1365,11 +1365,13 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 		}
 		
 		
-		// Moving is decided from the agent's horizontal velocity, not the position delta.
+		// With an enabled agent, moving is decided from its horizontal velocity, not the position delta.
+		if(agent.enabled) {
 		if(agent.velocity.x == 0 && agent.velocity.z == 0){
 			move = false;
 		}else{
 			move = true;
+		}
 		}
 		
 		
