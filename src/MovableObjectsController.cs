@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -48,12 +49,14 @@ public class MovableObjectsController : MonoBehaviour
             mDictionary["ID"] = mo.ID;
             mDictionary["PickedUp"] = mo.PickedUp;
             mDictionary["OwnersViewId"] = mo.OwnersViewId;
-            mDictionary["PositionX"] = mo.transform.position.x.ToString("0.000");
-            mDictionary["PositionY"] = mo.transform.position.y.ToString("0.000");
-            mDictionary["PositionZ"] = mo.transform.position.z.ToString("0.000");
-            mDictionary["RotationX"] = mo.transform.rotation.x.ToString("0.000");
-            mDictionary["RotationY"] = mo.transform.rotation.y.ToString("0.000");
-            mDictionary["RotationZ"] = mo.transform.rotation.z.ToString("0.000");
+            mDictionary["PositionX"] = mo.transform.position.x.ToString("0.000", CultureInfo.InvariantCulture);
+            mDictionary["PositionY"] = mo.transform.position.y.ToString("0.000", CultureInfo.InvariantCulture);
+            mDictionary["PositionZ"] = mo.transform.position.z.ToString("0.000", CultureInfo.InvariantCulture);
+            // q and -q are the same rotation; the one with w >= 0 is sent, so the receiver can rebuild w.
+            float sign = mo.transform.rotation.w < 0 ? -1f : 1f;
+            mDictionary["RotationX"] = (sign * mo.transform.rotation.x).ToString("0.000", CultureInfo.InvariantCulture);
+            mDictionary["RotationY"] = (sign * mo.transform.rotation.y).ToString("0.000", CultureInfo.InvariantCulture);
+            mDictionary["RotationZ"] = (sign * mo.transform.rotation.z).ToString("0.000", CultureInfo.InvariantCulture);
             
             inner.Add(counter.ToString(), mDictionary);
             counter++;
@@ -105,30 +108,31 @@ public class MovableObjectsController : MonoBehaviour
                 }
                 if (moDictionary.ContainsKey("PositionX"))
                 {
-                    pX = float.Parse(moDictionary["PositionX"].ToString());
+                    pX = float.Parse(moDictionary["PositionX"].ToString(), CultureInfo.InvariantCulture);
                 }
                 if (moDictionary.ContainsKey("PositionY"))
                 {
-                    pY = float.Parse(moDictionary["PositionY"].ToString());
+                    pY = float.Parse(moDictionary["PositionY"].ToString(), CultureInfo.InvariantCulture);
                 }
                 if (moDictionary.ContainsKey("PositionZ"))
                 {
-                    pZ = float.Parse(moDictionary["PositionZ"].ToString());
+                    pZ = float.Parse(moDictionary["PositionZ"].ToString(), CultureInfo.InvariantCulture);
                 }
                 Vector3 pos = new Vector3(pX, pY, pZ);
                 if (moDictionary.ContainsKey("RotationX"))
                 {
-                    rX = float.Parse(moDictionary["RotationX"].ToString());
+                    rX = float.Parse(moDictionary["RotationX"].ToString(), CultureInfo.InvariantCulture);
                 }
                 if (moDictionary.ContainsKey("RotationY"))
                 {
-                    rY = float.Parse(moDictionary["RotationY"].ToString());
+                    rY = float.Parse(moDictionary["RotationY"].ToString(), CultureInfo.InvariantCulture);
                 }
                 if (moDictionary.ContainsKey("RotationZ"))
                 {
-                    rZ = float.Parse(moDictionary["RotationZ"].ToString());
+                    rZ = float.Parse(moDictionary["RotationZ"].ToString(), CultureInfo.InvariantCulture);
                 }
-                Quaternion rot = new Quaternion(rX, rY, rZ, 0);
+                float rW = Mathf.Sqrt(Mathf.Max(0.0f, 1.0f - rX * rX - rY * rY - rZ * rZ));
+                Quaternion rot = new Quaternion(rX, rY, rZ, rW);
 
                 var mo = new MovableObject()
                 {
