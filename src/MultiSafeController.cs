@@ -77,7 +77,10 @@ public class MultiSafeController : MonoBehaviour
             }
 
             // The close button stays hidden from Start until the puzzle is solved.
-            gqlm.ShowHideBtnClose(true);
+            if (gqlm != null)
+            {
+                gqlm.ShowHideBtnClose(true);
+            }
             TurnOffAllCircles();
             StartCoroutine("AnimateCircleRingSlider");
             // The 2 second delay matches the slider fill time in AnimateCircleRingSlider.
