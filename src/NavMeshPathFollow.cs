@@ -182,7 +182,7 @@ public class NavMeshPathFollow : MonoBehaviour
 
 		RaycastHit hit;
 
-		if (Physics.Raycast(transform.position, dir, out hit, dist))
+		if (Physics.Raycast(transform.position, dir, out hit, dist) && hit.collider.transform == objectToCheck)
 		{
 			return true;
 		}
@@ -226,6 +226,12 @@ public class NavMeshPathFollow : MonoBehaviour
 
 			case TalkInterruptionType.CollectableText:
 
+				TestEndConversation();
+				NavMeshPathFollow collectableFollow = currentFriend.GetComponent<NavMeshPathFollow>();
+				if (collectableFollow != null)
+				{
+					collectableFollow.TestEndConversation();
+				}
 				return;
 		}
 
@@ -350,9 +356,8 @@ public class NavMeshPathFollow : MonoBehaviour
 				interruptionIsEnemy = true;
 				currentEnemy = tHAND;
 
-				// A raycast that hits anything, including the target itself, counts as in sight
-				// here, and the interruption is then deferred to OnTriggerStay.
-				if (IsInLineOfSight(other.transform))
+				// A target not yet in sight defers the interruption to OnTriggerStay.
+				if (!IsInLineOfSight(other.transform))
 				{
 					interruptedButNotLOS = true;
 					return;
@@ -370,7 +375,7 @@ public class NavMeshPathFollow : MonoBehaviour
 				interruptionIsEnemy = false;
 				currentFriend = tHAND;
 
-				if (IsInLineOfSight(other.transform))
+				if (!IsInLineOfSight(other.transform))
 				{
 					interruptedButNotLOS = true;
 					return;
@@ -708,10 +713,15 @@ public class NavMeshPathFollow : MonoBehaviour
 		    || agent.velocity == Vector3.zero)
 		{
 			InAction = false;
-			// Resumes at the exact curve point the patrol was interrupted on, using the
-			// normal-direction argument order.
-			Vector3 nextPoint = BezierPath.GetPoint (currentPath [currentPatrolIndex], currentPath [currentPatrolIndex + 1], percentBetweenPoints);
-			agent.destination = nextPoint;
+			// Resumes at the exact curve point the patrol was interrupted on, in the argument
+			// order of the direction being walked.
+			if (currentPatrolIndex + 1 < currentPath.Length)
+			{
+				Vector3 nextPoint = currentFollowingPath == FollowingPath.Reversed
+					? BezierPath.GetPoint (currentPath [currentPatrolIndex + 1], currentPath [currentPatrolIndex], percentBetweenPoints)
+					: BezierPath.GetPoint (currentPath [currentPatrolIndex], currentPath [currentPatrolIndex + 1], percentBetweenPoints);
+				agent.destination = nextPoint;
+			}
 			// cachedStoppingSpeed holds the agent's stoppingDistance captured when the
 			// interruption began.
 			agent.stoppingDistance = cachedStoppingSpeed;
@@ -933,7 +943,7 @@ public class NavMeshPathFollow : MonoBehaviour
 
 		// Talking is skipped while either side is busy or the friend cannot be interrupted, so two
 		// characters never start conversations with each other at once.
-		if (inConversation || targetFollow.currentPatrolState == PatrolState.NonInterruptible || 
+		if (inConversation || targetFollow == null || targetFollow.currentPatrolState == PatrolState.NonInterruptible || 
 			targetFollow.InAction || CheckForHigherPiorityAction())
 		{
 			InAction = false;
@@ -989,10 +999,16 @@ public class NavMeshPathFollow : MonoBehaviour
 
 		agent.Resume();
 
-		Vector3 nextPoint = BezierPath.GetPoint (currentPath [currentPatrolIndex], currentPath [currentPatrolIndex + 1], percentBetweenPoints);
-		agent.destination = nextPoint;
+		if (currentPatrolIndex + 1 < currentPath.Length)
+		{
+			Vector3 nextPoint = currentFollowingPath == FollowingPath.Reversed
+				? BezierPath.GetPoint (currentPath [currentPatrolIndex + 1], currentPath [currentPatrolIndex], percentBetweenPoints)
+				: BezierPath.GetPoint (currentPath [currentPatrolIndex], currentPath [currentPatrolIndex + 1], percentBetweenPoints);
+			agent.destination = nextPoint;
+		}
 
 		waitActionFinished = true;
+		currentFriendlyPass = 0;
 		InAction = false;
 		agent.stoppingDistance = cachedStoppingSpeed;
 	}
@@ -1273,6 +1289,7 @@ public class NavMeshPathFollow : MonoBehaviour
 
 	public void ChangePath(BezierPath tPath, bool loop = false)
 	{
+		path = tPath;
 		normalPath = path.points.ToArray();
 		reversedPath = path.points.ToArray();
 		Array.Reverse(reversedPath);
@@ -1438,6 +1455,11 @@ public class NavMeshPathFollow : MonoBehaviour
 			ChangePath(panicPath, true);
 		}
 
+		if (panicEnemy != null && panicEnemy.destroyed)
+		{
+			panicEnemy = null;
+		}
+
 		// A detected enemy takes over from the searching path until it is destroyed or lost.
 		if (panicEnemy != null)
 		{
@@ -1469,6 +1491,8 @@ public class NavMeshPathFollow : MonoBehaviour
 			currentEnemy = hitPlayer.GetComponent<HealthAndDamage>();
 			interruptionIsEnemy = true;
 			InAction = true;
+			cachedInterruptionPosition = transform.position;
+			cachedStoppingSpeed = agent.stoppingDistance;
 		}
 	}
 
