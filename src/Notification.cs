@@ -334,11 +334,14 @@ public class NotificationManager : MonoBehaviour
 		yield return new WaitForSeconds(messageWaitTime);
 
 		// The queue is checked only before this wait. Anything added during the wait or the
-		// out-animation stays queued and is not played until another PlayNotification call starts
-		// a new run.
+		// out-animation is played by a new run started once the out-animation has ended.
 		GetAnimationInfo(false);
 		yield return StartCoroutine(outC);
 		animationRunning = false;
+		if (notificationQueues.Count > 0)
+		{
+			StartCoroutine("CPlayAnimation");
+		}
 	}
 
     //Setup types, characters and text from queues.
