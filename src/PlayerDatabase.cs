@@ -660,7 +660,7 @@ public class PlayerDatabase : MonoBehaviour {
                         }
                         if (playerSettings.ContainsKey("networkViewID"))
                         {
-                            networkViewIDData = playerSettings["networkViewID"].ToString();
+                            networkViewIDData = playerSettings["networkViewID"] == null ? null : playerSettings["networkViewID"].ToString();
                         }
                         if (playerSettings.ContainsKey("playerName"))
                         {
