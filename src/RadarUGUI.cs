@@ -71,15 +71,14 @@ public class RadarUGUI : MonoBehaviour {
 	void Update(){
 		// Monster icons move only while at least one player tracker exists.
 		if (pointConnectorDict.Count > 0) { //We check if we have trackers, that way we dont do useless update calls.
-			if(referencePoint != null){ //We check if our reference point is set. (so getting shooter the first time happens here.)
+			if(referencePoint != null){ //We check if our reference point is set. (so getting shooter the first time may happen here.)
             	SetAllTrackerPositions();
             	if(Constants.GAMEMODE == ModType.hunter){
             		SetAllMonsterTrackerPositions();
             	}
          	}else{
-         		// The player is found lazily, and this frame does no positioning. myTeam is known
-         		// only from here on. Earlier RefreshAllTrackers calls compare teams against its
-         		// default of 0.
+         		// The player is found lazily, and this frame does no positioning. myTeam is set
+         		// here or in RefreshAllTrackers, whichever finds the player first.
          		referencePoint = Helpers.GetShooter().transform;
          		myTeam = referencePoint.GetComponent<HealthAndDamage>().myTeam;
          	}
@@ -94,6 +93,13 @@ public class RadarUGUI : MonoBehaviour {
     /// </summary>
     public void RefreshAllTrackers(List<GameObject> newList){
        
+        if(referencePoint == null){
+            var shooter = Helpers.GetShooter();
+            if(shooter != null){
+                referencePoint = shooter.transform;
+                myTeam = referencePoint.GetComponent<HealthAndDamage>().myTeam;
+            }
+        }
         allTrackers = new List<Transform>(); //When refreshing trackers, we reset our container
         for (int i = 0; i < newList.Count; i++)
         {
