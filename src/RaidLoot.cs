@@ -211,7 +211,7 @@ public class RaidLoot : MonoBehaviour {
             {
                 RemainingTimer rrr = obj.GetComponent<RemainingTimer>();
                 r.rm = rrr ;
-                rrr.loot = this;
+                rrr.loot = r;
             }
         }
     }
@@ -223,7 +223,11 @@ public class RaidLoot : MonoBehaviour {
             LootMark.SetActive(false);
             TrophyMark.SetActive(true);
             _MyCollider.enabled = false;
-            transform.parent = PlayerWhoIsPickedUpLoot(player).transform;
+            GameObject picker = PlayerWhoIsPickedUpLoot(player);
+            if (picker != null)
+            {
+                transform.parent = picker.transform;
+            }
         }
         else
         {
