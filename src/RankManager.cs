@@ -63,10 +63,12 @@ public class RankManager
             if (points >= allRanksOrdered[i].pointsRequired)
             {
                 currentRank = allRanksOrdered[i];
-                // The next rank is recorded only while a later rank exists, so it stays null at
-                // the top rank.
+                // The next rank is recorded only while a later rank exists, and is cleared to null
+                // at the top rank.
                 if (i + 1 < allRanksOrdered.Count)
                 { nextRank = allRanksOrdered[i + 1]; }
+                else
+                { nextRank = null; }
             }
         }
         ranks[0] = currentRank;
