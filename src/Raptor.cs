@@ -94,6 +94,7 @@ public class Raptor : MonoBehaviour , IAnimConnector
         walkSpeed = defaultSpeed;
         gManager = connector.gManager;
         hDamage = connector.hDamage;
+        gManager.onGameIsFinished-=StartStopMe;
         gManager.onGameIsFinished+=StartStopMe;
         if (gManager.IsGameFinished)
         {
@@ -543,6 +544,14 @@ public class Raptor : MonoBehaviour , IAnimConnector
     public void StopMonster()
     {
         enabled = false;
+    }
+
+    void OnDestroy()
+    {
+        if (gManager != null)
+        {
+            gManager.onGameIsFinished-=StartStopMe;
+        }
     }
 
     /// <summary>

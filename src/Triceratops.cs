@@ -50,6 +50,14 @@ public class Triceratops : MonoBehaviour, IAnimConnector
         path = new NavMeshPath();
     }
 
+    void OnDestroy()
+    {
+        if (gManager != null)
+        {
+            gManager.onGameIsFinished -= StartStopMe;
+        }
+    }
+
     public void SetAnimsOnAvatar(GameObject goAvatar, CharConnector con)
     {
         anim = goAvatar.GetComponent<Animator>();
