@@ -55,6 +55,14 @@ public class Rex : MonoBehaviour, IAnimConnector
 		path = new NavMeshPath();
 	}
 
+	void OnDestroy()
+	{
+		if (gManager != null)
+		{
+			gManager.onGameIsFinished -= StartStopMe;
+		}
+	}
+
 	public void SetAnimsOnAvatar(GameObject goAvatar, CharConnector con)
 	{
 		anim = goAvatar.GetComponent<Animator>();
@@ -128,7 +136,7 @@ public class Rex : MonoBehaviour, IAnimConnector
 			anim.speed = .75f;
 			agent.speed = defaultSpeed;
 
-			if (currentState != 1)
+			if (!hasEnemyTarget && currentState != 1)
 			{
 				ChangeAnimatorState((int)CharacterState.Run);
 			}
