@@ -118,7 +118,7 @@ public class SafeController : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             }
         }
 
-        if (child.Count - 1 > imagesPath.Count)
+        if (child.Count > imagesPath.Count)
         {
             TurnOffOtherImages();
         }
@@ -168,7 +168,10 @@ public class SafeController : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             else
             {
                 Debug.LogError("Resio je! Treba prikazati neki panel? mozda pustiti neki zvuk");
-                guiQuestManager.ShowHideBtnClose(true);
+                if (guiQuestManager != null)
+                {
+                    guiQuestManager.ShowHideBtnClose(true);
+                }
             }
         }
     }
