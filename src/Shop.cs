@@ -90,7 +90,7 @@ public class Shop : MonoBehaviour
 
             // Saved before the game data is sent, so the sync reads the new balance.
             PlayerPrefs.SetInt("crystals", crystals);
-            autorizationCtrl.SetGameData(true);
+            if (autorizationCtrl != null) autorizationCtrl.SetGameData(true);
 
             if (inMain)
             {
