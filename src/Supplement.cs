@@ -149,6 +149,8 @@ public class Supplement : MonoBehaviour {
             // objects, so myParent must name an active one.
             gManager.IncreaseSuplemetsPickup(baseID);
             gManager.CallTurnSupplementOverNetwork(id);
+            if (myParent == string.Empty)
+                myParent = "Suplements";
             Transform parentObj = GameObject.Find(myParent).transform;
             this.transform.parent = parentObj;
             this.gameObject.SetActive(false);
