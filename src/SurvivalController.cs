@@ -106,7 +106,7 @@ public class SurvivalController : MonoBehaviour {
         prefabBoss = Instantiate(prefabBoss);
         CharConnector CharConnectionBoss = prefabBoss.GetComponent<CharConnector>();
         CharConnectionBoss.isAI = true;
-        CharConnectionBoss.AwakeFromAbove(gManager, monster, true);
+        CharConnectionBoss.AwakeFromAbove(gManager, boss, true);
         HealthAndDamage hpScriptBoss = prefabBoss.GetComponent<HealthAndDamage>();
         hpScriptBoss.SetTeam(0);
         string tempBoss = string.Empty;
