@@ -1368,10 +1368,11 @@ public class AnimationController : MonoBehaviour, IAnimConnector
                     break;
                 case GunType.ThunderSword:
                     // ThunderSword does not use attackTime. It is gated by canShootForTesla, which
-                    // ShootControllerForTesla clears after waitTimer and restores timer seconds
-                    // later. This gives a random 0.25–1 s burst and then a 3–8 s pause.
+                    // is cleared at once and restored by ShootControllerForTesla after waitTimer
+                    // and timer. This gives one strike and then a 3.25–9 s pause.
                     if (canShootForTesla)
                     {
+                        canShootForTesla = false;
                         connector.ShootThunderSwordBot();
                         float controllerTimer = Random.Range(3f, 8f);
                         float waitTimer = Random.Range(0.25f, 1f);
@@ -1862,12 +1863,14 @@ public class AnimationController : MonoBehaviour, IAnimConnector
 								}
                             }
                             // inRotation is cleared after any raycast result, so each aim cycle
-                            // fires at most one shot. A ray that hits nothing keeps the loop
-                            // aiming.
+                            // fires at most one shot.
                             inRotation = false;
                         }
                         else
                             inRotation = false;
+                    }
+                    else {
+                        inRotation = false;
                     }
                 }
             }
@@ -2031,7 +2034,7 @@ public class AnimationController : MonoBehaviour, IAnimConnector
 
     IEnumerator ShootControllerForTesla(float timer, float waitTimer){
 	    yield return new WaitForSeconds(waitTimer);
-	    // The bot keeps shooting for waitTimer and is then blocked for timer seconds.
+	    // The bot stays blocked for waitTimer and then for timer seconds.
 	    canShootForTesla = false;
 	    yield return new WaitForSeconds(timer);
 	    canShootForTesla = true;

@@ -1742,8 +1742,9 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 				}
 				break;
 			case GunType.ThunderSword:
-				// ThunderSword alternates: it fires, then after waitTimer a 3–8 s lockout begins.
+				// ThunderSword alternates: it fires once, then stays locked out for waitTimer and 3–8 s.
 				if (canShootForTesla) {
+					canShootForTesla = false;
 					connector.ShootThunderSwordBot ();
 					float timerForController = Random.Range (3f, 8f);
 					float waitTimer = Random.Range (0.25f, 1f);
@@ -2101,6 +2102,9 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 						} else {//ako nije hit player izadji iz funkcije iako je koicidencija
 							inRotation = false;
 						}
+					}
+					else {
+						inRotation = false;
 					}
 				}
 			} else {

@@ -1675,10 +1675,11 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
                     break;
 
                 case GunType.ThunderSword:
-                    // canShootForTesla is cleared only after the random wait, so Attack may fire
-                    // the thunder sword again during that first 0.25 to 1 s.
+                    // canShootForTesla is cleared at once, so Attack cannot fire the thunder sword
+                    // again until ShootControllerForTesla allows it.
                     if (canShootForTesla)
                     {
+                        canShootForTesla = false;
                         connector.ShootThunderSwordBot();
                         float timerBetweenShoots = UnityEngine.Random.Range(3f, 8f);
                         float timerInWaiting = UnityEngine.Random.Range(0.25f, 1f);
@@ -2249,6 +2250,10 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
                             inRotation = false;
                         }
                     }
+                    else
+                    {
+                        inRotation = false;
+                    }
                 }
             }
             else
@@ -2475,8 +2480,8 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
 
     private IEnumerator ShootControllerForTesla(float timer, float waitTimer)
     {
-        // First a short window during which shooting is still allowed, then a lockout of the given
-        // length.
+        // The shot already cleared canShootForTesla; it stays blocked through the short wait and
+        // the lockout of the given length.
         yield return new WaitForSeconds(waitTimer);
         canShootForTesla = false;
         yield return new WaitForSeconds(timer);

@@ -1235,9 +1235,10 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
                     }
                     break;
                 case GunType.ThunderSword:
-                    // canShootForTesla turns false after a random 0.25 to 1 second and back true
-                    // after another 3 to 8 seconds, so shots come in waves.
+                    // canShootForTesla turns false at the shot and back true after a random 0.25 to
+                    // 1 second and another 3 to 8 seconds.
                     if (canShootForTesla) {
+                        canShootForTesla = false;
                         connector.ShootThunderSwordBot();
                         float timerForWaitingBeforeNextVaweShoot = UnityEngine.Random.Range(3f, 8f);
                         float timerForWaitingBeforeShootAtive = UnityEngine.Random.Range(0.25f, 1f);
@@ -1697,6 +1698,9 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
                         else {
                             inRotation = false;
                         }
+                    }
+                    else {
+                        inRotation = false;
                     }
                 }
             }

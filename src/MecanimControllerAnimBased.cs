@@ -1870,10 +1870,11 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 					}
 				break;
 				case GunType.ThunderSword:
-					// After a random 0.25 to 1 s, Thunder Sword attacks are blocked for 3 to 8 s
-					// by ShootControllerForTesla.
+					// A Thunder Sword attack blocks the next for a random 0.25 to 1 s and 3 to 8 s,
+					// until ShootControllerForTesla allows it again.
 					if(canShootForTesla)
 					{
+						canShootForTesla = false;
 						connector.ShootThunderSwordBot();
 						float timer = UnityEngine.Random.Range(3.0f, 8.0f);
 						float waitTimer = UnityEngine.Random.Range(0.25f, 1.0f);
@@ -2396,6 +2397,10 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 						}
 						// One shot per aim: rotation ends after the ray hits anything, so
 						// ChangeSniperTarget can choose again.
+						inRotation = false;
+					}
+					else
+					{
 						inRotation = false;
 					}
 				}

@@ -1707,10 +1707,11 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
                             break;
 
                         case GunType.ThunderSword:
-                            // The thunder-sword shot is followed by a random 0.25–1 s delay, then
-                            // a 3–8 s cooldown.
+                            // The thunder-sword shot blocks the next through a random 0.25–1 s delay
+                            // and a 3–8 s cooldown.
                             if(canShootForTesla)
                             {
+                                canShootForTesla = false;
                                 connector.ShootThunderSwordBot();
                                 float timer = Random.Range(3.0f, 8.0f);
                                 float waitTimer = Random.Range(0.25f, 1.0f);
@@ -2260,6 +2261,10 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 							inRotation = false; // prestaje da se okrece
 						}
 						
+					}
+					else
+					{
+						inRotation = false;
 					}
 				}
 				

@@ -1841,6 +1841,10 @@ public class MecanimControllerAnimBasedHnS : MonoBehaviour
 							inRotation = false;
 						}
 					}
+					else
+					{
+						inRotation = false;
+					}
 				}
 			}
 			else

@@ -1018,6 +1018,7 @@ public class SurvivalPlayer : MonoBehaviour,IAnimConnector
                 destinationPoint = transform.position;
                 agent.SetDestination(destinationPoint);
                 anim.CrossFade(animNameOther[11]);
+                StopCoroutine("ChangeSniperTarget");
                 StartCoroutine("ChangeSniperTarget");
             }
 			
@@ -1843,11 +1844,11 @@ public class SurvivalPlayer : MonoBehaviour,IAnimConnector
                     }
                     break;
                 case GunType.ThunderSword:
-                    // canShootForTesla is not cleared until ShootControllerForTesla's first wait
-                    // ends. Attacks in that gap can call ShootThunderSwordBot again, and each one
-                    // starts another controller coroutine.
+                    // canShootForTesla is cleared at once, so later attacks cannot call
+                    // ShootThunderSwordBot again until ShootControllerForTesla allows it.
                     if (canShootForTesla)
                     {
+                        canShootForTesla = false;
                         connector.ShootThunderSwordBot();
                         float timeToCanNotShootArgument = UnityEngine.Random.Range(3f, 8f);
                         float timeToWaitOtherAttackArgument = UnityEngine.Random.Range(0.25f, 1f);
@@ -2216,6 +2217,10 @@ public class SurvivalPlayer : MonoBehaviour,IAnimConnector
                             inRotation = false;
                         }
                     }
+                    else
+                    {
+                        inRotation = false;
+                    }
                 }
             }else
             {
@@ -2407,8 +2412,8 @@ public class SurvivalPlayer : MonoBehaviour,IAnimConnector
     }
     IEnumerator ShootControllerForTesla(float timer,float waitTimer)
     {
-        // After the short wait (0.25 to 1 s) the Thunder Sword is blocked for the longer timer (3
-        // to 8 s), then allowed again.
+        // The Thunder Sword stays blocked through the short wait (0.25 to 1 s) and the longer
+        // timer (3 to 8 s), then is allowed again.
         yield return new WaitForSeconds(waitTimer);
         canShootForTesla = false;
         yield return new WaitForSeconds(timer);
