@@ -89,6 +89,10 @@ public class Teleport : MonoBehaviour {
     }
     void TurnOffParticles()
     {
+        if (partikalExit1 == null || partikalExit2 == null)
+        {
+            return;
+        }
         partikalExit1.transform.parent = tunnel.transform;
         partikalExit2.transform.parent = tunnel.transform;
     }
