@@ -125,7 +125,7 @@ public class Guard : MonoBehaviour , IAnimConnector
     /// <summary>
     /// Runs every physics step inside a collider named "Water". When the state really changes to
     /// Walk, ChangeAnimatorState resets the speed to walkSpeed (5), so the 3 only sticks from the
-    /// next step on. Walk is forced back even if Update chose Run or Attack.
+    /// next step on. Walk is forced unless the guard has a target or stands.
     /// </summary>
     void OnTriggerStay(Collider coll)
     {
@@ -133,7 +133,7 @@ public class Guard : MonoBehaviour , IAnimConnector
         {
             anim.speed = 0.75f;
             agent.speed = 3f;
-            if (currentState != (int) State.Walk)
+            if (currentState != (int) State.Walk && currentState != (int) State.Stand && !hasEnemyTarget)
             {
                 ChangeAnimatorState((int)State.Walk);
             }

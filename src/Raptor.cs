@@ -118,8 +118,8 @@ public class Raptor : MonoBehaviour , IAnimConnector
     }
 
     /// <summary>
-    /// Runs every physics step in a collider named "Water" and forces Walk even mid-chase. Chase
-    /// puts run speed back on its next call.
+    /// Runs every physics step in a collider named "Water" and forces Walk unless the raptor chases
+    /// a target or stands. Chase puts run speed back on its next call.
     /// </summary>
     void OnTriggerStay(Collider coll)
     {
@@ -127,7 +127,7 @@ public class Raptor : MonoBehaviour , IAnimConnector
         {
             anim.speed = 0.75f;
             agent.speed = defaultSpeed;
-            if (currentState != (int) State.Walk)
+            if (currentState != (int) State.Walk && currentState != (int) State.Stand && !hasEnemyTarget)
             {
                 ChangeAnimatorState((int)State.Walk);
             }

@@ -136,7 +136,7 @@ public class Rex : MonoBehaviour, IAnimConnector
 			anim.speed = .75f;
 			agent.speed = defaultSpeed;
 
-			if (!hasEnemyTarget && currentState != 1)
+			if (!hasEnemyTarget && currentState != 1 && currentState != 0)
 			{
 				ChangeAnimatorState((int)CharacterState.Run);
 			}

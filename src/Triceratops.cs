@@ -136,7 +136,7 @@ public class Triceratops : MonoBehaviour, IAnimConnector
             anim.speed = .75f;
             agent.speed = defaultSpeed;
 
-            if (currentState != 1)
+            if (currentState != 1 && currentState != 0 && !hasEnemyTarget)
             {
                 ChangeAnimatorState((int)CharacterState.Run);
             }
