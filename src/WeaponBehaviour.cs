@@ -59,8 +59,8 @@ public class WeaponBehaviour : MonoBehaviour
 			}
 		}
 		// The explosion object is created once per object and parented to it so that it moves with
-		// it. Its blast, smoke and debris children start inactive and are only looked up if
-		// present.
+		// it until a fire or magic ball hit leaves it at the impact point. Its blast, smoke and
+		// debris children start inactive and are only looked up if present.
 		if (explosion == null)
 		{
 			explosion = (GameObject)Instantiate(explosionPrefab, transform.position, transform.rotation);
@@ -417,7 +417,10 @@ public class WeaponBehaviour : MonoBehaviour
 					}
 				}
 				gameObject.SetActive(false);
-				explosionPrefab.GetComponent<ParticleSystem>().Play();
+				explosion.transform.parent = null;
+				explosion.transform.position = transform.position;
+				explosion.SetActive(true);
+				explosion.GetComponent<ParticleSystem>().Play();
 				break;
 			case WeaponType.magicBallSword:
 				if (other.CompareTag("Player") || other.CompareTag("TemeColider") && other.GetComponent<CharConnector>() != charController)
@@ -440,7 +443,10 @@ public class WeaponBehaviour : MonoBehaviour
 					}
 				}
 				gameObject.SetActive(false);
-				explosionPrefab.GetComponent<ParticleSystem>().Play();
+				explosion.transform.parent = null;
+				explosion.transform.position = transform.position;
+				explosion.SetActive(true);
+				explosion.GetComponent<ParticleSystem>().Play();
 				break;
 			case WeaponType.earthSword:
 			case WeaponType.waterSword:
