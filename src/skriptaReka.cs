@@ -8,7 +8,7 @@ public class skriptaReka : MonoBehaviour {
     private float skala = 0.01f;
     private float frekvencijaTalasanja = 2.5f;
      
-    private bool talasanje;
+    private bool talasanje = true;
     private bool uprosceno;
     
     public Vector2 uvAnimationRate = new Vector2(0.05f, -0.1f);
