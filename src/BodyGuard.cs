@@ -69,6 +69,7 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 	string[] animNameOther = new string[] { "Run Onehanded", "Run Twohanded", "Death Onehanded", "Death Twohanded", "Run Onehanded", "Death Twohanded", "Run Twohanded", "Death Twohanded", "Run Onehanded",  "Death Onehanded", "Idle Avatar", "Idle Onehanded", "Idle Twohanded", "Idle Twohanded", "Idle Twohanded", "Idle Onehanded", "HitKnife", "Shoot OneHanded", "Shoot TwoHanded", "Shoot StaticOneHanded", "Shoot StaticTwoHanded", "HitKnifeParticle" };
 
 	private Vector3 oldPos = Vector3.zero;
+	private int lastRunOthersFrame = -1;
 	private Vector3 lastPos = Vector3.zero;
 	private Vector3 moveDirection = Vector3.zero;
 
@@ -1051,6 +1052,7 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 				destinationPoint = transform.position;
 				agent.SetDestination (destinationPoint);
 				anim.CrossFade (animNameOther [11]);
+				StopCoroutine ("ChangeSniperTarget");
 				StartCoroutine ("ChangeSniperTarget");
 			}
 		}
@@ -1188,6 +1190,10 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 	/// </summary>
 	private void ReturnToRunOthers()
 	{
+		if (lastRunOthersFrame == Time.frameCount) {
+			return;
+		}
+		lastRunOthersFrame = Time.frameCount;
 		bool work = false;
 
 		if (Vector3.Distance (oldPos, transform.position) > 0.03f) {
@@ -1736,8 +1742,9 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 				}
 				break;
 			case GunType.ThunderSword:
-				// ThunderSword alternates: it fires, then after waitTimer a 3–8 s lockout begins.
+				// ThunderSword alternates: it fires once, then stays locked out for waitTimer and 3–8 s.
 				if (canShootForTesla) {
+					canShootForTesla = false;
 					connector.ShootThunderSwordBot ();
 					float timerForController = Random.Range (3f, 8f);
 					float waitTimer = Random.Range (0.25f, 1f);
@@ -2095,6 +2102,9 @@ public class BodyGuard : MonoBehaviour , IAnimConnector
 						} else {//ako nije hit player izadji iz funkcije iako je koicidencija
 							inRotation = false;
 						}
+					}
+					else {
+						inRotation = false;
 					}
 				}
 			} else {

@@ -98,8 +98,8 @@ public class Guard : MonoBehaviour , IAnimConnector
         }
         gManager = connector.gManager;
         hDamage = connector.hDamage;
-        // Each call of Initialize adds another handler, so the game-finished event reaches this
-        // once per call.
+        // The handler is removed before it is added, so the game-finished event reaches this once.
+        gManager.onGameIsFinished-=StartStopMe;
         gManager.onGameIsFinished+=StartStopMe;
         // If the round ended before this spawned, stop now rather than wait for an event that has
         // already fired.
@@ -125,7 +125,7 @@ public class Guard : MonoBehaviour , IAnimConnector
     /// <summary>
     /// Runs every physics step inside a collider named "Water". When the state really changes to
     /// Walk, ChangeAnimatorState resets the speed to walkSpeed (5), so the 3 only sticks from the
-    /// next step on. Walk is forced back even if Update chose Run or Attack.
+    /// next step on. Walk is forced unless the guard has a target or stands.
     /// </summary>
     void OnTriggerStay(Collider coll)
     {
@@ -133,7 +133,7 @@ public class Guard : MonoBehaviour , IAnimConnector
         {
             anim.speed = 0.75f;
             agent.speed = 3f;
-            if (currentState != (int) State.Walk)
+            if (currentState != (int) State.Walk && currentState != (int) State.Stand && !hasEnemyTarget)
             {
                 ChangeAnimatorState((int)State.Walk);
             }
@@ -182,6 +182,11 @@ public class Guard : MonoBehaviour , IAnimConnector
                 if (currentState != (int) State.Stand)
                 {
                     ChangeAnimatorState((int)State.Stand);
+                }
+                agent.SetDestination(Target.transform.position);
+                if(distanceToTarget>chaseRange || distanceToGuardingTarget>chaseRange)
+                {
+                    ClearTarget();
                 }
             }
             else
@@ -483,6 +488,14 @@ public class Guard : MonoBehaviour , IAnimConnector
     public void StopMonster()
     {
         enabled = false;
+    }
+
+    void OnDestroy()
+    {
+        if (gManager != null)
+        {
+            gManager.onGameIsFinished-=StartStopMe;
+        }
     }
 
     /// <summary>

@@ -1242,9 +1242,9 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
             switch (connector.GunSelected.Type)
             {
                 case GunType.Bomb:
-                    int ammo = 0;
+                    int ammo = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
 
-                    // ammo is fixed at 0 here, so the bomb's clip and reserve are both set to 0.
+                    // The carried total is split into a full clip and the reserve.
                     if (ammo > connector.GunSelected.BulletsInClip)
                     {
                         connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;
@@ -1583,9 +1583,9 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
     {
         Vector3 direction = Vector3.zero;
 
-        // In Follow the guard faces its current enemy (Player). In every other state it faces the
+        // Outside Follow the guard faces its current enemy (Player). In Follow it faces the
         // guarded target.
-        if (state == State.Follow)
+        if (state != State.Follow)
         {
             if (Player)
             {
@@ -1622,7 +1622,6 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
 
     private void Chase()
     {
-        ReturnToRunOthers();
         if (inAnimation)
         {
             inAnimation = false;
@@ -1676,10 +1675,11 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
                     break;
 
                 case GunType.ThunderSword:
-                    // canShootForTesla is cleared only after the random wait, so Attack may fire
-                    // the thunder sword again during that first 0.25 to 1 s.
+                    // canShootForTesla is cleared at once, so Attack cannot fire the thunder sword
+                    // again until ShootControllerForTesla allows it.
                     if (canShootForTesla)
                     {
+                        canShootForTesla = false;
                         connector.ShootThunderSwordBot();
                         float timerBetweenShoots = UnityEngine.Random.Range(3f, 8f);
                         float timerInWaiting = UnityEngine.Random.Range(0.25f, 1f);
@@ -2250,6 +2250,10 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
                             inRotation = false;
                         }
                     }
+                    else
+                    {
+                        inRotation = false;
+                    }
                 }
             }
             else
@@ -2476,8 +2480,8 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
 
     private IEnumerator ShootControllerForTesla(float timer, float waitTimer)
     {
-        // First a short window during which shooting is still allowed, then a lockout of the given
-        // length.
+        // The shot already cleared canShootForTesla; it stays blocked through the short wait and
+        // the lockout of the given length.
         yield return new WaitForSeconds(waitTimer);
         canShootForTesla = false;
         yield return new WaitForSeconds(timer);

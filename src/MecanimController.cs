@@ -873,6 +873,7 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
                 agent.SetDestination(destinationPoint);
 
                 MecanimFire();
+                StopCoroutine("ChangeSniperTarget");
                 StartCoroutine("ChangeSniperTarget");
             }
         }
@@ -951,9 +952,8 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
         else {
             switch (connector.GunSelected.Type) {
                 case GunType.Bomb:
-                    // numOfBullets is always 0 here, so only the else branch runs and the bomb
-                    // ends with no bullets.
-                    int numOfBullets = 0;
+                    // The carried total is split into a full clip and the reserve.
+                    int numOfBullets = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
                     if (numOfBullets > connector.GunSelected.BulletsInClip) {
                         connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;
                         connector.GunSelected.BulletsMax = numOfBullets - connector.GunSelected.BulletsInClip;
@@ -995,8 +995,7 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
     }
     void ReturnToRunOthers() {
         bool move = false;
-        // A move of more than 0.03 units since the last call counts as walking; this runs more
-        // than once per frame for the AI because Chase calls it too.
+        // A move of more than 0.03 units since the last call counts as walking.
         if (Vector3.Distance(oldPos, transform.position) > 0.03f) {
             move = true; // other player walking
         }
@@ -1056,9 +1055,11 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
             return;
         }
 
-        // CAN_SHOOT is a global, so it blocks shooting for every character until ResetAnim sets it
+        // CAN_SHOOT is a global, so only a non-AI character clears it here until ResetAnim sets it
         // again.
-        Constants.CAN_SHOOT = false;
+        if (!connector.isAI) {
+            Constants.CAN_SHOOT = false;
+        }
         // weaponType -1 plays the holster transition; the real type is set only when the clip
         // ends, in ResetAnim.
         anim.SetInteger("weaponType", -1);
@@ -1084,7 +1085,9 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
         SetStateMachine(MecanimStateMachine.none);
         anim.SetLayerWeight(1, 0);
         anim.SetInteger("weaponType", (int)(connector.GunSelected.Type));
-        Constants.CAN_SHOOT = true;
+        if (!connector.isAI) {
+            Constants.CAN_SHOOT = true;
+        }
     }
     #endregion
     #region Setting the explosion position
@@ -1186,7 +1189,6 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
     #endregion
     #region Attacking
     void Chase() {
-        ReturnToRunOthers();
         if (inAnimation) {
             inAnimation = false;
         }
@@ -1233,9 +1235,10 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
                     }
                     break;
                 case GunType.ThunderSword:
-                    // canShootForTesla turns false after a random 0.25 to 1 second and back true
-                    // after another 3 to 8 seconds, so shots come in waves.
+                    // canShootForTesla turns false at the shot and back true after a random 0.25 to
+                    // 1 second and another 3 to 8 seconds.
                     if (canShootForTesla) {
+                        canShootForTesla = false;
                         connector.ShootThunderSwordBot();
                         float timerForWaitingBeforeNextVaweShoot = UnityEngine.Random.Range(3f, 8f);
                         float timerForWaitingBeforeShootAtive = UnityEngine.Random.Range(0.25f, 1f);
@@ -1695,6 +1698,9 @@ public class MecanimController : MonoBehaviour,IAnimConnector {
                         else {
                             inRotation = false;
                         }
+                    }
+                    else {
+                        inRotation = false;
                     }
                 }
             }

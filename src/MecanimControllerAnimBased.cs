@@ -1515,8 +1515,15 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 	}
 	
 	int findLastCoverIndex = 0;
+	private int lastRunOthersFrame = -1;
 	void ReturnToRunOthers()
 	{
+		// Only the first call in a frame measures movement, since a later call would always see
+		// none.
+		if(lastRunOthersFrame == Time.frameCount)
+			return;
+		lastRunOthersFrame = Time.frameCount;
+		
 		bool Valid = false;
 		
 		// Movement under 0.01 units per frame counts as standing still. This also avoids
@@ -1863,10 +1870,11 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 					}
 				break;
 				case GunType.ThunderSword:
-					// After a random 0.25 to 1 s, Thunder Sword attacks are blocked for 3 to 8 s
-					// by ShootControllerForTesla.
+					// A Thunder Sword attack blocks the next for a random 0.25 to 1 s and 3 to 8 s,
+					// until ShootControllerForTesla allows it again.
 					if(canShootForTesla)
 					{
+						canShootForTesla = false;
 						connector.ShootThunderSwordBot();
 						float timer = UnityEngine.Random.Range(3.0f, 8.0f);
 						float waitTimer = UnityEngine.Random.Range(0.25f, 1.0f);
@@ -2391,6 +2399,10 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 						// ChangeSniperTarget can choose again.
 						inRotation = false;
 					}
+					else
+					{
+						inRotation = false;
+					}
 				}
 			}
 			else
@@ -2448,6 +2460,7 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 				
 				MecanimFire();
 				
+				StopCoroutine("ChangeSniperTarget");
 				StartCoroutine("ChangeSniperTarget");
 			}
 		}
@@ -2552,9 +2565,8 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 			switch(connector.GunSelected.Type)
 			{				
 			case GunType.Bomb:
-				int num = 0;
-				// num is 0, so the else branch always runs and empties the bomb's current and
-				// spare ammo.
+				int num = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
+				// The carried total is split into a full clip and the reserve.
 				if(num > connector.GunSelected.BulletsInClip)
 				{
 					connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;

@@ -581,12 +581,12 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 								if(HDscript.connector != connector.MyGuardCharConnector) {
 									connector.MyGuardCharConnector.ExecuteDeffend(HDscript.networkViewID);
 									HDscript.myAttacker = transform.name;
-				                    HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, Player.transform));                    
+				                    HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, hit.transform));                    
 								}
 							} else{
 								
 							HDscript.myAttacker = transform.name;
-			                HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, Player.transform));
+			                HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, hit.transform));
 							}
 		                }
 		            } else {
@@ -594,11 +594,11 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 							if(HDscript.connector != connector.MyGuardCharConnector) {
 								connector.MyGuardCharConnector.ExecuteDeffend(HDscript.networkViewID);
 								HDscript.myAttacker = transform.name;
-			                    HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, Player.transform));                    
+			                    HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, hit.transform));                    
 							}
 						} else {
 							HDscript.myAttacker = transform.name;
-			                HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, Player.transform));
+			                HDscript.JustHitedSinglePlayer (connector.GunSelected.Damage, gManager.GetHited (transform, hit.transform));
 						}
 					}
 				}
@@ -1171,6 +1171,7 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 				destinationPoint = transform.position;
 				StartMoving(destinationPoint);	
 				MecanimFire ();
+				StopCoroutine("ChangeSniperTarget");
 				StartCoroutine("ChangeSniperTarget");
 			}
 			
@@ -1268,9 +1269,9 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 			
 			switch(connector.GunSelected.Type) {
 			case GunType.Bomb:
-				int bulletsCarried = 0;
+				int bulletsCarried = connector.GunSelected.BulletsNow + connector.GunSelected.BulletsMax;
 				
-				// bulletsCarried is 0, so this branch always leaves the clip and reserve empty.
+				// The carried total is split into a full clip and the reserve.
 				if(bulletsCarried > connector.GunSelected.BulletsInClip) {
 					connector.GunSelected.BulletsNow = connector.GunSelected.BulletsInClip;
 					connector.GunSelected.BulletsMax = bulletsCarried - connector.GunSelected.BulletsInClip;
@@ -1364,11 +1365,13 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 		}
 		
 		
-		// Moving is decided from the agent's horizontal velocity, not the position delta.
+		// With an enabled agent, moving is decided from its horizontal velocity, not the position delta.
+		if(agent.enabled) {
 		if(agent.velocity.x == 0 && agent.velocity.z == 0){
 			move = false;
 		}else{
 			move = true;
+		}
 		}
 		
 		
@@ -1704,10 +1707,11 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
                             break;
 
                         case GunType.ThunderSword:
-                            // The thunder-sword shot is followed by a random 0.25–1 s delay, then
-                            // a 3–8 s cooldown.
+                            // The thunder-sword shot blocks the next through a random 0.25–1 s delay
+                            // and a 3–8 s cooldown.
                             if(canShootForTesla)
                             {
+                                canShootForTesla = false;
                                 connector.ShootThunderSwordBot();
                                 float timer = Random.Range(3.0f, 8.0f);
                                 float waitTimer = Random.Range(0.25f, 1.0f);
@@ -2257,6 +2261,10 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 							inRotation = false; // prestaje da se okrece
 						}
 						
+					}
+					else
+					{
+						inRotation = false;
 					}
 				}
 				

@@ -94,6 +94,7 @@ public class Raptor : MonoBehaviour , IAnimConnector
         walkSpeed = defaultSpeed;
         gManager = connector.gManager;
         hDamage = connector.hDamage;
+        gManager.onGameIsFinished-=StartStopMe;
         gManager.onGameIsFinished+=StartStopMe;
         if (gManager.IsGameFinished)
         {
@@ -117,8 +118,8 @@ public class Raptor : MonoBehaviour , IAnimConnector
     }
 
     /// <summary>
-    /// Runs every physics step in a collider named "Water" and forces Walk even mid-chase. Chase
-    /// puts run speed back on its next call.
+    /// Runs every physics step in a collider named "Water" and forces Walk unless the raptor chases
+    /// a target or stands. Chase puts run speed back on its next call.
     /// </summary>
     void OnTriggerStay(Collider coll)
     {
@@ -126,7 +127,7 @@ public class Raptor : MonoBehaviour , IAnimConnector
         {
             anim.speed = 0.75f;
             agent.speed = defaultSpeed;
-            if (currentState != (int) State.Walk)
+            if (currentState != (int) State.Walk && currentState != (int) State.Stand && !hasEnemyTarget)
             {
                 ChangeAnimatorState((int)State.Walk);
             }
@@ -543,6 +544,14 @@ public class Raptor : MonoBehaviour , IAnimConnector
     public void StopMonster()
     {
         enabled = false;
+    }
+
+    void OnDestroy()
+    {
+        if (gManager != null)
+        {
+            gManager.onGameIsFinished-=StartStopMe;
+        }
     }
 
     /// <summary>

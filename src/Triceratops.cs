@@ -50,6 +50,14 @@ public class Triceratops : MonoBehaviour, IAnimConnector
         path = new NavMeshPath();
     }
 
+    void OnDestroy()
+    {
+        if (gManager != null)
+        {
+            gManager.onGameIsFinished -= StartStopMe;
+        }
+    }
+
     public void SetAnimsOnAvatar(GameObject goAvatar, CharConnector con)
     {
         anim = goAvatar.GetComponent<Animator>();
@@ -128,7 +136,7 @@ public class Triceratops : MonoBehaviour, IAnimConnector
             anim.speed = .75f;
             agent.speed = defaultSpeed;
 
-            if (currentState != 1)
+            if (currentState != 1 && currentState != 0 && !hasEnemyTarget)
             {
                 ChangeAnimatorState((int)CharacterState.Run);
             }
@@ -240,6 +248,11 @@ public class Triceratops : MonoBehaviour, IAnimConnector
                             {
                                 float tempDistance = Vector3.Distance(transform.position, hitTarget.position);
                                 tempEnemiesDistance.Add(tempDistance);
+                            }
+                            else
+                            {
+                                tempEnemyList.RemoveAt(i);
+                                i--;
                             }
                         }
 
