@@ -864,7 +864,7 @@ public partial class DfManager : MonoBehaviour
 	{
 		Image item = AddControl<Image>(scrollPanelGlobal.transform, roomItemPrefab);
 		Room rm = item.GetComponent<Room>();
-		AddControl<Image>(scrollPanelGlobal.transform, item.gameObject);
+		rm.SetHostData(roomIDHostData);
 		Vector2 r1 = GetRectSize(item.GetComponent<RectTransform>());
 	}
 
@@ -872,7 +872,7 @@ public partial class DfManager : MonoBehaviour
 	{
 		Image item = AddControl<Image>(scrollPanelLocal.transform, roomItemPrefab);
 		Room rm = item.GetComponent<Room>();
-		AddControl<Image>(scrollPanelLocal.transform, item.gameObject);
+		rm.SetHostData(roomIDHostData);
 		Vector2 r1 = GetRectSize(item.GetComponent<RectTransform>());
 	}
 

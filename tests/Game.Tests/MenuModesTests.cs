@@ -49,7 +49,8 @@ namespace Game.Tests
             int listed = rooms.childCount;
             Menu.SearchForLocalRooms(); // the old list is cleared first
             Engine.Run(1);
-            Assert.True(listed > 0);
+            Assert.Equal(1, listed);                                 // one entry for the one room, which joins it
+            Assert.NotNull(rooms.GetChild(0).GetComponent<Room>().hostData);
             Assert.Equal(listed, rooms.childCount);
             Assert.Empty(Exceptions);
         }
