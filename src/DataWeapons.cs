@@ -1852,11 +1852,9 @@ public class DataWeapons{
         result.Add(pistola);
         //dvocevka
         pistola = new GunClass(
-            100,  "Short-barreled Shotgun", "DvocevkaSkracena", 32, false, 0, GunType.Shotgun, 6, 6, 6, 6, 32, 0, 5, "Short-barreled desc", "Weapons/DvocevkaSkracena", "Guns/DvocevkaSkracena", "Achivements/DvocevkaSkracena", "Achivements/DvocevkaSkracenaLocked", new string[] { "Audio/muzika/Shotgun" }, "Audio/muzika/Reload", false, 20, true, -1,
+            100,  "Short-barreled Shotgun", "DvocevkaSkracena", 32, false, 0, GunType.Shotgun, 6, 6, 6, 6, 0.5f, 32, 0, "Short-barreled desc", "Weapons/DvocevkaSkracena", "Guns/DvocevkaSkracena", "Achivements/DvocevkaSkracena", "Achivements/DvocevkaSkracenaLocked", new string[] { "Audio/muzika/Shotgun" }, "Audio/muzika/Reload", false, 20, true, -1,
              new OneSkin[] { new OneSkin(0, 200, 2, "Guns/Gun_Skins/LS_Shotgun_BR", "Skinovi/skin_br", false) }
              );
-        // The constructor of this entry passes 32, 0 and 5 in the three positions where the others
-        // pass a float value, an int and 0.
         pistola.AddGunLevel(1, 16, 35, 6, 6);
         pistola.AddGunLevel(2, 18, 39, 7, 7);
         pistola.AddGunLevel(3, 19, 43, 7, 7);

@@ -185,11 +185,11 @@ public partial class DfManager : MonoBehaviour
         btnBackMultiplayerFromCoins = pnlCoins.transform.Find("btnBackToMultiplayer").GetComponent<Button>();
         btnBackSurvivalFromCoins = pnlCoins.transform.Find("btnBackToSurvival").GetComponent<Button>();
 
-        btnMultiplayer = pnlCoins.transform.Find("btnBackAvatar").GetComponent<Button>();
-        btnAvatar = pnlCoins.transform.Find("btnBackAvatar").GetComponent<Button>();
-        btnOptions = pnlCoins.transform.Find("btnBackAvatar").GetComponent<Button>();
-        btnShop = pnlCoins.transform.Find("btnBackAvatar").GetComponent<Button>();
-        btnLeaderboard = pnlCoins.transform.Find("btnBackAvatar").GetComponent<Button>();
+        btnMultiplayer = pnlMain.transform.Find("btnMultiplayer").GetComponent<Button>();
+        btnAvatar = pnlMain.transform.Find("btnAvatar").GetComponent<Button>();
+        btnOptions = pnlMain.transform.Find("btnOptions").GetComponent<Button>();
+        btnShop = pnlMain.transform.Find("btnShop").GetComponent<Button>();
+        btnLeaderboard = pnlMain.transform.Find("btnLeaderboard").GetComponent<Button>();
 
         spnlNeutralTeam = pnlSelectTeam.transform.Find("spnlNeutralTeamContainer").Find("spnlNeutralTeam");
         spnlRedTeam = pnlSelectTeam.transform.Find("spnlRedTeamContainer").Find("spnlRedTeam");

@@ -638,7 +638,9 @@ public partial class DfManager : MonoBehaviour {
             // up in the scene only if the field is not set.
             if (AutorizationController.IsEmail(txtEmail.text) && txtNick.text != string.Empty) {
                 if (!autorizationController) autorizationController = FindObjectOfType(typeof(AutorizationController)) as AutorizationController;
-                autorizationController.SignIn(txtEmail.text, txtPassword.text, true);
+                // A typed password is stored as its hash; the stored hash that IsLoggedIn put back in
+                // the box is already one.
+                autorizationController.SignIn(txtEmail.text, txtPassword.text, txtPassword.text == PlayerPrefs.GetString("PlayerPassword"));
 
                 if (txtNick.text != string.Empty) {
                     playerName = txtNick.text;

@@ -45,6 +45,12 @@ namespace Game.Tests
             Assert.Same(splash, SplashScreen._splashInstance);
             Assert.Single(Engine.Components(typeof(SplashScreen), true));
             Assert.Single(Engine.Components(typeof(DfManager), true));
+
+            Helpers.DataCont.hasInApp = false;                           // a build without in-app purchases
+            LoadScene(0);
+            Assert.False(Active("DF2Canvas/pnlMainMenu/btnShop"));
+            Assert.True(Active("DF2Canvas/pnlMainMenu/btnMultiplayer"));
+            Assert.True(GameObject.Find("DF2Canvas").transform.Find("pnlCoins/btnBackAvatar").gameObject.activeSelf);
         }
 
         [Fact]
@@ -71,6 +77,16 @@ namespace Game.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("LoggedIn"));
             Assert.True(PlayerPrefs.GetInt("PlayerID") > 0);
             Assert.Equal("ana@mail.example", PlayerPrefs.GetString("PlayerEmail"));
+            Assert.Equal(Find<AutorizationController>().EncryptPassword("secret1"), PlayerPrefs.GetString("PlayerPassword")); // kept as its hash
+
+            Restart();
+            LoadScene(0);                                            // the profile is filled with what is kept
+            Run("wait 0.5");
+            PlayerPrefs.DeleteKey("PlayerID");
+            Run("call DfManager.AvatarFromMain");                    // and signing in from it again keeps the account
+            Run("call DfManager.LoginNow");
+            Run("wait 0.5");
+            Assert.True(PlayerPrefs.GetInt("PlayerID") > 0);
         }
 
         [Fact]
@@ -147,6 +163,8 @@ namespace Game.Tests
             Run("click \"" + Guns + "Desert Eagle/btnBuy\"");
             Assert.True(gun.Unlocked);
             Assert.Equal(50 - 18, Crystals);
+            GunClass shotgun = GunDefinition.FindMyByID(100);              // a shotgun's base level fires twice a second
+            Assert.Equal((0.5f, 32), (shotgun.Pause, shotgun.Damage));
 
             gun.Experience = Helpers.DataCont.txpSteps[1]; // earned in a match, which saves it, then back to the menu
             Helpers.DataCont.SaveGunDataToPlayerPrefs();
