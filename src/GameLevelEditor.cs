@@ -1145,6 +1145,12 @@ public class GameLevelEditor : MonoBehaviour
         btnPlace.gameObject.SetActive(true);
         placeText.transform.parent.GetComponent<Image>().sprite = buttonsImages["place_object"];
         btnCancelPlace.gameObject.SetActive(true);
+        // The new object is shown where the camera looks (unsnapped), as after each placement.
+        if (snap)
+        {
+            snap = false;
+            snapButtonImage.sprite = buttonsImages["snap_object"];
+        }
         SetLevelGrid();
         pnlEditControls.SetActive(false);
         HideUnsharedControls();
@@ -3096,7 +3102,7 @@ public class GameLevelEditor : MonoBehaviour
             Dictionary<string, object> resultDictionary = result.dictionaryFromJsonMiniJSON();
             string fileWorld = resultDictionary.ContainsKey("FileOfChanges") ? resultDictionary["FileOfChanges"].ToString() : string.Empty;
             Dictionary<string, object> tmpLevelData = new Dictionary<string, object>();
-            tmpLevelData = Helpers.DeserializeBinaryDataFromString<Dictionary<string, object>>(fileWorld);
+            tmpLevelData = Helpers.DeserializeBinaryDataFromString<Dictionary<string, object>>(fileWorld, new LevelDataBinder());
             string savedLevelsFromPlayerPrefs = PlayerPrefs.GetString("MyCustomLevels");
             List<Dictionary<string, object>> levelEditorNewData = new List<Dictionary<string, object>>();
             if(!string.IsNullOrEmpty(savedLevelsFromPlayerPrefs))

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -316,15 +317,17 @@ public static class Helpers
     }
 
     /// <summary>
-    /// Reverse of SerializeBinaryDataToString. Null or empty text gives default(T).
+    /// Reverse of SerializeBinaryDataToString. Null or empty text gives default(T). Text that comes
+    /// from a server is read with a binder that admits only the types it may hold.
     /// </summary>
-    public static T DeserializeBinaryDataFromString<T>(string data)
+    public static T DeserializeBinaryDataFromString<T>(string data, SerializationBinder binder = null)
     {
         if (string.IsNullOrEmpty(data) || data.Trim().Length == 0)
         {
             return default(T);
         }
         BinaryFormatter formatter = new BinaryFormatter();
+        formatter.Binder = binder;
         using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(data.Trim())))
         {
             return (T)formatter.Deserialize(stream);

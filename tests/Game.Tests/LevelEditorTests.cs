@@ -151,6 +151,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ObjectPickedAfterASnappedPlacingWasCancelledIsShownAndPlaced()
+        {
+            OpenEditorOnSmallMap();
+            PickBuilding();
+            Run("call GameLevelEditor.TryToSnapObject");                 // snap on, then placing cancelled
+            Press("pnlHud/btnJump");
+            PickBuilding();
+            Press("pnlHud/btnAttack");
+            Assert.Single(Placed);
+        }
+
+        [Fact]
         public void GroundReachesTheFarCornerSector()
         {
             OpenEditorOnSmallMap();
