@@ -107,6 +107,11 @@ public class ChestItem : MonoBehaviour
                     // moment has passed.
                     chestTime = (float)timeInPrefDateTime.Subtract(currentTime).TotalSeconds;
 
+                    if (!left)
+                        Gold = timeInPrefDateTime;
+                    else
+                        Silver = timeInPrefDateTime;
+
                     if (chestTime > 0)
                     {
                         chestState = ChestState.locked;
@@ -178,15 +183,18 @@ public class ChestItem : MonoBehaviour
     {
         if (Constants.HAS_CHEST)
         {
-            // Both notifications are sent with id 1.
-            TimeSpan timeUntilNotify = DateTime.Now - Gold;
-            TimeSpan timeUntilSilver = DateTime.Now - Silver; ;
+            // Both notifications are sent with id 1. Each button knows only its own chest's unlock
+            // moment, so each reminds only of its own chest, while it is still locked.
+            TimeSpan timeUntilNotify = Gold - DateTime.Now;
+            TimeSpan timeUntilSilver = Silver - DateTime.Now; ;
 
             double remainingTime = timeUntilNotify.TotalSeconds;
             double silverTime = timeUntilSilver.TotalSeconds;
 
-            LocalNotification.SendRepeatingNotification(1, (long)remainingTime, (long)remainingTime, "Golden Chest!", "Come back and  open your Golden Chest!", new Color32(1, 1, 1, 1), true, true, true, "notify_icon_big");
-            LocalNotification.SendRepeatingNotification(1, (long)silverTime, (long)silverTime, "Silver Chest!", "Come back and  open your Silver Chest!", new Color32(1, 1, 1, 1), true, true, true, "notify_icon_big");
+            if (remainingTime > 0)
+                LocalNotification.SendRepeatingNotification(1, (long)remainingTime, (long)remainingTime, "Golden Chest!", "Come back and  open your Golden Chest!", new Color32(1, 1, 1, 1), true, true, true, "notify_icon_big");
+            if (silverTime > 0)
+                LocalNotification.SendRepeatingNotification(1, (long)silverTime, (long)silverTime, "Silver Chest!", "Come back and  open your Silver Chest!", new Color32(1, 1, 1, 1), true, true, true, "notify_icon_big");
         }
     }
 

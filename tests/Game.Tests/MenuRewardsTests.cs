@@ -58,6 +58,23 @@ namespace Game.Tests
                 Engine.Run(1);
                 Assert.Empty(Exceptions);
                 Assert.Matches(@"^0[34]h:\d\dm:\d\ds$", Text(Chest + "btnLeftChest/Text"));
+
+                for (int start = 0; start < 2; start++)                  // the app paused, in this run and after a restart
+                {
+                    if (start == 1)
+                    {
+                        Restart();
+                        Application.logMessageReceived += (text, stack, type) => Logs.Add(text);
+                        LoadScene(0);
+                        Engine.Run(1);
+                        Run("click DF2Canvas/pnlMasterNotificationsPopup/btnClose");
+                    }
+                    Logs.Clear();
+                    foreach (ChestItem chest in UnityEngine.Object.FindObjectsOfType<ChestItem>()) chest.SendMessage("OnApplicationPause", null);
+                    string reminder = Assert.Single(Logs, l => l.StartsWith("LocalNotification")); // for the locked chest only, when it unlocks
+                    Assert.Contains("\"Silver Chest!\"", reminder);
+                    Assert.InRange(double.Parse(reminder.Split(" in ")[1].Split(' ')[0]) / 3600, Constants.CHEST_SILVER_DELAY - 0.1, Constants.CHEST_SILVER_DELAY);
+                }
             }
             finally { CultureInfo.CurrentCulture = culture; }
         }
