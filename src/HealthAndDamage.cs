@@ -548,6 +548,8 @@ public class HealthAndDamage : MonoBehaviour {
 					}
 					
 					}
+					// This player's entry, or any entry for an environmental attacker: the hit counts once.
+					break;
 				}
 			}
 		}
@@ -1078,7 +1080,12 @@ public class HealthAndDamage : MonoBehaviour {
 			
 			if(Health <= 0)
 			{
-				gManager.IamDead();
+				// A bot dies as a bot (Die: it drops out and respawns); IamDead is the player's alone.
+				if(gameObject != Helpers.GetShooter()){
+					Die();
+				}else{
+					gManager.IamDead();
+				}
 			}
 		}
 	}
@@ -1203,6 +1210,10 @@ public class HealthAndDamage : MonoBehaviour {
 		else{
 			
 			Suplement = gManager.GetAvailableSupplement("Coin");
+			if(Suplement == null){
+				Debug.LogError("GetAvailableSupplement returned null");
+				return;
+			}
 			
 			var spl = Suplement.GetComponent<Supplement>();
 			spl.timer = 15f;

@@ -458,6 +458,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SurvivalHazardKillsTheBotItHurtsNotThePlayer()
+        {
+            GameManager gm = Player.Survival(1);
+            CharConnector bot = Object.FindObjectsOfType<CharConnector>().First(c => c.isAI);
+            bot.hDamage.GetDamagedEnvirement(bot.hDamage.Health); // lava's or a fall's single-player damage
+            Assert.False(bot.gameObject.activeSelf);       // it dies (and respawns), the player lives on
+            Assert.False(gm.iAmDead);
+        }
+
+        [Fact]
         public void AHitOnThePlayerShowsTheHitIndicatorTheRadarTracksThePlayersAndChatReachesTheChatBox()
         {
             GameManager gm = HostDeathmatch();
@@ -475,6 +485,11 @@ namespace Game.Tests
 
             gm.SendMessageToEveryone("gg");
             Assert.Contains(gm.shooter.name + ":</color></b> gg", gm.MessageBox);
+
+            int health = gm.character.hDamage.Health;
+            gm.character.hDamage.myAttacker = "Fire";     // a hazard's hit (GetDamagedEnviroment names the hazard)
+            gm.character.hDamage.JustHited(10, 0, string.Empty);
+            Assert.Equal(health - 10, gm.character.hDamage.Health); // once, whoever else is in the match
         }
 
         [Fact]
