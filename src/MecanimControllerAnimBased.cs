@@ -1611,9 +1611,6 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 		
 		SetParams();
 		ChangeAnimData("InRunTwoHanded",  Constants.IN_RUN_TWO_HANDED);
-		// Blocks firing until ResetAnim runs after the change-weapon clip, or until
-		// CheckIfCanShoot restores it 4 s after IsInActionOff.
-		Constants.CAN_SHOOT  =   false;
 		
 		ChangeAnimData("weaponType",(int) connector.GunSelected.Type);
 		
@@ -1621,6 +1618,12 @@ public class MecanimControllerAnimBased : MonoBehaviour, IAnimConnector
 		anim.SetBool("ChangeWeapon", true);
 		
 		IsInActionOff();
+		// Blocks the local player's firing (IsInActionOff has just allowed it) until ResetAnim runs
+		// after the change-weapon clip, or until CheckIfCanShoot restores it 4 s after IsInActionOff.
+		if (connector.isMine && !connector.isAI)
+		{
+			Constants.CAN_SHOOT  =   false;
+		}
 
 		anim.SetLayerWeight(1, 1);
 		

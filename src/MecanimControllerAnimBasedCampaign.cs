@@ -1474,16 +1474,19 @@ public class MecanimControllerAnimBasedCampaign : MonoBehaviour, IAnimConnector 
 			
 			return;
 		}
-		// The weapon change blocks shooting until ResetAnim runs after the change clip ends.
 		ChangeAnimData("InRunTwoHanded",Constants.IN_RUN_TWO_HANDED);
-
-		Constants.CAN_SHOOT = false;
 
 		ChangeAnimData("weaponType",(int)connector.GunSelected.Type);
 						
 		anim.SetBool("ChangeWeapon",true);
 
 		IsInActionOff();
+		// The local player's weapon change blocks shooting (IsInActionOff has just allowed it)
+		// until ResetAnim runs after the change clip ends.
+		if (connector.isMine && !connector.isAI)
+		{
+			Constants.CAN_SHOOT = false;
+		}
 		anim.SetLayerWeight(1,1);
 		StartChangeWeaponCoroutine();
 		SetParams();

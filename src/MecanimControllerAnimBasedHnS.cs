@@ -1149,12 +1149,16 @@ public class MecanimControllerAnimBasedHnS : MonoBehaviour
 		SetParams();
 		
 		ChangeAnimData("InRunTwoHanded", Constants.IN_RUN_TWO_HANDED);
-		// Shooting stays disabled until ResetAnim runs after the weapon-change clip.
-		Constants.CAN_SHOOT = false;
 		ChangeAnimData("weaponType", (int)connector.GunSelected.Type);
 
 		anim.SetBool("ChangeWeapon", true);
 		IsInActionOff();
+		// The local player's shooting stays disabled until ResetAnim runs after the weapon-change
+		// clip (IsInActionOff has just allowed it).
+		if (connector.isMine && !connector.isAI)
+		{
+			Constants.CAN_SHOOT = false;
+		}
 		
 		anim.SetLayerWeight(1, 1);
 		StartChangeWeaponCoroutine();
