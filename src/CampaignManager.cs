@@ -558,7 +558,7 @@ public class CampaignManager : MonoBehaviour {
 
 		// This is started by name so UnlockNextLevel can stop it with
 		// StopCoroutine("OnTimedEvent"). Each call starts its own coroutine, and a coroutine
-		// processes the whole list stored under its time.
+		// handles the oldest objective stored under its time.
 		StartCoroutine("OnTimedEvent", timeLimit);
 	}
 
@@ -572,7 +572,9 @@ public class CampaignManager : MonoBehaviour {
 		// added in StartTimerCoundown.
 		if(dictionaryOfEvents.ContainsKey(time))
 		{
-			for (int i = 0; i < dictionaryOfEvents[time].Count; i++) 
+			// Timers of one length end in the order they were started, so this one handles only
+			// the oldest objective listed under its time (the first), then takes it off the list.
+			for (int i = 0; i < 1; i++) 
 			{
 				switch(dictionaryOfEvents[time][i].CampaignType)
 				{
@@ -642,6 +644,7 @@ public class CampaignManager : MonoBehaviour {
 						break;
 				}
 			}
+			dictionaryOfEvents[time].RemoveAt(0);
 
 			// Completion runs only after the scan. CampaignIsCompleted can start further
 			// objectives that add to dictionaryOfEvents, so the list is not changed while it is
