@@ -57,6 +57,8 @@ public class Bear : MonoBehaviour, IAnimConnector {
 
     public void StartFromCharConnector(CharConnector cCon)
     {
+        // A bot animates its third-person avatar, the one SetAnimsOnAvatar is given.
+        anim = cCon.avatar.GetComponent<Animator>();
         connector = cCon;
         Init();
         init = true;

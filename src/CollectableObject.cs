@@ -94,8 +94,8 @@ public class CollectableObject : MonoBehaviour
         if (myMesh == null)
         {
             myMesh = transform.GetChild(0).GetComponent<MeshRenderer>();
-            myMesh.material = mat;
         }
+        myMesh.material = mat;
     }
 
     public int GetSkinID()

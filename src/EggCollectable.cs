@@ -75,13 +75,11 @@ public class EggCollectable : MonoBehaviour
     public void SetSkin(int id, Material mat)
     {
         skinID = id;
-        // The material is set only on the first call, while the child renderer is still uncached;
-        // later calls change skinID but not the material.
         if (myMesh == null)
         {
             myMesh = transform.GetChild(0).GetComponent<MeshRenderer>();
-            myMesh.material = mat;
         }
+        myMesh.material = mat;
     }
 
     public int GetSkinID()

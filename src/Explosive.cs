@@ -27,8 +27,8 @@ public class Explosive : MonoBehaviour {
     float defaultDetonationTime = 5;
 
     /// <summary>
-    /// A timer starts at once even if the timer is meant to start on collision; detonationTime
-    /// defaults to 0, so the explosive then goes off on the next frame unless a time is passed.
+    /// A timer starts at once unless it is meant to start on collision; detonationTime defaults
+    /// to 0, so the explosive then goes off on the next frame unless a time is passed.
     /// </summary>
     public void InitExplosive(CharConnector connector, int playerTeam, ExplosiveType explosionType, float damage, string mAttacker, float detonationTime = 0, bool timerStartsOnCollision = false)
     {
@@ -59,7 +59,8 @@ public class Explosive : MonoBehaviour {
 
         targetsToDamage = new List<HealthAndDamage>();
         
-        StartTimer();
+        if (!timerStartsOnCollision)
+            StartTimer();
     }
 
     public void Detonate()

@@ -457,9 +457,7 @@ public partial class GameManager : MonoBehaviour
         {
             price = guns.Select(p => p.Cost).Min();
 
-            // This searches all weapons by price, so an unlocked weapon with the same cost can be
-            // returned instead of the locked one.
-            var gun = character.Character.weapons.FirstOrDefault(g => g.Cost == price);
+            var gun = guns.FirstOrDefault(g => g.Cost == price);
 
             return gun;
         }

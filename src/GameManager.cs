@@ -473,9 +473,8 @@ public partial class GameManager : MonoBehaviour
 
 	public int Mana {
 		get { return myMana; }
-		// The value is clamped to the range 0 to the current mana, so this setter can only lower
-		// mana; SetMaxMana is the way to raise it again.
-		set { myMana = Mathf.Max(0, Mathf.Min(myMana, value));}
+		// The value is clamped to the range 0 to maxMana.
+		set { myMana = Mathf.Max(0, Mathf.Min(maxMana, value));}
 	}
 
 	public void SetMaxMana(){
@@ -484,9 +483,8 @@ public partial class GameManager : MonoBehaviour
 
 	public int Experience {
 		get { return myExperience; }
-		// Like Mana, the value is clamped between 0 and the current experience, so assigning a
-		// larger number leaves experience unchanged.
-		set { myExperience = Mathf.Max(0, Mathf.Min(myExperience, value));}
+		// Experience has no upper limit; it never drops below 0.
+		set { myExperience = Mathf.Max(0, value);}
 	}
 
 	public bool Jump {

@@ -280,9 +280,7 @@ public class GridChildrenScaler : MonoBehaviour
 					gridLayoutGroup.cellSize = new Vector2 (elementWidth2, elementHeight2);
                 } else
                 {
-					// Without keepAspect the width is the parent width times the modifier, not
-					// divided by it.
-					gridLayoutGroup.cellSize = new Vector2 (referenceWidthHeightDim2.rect.width * elementsPerGroupModifier, elementHeight2);
+					gridLayoutGroup.cellSize = new Vector2 (referenceWidthHeightDim2.rect.width / elementsPerGroupModifier, elementHeight2);
 				}
 
                 break;

@@ -77,6 +77,8 @@ public class Guard : MonoBehaviour , IAnimConnector
 	
 	public void StartFromCharConnector (CharConnector cCon)
 	{
+		// A bot animates its third-person avatar, the one SetAnimsOnAvatar is given.
+		anim = cCon.avatar.GetComponent<Animator>();
 		connector = cCon;
 		Initialize();
 		initialized = true;

@@ -68,6 +68,8 @@ public class Triceratops : MonoBehaviour, IAnimConnector
 
     public void StartFromCharConnector(CharConnector cCon)
     {
+        // A bot animates its third-person avatar, the one SetAnimsOnAvatar is given.
+        anim = cCon.avatar.GetComponent<Animator>();
         connector = cCon;
         Initialize();
         initialized = true;
