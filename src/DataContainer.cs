@@ -546,19 +546,6 @@ public partial class DataContainer : ScriptableObject
                 obj2.transform.GetChild(1).GetComponent<RawImage>().texture = mapTesture[i];
 
 			}
-			for(int i = 0; i < numMapsEver;i ++)
-			{
-				var obj2 =  (GameObject)Instantiate(dummy);
-				
-				
-				
-				obj2.transform.parent = parent.transform;
-				obj2.name = "Map"+i;
-				
-				// used to populate items on scroll panel
-				((TextMeshProUGUI)obj2.transform.GetChild(0).GetComponent<TextMeshProUGUI>()).text = nameText[i];
-                obj2.transform.GetChild(1).GetComponent<RawImage>().texture = mapTesture[i];
-			}
 		}
 		busy = false;
 		

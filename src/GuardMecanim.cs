@@ -407,9 +407,9 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
 
     public void BombShoot()
     {
-        GameObject bomb = (GameObject)Instantiate(bulletSpawn, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
+        GameObject bomb = (GameObject)Instantiate(connector.bulletSpawn, connector.bulletSpawn.transform.position, connector.bulletSpawn.transform.rotation);
         bomb.GetComponent<WeaponPos>().vrh.gameObject.layer = 0;
-        bulletSpawn.SetActive(false);
+        connector.bulletSpawn.SetActive(false);
         // Unity appends "(Clone)" (7 characters) to instantiated names. Stripping it keeps the
         // name matching the string cases in ExplosionPosition.
         bomb.name = bomb.name.Remove(bomb.name.Length - 7);
@@ -655,7 +655,7 @@ public class GuardMecanim : MonoBehaviour, IAnimConnector
         {
             if (connector.GunSelected.BulletsNow > 0)
             {
-                bulletSpawn.SetActive(true);
+                connector.bulletSpawn.SetActive(true);
             }
 
         }

@@ -100,6 +100,7 @@ public class HealthAndDamage : MonoBehaviour {
 			return myHealth;
 		}
 		set{
+			bool wasAlive = myHealth > 0;
 			myHealth = Mathf.Max(0, Mathf.Min(maxHealth, value));
 
 			//if player named is nil
@@ -118,7 +119,7 @@ public class HealthAndDamage : MonoBehaviour {
 					gManager.Health = myHealth;
 					}else 
 					{
-						if (Health <= 0)
+						if (Health <= 0 && wasAlive)
 						{
 							if (onDied != null && idOfCollectable > -1)
 							{
@@ -1333,9 +1334,9 @@ public class HealthAndDamage : MonoBehaviour {
 
 				StartHit();
 
-				for (int i = 0; i < connector.gManager.allPlayers.Count; i++)
+				foreach (GameObject player in connector.gManager.allPlayers.Values)
 				{
-					if (myAttacker == connector.gManager.allPlayers[i.ToString()].GetComponent<HealthAndDamage>().playerName)
+					if (myAttacker == player.GetComponent<HealthAndDamage>().playerName)
 					{
 						Health -= dmg;
 

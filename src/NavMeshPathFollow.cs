@@ -1561,12 +1561,16 @@ public class NavMeshPathFollow : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Throws if the paths object has no children, since Random.Range then returns 0 and
-	/// GetChild(0) is out of range.
+	/// Null when the paths object has no children.
 	/// </summary>
 	private BezierPath GetRandomPath()
 	{
 		GameObject goPaths = GetPathsParent();
+
+		if (goPaths.transform.childCount == 0)
+		{
+			return null;
+		}
 
 		int rand = UnityEngine.Random.Range(0, goPaths.transform.childCount);
 

@@ -200,6 +200,16 @@ namespace Game.Tests
             Assert.False(Nodes[1].Unlocked);
         }
 
+        [Fact]
+        public void BodyguardsKilledByAFuelBarrelFinishTheirObjective()
+        {
+            PlayLevelFromLevelScreen(1);
+            foreach (string name in new[] { "telohranitelj", "telohranitelj 2" })  // a barrel's blast, applied directly
+                Object.FindObjectsOfType<CharConnector>().First(c => c.name == name).hDamage.GetDamagedEnviroment(1000, "Fuel Barrel", string.Empty);
+            Engine.Step();
+            Assert.Equal(StateOFCampain.Finished, Nodes[0].AllQuests[1].State);
+        }
+
         /// <summary>The first level holds only one objective with this quest item, shown as soon as the level starts.</summary>
         static void PlayLevelWithQuestItem(Collectable item)
         {
